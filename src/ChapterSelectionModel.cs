@@ -1,0 +1,7 @@
+/// <summary>
+/// Data for chapter selection, naming the chapter to highlight.
+/// </summary>
+public class ChapterSelectionModel : PopupDataModel
+{
+    public string highlightedChapter;
+}

@@ -1,0 +1,3876 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+/// <summary>
+/// Holds the whole server-sent game configuration, one field per table. Instance fields are the raw
+/// tables read by Read. Static fields are caches that PostProcess derives from whichever model it
+/// last ran on.
+/// </summary>
+[System.Serializable]
+public class ClientDataModel : TAbstractBase, TBase {
+	public static ClientDataModel current;
+
+	public static Dictionary<int, PlayerXPBounds> indexedExpByLevel;
+
+	public static List<SeasonWeekDM> sortedSeasonWeeks;
+
+	public static SeasonWeekDM currentWeekDM;
+
+	public List<int> towerAccumulativeXP;
+
+	public DataModelInfo infoDM;
+
+	public Dictionary<string, AreaDM> areasDM;
+
+	public EntityGeneralInfoDM entityInfoDM;
+
+	public Dictionary<string, CharacterDM> heroesDM;
+
+	public Dictionary<string, CharacterDM> monstersDM;
+
+	public Dictionary<string, StageDM> stagesDM;
+
+	public Dictionary<string, WaveDM> wavesDM;
+
+	public Dictionary<string, EnemyFlowDM> enemyFlowsDM;
+
+	public Dictionary<string, VfxDM> vfxDM;
+
+	public Dictionary<string, ResourceCapDM> resourceCapDM;
+
+	public Dictionary<string, TacticsDM> tacticsDM;
+
+	public Dictionary<string, TowerDM> heroTowersDM;
+
+	public Dictionary<string, TowerDM> monsterTowersDM;
+
+	public Dictionary<string, SkillDM> skillsDM;
+
+	public Dictionary<string, PowerDM> powersDM;
+
+	public Dictionary<string, LevelDM> levelsDM;
+
+	public Dictionary<string, TreasureDM> treasuresDM;
+
+	public Dictionary<string, SeasonDM> seasonsDM;
+
+	public Dictionary<string, LootDM> lootsDM;
+
+	public Dictionary<string, RewardDM> rewardsDM;
+
+	public Dictionary<string, CurrencyDM> currenciesDM;
+
+	public Dictionary<string, TreasureDM> heroTreasuresDM;
+
+	public Dictionary<string, NormalStoreDM> normalStoreDM;
+
+	public Dictionary<string, GachaBoxDM> gachaBoxesDM;
+
+	public Dictionary<string, GachaBoxContentDM> gachaRewardsDM;
+
+	public Dictionary<string, IAMoodDM> moodsDM;
+
+	public StoreConfigDM storeConfigDM;
+
+	public Dictionary<string, ArenaStoreItemDM> arenaStoreItemsDM;
+
+	public PlayerLevelConfigDM playerLevelConfigDM;
+
+	public PlayerLevelExpRequirementDM[] playerLevelExpRequirementDM;
+
+	public Dictionary<string, PvpRewardDM> pvpRewardsDM;
+
+	public Dictionary<string, BotPlayerDM> botPlayersDM;
+
+	public ArenaLeaguesDM[] arenaLeaguesDM;
+
+	public CoinStoreOfferDM[] coinStoreOffersDM;
+
+	public Dictionary<string, TutorialEventDM> tutorialEventsDM;
+
+	public Dictionary<string, ArenaRewardDM> arenaRewardsDM;
+
+	public Dictionary<string, ArenaWeeklyRewardDM> arenaWeeklyRewardsDM;
+
+	public Dictionary<string, SeasonWeekDM> seasonWeeksDM;
+
+	public Dictionary<string, GachaBoxContentDM> premiumGachaRewardsDM;
+
+	public Dictionary<string, RetentionMessageDM> retentionMessageDM;
+
+	public TicketStoreOfferDM[] ticketStoreOffersDM;
+
+	public GemStoreOfferDM[] gemStoreOffersDM;
+
+	public Dictionary<string, RankUpDM> rankUpsDM;
+
+	public Dictionary<string, RankUpDataDM> rankUpDataDM;
+
+	public Dictionary<string, HeroGrowthDM> heroesGrowthDM;
+
+	public Dictionary<string, EvolveRequirementsDM> evolveRequirementsDM;
+
+	public Dictionary<string, IAHandicapDM> iAHandicapDM;
+
+	public Dictionary<string, LootHeroesDM> lootHeroesDM;
+
+	public HeartStoreOfferDM[] heartStoreOffersDM;
+
+	public Dictionary<string, PromoNotificationDM> promoNotificationsDM;
+
+	public AudioConfigDM audioConfigDM;
+
+	public GeneralConfigDM generalConfigDM;
+
+	public Dictionary<int, AssetBundleDM> assetBundlesDM;
+
+	public Dictionary<string, WorldDM> worldsDM;
+
+	public Dictionary<string, HeroPowerRarityDM> heroPowerRaritiesDM;
+
+	public HeroPowerRankUpDM[] heroPowerRankUpsDM;
+
+	public Dictionary<string, SoundAssetDM> soundAssetsDM;
+
+	public Dictionary<string, SfxCharactersDM> sfxCharactersDM;
+
+	public Dictionary<string, SfxTowerDM> sfxTowerDM;
+
+	public Dictionary<string, LocalizationDM> localizationsDM;
+
+	public ArenaPointsBonus[] arenaPointsBonuses;
+
+	public Dictionary<string, PveChapterDM> pveChaptersDM;
+
+	public Dictionary<string, PveRewardSetDM> pveRewardSetsDM;
+
+	public Dictionary<string, TerrainDM> terrainsDM;
+
+	public Dictionary<string, PveStageDM> pveStagesDM;
+
+	public Dictionary<string, PveStageDataDM> pveStageDataDM;
+
+	public Dictionary<string, PveRewardDM> pveRewardsDM;
+
+	public Dictionary<string, DialogSetDM> dialogSetDM;
+
+	public Dictionary<string, DialogDM> dialogDM;
+
+	public PveConfigDM pveConfigDM;
+
+	public PlayerTaskConfigDM playerTaskConfigDM;
+
+	public Dictionary<string, PlayerTaskCategoryDM> playerTaskCategoriesDM;
+
+	public Dictionary<string, PlayerTaskDM> playerTasksDM;
+
+	public Dictionary<string, LocalizationDM> characterDescLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> towersLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> catchphrasesLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> tutorialLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> treasuresLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> dialogsLocalizationsDM;
+
+	public Dictionary<string, LocalizationDM> stageNamesLocalizationsDM;
+
+	public Dictionary<string, DailyRewardDM> dailyRewardsDM;
+
+	public Dictionary<string, DailyBonusSetDM> dailyBonusSetsDM;
+
+	public Dictionary<string, ConsecutiveLoginBonusDM> consecutiveLoginBonusDM;
+
+	public DailyBonusConfigDM dailyBonusConfigDM;
+
+	public Dictionary<string, SkillEffectDM> skillEffectsDM;
+
+	public Dictionary<string, SkillAssetDM> skillAssetsDM;
+
+	public Dictionary<string, StepContentDM> stepContentsDM;
+
+	public Dictionary<string, SequenceContentDM> sequenceContentsDM;
+
+	public Dictionary<string, GachaContentDM> gachaContentsDM;
+
+	public Dictionary<string, StoreCategoryDM> storeCategoriesDM;
+
+	public Dictionary<string, StoreOfferDM> storeOffersDM;
+
+	public Dictionary<string, GlobalVfxDM> globalVfxsDM;
+
+	public Dictionary<string, GlobalVfxEffectDM> globalVfxEffectsDM;
+
+	public Dictionary<string, PowerSetDM> powerSetsDM;
+
+	public Dictionary<string, SkillScopeDM> skillScopesDM;
+
+	public Dictionary<string, SkillBehaviourDM> skillBehavioursDM;
+
+	public Dictionary<string, SkillTriggerDM> skillTriggersDM;
+
+	public Dictionary<string, SkillSetDM> skillSetsDM;
+
+	public Dictionary<string, TowerGrowthSetDM> towerGrowthSetsDM;
+
+	public TowerLevelDM[] towerLevelsDM;
+
+	public Dictionary<string, TowerUpgradeDataDM> towerUpgradeDataDM;
+
+	public Dictionary<string, TowerUpgradeSetDM> towerUpgradeSetsDM;
+
+	public Dictionary<string, XPItemDM> xPItemsDM;
+
+	public Dictionary<string, FriendLootRewardDM> friendLootRewardsDM;
+
+	public static Dictionary<IAMood, IAMoodDM> indexedMoods = new Dictionary<IAMood, IAMoodDM>();
+
+	public static List<GemStoreOfferDM> activeGemStoreOffers = new List<GemStoreOfferDM>();
+
+	public static List<DailyLoginManager.DailyBonusSetProxyDM> dailyBonusInfoList = new List<DailyLoginManager.DailyBonusSetProxyDM>();
+
+	public static Dictionary<string, string> heroTreasuresAssignmentMap = new Dictionary<string, string>();
+
+	public static Dictionary<string, string> wholeHeroAssignmentMap = new Dictionary<string, string>();
+
+	public static Dictionary<CharacterRarity, int> rarityRequirements = new Dictionary<CharacterRarity, int>();
+
+	public static Dictionary<string, string> chaptersStageRequirements = new Dictionary<string, string>();
+
+	public static Dictionary<string, List<string>> towerOnArenaWeeklyRewards = new Dictionary<string, List<string>>();
+
+	public static Dictionary<string, StageRewardData> stageRewardsMap = new Dictionary<string, StageRewardData>();
+
+	public static Dictionary<int, IAHandicapDM> iaHandicaps = new Dictionary<int, IAHandicapDM>();
+
+	public static Dictionary<string, StoreOfferDM> validStoreOffers = new Dictionary<string, StoreOfferDM>();
+
+	public ClientDataModel()
+	{
+	}
+
+	public ClientDataModel(DataModelInfo infoDM, Dictionary<string, AreaDM> areasDM, EntityGeneralInfoDM entityInfoDM, Dictionary<string, CharacterDM> heroesDM, Dictionary<string, CharacterDM> monstersDM, Dictionary<string, StageDM> stagesDM, Dictionary<string, WaveDM> wavesDM, Dictionary<string, EnemyFlowDM> enemyFlowsDM, Dictionary<string, VfxDM> vfxDM, Dictionary<string, ResourceCapDM> resourceCapDM, Dictionary<string, TacticsDM> tacticsDM, Dictionary<string, TowerDM> heroTowersDM, Dictionary<string, TowerDM> monsterTowersDM, Dictionary<string, SkillDM> skillsDM, Dictionary<string, PowerDM> powersDM, Dictionary<string, LevelDM> levelsDM, Dictionary<string, TreasureDM> treasuresDM, Dictionary<string, SeasonDM> seasonsDM, Dictionary<string, LootDM> lootsDM, Dictionary<string, RewardDM> rewardsDM, Dictionary<string, CurrencyDM> currenciesDM, Dictionary<string, TreasureDM> heroTreasuresDM, Dictionary<string, NormalStoreDM> normalStoreDM, Dictionary<string, GachaBoxDM> gachaBoxesDM, Dictionary<string, GachaBoxContentDM> gachaRewardsDM, Dictionary<string, IAMoodDM> moodsDM, StoreConfigDM storeConfigDM, Dictionary<string, ArenaStoreItemDM> arenaStoreItemsDM, PlayerLevelConfigDM playerLevelConfigDM, PlayerLevelExpRequirementDM[] playerLevelExpRequirementDM, Dictionary<string, PvpRewardDM> pvpRewardsDM, Dictionary<string, BotPlayerDM> botPlayersDM, ArenaLeaguesDM[] arenaLeaguesDM, CoinStoreOfferDM[] coinStoreOffersDM, Dictionary<string, TutorialEventDM> tutorialEventsDM, Dictionary<string, ArenaRewardDM> arenaRewardsDM, Dictionary<string, ArenaWeeklyRewardDM> arenaWeeklyRewardsDM, Dictionary<string, SeasonWeekDM> seasonWeeksDM, Dictionary<string, GachaBoxContentDM> premiumGachaRewardsDM, Dictionary<string, RetentionMessageDM> retentionMessageDM, TicketStoreOfferDM[] ticketStoreOffersDM, GemStoreOfferDM[] gemStoreOffersDM, Dictionary<string, RankUpDM> rankUpsDM, Dictionary<string, RankUpDataDM> rankUpDataDM, Dictionary<string, HeroGrowthDM> heroesGrowthDM, Dictionary<string, EvolveRequirementsDM> evolveRequirementsDM, Dictionary<string, IAHandicapDM> iAHandicapDM, Dictionary<string, LootHeroesDM> lootHeroesDM, HeartStoreOfferDM[] heartStoreOffersDM, Dictionary<string, PromoNotificationDM> promoNotificationsDM, AudioConfigDM audioConfigDM, GeneralConfigDM generalConfigDM, Dictionary<int, AssetBundleDM> assetBundlesDM, Dictionary<string, WorldDM> worldsDM, Dictionary<string, HeroPowerRarityDM> heroPowerRaritiesDM, HeroPowerRankUpDM[] heroPowerRankUpsDM, Dictionary<string, SoundAssetDM> soundAssetsDM, Dictionary<string, SfxCharactersDM> sfxCharactersDM, Dictionary<string, SfxTowerDM> sfxTowerDM, Dictionary<string, LocalizationDM> localizationsDM, ArenaPointsBonus[] arenaPointsBonuses, Dictionary<string, PveChapterDM> pveChaptersDM, Dictionary<string, PveRewardSetDM> pveRewardSetsDM, Dictionary<string, TerrainDM> terrainsDM, Dictionary<string, PveStageDM> pveStagesDM, Dictionary<string, PveStageDataDM> pveStageDataDM, Dictionary<string, PveRewardDM> pveRewardsDM, Dictionary<string, DialogSetDM> dialogSetDM, Dictionary<string, DialogDM> dialogDM, PveConfigDM pveConfigDM, PlayerTaskConfigDM playerTaskConfigDM, Dictionary<string, PlayerTaskCategoryDM> playerTaskCategoriesDM, Dictionary<string, PlayerTaskDM> playerTasksDM, Dictionary<string, LocalizationDM> characterDescLocalizationsDM, Dictionary<string, LocalizationDM> towersLocalizationsDM, Dictionary<string, LocalizationDM> catchphrasesLocalizationsDM, Dictionary<string, LocalizationDM> tutorialLocalizationsDM, Dictionary<string, LocalizationDM> treasuresLocalizationsDM, Dictionary<string, LocalizationDM> dialogsLocalizationsDM, Dictionary<string, LocalizationDM> stageNamesLocalizationsDM, Dictionary<string, DailyRewardDM> dailyRewardsDM, Dictionary<string, DailyBonusSetDM> dailyBonusSetsDM, Dictionary<string, ConsecutiveLoginBonusDM> consecutiveLoginBonusDM, DailyBonusConfigDM dailyBonusConfigDM, Dictionary<string, SkillEffectDM> skillEffectsDM, Dictionary<string, SkillAssetDM> skillAssetsDM, Dictionary<string, StepContentDM> stepContentsDM, Dictionary<string, SequenceContentDM> sequenceContentsDM, Dictionary<string, GachaContentDM> gachaContentsDM, Dictionary<string, StoreCategoryDM> storeCategoriesDM, Dictionary<string, StoreOfferDM> storeOffersDM, Dictionary<string, GlobalVfxDM> globalVfxsDM, Dictionary<string, GlobalVfxEffectDM> globalVfxEffectsDM, Dictionary<string, PowerSetDM> powerSetsDM, Dictionary<string, SkillScopeDM> skillScopesDM, Dictionary<string, SkillBehaviourDM> skillBehavioursDM, Dictionary<string, SkillTriggerDM> skillTriggersDM, Dictionary<string, SkillSetDM> skillSetsDM, Dictionary<string, TowerGrowthSetDM> towerGrowthSetsDM, TowerLevelDM[] towerLevelsDM, Dictionary<string, TowerUpgradeDataDM> towerUpgradeDataDM, Dictionary<string, TowerUpgradeSetDM> towerUpgradeSetsDM, Dictionary<string, XPItemDM> xPItemsDM, Dictionary<string, FriendLootRewardDM> friendLootRewardsDM)
+		: this()
+	{
+		this.infoDM = infoDM;
+		this.areasDM = areasDM;
+		this.entityInfoDM = entityInfoDM;
+		this.heroesDM = heroesDM;
+		this.monstersDM = monstersDM;
+		this.stagesDM = stagesDM;
+		this.wavesDM = wavesDM;
+		this.enemyFlowsDM = enemyFlowsDM;
+		this.vfxDM = vfxDM;
+		this.resourceCapDM = resourceCapDM;
+		this.tacticsDM = tacticsDM;
+		this.heroTowersDM = heroTowersDM;
+		this.monsterTowersDM = monsterTowersDM;
+		this.skillsDM = skillsDM;
+		this.powersDM = powersDM;
+		this.levelsDM = levelsDM;
+		this.treasuresDM = treasuresDM;
+		this.seasonsDM = seasonsDM;
+		this.lootsDM = lootsDM;
+		this.rewardsDM = rewardsDM;
+		this.currenciesDM = currenciesDM;
+		this.heroTreasuresDM = heroTreasuresDM;
+		this.normalStoreDM = normalStoreDM;
+		this.gachaBoxesDM = gachaBoxesDM;
+		this.gachaRewardsDM = gachaRewardsDM;
+		this.moodsDM = moodsDM;
+		this.storeConfigDM = storeConfigDM;
+		this.arenaStoreItemsDM = arenaStoreItemsDM;
+		this.playerLevelConfigDM = playerLevelConfigDM;
+		this.playerLevelExpRequirementDM = playerLevelExpRequirementDM;
+		this.pvpRewardsDM = pvpRewardsDM;
+		this.botPlayersDM = botPlayersDM;
+		this.arenaLeaguesDM = arenaLeaguesDM;
+		this.coinStoreOffersDM = coinStoreOffersDM;
+		this.tutorialEventsDM = tutorialEventsDM;
+		this.arenaRewardsDM = arenaRewardsDM;
+		this.arenaWeeklyRewardsDM = arenaWeeklyRewardsDM;
+		this.seasonWeeksDM = seasonWeeksDM;
+		this.premiumGachaRewardsDM = premiumGachaRewardsDM;
+		this.retentionMessageDM = retentionMessageDM;
+		this.ticketStoreOffersDM = ticketStoreOffersDM;
+		this.gemStoreOffersDM = gemStoreOffersDM;
+		this.rankUpsDM = rankUpsDM;
+		this.rankUpDataDM = rankUpDataDM;
+		this.heroesGrowthDM = heroesGrowthDM;
+		this.evolveRequirementsDM = evolveRequirementsDM;
+		this.iAHandicapDM = iAHandicapDM;
+		this.lootHeroesDM = lootHeroesDM;
+		this.heartStoreOffersDM = heartStoreOffersDM;
+		this.promoNotificationsDM = promoNotificationsDM;
+		this.audioConfigDM = audioConfigDM;
+		this.generalConfigDM = generalConfigDM;
+		this.assetBundlesDM = assetBundlesDM;
+		this.worldsDM = worldsDM;
+		this.heroPowerRaritiesDM = heroPowerRaritiesDM;
+		this.heroPowerRankUpsDM = heroPowerRankUpsDM;
+		this.soundAssetsDM = soundAssetsDM;
+		this.sfxCharactersDM = sfxCharactersDM;
+		this.sfxTowerDM = sfxTowerDM;
+		this.localizationsDM = localizationsDM;
+		this.arenaPointsBonuses = arenaPointsBonuses;
+		this.pveChaptersDM = pveChaptersDM;
+		this.pveRewardSetsDM = pveRewardSetsDM;
+		this.terrainsDM = terrainsDM;
+		this.pveStagesDM = pveStagesDM;
+		this.pveStageDataDM = pveStageDataDM;
+		this.pveRewardsDM = pveRewardsDM;
+		this.dialogSetDM = dialogSetDM;
+		this.dialogDM = dialogDM;
+		this.pveConfigDM = pveConfigDM;
+		this.playerTaskConfigDM = playerTaskConfigDM;
+		this.playerTaskCategoriesDM = playerTaskCategoriesDM;
+		this.playerTasksDM = playerTasksDM;
+		this.characterDescLocalizationsDM = characterDescLocalizationsDM;
+		this.towersLocalizationsDM = towersLocalizationsDM;
+		this.catchphrasesLocalizationsDM = catchphrasesLocalizationsDM;
+		this.tutorialLocalizationsDM = tutorialLocalizationsDM;
+		this.treasuresLocalizationsDM = treasuresLocalizationsDM;
+		this.dialogsLocalizationsDM = dialogsLocalizationsDM;
+		this.stageNamesLocalizationsDM = stageNamesLocalizationsDM;
+		this.dailyRewardsDM = dailyRewardsDM;
+		this.dailyBonusSetsDM = dailyBonusSetsDM;
+		this.consecutiveLoginBonusDM = consecutiveLoginBonusDM;
+		this.dailyBonusConfigDM = dailyBonusConfigDM;
+		this.skillEffectsDM = skillEffectsDM;
+		this.skillAssetsDM = skillAssetsDM;
+		this.stepContentsDM = stepContentsDM;
+		this.sequenceContentsDM = sequenceContentsDM;
+		this.gachaContentsDM = gachaContentsDM;
+		this.storeCategoriesDM = storeCategoriesDM;
+		this.storeOffersDM = storeOffersDM;
+		this.globalVfxsDM = globalVfxsDM;
+		this.globalVfxEffectsDM = globalVfxEffectsDM;
+		this.powerSetsDM = powerSetsDM;
+		this.skillScopesDM = skillScopesDM;
+		this.skillBehavioursDM = skillBehavioursDM;
+		this.skillTriggersDM = skillTriggersDM;
+		this.skillSetsDM = skillSetsDM;
+		this.towerGrowthSetsDM = towerGrowthSetsDM;
+		this.towerLevelsDM = towerLevelsDM;
+		this.towerUpgradeDataDM = towerUpgradeDataDM;
+		this.towerUpgradeSetsDM = towerUpgradeSetsDM;
+		this.xPItemsDM = xPItemsDM;
+		this.friendLootRewardsDM = friendLootRewardsDM;
+	}
+
+	public static void SetCurrent(ClientDataModel dataModel)
+	{
+		ClientDataModel.current = dataModel;
+	}
+
+	/// <summary>
+	/// Builds every derived cache from the raw tables. Read must have filled the instance first.
+	/// Each static cache is cleared or replaced here, so calling this again for a new model drops
+	/// the data from the previous one. Several steps use Dictionary.Add, which throws on a
+	/// duplicate key, so bad config data stops the whole method partway through.
+	/// </summary>
+	public void PostProcess()
+	{
+		Log.Info("Datamodel.PostProcess +");
+		// Debug switch. It runs before any other step, so the shortened cooldowns are already in
+		// place when the skill post-processing below reads the skills.
+		if (DebugSceneController.fastSkillCooldowns)
+		{
+			this.SetCooldownForAllSkillsTo1();
+		}
+		// A new dictionary is built on every call, so the table is rebuilt from the current
+		// requirement list each time.
+		ClientDataModel.indexedExpByLevel = new Dictionary<int, PlayerXPBounds>();
+		for (int i = 0; i < this.playerLevelExpRequirementDM.Length; i++)
+		{
+			PlayerXPBounds playerXPBounds = new PlayerXPBounds();
+			playerXPBounds.currentXp = this.playerLevelExpRequirementDM[i].expRequired;
+			// The last level has no next entry, so its next threshold equals its own. For example,
+			// requirements of 0, 100 and 250 give level 1 the range 0 to 100, level 2 the range
+			// 100 to 250, and level 3 the range 250 to 250. The array must already be in ascending
+			// level order for this to hold.
+			playerXPBounds.nextLevelXp = ((i != this.playerLevelExpRequirementDM.Length - 1) ? this.playerLevelExpRequirementDM[i + 1].expRequired : this.playerLevelExpRequirementDM[i].expRequired);
+			playerXPBounds.showRankUpScreen = this.playerLevelExpRequirementDM[i].rateUsScreenRequired;
+			playerXPBounds.heroLevelCap = this.playerLevelExpRequirementDM[i].heroLevelCap;
+			// Add throws if two entries share the same level.
+			ClientDataModel.indexedExpByLevel.Add(this.playerLevelExpRequirementDM[i].level, playerXPBounds);
+		}
+		// Tower upgrade sets and accumulated XP are prepared before anything that reads towers.
+		this.PostProcessTowers();
+		ClientDataModel.heroTreasuresAssignmentMap.Clear();
+		foreach (CharacterDM characterDM in this.heroesDM.Values)
+		{
+			// The first hero to claim a treasure id keeps it. Later heroes with the same id are
+			// only logged and are left out of the map.
+			if (ClientDataModel.heroTreasuresAssignmentMap.ContainsKey(characterDM.character_treasureId))
+			{
+				Log.Warning("Hero trasure id " + characterDM.character_treasureId + " is repeated in HeroDefs! Hero " + characterDM.characterId);
+			}
+			else
+			{
+				ClientDataModel.heroTreasuresAssignmentMap.Add(characterDM.character_treasureId, characterDM.characterId);
+			}
+		}
+		ClientDataModel.wholeHeroAssignmentMap.Clear();
+		// Only HERO loots that also have a matching lootHeroesDM entry are mapped. A loot with no
+		// entry is skipped silently.
+		foreach (LootDM lootDM in this.lootsDM.Values)
+		{
+			if (lootDM.lootType == LootType.HERO)
+			{
+				LootHeroesDM lootHeroesDM;
+				if (this.lootHeroesDM.TryGetValue(lootDM.lootId, out lootHeroesDM))
+				{
+					// When two loots name the same character, the first one seen keeps the
+					// mapping. Dictionary order decides which one that is.
+					if (ClientDataModel.wholeHeroAssignmentMap.ContainsKey(lootHeroesDM.characterId))
+					{
+						Log.Warning("Hero id " + lootHeroesDM.characterId + " is repeated in wholeHeroAssignmentMap! WholeHero lootTypeHero.id  " + lootDM.id + " lootTypeHero.lootId :" + lootDM.lootId);
+					}
+					else
+					{
+						ClientDataModel.wholeHeroAssignmentMap.Add(lootHeroesDM.characterId, lootDM.lootId);
+					}
+				}
+			}
+		}
+		// This links every stage in a chapter to its predecessor and to its chapter. The first
+		// stage gets a null predecessor. The indexer throws if a chapter lists a stage data id
+		// that is not in pveStageDataDM.
+		foreach (PveChapterDM pveChapterDM in this.pveChaptersDM.Values)
+		{
+			for (int j = 0; j < pveChapterDM.pveStageDataIds.Length; j++)
+			{
+				PveStageDataDM pveStageDataDM = this.pveStageDataDM[pveChapterDM.pveStageDataIds[j]];
+				// The predecessor comes from the chapter's own array order, not from the stage
+				// ids.
+				pveStageDataDM.previousStageDM = ((j <= 0) ? null : this.pveStageDataDM[pveChapterDM.pveStageDataIds[j - 1]]);
+				pveStageDataDM.pveChapterDM = pveChapterDM;
+			}
+		}
+		// Store offers and season weeks are processed before the current-week scan below, which
+		// depends on sortedSeasonWeeks being filled.
+		this.PostProcessStoreOffers();
+		this.PostProcessSortSeasonWeeks();
+		this.PostProcessSkills();
+		this.PostProcessSkillEffects();
+		this.PostProcessGlobalVfxsDM();
+		this.PostProcessPowersDM();
+		this.PostProcessSkillSetsDM();
+		// This is null only when PostProcessSortSeasonWeeks has not assigned it. In that case
+		// currentWeekDM is left unchanged.
+		if (ClientDataModel.sortedSeasonWeeks == null)
+		{
+			Log.Warning("Sanity Check: SortedSeasonWeeks is null !!");
+		}
+		else
+		{
+			// Because the list is sorted by start date, this leaves currentWeekDM on the last week
+			// that has already started. For example, with starts of 1000, 2000 and 3000 and
+			// ServerTs 2500, the loop picks the 2000 week and stops at 3000. If no week has
+			// started yet, currentWeekDM keeps whatever value it had before.
+			for (int k = 0; k < ClientDataModel.sortedSeasonWeeks.Count; k++)
+			{
+				// startDate is parsed again for every week. Parsing must give the same values that
+				// the sort used, or the early break becomes wrong.
+				long num = TimeUtility.StringToMillisecondsTs(ClientDataModel.sortedSeasonWeeks[k].startDate);
+				if (num <= TimeUtility.ServerTs)
+				{
+					ClientDataModel.currentWeekDM = ClientDataModel.sortedSeasonWeeks[k];
+				}
+				else
+				{
+					// This is reached only for a week that starts in the future. Since the weeks
+					// are ascending, no later week can qualify, so the loop stops here.
+					if (num > TimeUtility.ServerTs)
+					{
+						break;
+					}
+				}
+			}
+		}
+		ClientDataModel.rarityRequirements.Clear();
+		foreach (EvolveRequirementsDM evolveRequirementsDM in this.evolveRequirementsDM.Values)
+		{
+			// Add throws if two evolve requirements share the same rarity.
+			ClientDataModel.rarityRequirements.Add(evolveRequirementsDM.characterRarity, evolveRequirementsDM.amount);
+		}
+		// Offers whose active flag is false are dropped. Array order is kept.
+		ClientDataModel.activeGemStoreOffers.Clear();
+		foreach (GemStoreOfferDM gemStoreOfferDM in this.gemStoreOffersDM)
+		{
+			if (gemStoreOfferDM.active)
+			{
+				ClientDataModel.activeGemStoreOffers.Add(gemStoreOfferDM);
+			}
+		}
+		ClientDataModel.chaptersStageRequirements.Clear();
+		foreach (PveChapterDM pveChapterDM2 in this.pveChaptersDM.Values)
+		{
+			string text = pveChapterDM2.unlock_pveStageDataId;
+			// A chapter with a null or empty unlock stage is keyed under the empty string. Add
+			// throws if more than one chapter lacks an unlock stage, or if two chapters share one.
+			ClientDataModel.chaptersStageRequirements.Add((!string.IsNullOrEmpty(text)) ? text : string.Empty, pveChapterDM2.chapterId);
+		}
+		// PvP and PvE rewards share one map keyed by id. An id present in both tables makes Add
+		// throw.
+		ClientDataModel.stageRewardsMap.Clear();
+		foreach (PvpRewardDM pvpRewardDM in this.pvpRewardsDM.Values)
+		{
+			ClientDataModel.stageRewardsMap.Add(pvpRewardDM.id, new StageRewardData(pvpRewardDM.id, pvpRewardDM.lootId, pvpRewardDM.amount, pvpRewardDM.chance, pvpRewardDM.lootRarity));
+		}
+		foreach (PveRewardDM pveRewardDM in this.pveRewardsDM.Values)
+		{
+			ClientDataModel.stageRewardsMap.Add(pveRewardDM.pveRewardId, new StageRewardData(pveRewardDM.pveRewardId, pveRewardDM.lootId, pveRewardDM.amount, pveRewardDM.chance, pveRewardDM.lootRarity));
+		}
+		ClientDataModel.iaHandicaps.Clear();
+		foreach (IAHandicapDM iahandicapDM in this.iAHandicapDM.Values)
+		{
+			// Handicap ids must be decimal integer strings. int.Parse throws otherwise, and Add
+			// throws on a repeated number.
+			ClientDataModel.iaHandicaps.Add(int.Parse(iahandicapDM.id), iahandicapDM);
+		}
+		// The daily-login list is rebuilt before the localizations and the profile refresh that
+		// follow.
+		this.PostProcessDailyLogin();
+		// Localizations are created only after every table and cache above is ready, since this
+		// model is passed in whole.
+		Singleton<AppLocalization>.instance.CreateLocalizations(this);
+		UserProfile userProfile = Singleton<UserProfileManager>.instance.userProfile;
+		// The profile is null before a user is loaded. In that case the profile refresh is
+		// skipped, and this model is still used once a profile exists.
+		if (userProfile != null)
+		{
+			userProfile.PostRead();
+		}
+		Log.Debug("Datamodel.PostProcess -");
+	}
+
+	/// <summary>
+	/// This calls UpdateFromDM on each skill with the whole model, so the tables it reads must
+	/// already be filled. A null or empty table is skipped.
+	/// </summary>
+	private void PostProcessSkills()
+	{
+		if (this.skillsDM == null || this.skillsDM.Count == 0)
+		{
+			return;
+		}
+		foreach (SkillDM skillDM in this.skillsDM.Values)
+		{
+			skillDM.UpdateFromDM(this);
+		}
+	}
+
+	/// <summary>
+	/// Unlike its neighbours, this has no null guard, so skillEffectsDM must be present when
+	/// PostProcess runs.
+	/// </summary>
+	private void PostProcessSkillEffects()
+	{
+		foreach (SkillEffectDM skillEffectDM in this.skillEffectsDM.Values)
+		{
+			skillEffectDM.UpdateFromDM(this);
+		}
+	}
+
+	/// <summary>
+	/// This resolves each global VFX against the model. A null or empty table is skipped.
+	/// </summary>
+	private void PostProcessGlobalVfxsDM()
+	{
+		if (this.globalVfxsDM == null || this.globalVfxsDM.Count == 0)
+		{
+			return;
+		}
+		foreach (GlobalVfxDM globalVfxDM in this.globalVfxsDM.Values)
+		{
+			globalVfxDM.UpdateFromDM(this);
+		}
+	}
+
+	/// <summary>
+	/// This resolves each power against the model. A null or empty table is skipped.
+	/// </summary>
+	private void PostProcessPowersDM()
+	{
+		if (this.powersDM == null || this.powersDM.Count == 0)
+		{
+			return;
+		}
+		foreach (PowerDM powerDM in this.powersDM.Values)
+		{
+			powerDM.UpdateFromDM(this);
+		}
+	}
+
+	/// <summary>
+	/// This resolves each skill set against the model. It runs last among the UpdateFromDM passes.
+	/// </summary>
+	private void PostProcessSkillSetsDM()
+	{
+		if (this.skillSetsDM == null || this.skillSetsDM.Count == 0)
+		{
+			return;
+		}
+		foreach (SkillSetDM skillSetDM in this.skillSetsDM.Values)
+		{
+			skillSetDM.UpdateFromDM(this);
+		}
+	}
+
+	/// <summary>
+	/// This keeps only the offers that have not expired. The result is keyed like storeOffersDM. If
+	/// the source table is null, the cache stays empty and only a warning is logged.
+	/// </summary>
+	private void PostProcessStoreOffers()
+	{
+		ClientDataModel.validStoreOffers.Clear();
+		if (this.storeOffersDM == null)
+		{
+			Log.Warning("this.storeOffersDM is null!");
+			return;
+		}
+		foreach (KeyValuePair<string, StoreOfferDM> keyValuePair in this.storeOffersDM)
+		{
+			// Start and end timestamps are stored on each offer here, ahead of the HasExpired
+			// check in this loop.
+			keyValuePair.Value.startTimeTs = TimeUtility.StringToMillisecondsTs(keyValuePair.Value.startDate);
+			keyValuePair.Value.endTimeTs = TimeUtility.StringToMillisecondsTs(keyValuePair.Value.endDate);
+			if (!keyValuePair.Value.HasExpired)
+			{
+				ClientDataModel.validStoreOffers.Add(keyValuePair.Key, keyValuePair.Value);
+			}
+		}
+	}
+
+	/// <summary>
+	/// This copies the season weeks into a list sorted by ascending start date. The order of weeks
+	/// that share a start date is not defined.
+	/// </summary>
+	private void PostProcessSortSeasonWeeks()
+	{
+		ClientDataModel.sortedSeasonWeeks = new List<SeasonWeekDM>(this.seasonWeeksDM.Values);
+		ClientDataModel.sortedSeasonWeeks.Sort(delegate(SeasonWeekDM x, SeasonWeekDM y)
+		{
+			if (TimeUtility.StringToMillisecondsTs(x.startDate) < TimeUtility.StringToMillisecondsTs(y.startDate))
+			{
+				return -1;
+			}
+			return 1;
+		});
+	}
+
+	private void PostProcessDailyLogin()
+	{
+		// A new list is assigned instead of clearing the old one, so code still holding the
+		// previous list keeps its old contents.
+		ClientDataModel.dailyBonusInfoList = new List<DailyLoginManager.DailyBonusSetProxyDM>();
+		foreach (KeyValuePair<string, DailyBonusSetDM> keyValuePair in this.dailyBonusSetsDM)
+		{
+			ClientDataModel.dailyBonusInfoList.Add(new DailyLoginManager.DailyBonusSetProxyDM(keyValuePair.Value));
+		}
+		// The sets are ordered by ascending start timestamp. Equal starts compare as 0.
+		ClientDataModel.dailyBonusInfoList.Sort(delegate(DailyLoginManager.DailyBonusSetProxyDM a, DailyLoginManager.DailyBonusSetProxyDM b)
+		{
+			if (a.startDateTs == b.startDateTs)
+			{
+				return 0;
+			}
+			if (a.startDateTs > b.startDateTs)
+			{
+				return 1;
+			}
+			return -1;
+		});
+	}
+
+	/// <summary>
+	/// This attaches each tower's upgrade set by id for both hero and monster towers, then copies
+	/// per-level XP in array order.
+	/// </summary>
+	private void PostProcessTowers()
+	{
+		foreach (TowerDM towerDM in this.heroTowersDM.Values)
+		{
+			// An unknown towerUpgradeSetId leaves whatever the lookup returns for a missing key.
+			towerDM.upgradeSet = this.towerUpgradeSetsDM.TryGetValue(towerDM.towerUpgradeSetId);
+		}
+		foreach (TowerDM towerDM2 in this.monsterTowersDM.Values)
+		{
+			towerDM2.upgradeSet = this.towerUpgradeSetsDM.TryGetValue(towerDM2.towerUpgradeSetId);
+		}
+		// Index i holds the expNeeded value of towerLevelsDM[i]. Nothing is summed here, so the
+		// values are used exactly as the server sent them.
+		this.towerAccumulativeXP = new List<int>();
+		for (int i = 0; i < this.towerLevelsDM.Length; i++)
+		{
+			this.towerAccumulativeXP.Add(this.towerLevelsDM[i].expNeeded);
+		}
+	}
+
+	/// <summary>
+	/// Debug only. This sets the cooldown to 1 for manual skills and leaves other trigger types
+	/// alone.
+	/// </summary>
+	private void SetCooldownForAllSkillsTo1()
+	{
+		foreach (SkillDM skillDM in this.skillsDM.Values)
+		{
+			// The result is used without a null check, so every skill's trigger id must exist in
+			// skillTriggersDM.
+			SkillTriggerDM skillTriggerDM = this.skillTriggersDM.TryGetValue(skillDM.skillTriggerId);
+			if (skillTriggerDM.skillTriggerType == SkillTriggerType.MANUAL)
+			{
+				skillDM.cooldown = 1f;
+			}
+		}
+	}
+
+	/// <summary>
+	/// This reads fields until the Stop marker. An unknown field ID, or a known ID sent with the
+	/// wrong type, is skipped. In both cases the matching field keeps its previous value, which is
+	/// null on a fresh instance.
+	/// </summary>
+	public void Read(TProtocol iprot)
+	{
+		iprot.ReadStructBegin();
+		for (;;)
+		{
+			TField tfield = iprot.ReadFieldBegin();
+			if (tfield.Type == TType.Stop)
+			{
+				break;
+			}
+			switch (tfield.ID)
+			{
+			case 1:
+				if (tfield.Type == TType.Struct)
+				{
+					this.infoDM = new DataModelInfo();
+					this.infoDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 10:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap = iprot.ReadMapBegin();
+					this.areasDM = new Dictionary<string, AreaDM>();
+					for (int i = 0; i < tmap.Count; i++)
+					{
+						string key = iprot.ReadString();
+						AreaDM value = new AreaDM();
+						value.Read(iprot);
+						// Assigning through the indexer means a repeated key in the stream
+						// overwrites the earlier entry and does not throw.
+						this.areasDM[key] = value;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 11:
+				if (tfield.Type == TType.Struct)
+				{
+					this.entityInfoDM = new EntityGeneralInfoDM();
+					this.entityInfoDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 12:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap2 = iprot.ReadMapBegin();
+					this.heroesDM = new Dictionary<string, CharacterDM>();
+					for (int j = 0; j < tmap2.Count; j++)
+					{
+						string key2 = iprot.ReadString();
+						CharacterDM value2 = new CharacterDM();
+						value2.Read(iprot);
+						this.heroesDM[key2] = value2;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 13:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap3 = iprot.ReadMapBegin();
+					this.monstersDM = new Dictionary<string, CharacterDM>();
+					for (int k = 0; k < tmap3.Count; k++)
+					{
+						string key3 = iprot.ReadString();
+						CharacterDM value3 = new CharacterDM();
+						value3.Read(iprot);
+						this.monstersDM[key3] = value3;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 14:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap4 = iprot.ReadMapBegin();
+					this.stagesDM = new Dictionary<string, StageDM>();
+					for (int l = 0; l < tmap4.Count; l++)
+					{
+						string key4 = iprot.ReadString();
+						StageDM value4 = new StageDM();
+						value4.Read(iprot);
+						this.stagesDM[key4] = value4;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 15:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap5 = iprot.ReadMapBegin();
+					this.wavesDM = new Dictionary<string, WaveDM>();
+					for (int m = 0; m < tmap5.Count; m++)
+					{
+						string key5 = iprot.ReadString();
+						WaveDM value5 = new WaveDM();
+						value5.Read(iprot);
+						this.wavesDM[key5] = value5;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 16:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap6 = iprot.ReadMapBegin();
+					this.enemyFlowsDM = new Dictionary<string, EnemyFlowDM>();
+					for (int n = 0; n < tmap6.Count; n++)
+					{
+						string key6 = iprot.ReadString();
+						EnemyFlowDM value6 = new EnemyFlowDM();
+						value6.Read(iprot);
+						this.enemyFlowsDM[key6] = value6;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 17:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap7 = iprot.ReadMapBegin();
+					this.vfxDM = new Dictionary<string, VfxDM>();
+					for (int num = 0; num < tmap7.Count; num++)
+					{
+						string key7 = iprot.ReadString();
+						VfxDM value7 = new VfxDM();
+						value7.Read(iprot);
+						this.vfxDM[key7] = value7;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 18:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap8 = iprot.ReadMapBegin();
+					this.resourceCapDM = new Dictionary<string, ResourceCapDM>();
+					for (int num2 = 0; num2 < tmap8.Count; num2++)
+					{
+						string key8 = iprot.ReadString();
+						ResourceCapDM value8 = new ResourceCapDM();
+						value8.Read(iprot);
+						this.resourceCapDM[key8] = value8;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 19:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap9 = iprot.ReadMapBegin();
+					this.tacticsDM = new Dictionary<string, TacticsDM>();
+					for (int num3 = 0; num3 < tmap9.Count; num3++)
+					{
+						string key9 = iprot.ReadString();
+						TacticsDM value9 = new TacticsDM();
+						value9.Read(iprot);
+						this.tacticsDM[key9] = value9;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 20:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap10 = iprot.ReadMapBegin();
+					this.heroTowersDM = new Dictionary<string, TowerDM>();
+					for (int num4 = 0; num4 < tmap10.Count; num4++)
+					{
+						string key10 = iprot.ReadString();
+						TowerDM value10 = new TowerDM();
+						value10.Read(iprot);
+						this.heroTowersDM[key10] = value10;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 21:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap11 = iprot.ReadMapBegin();
+					this.monsterTowersDM = new Dictionary<string, TowerDM>();
+					for (int num5 = 0; num5 < tmap11.Count; num5++)
+					{
+						string key11 = iprot.ReadString();
+						TowerDM value11 = new TowerDM();
+						value11.Read(iprot);
+						this.monsterTowersDM[key11] = value11;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 22:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap12 = iprot.ReadMapBegin();
+					this.skillsDM = new Dictionary<string, SkillDM>();
+					for (int num6 = 0; num6 < tmap12.Count; num6++)
+					{
+						string key12 = iprot.ReadString();
+						SkillDM value12 = new SkillDM();
+						value12.Read(iprot);
+						this.skillsDM[key12] = value12;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 23:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap13 = iprot.ReadMapBegin();
+					this.powersDM = new Dictionary<string, PowerDM>();
+					for (int num7 = 0; num7 < tmap13.Count; num7++)
+					{
+						string key13 = iprot.ReadString();
+						PowerDM value13 = new PowerDM();
+						value13.Read(iprot);
+						this.powersDM[key13] = value13;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 24:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap14 = iprot.ReadMapBegin();
+					this.levelsDM = new Dictionary<string, LevelDM>();
+					for (int num8 = 0; num8 < tmap14.Count; num8++)
+					{
+						string key14 = iprot.ReadString();
+						LevelDM value14 = new LevelDM();
+						value14.Read(iprot);
+						this.levelsDM[key14] = value14;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 25:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap15 = iprot.ReadMapBegin();
+					this.treasuresDM = new Dictionary<string, TreasureDM>();
+					for (int num9 = 0; num9 < tmap15.Count; num9++)
+					{
+						string key15 = iprot.ReadString();
+						TreasureDM value15 = new TreasureDM();
+						value15.Read(iprot);
+						this.treasuresDM[key15] = value15;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 26:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap16 = iprot.ReadMapBegin();
+					this.seasonsDM = new Dictionary<string, SeasonDM>();
+					for (int num10 = 0; num10 < tmap16.Count; num10++)
+					{
+						string key16 = iprot.ReadString();
+						SeasonDM value16 = new SeasonDM();
+						value16.Read(iprot);
+						this.seasonsDM[key16] = value16;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 28:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap17 = iprot.ReadMapBegin();
+					this.lootsDM = new Dictionary<string, LootDM>();
+					for (int num11 = 0; num11 < tmap17.Count; num11++)
+					{
+						string key17 = iprot.ReadString();
+						LootDM value17 = new LootDM();
+						value17.Read(iprot);
+						this.lootsDM[key17] = value17;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 29:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap18 = iprot.ReadMapBegin();
+					this.rewardsDM = new Dictionary<string, RewardDM>();
+					for (int num12 = 0; num12 < tmap18.Count; num12++)
+					{
+						string key18 = iprot.ReadString();
+						RewardDM value18 = new RewardDM();
+						value18.Read(iprot);
+						this.rewardsDM[key18] = value18;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 30:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap19 = iprot.ReadMapBegin();
+					this.currenciesDM = new Dictionary<string, CurrencyDM>();
+					for (int num13 = 0; num13 < tmap19.Count; num13++)
+					{
+						string key19 = iprot.ReadString();
+						CurrencyDM value19 = new CurrencyDM();
+						value19.Read(iprot);
+						this.currenciesDM[key19] = value19;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 31:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap20 = iprot.ReadMapBegin();
+					this.heroTreasuresDM = new Dictionary<string, TreasureDM>();
+					for (int num14 = 0; num14 < tmap20.Count; num14++)
+					{
+						string key20 = iprot.ReadString();
+						TreasureDM value20 = new TreasureDM();
+						value20.Read(iprot);
+						this.heroTreasuresDM[key20] = value20;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 34:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap21 = iprot.ReadMapBegin();
+					this.normalStoreDM = new Dictionary<string, NormalStoreDM>();
+					for (int num15 = 0; num15 < tmap21.Count; num15++)
+					{
+						string key21 = iprot.ReadString();
+						NormalStoreDM value21 = new NormalStoreDM();
+						value21.Read(iprot);
+						this.normalStoreDM[key21] = value21;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 35:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap22 = iprot.ReadMapBegin();
+					this.gachaBoxesDM = new Dictionary<string, GachaBoxDM>();
+					for (int num16 = 0; num16 < tmap22.Count; num16++)
+					{
+						string key22 = iprot.ReadString();
+						GachaBoxDM value22 = new GachaBoxDM();
+						value22.Read(iprot);
+						this.gachaBoxesDM[key22] = value22;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 36:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap23 = iprot.ReadMapBegin();
+					this.gachaRewardsDM = new Dictionary<string, GachaBoxContentDM>();
+					for (int num17 = 0; num17 < tmap23.Count; num17++)
+					{
+						string key23 = iprot.ReadString();
+						GachaBoxContentDM value23 = new GachaBoxContentDM();
+						value23.Read(iprot);
+						this.gachaRewardsDM[key23] = value23;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 37:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap24 = iprot.ReadMapBegin();
+					this.moodsDM = new Dictionary<string, IAMoodDM>();
+					for (int num18 = 0; num18 < tmap24.Count; num18++)
+					{
+						string key24 = iprot.ReadString();
+						IAMoodDM value24 = new IAMoodDM();
+						value24.Read(iprot);
+						this.moodsDM[key24] = value24;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 38:
+				if (tfield.Type == TType.Struct)
+				{
+					this.storeConfigDM = new StoreConfigDM();
+					this.storeConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 39:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap25 = iprot.ReadMapBegin();
+					this.arenaStoreItemsDM = new Dictionary<string, ArenaStoreItemDM>();
+					for (int num19 = 0; num19 < tmap25.Count; num19++)
+					{
+						string key25 = iprot.ReadString();
+						ArenaStoreItemDM value25 = new ArenaStoreItemDM();
+						value25.Read(iprot);
+						this.arenaStoreItemsDM[key25] = value25;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 40:
+				if (tfield.Type == TType.Struct)
+				{
+					this.playerLevelConfigDM = new PlayerLevelConfigDM();
+					this.playerLevelConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 41:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist = iprot.ReadListBegin();
+					// The array is sized from the list header, so its length always matches the
+					// count that was sent.
+					this.playerLevelExpRequirementDM = new PlayerLevelExpRequirementDM[tlist.Count];
+					for (int num20 = 0; num20 < tlist.Count; num20++)
+					{
+						this.playerLevelExpRequirementDM[num20] = new PlayerLevelExpRequirementDM();
+						this.playerLevelExpRequirementDM[num20].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 42:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap26 = iprot.ReadMapBegin();
+					this.pvpRewardsDM = new Dictionary<string, PvpRewardDM>();
+					for (int num21 = 0; num21 < tmap26.Count; num21++)
+					{
+						string key26 = iprot.ReadString();
+						PvpRewardDM value26 = new PvpRewardDM();
+						value26.Read(iprot);
+						this.pvpRewardsDM[key26] = value26;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 44:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap27 = iprot.ReadMapBegin();
+					this.botPlayersDM = new Dictionary<string, BotPlayerDM>();
+					for (int num22 = 0; num22 < tmap27.Count; num22++)
+					{
+						string key27 = iprot.ReadString();
+						BotPlayerDM value27 = new BotPlayerDM();
+						value27.Read(iprot);
+						this.botPlayersDM[key27] = value27;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 45:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist2 = iprot.ReadListBegin();
+					this.arenaLeaguesDM = new ArenaLeaguesDM[tlist2.Count];
+					for (int num23 = 0; num23 < tlist2.Count; num23++)
+					{
+						this.arenaLeaguesDM[num23] = new ArenaLeaguesDM();
+						this.arenaLeaguesDM[num23].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 46:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist3 = iprot.ReadListBegin();
+					this.coinStoreOffersDM = new CoinStoreOfferDM[tlist3.Count];
+					for (int num24 = 0; num24 < tlist3.Count; num24++)
+					{
+						this.coinStoreOffersDM[num24] = new CoinStoreOfferDM();
+						this.coinStoreOffersDM[num24].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 47:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap28 = iprot.ReadMapBegin();
+					this.tutorialEventsDM = new Dictionary<string, TutorialEventDM>();
+					for (int num25 = 0; num25 < tmap28.Count; num25++)
+					{
+						string key28 = iprot.ReadString();
+						TutorialEventDM value28 = new TutorialEventDM();
+						value28.Read(iprot);
+						this.tutorialEventsDM[key28] = value28;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 48:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap29 = iprot.ReadMapBegin();
+					this.arenaRewardsDM = new Dictionary<string, ArenaRewardDM>();
+					for (int num26 = 0; num26 < tmap29.Count; num26++)
+					{
+						string key29 = iprot.ReadString();
+						ArenaRewardDM value29 = new ArenaRewardDM();
+						value29.Read(iprot);
+						this.arenaRewardsDM[key29] = value29;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 49:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap30 = iprot.ReadMapBegin();
+					this.arenaWeeklyRewardsDM = new Dictionary<string, ArenaWeeklyRewardDM>();
+					for (int num27 = 0; num27 < tmap30.Count; num27++)
+					{
+						string key30 = iprot.ReadString();
+						ArenaWeeklyRewardDM value30 = new ArenaWeeklyRewardDM();
+						value30.Read(iprot);
+						this.arenaWeeklyRewardsDM[key30] = value30;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 50:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap31 = iprot.ReadMapBegin();
+					this.seasonWeeksDM = new Dictionary<string, SeasonWeekDM>();
+					for (int num28 = 0; num28 < tmap31.Count; num28++)
+					{
+						string key31 = iprot.ReadString();
+						SeasonWeekDM value31 = new SeasonWeekDM();
+						value31.Read(iprot);
+						this.seasonWeeksDM[key31] = value31;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 51:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap32 = iprot.ReadMapBegin();
+					this.premiumGachaRewardsDM = new Dictionary<string, GachaBoxContentDM>();
+					for (int num29 = 0; num29 < tmap32.Count; num29++)
+					{
+						string key32 = iprot.ReadString();
+						GachaBoxContentDM value32 = new GachaBoxContentDM();
+						value32.Read(iprot);
+						this.premiumGachaRewardsDM[key32] = value32;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 52:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap33 = iprot.ReadMapBegin();
+					this.retentionMessageDM = new Dictionary<string, RetentionMessageDM>();
+					for (int num30 = 0; num30 < tmap33.Count; num30++)
+					{
+						string key33 = iprot.ReadString();
+						RetentionMessageDM value33 = new RetentionMessageDM();
+						value33.Read(iprot);
+						this.retentionMessageDM[key33] = value33;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 53:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist4 = iprot.ReadListBegin();
+					this.ticketStoreOffersDM = new TicketStoreOfferDM[tlist4.Count];
+					for (int num31 = 0; num31 < tlist4.Count; num31++)
+					{
+						this.ticketStoreOffersDM[num31] = new TicketStoreOfferDM();
+						this.ticketStoreOffersDM[num31].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 54:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist5 = iprot.ReadListBegin();
+					this.gemStoreOffersDM = new GemStoreOfferDM[tlist5.Count];
+					for (int num32 = 0; num32 < tlist5.Count; num32++)
+					{
+						this.gemStoreOffersDM[num32] = new GemStoreOfferDM();
+						this.gemStoreOffersDM[num32].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 55:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap34 = iprot.ReadMapBegin();
+					this.rankUpsDM = new Dictionary<string, RankUpDM>();
+					for (int num33 = 0; num33 < tmap34.Count; num33++)
+					{
+						string key34 = iprot.ReadString();
+						RankUpDM value34 = new RankUpDM();
+						value34.Read(iprot);
+						this.rankUpsDM[key34] = value34;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 56:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap35 = iprot.ReadMapBegin();
+					this.rankUpDataDM = new Dictionary<string, RankUpDataDM>();
+					for (int num34 = 0; num34 < tmap35.Count; num34++)
+					{
+						string key35 = iprot.ReadString();
+						RankUpDataDM value35 = new RankUpDataDM();
+						value35.Read(iprot);
+						this.rankUpDataDM[key35] = value35;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 57:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap36 = iprot.ReadMapBegin();
+					this.heroesGrowthDM = new Dictionary<string, HeroGrowthDM>();
+					for (int num35 = 0; num35 < tmap36.Count; num35++)
+					{
+						string key36 = iprot.ReadString();
+						HeroGrowthDM value36 = new HeroGrowthDM();
+						value36.Read(iprot);
+						this.heroesGrowthDM[key36] = value36;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 58:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap37 = iprot.ReadMapBegin();
+					this.evolveRequirementsDM = new Dictionary<string, EvolveRequirementsDM>();
+					for (int num36 = 0; num36 < tmap37.Count; num36++)
+					{
+						string key37 = iprot.ReadString();
+						EvolveRequirementsDM value37 = new EvolveRequirementsDM();
+						value37.Read(iprot);
+						this.evolveRequirementsDM[key37] = value37;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 59:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap38 = iprot.ReadMapBegin();
+					this.iAHandicapDM = new Dictionary<string, IAHandicapDM>();
+					for (int num37 = 0; num37 < tmap38.Count; num37++)
+					{
+						string key38 = iprot.ReadString();
+						IAHandicapDM value38 = new IAHandicapDM();
+						value38.Read(iprot);
+						this.iAHandicapDM[key38] = value38;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 60:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap39 = iprot.ReadMapBegin();
+					this.lootHeroesDM = new Dictionary<string, LootHeroesDM>();
+					for (int num38 = 0; num38 < tmap39.Count; num38++)
+					{
+						string key39 = iprot.ReadString();
+						LootHeroesDM value39 = new LootHeroesDM();
+						value39.Read(iprot);
+						this.lootHeroesDM[key39] = value39;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 62:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist6 = iprot.ReadListBegin();
+					this.heartStoreOffersDM = new HeartStoreOfferDM[tlist6.Count];
+					for (int num39 = 0; num39 < tlist6.Count; num39++)
+					{
+						this.heartStoreOffersDM[num39] = new HeartStoreOfferDM();
+						this.heartStoreOffersDM[num39].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 70:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap40 = iprot.ReadMapBegin();
+					this.promoNotificationsDM = new Dictionary<string, PromoNotificationDM>();
+					for (int num40 = 0; num40 < tmap40.Count; num40++)
+					{
+						string key40 = iprot.ReadString();
+						PromoNotificationDM value40 = new PromoNotificationDM();
+						value40.Read(iprot);
+						this.promoNotificationsDM[key40] = value40;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 97:
+				if (tfield.Type == TType.Struct)
+				{
+					this.audioConfigDM = new AudioConfigDM();
+					this.audioConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 98:
+				if (tfield.Type == TType.Struct)
+				{
+					this.generalConfigDM = new GeneralConfigDM();
+					this.generalConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 99:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap41 = iprot.ReadMapBegin();
+					this.assetBundlesDM = new Dictionary<int, AssetBundleDM>();
+					for (int num41 = 0; num41 < tmap41.Count; num41++)
+					{
+						// This is the only map keyed by a 32-bit integer. Every other map uses
+						// string keys.
+						int key41 = iprot.ReadI32();
+						AssetBundleDM value41 = new AssetBundleDM();
+						value41.Read(iprot);
+						this.assetBundlesDM[key41] = value41;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 100:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap42 = iprot.ReadMapBegin();
+					this.worldsDM = new Dictionary<string, WorldDM>();
+					for (int num42 = 0; num42 < tmap42.Count; num42++)
+					{
+						string key42 = iprot.ReadString();
+						WorldDM value42 = new WorldDM();
+						value42.Read(iprot);
+						this.worldsDM[key42] = value42;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 110:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap43 = iprot.ReadMapBegin();
+					this.heroPowerRaritiesDM = new Dictionary<string, HeroPowerRarityDM>();
+					for (int num43 = 0; num43 < tmap43.Count; num43++)
+					{
+						string key43 = iprot.ReadString();
+						HeroPowerRarityDM value43 = new HeroPowerRarityDM();
+						value43.Read(iprot);
+						this.heroPowerRaritiesDM[key43] = value43;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 111:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist7 = iprot.ReadListBegin();
+					this.heroPowerRankUpsDM = new HeroPowerRankUpDM[tlist7.Count];
+					for (int num44 = 0; num44 < tlist7.Count; num44++)
+					{
+						this.heroPowerRankUpsDM[num44] = new HeroPowerRankUpDM();
+						this.heroPowerRankUpsDM[num44].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 150:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap44 = iprot.ReadMapBegin();
+					this.soundAssetsDM = new Dictionary<string, SoundAssetDM>();
+					for (int num45 = 0; num45 < tmap44.Count; num45++)
+					{
+						string key44 = iprot.ReadString();
+						SoundAssetDM value44 = new SoundAssetDM();
+						value44.Read(iprot);
+						this.soundAssetsDM[key44] = value44;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 151:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap45 = iprot.ReadMapBegin();
+					this.sfxCharactersDM = new Dictionary<string, SfxCharactersDM>();
+					for (int num46 = 0; num46 < tmap45.Count; num46++)
+					{
+						string key45 = iprot.ReadString();
+						SfxCharactersDM value45 = new SfxCharactersDM();
+						value45.Read(iprot);
+						this.sfxCharactersDM[key45] = value45;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 152:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap46 = iprot.ReadMapBegin();
+					this.sfxTowerDM = new Dictionary<string, SfxTowerDM>();
+					for (int num47 = 0; num47 < tmap46.Count; num47++)
+					{
+						string key46 = iprot.ReadString();
+						SfxTowerDM value46 = new SfxTowerDM();
+						value46.Read(iprot);
+						this.sfxTowerDM[key46] = value46;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 153:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap47 = iprot.ReadMapBegin();
+					this.localizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num48 = 0; num48 < tmap47.Count; num48++)
+					{
+						string key47 = iprot.ReadString();
+						LocalizationDM value47 = new LocalizationDM();
+						value47.Read(iprot);
+						this.localizationsDM[key47] = value47;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 154:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist8 = iprot.ReadListBegin();
+					this.arenaPointsBonuses = new ArenaPointsBonus[tlist8.Count];
+					for (int num49 = 0; num49 < tlist8.Count; num49++)
+					{
+						this.arenaPointsBonuses[num49] = new ArenaPointsBonus();
+						this.arenaPointsBonuses[num49].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 200:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap48 = iprot.ReadMapBegin();
+					this.pveChaptersDM = new Dictionary<string, PveChapterDM>();
+					for (int num50 = 0; num50 < tmap48.Count; num50++)
+					{
+						string key48 = iprot.ReadString();
+						PveChapterDM value48 = new PveChapterDM();
+						value48.Read(iprot);
+						this.pveChaptersDM[key48] = value48;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 201:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap49 = iprot.ReadMapBegin();
+					this.pveRewardSetsDM = new Dictionary<string, PveRewardSetDM>();
+					for (int num51 = 0; num51 < tmap49.Count; num51++)
+					{
+						string key49 = iprot.ReadString();
+						PveRewardSetDM value49 = new PveRewardSetDM();
+						value49.Read(iprot);
+						this.pveRewardSetsDM[key49] = value49;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 202:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap50 = iprot.ReadMapBegin();
+					this.terrainsDM = new Dictionary<string, TerrainDM>();
+					for (int num52 = 0; num52 < tmap50.Count; num52++)
+					{
+						string key50 = iprot.ReadString();
+						TerrainDM value50 = new TerrainDM();
+						value50.Read(iprot);
+						this.terrainsDM[key50] = value50;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 203:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap51 = iprot.ReadMapBegin();
+					this.pveStagesDM = new Dictionary<string, PveStageDM>();
+					for (int num53 = 0; num53 < tmap51.Count; num53++)
+					{
+						string key51 = iprot.ReadString();
+						PveStageDM value51 = new PveStageDM();
+						value51.Read(iprot);
+						this.pveStagesDM[key51] = value51;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 204:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap52 = iprot.ReadMapBegin();
+					this.pveStageDataDM = new Dictionary<string, PveStageDataDM>();
+					for (int num54 = 0; num54 < tmap52.Count; num54++)
+					{
+						string key52 = iprot.ReadString();
+						PveStageDataDM value52 = new PveStageDataDM();
+						value52.Read(iprot);
+						this.pveStageDataDM[key52] = value52;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 205:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap53 = iprot.ReadMapBegin();
+					this.pveRewardsDM = new Dictionary<string, PveRewardDM>();
+					for (int num55 = 0; num55 < tmap53.Count; num55++)
+					{
+						string key53 = iprot.ReadString();
+						PveRewardDM value53 = new PveRewardDM();
+						value53.Read(iprot);
+						this.pveRewardsDM[key53] = value53;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 206:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap54 = iprot.ReadMapBegin();
+					this.dialogSetDM = new Dictionary<string, DialogSetDM>();
+					for (int num56 = 0; num56 < tmap54.Count; num56++)
+					{
+						string key54 = iprot.ReadString();
+						DialogSetDM value54 = new DialogSetDM();
+						value54.Read(iprot);
+						this.dialogSetDM[key54] = value54;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 207:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap55 = iprot.ReadMapBegin();
+					this.dialogDM = new Dictionary<string, DialogDM>();
+					for (int num57 = 0; num57 < tmap55.Count; num57++)
+					{
+						string key55 = iprot.ReadString();
+						DialogDM value55 = new DialogDM();
+						value55.Read(iprot);
+						this.dialogDM[key55] = value55;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 208:
+				if (tfield.Type == TType.Struct)
+				{
+					this.pveConfigDM = new PveConfigDM();
+					this.pveConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 250:
+				if (tfield.Type == TType.Struct)
+				{
+					this.playerTaskConfigDM = new PlayerTaskConfigDM();
+					this.playerTaskConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 251:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap56 = iprot.ReadMapBegin();
+					this.playerTaskCategoriesDM = new Dictionary<string, PlayerTaskCategoryDM>();
+					for (int num58 = 0; num58 < tmap56.Count; num58++)
+					{
+						string key56 = iprot.ReadString();
+						PlayerTaskCategoryDM value56 = new PlayerTaskCategoryDM();
+						value56.Read(iprot);
+						this.playerTaskCategoriesDM[key56] = value56;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 252:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap57 = iprot.ReadMapBegin();
+					this.playerTasksDM = new Dictionary<string, PlayerTaskDM>();
+					for (int num59 = 0; num59 < tmap57.Count; num59++)
+					{
+						string key57 = iprot.ReadString();
+						PlayerTaskDM value57 = new PlayerTaskDM();
+						value57.Read(iprot);
+						this.playerTasksDM[key57] = value57;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 298:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap58 = iprot.ReadMapBegin();
+					this.characterDescLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num60 = 0; num60 < tmap58.Count; num60++)
+					{
+						string key58 = iprot.ReadString();
+						LocalizationDM value58 = new LocalizationDM();
+						value58.Read(iprot);
+						this.characterDescLocalizationsDM[key58] = value58;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 299:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap59 = iprot.ReadMapBegin();
+					this.towersLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num61 = 0; num61 < tmap59.Count; num61++)
+					{
+						string key59 = iprot.ReadString();
+						LocalizationDM value59 = new LocalizationDM();
+						value59.Read(iprot);
+						this.towersLocalizationsDM[key59] = value59;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 300:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap60 = iprot.ReadMapBegin();
+					this.catchphrasesLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num62 = 0; num62 < tmap60.Count; num62++)
+					{
+						string key60 = iprot.ReadString();
+						LocalizationDM value60 = new LocalizationDM();
+						value60.Read(iprot);
+						this.catchphrasesLocalizationsDM[key60] = value60;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 301:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap61 = iprot.ReadMapBegin();
+					this.tutorialLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num63 = 0; num63 < tmap61.Count; num63++)
+					{
+						string key61 = iprot.ReadString();
+						LocalizationDM value61 = new LocalizationDM();
+						value61.Read(iprot);
+						this.tutorialLocalizationsDM[key61] = value61;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 302:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap62 = iprot.ReadMapBegin();
+					this.treasuresLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num64 = 0; num64 < tmap62.Count; num64++)
+					{
+						string key62 = iprot.ReadString();
+						LocalizationDM value62 = new LocalizationDM();
+						value62.Read(iprot);
+						this.treasuresLocalizationsDM[key62] = value62;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 303:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap63 = iprot.ReadMapBegin();
+					this.dialogsLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num65 = 0; num65 < tmap63.Count; num65++)
+					{
+						string key63 = iprot.ReadString();
+						LocalizationDM value63 = new LocalizationDM();
+						value63.Read(iprot);
+						this.dialogsLocalizationsDM[key63] = value63;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 304:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap64 = iprot.ReadMapBegin();
+					this.stageNamesLocalizationsDM = new Dictionary<string, LocalizationDM>();
+					for (int num66 = 0; num66 < tmap64.Count; num66++)
+					{
+						string key64 = iprot.ReadString();
+						LocalizationDM value64 = new LocalizationDM();
+						value64.Read(iprot);
+						this.stageNamesLocalizationsDM[key64] = value64;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 305:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap65 = iprot.ReadMapBegin();
+					this.dailyRewardsDM = new Dictionary<string, DailyRewardDM>();
+					for (int num67 = 0; num67 < tmap65.Count; num67++)
+					{
+						string key65 = iprot.ReadString();
+						DailyRewardDM value65 = new DailyRewardDM();
+						value65.Read(iprot);
+						this.dailyRewardsDM[key65] = value65;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 306:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap66 = iprot.ReadMapBegin();
+					this.dailyBonusSetsDM = new Dictionary<string, DailyBonusSetDM>();
+					for (int num68 = 0; num68 < tmap66.Count; num68++)
+					{
+						string key66 = iprot.ReadString();
+						DailyBonusSetDM value66 = new DailyBonusSetDM();
+						value66.Read(iprot);
+						this.dailyBonusSetsDM[key66] = value66;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 307:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap67 = iprot.ReadMapBegin();
+					this.consecutiveLoginBonusDM = new Dictionary<string, ConsecutiveLoginBonusDM>();
+					for (int num69 = 0; num69 < tmap67.Count; num69++)
+					{
+						string key67 = iprot.ReadString();
+						ConsecutiveLoginBonusDM value67 = new ConsecutiveLoginBonusDM();
+						value67.Read(iprot);
+						this.consecutiveLoginBonusDM[key67] = value67;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 308:
+				if (tfield.Type == TType.Struct)
+				{
+					this.dailyBonusConfigDM = new DailyBonusConfigDM();
+					this.dailyBonusConfigDM.Read(iprot);
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 309:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap68 = iprot.ReadMapBegin();
+					this.skillEffectsDM = new Dictionary<string, SkillEffectDM>();
+					for (int num70 = 0; num70 < tmap68.Count; num70++)
+					{
+						string key68 = iprot.ReadString();
+						SkillEffectDM value68 = new SkillEffectDM();
+						value68.Read(iprot);
+						this.skillEffectsDM[key68] = value68;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 310:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap69 = iprot.ReadMapBegin();
+					this.skillAssetsDM = new Dictionary<string, SkillAssetDM>();
+					for (int num71 = 0; num71 < tmap69.Count; num71++)
+					{
+						string key69 = iprot.ReadString();
+						SkillAssetDM value69 = new SkillAssetDM();
+						value69.Read(iprot);
+						this.skillAssetsDM[key69] = value69;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 336:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap70 = iprot.ReadMapBegin();
+					this.globalVfxsDM = new Dictionary<string, GlobalVfxDM>();
+					for (int num72 = 0; num72 < tmap70.Count; num72++)
+					{
+						string key70 = iprot.ReadString();
+						GlobalVfxDM value70 = new GlobalVfxDM();
+						value70.Read(iprot);
+						this.globalVfxsDM[key70] = value70;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 337:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap71 = iprot.ReadMapBegin();
+					this.globalVfxEffectsDM = new Dictionary<string, GlobalVfxEffectDM>();
+					for (int num73 = 0; num73 < tmap71.Count; num73++)
+					{
+						string key71 = iprot.ReadString();
+						GlobalVfxEffectDM value71 = new GlobalVfxEffectDM();
+						value71.Read(iprot);
+						this.globalVfxEffectsDM[key71] = value71;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 338:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap72 = iprot.ReadMapBegin();
+					this.powerSetsDM = new Dictionary<string, PowerSetDM>();
+					for (int num74 = 0; num74 < tmap72.Count; num74++)
+					{
+						string key72 = iprot.ReadString();
+						PowerSetDM value72 = new PowerSetDM();
+						value72.Read(iprot);
+						this.powerSetsDM[key72] = value72;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 339:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap73 = iprot.ReadMapBegin();
+					this.skillScopesDM = new Dictionary<string, SkillScopeDM>();
+					for (int num75 = 0; num75 < tmap73.Count; num75++)
+					{
+						string key73 = iprot.ReadString();
+						SkillScopeDM value73 = new SkillScopeDM();
+						value73.Read(iprot);
+						this.skillScopesDM[key73] = value73;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 340:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap74 = iprot.ReadMapBegin();
+					this.skillBehavioursDM = new Dictionary<string, SkillBehaviourDM>();
+					for (int num76 = 0; num76 < tmap74.Count; num76++)
+					{
+						string key74 = iprot.ReadString();
+						SkillBehaviourDM value74 = new SkillBehaviourDM();
+						value74.Read(iprot);
+						this.skillBehavioursDM[key74] = value74;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 341:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap75 = iprot.ReadMapBegin();
+					this.skillTriggersDM = new Dictionary<string, SkillTriggerDM>();
+					for (int num77 = 0; num77 < tmap75.Count; num77++)
+					{
+						string key75 = iprot.ReadString();
+						SkillTriggerDM value75 = new SkillTriggerDM();
+						value75.Read(iprot);
+						this.skillTriggersDM[key75] = value75;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 342:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap76 = iprot.ReadMapBegin();
+					this.skillSetsDM = new Dictionary<string, SkillSetDM>();
+					for (int num78 = 0; num78 < tmap76.Count; num78++)
+					{
+						string key76 = iprot.ReadString();
+						SkillSetDM value76 = new SkillSetDM();
+						value76.Read(iprot);
+						this.skillSetsDM[key76] = value76;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 351:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap77 = iprot.ReadMapBegin();
+					this.stepContentsDM = new Dictionary<string, StepContentDM>();
+					for (int num79 = 0; num79 < tmap77.Count; num79++)
+					{
+						string key77 = iprot.ReadString();
+						StepContentDM value77 = new StepContentDM();
+						value77.Read(iprot);
+						this.stepContentsDM[key77] = value77;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 352:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap78 = iprot.ReadMapBegin();
+					this.sequenceContentsDM = new Dictionary<string, SequenceContentDM>();
+					for (int num80 = 0; num80 < tmap78.Count; num80++)
+					{
+						string key78 = iprot.ReadString();
+						SequenceContentDM value78 = new SequenceContentDM();
+						value78.Read(iprot);
+						this.sequenceContentsDM[key78] = value78;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 353:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap79 = iprot.ReadMapBegin();
+					this.gachaContentsDM = new Dictionary<string, GachaContentDM>();
+					for (int num81 = 0; num81 < tmap79.Count; num81++)
+					{
+						string key79 = iprot.ReadString();
+						GachaContentDM value79 = new GachaContentDM();
+						value79.Read(iprot);
+						this.gachaContentsDM[key79] = value79;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 354:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap80 = iprot.ReadMapBegin();
+					this.storeCategoriesDM = new Dictionary<string, StoreCategoryDM>();
+					for (int num82 = 0; num82 < tmap80.Count; num82++)
+					{
+						string key80 = iprot.ReadString();
+						StoreCategoryDM value80 = new StoreCategoryDM();
+						value80.Read(iprot);
+						this.storeCategoriesDM[key80] = value80;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 355:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap81 = iprot.ReadMapBegin();
+					this.storeOffersDM = new Dictionary<string, StoreOfferDM>();
+					for (int num83 = 0; num83 < tmap81.Count; num83++)
+					{
+						string key81 = iprot.ReadString();
+						StoreOfferDM value81 = new StoreOfferDM();
+						value81.Read(iprot);
+						this.storeOffersDM[key81] = value81;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 360:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap82 = iprot.ReadMapBegin();
+					this.towerGrowthSetsDM = new Dictionary<string, TowerGrowthSetDM>();
+					for (int num84 = 0; num84 < tmap82.Count; num84++)
+					{
+						string key82 = iprot.ReadString();
+						TowerGrowthSetDM value82 = new TowerGrowthSetDM();
+						value82.Read(iprot);
+						this.towerGrowthSetsDM[key82] = value82;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 361:
+				if (tfield.Type == TType.List)
+				{
+					TList tlist9 = iprot.ReadListBegin();
+					this.towerLevelsDM = new TowerLevelDM[tlist9.Count];
+					for (int num85 = 0; num85 < tlist9.Count; num85++)
+					{
+						this.towerLevelsDM[num85] = new TowerLevelDM();
+						this.towerLevelsDM[num85].Read(iprot);
+					}
+					iprot.ReadListEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 362:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap83 = iprot.ReadMapBegin();
+					this.towerUpgradeDataDM = new Dictionary<string, TowerUpgradeDataDM>();
+					for (int num86 = 0; num86 < tmap83.Count; num86++)
+					{
+						string key83 = iprot.ReadString();
+						TowerUpgradeDataDM value83 = new TowerUpgradeDataDM();
+						value83.Read(iprot);
+						this.towerUpgradeDataDM[key83] = value83;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 363:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap84 = iprot.ReadMapBegin();
+					this.towerUpgradeSetsDM = new Dictionary<string, TowerUpgradeSetDM>();
+					for (int num87 = 0; num87 < tmap84.Count; num87++)
+					{
+						string key84 = iprot.ReadString();
+						TowerUpgradeSetDM value84 = new TowerUpgradeSetDM();
+						value84.Read(iprot);
+						this.towerUpgradeSetsDM[key84] = value84;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 364:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap85 = iprot.ReadMapBegin();
+					this.xPItemsDM = new Dictionary<string, XPItemDM>();
+					for (int num88 = 0; num88 < tmap85.Count; num88++)
+					{
+						string key85 = iprot.ReadString();
+						XPItemDM value85 = new XPItemDM();
+						value85.Read(iprot);
+						this.xPItemsDM[key85] = value85;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			case 365:
+				if (tfield.Type == TType.Map)
+				{
+					TMap tmap86 = iprot.ReadMapBegin();
+					this.friendLootRewardsDM = new Dictionary<string, FriendLootRewardDM>();
+					for (int num89 = 0; num89 < tmap86.Count; num89++)
+					{
+						string key86 = iprot.ReadString();
+						FriendLootRewardDM value86 = new FriendLootRewardDM();
+						value86.Read(iprot);
+						this.friendLootRewardsDM[key86] = value86;
+					}
+					iprot.ReadMapEnd();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, tfield.Type);
+				}
+				break;
+			default:
+				// Any field ID not listed above is skipped, which also covers the unused IDs 27,
+				// 32, 33, 43 and 61 and the range 63 to 69.
+				TProtocolUtil.Skip(iprot, tfield.Type);
+				break;
+			}
+			iprot.ReadFieldEnd();
+		}
+		iprot.ReadStructEnd();
+	}
+
+	/// <summary>
+	/// This writes every field in ascending ID order with no null checks. Every field must be
+	/// non-null, or the call throws partway and leaves a truncated struct on the stream.
+	/// </summary>
+	public void Write(TProtocol oprot)
+	{
+		TStruct struc = new TStruct("ClientDataModel");
+		oprot.WriteStructBegin(struc);
+		// One TField value is reused for every field. Only its name, type and ID change between
+		// writes.
+		TField field = default(TField);
+		field.Name = "infoDM";
+		field.Type = TType.Struct;
+		field.ID = 1;
+		oprot.WriteFieldBegin(field);
+		this.infoDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "areasDM";
+		field.Type = TType.Map;
+		field.ID = 10;
+		oprot.WriteFieldBegin(field);
+		// The map header count must equal the number of entries written. Both come from the same
+		// dictionary, which must not change during the write.
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.areasDM.Count));
+		foreach (string str in this.areasDM.Keys)
+		{
+			oprot.WriteString(str);
+			this.areasDM[str].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "entityInfoDM";
+		field.Type = TType.Struct;
+		field.ID = 11;
+		oprot.WriteFieldBegin(field);
+		this.entityInfoDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "heroesDM";
+		field.Type = TType.Map;
+		field.ID = 12;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroesDM.Count));
+		foreach (string str2 in this.heroesDM.Keys)
+		{
+			oprot.WriteString(str2);
+			this.heroesDM[str2].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "monstersDM";
+		field.Type = TType.Map;
+		field.ID = 13;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.monstersDM.Count));
+		foreach (string str3 in this.monstersDM.Keys)
+		{
+			oprot.WriteString(str3);
+			this.monstersDM[str3].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "stagesDM";
+		field.Type = TType.Map;
+		field.ID = 14;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stagesDM.Count));
+		foreach (string str4 in this.stagesDM.Keys)
+		{
+			oprot.WriteString(str4);
+			this.stagesDM[str4].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "wavesDM";
+		field.Type = TType.Map;
+		field.ID = 15;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.wavesDM.Count));
+		foreach (string str5 in this.wavesDM.Keys)
+		{
+			oprot.WriteString(str5);
+			this.wavesDM[str5].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "enemyFlowsDM";
+		field.Type = TType.Map;
+		field.ID = 16;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.enemyFlowsDM.Count));
+		foreach (string str6 in this.enemyFlowsDM.Keys)
+		{
+			oprot.WriteString(str6);
+			this.enemyFlowsDM[str6].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "vfxDM";
+		field.Type = TType.Map;
+		field.ID = 17;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.vfxDM.Count));
+		foreach (string str7 in this.vfxDM.Keys)
+		{
+			oprot.WriteString(str7);
+			this.vfxDM[str7].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "resourceCapDM";
+		field.Type = TType.Map;
+		field.ID = 18;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.resourceCapDM.Count));
+		foreach (string str8 in this.resourceCapDM.Keys)
+		{
+			oprot.WriteString(str8);
+			this.resourceCapDM[str8].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "tacticsDM";
+		field.Type = TType.Map;
+		field.ID = 19;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tacticsDM.Count));
+		foreach (string str9 in this.tacticsDM.Keys)
+		{
+			oprot.WriteString(str9);
+			this.tacticsDM[str9].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heroTowersDM";
+		field.Type = TType.Map;
+		field.ID = 20;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroTowersDM.Count));
+		foreach (string str10 in this.heroTowersDM.Keys)
+		{
+			oprot.WriteString(str10);
+			this.heroTowersDM[str10].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "monsterTowersDM";
+		field.Type = TType.Map;
+		field.ID = 21;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.monsterTowersDM.Count));
+		foreach (string str11 in this.monsterTowersDM.Keys)
+		{
+			oprot.WriteString(str11);
+			this.monsterTowersDM[str11].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillsDM";
+		field.Type = TType.Map;
+		field.ID = 22;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillsDM.Count));
+		foreach (string str12 in this.skillsDM.Keys)
+		{
+			oprot.WriteString(str12);
+			this.skillsDM[str12].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "powersDM";
+		field.Type = TType.Map;
+		field.ID = 23;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.powersDM.Count));
+		foreach (string str13 in this.powersDM.Keys)
+		{
+			oprot.WriteString(str13);
+			this.powersDM[str13].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "levelsDM";
+		field.Type = TType.Map;
+		field.ID = 24;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.levelsDM.Count));
+		foreach (string str14 in this.levelsDM.Keys)
+		{
+			oprot.WriteString(str14);
+			this.levelsDM[str14].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "treasuresDM";
+		field.Type = TType.Map;
+		field.ID = 25;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.treasuresDM.Count));
+		foreach (string str15 in this.treasuresDM.Keys)
+		{
+			oprot.WriteString(str15);
+			this.treasuresDM[str15].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "seasonsDM";
+		field.Type = TType.Map;
+		field.ID = 26;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.seasonsDM.Count));
+		foreach (string str16 in this.seasonsDM.Keys)
+		{
+			oprot.WriteString(str16);
+			this.seasonsDM[str16].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "lootsDM";
+		field.Type = TType.Map;
+		field.ID = 28;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.lootsDM.Count));
+		foreach (string str17 in this.lootsDM.Keys)
+		{
+			oprot.WriteString(str17);
+			this.lootsDM[str17].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "rewardsDM";
+		field.Type = TType.Map;
+		field.ID = 29;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rewardsDM.Count));
+		foreach (string str18 in this.rewardsDM.Keys)
+		{
+			oprot.WriteString(str18);
+			this.rewardsDM[str18].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "currenciesDM";
+		field.Type = TType.Map;
+		field.ID = 30;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.currenciesDM.Count));
+		foreach (string str19 in this.currenciesDM.Keys)
+		{
+			oprot.WriteString(str19);
+			this.currenciesDM[str19].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heroTreasuresDM";
+		field.Type = TType.Map;
+		field.ID = 31;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroTreasuresDM.Count));
+		foreach (string str20 in this.heroTreasuresDM.Keys)
+		{
+			oprot.WriteString(str20);
+			this.heroTreasuresDM[str20].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "normalStoreDM";
+		field.Type = TType.Map;
+		field.ID = 34;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.normalStoreDM.Count));
+		foreach (string str21 in this.normalStoreDM.Keys)
+		{
+			oprot.WriteString(str21);
+			this.normalStoreDM[str21].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "gachaBoxesDM";
+		field.Type = TType.Map;
+		field.ID = 35;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaBoxesDM.Count));
+		foreach (string str22 in this.gachaBoxesDM.Keys)
+		{
+			oprot.WriteString(str22);
+			this.gachaBoxesDM[str22].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "gachaRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 36;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaRewardsDM.Count));
+		foreach (string str23 in this.gachaRewardsDM.Keys)
+		{
+			oprot.WriteString(str23);
+			this.gachaRewardsDM[str23].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "moodsDM";
+		field.Type = TType.Map;
+		field.ID = 37;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.moodsDM.Count));
+		foreach (string str24 in this.moodsDM.Keys)
+		{
+			oprot.WriteString(str24);
+			this.moodsDM[str24].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "storeConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 38;
+		oprot.WriteFieldBegin(field);
+		this.storeConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "arenaStoreItemsDM";
+		field.Type = TType.Map;
+		field.ID = 39;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaStoreItemsDM.Count));
+		foreach (string str25 in this.arenaStoreItemsDM.Keys)
+		{
+			oprot.WriteString(str25);
+			this.arenaStoreItemsDM[str25].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "playerLevelConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 40;
+		oprot.WriteFieldBegin(field);
+		this.playerLevelConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "playerLevelExpRequirementDM";
+		field.Type = TType.List;
+		field.ID = 41;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.playerLevelExpRequirementDM.Length));
+		foreach (PlayerLevelExpRequirementDM playerLevelExpRequirementDM in this.playerLevelExpRequirementDM)
+		{
+			playerLevelExpRequirementDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pvpRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 42;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pvpRewardsDM.Count));
+		foreach (string str26 in this.pvpRewardsDM.Keys)
+		{
+			oprot.WriteString(str26);
+			this.pvpRewardsDM[str26].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "botPlayersDM";
+		field.Type = TType.Map;
+		field.ID = 44;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.botPlayersDM.Count));
+		foreach (string str27 in this.botPlayersDM.Keys)
+		{
+			oprot.WriteString(str27);
+			this.botPlayersDM[str27].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "arenaLeaguesDM";
+		field.Type = TType.List;
+		field.ID = 45;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.arenaLeaguesDM.Length));
+		foreach (ArenaLeaguesDM arenaLeaguesDM in this.arenaLeaguesDM)
+		{
+			arenaLeaguesDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "coinStoreOffersDM";
+		field.Type = TType.List;
+		field.ID = 46;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.coinStoreOffersDM.Length));
+		foreach (CoinStoreOfferDM coinStoreOfferDM in this.coinStoreOffersDM)
+		{
+			coinStoreOfferDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "tutorialEventsDM";
+		field.Type = TType.Map;
+		field.ID = 47;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tutorialEventsDM.Count));
+		foreach (string str28 in this.tutorialEventsDM.Keys)
+		{
+			oprot.WriteString(str28);
+			this.tutorialEventsDM[str28].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "arenaRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 48;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaRewardsDM.Count));
+		foreach (string str29 in this.arenaRewardsDM.Keys)
+		{
+			oprot.WriteString(str29);
+			this.arenaRewardsDM[str29].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "arenaWeeklyRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 49;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaWeeklyRewardsDM.Count));
+		foreach (string str30 in this.arenaWeeklyRewardsDM.Keys)
+		{
+			oprot.WriteString(str30);
+			this.arenaWeeklyRewardsDM[str30].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "seasonWeeksDM";
+		field.Type = TType.Map;
+		field.ID = 50;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.seasonWeeksDM.Count));
+		foreach (string str31 in this.seasonWeeksDM.Keys)
+		{
+			oprot.WriteString(str31);
+			this.seasonWeeksDM[str31].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "premiumGachaRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 51;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.premiumGachaRewardsDM.Count));
+		foreach (string str32 in this.premiumGachaRewardsDM.Keys)
+		{
+			oprot.WriteString(str32);
+			this.premiumGachaRewardsDM[str32].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "retentionMessageDM";
+		field.Type = TType.Map;
+		field.ID = 52;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.retentionMessageDM.Count));
+		foreach (string str33 in this.retentionMessageDM.Keys)
+		{
+			oprot.WriteString(str33);
+			this.retentionMessageDM[str33].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "ticketStoreOffersDM";
+		field.Type = TType.List;
+		field.ID = 53;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.ticketStoreOffersDM.Length));
+		foreach (TicketStoreOfferDM ticketStoreOfferDM in this.ticketStoreOffersDM)
+		{
+			ticketStoreOfferDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "gemStoreOffersDM";
+		field.Type = TType.List;
+		field.ID = 54;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.gemStoreOffersDM.Length));
+		foreach (GemStoreOfferDM gemStoreOfferDM in this.gemStoreOffersDM)
+		{
+			gemStoreOfferDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "rankUpsDM";
+		field.Type = TType.Map;
+		field.ID = 55;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rankUpsDM.Count));
+		foreach (string str34 in this.rankUpsDM.Keys)
+		{
+			oprot.WriteString(str34);
+			this.rankUpsDM[str34].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "rankUpDataDM";
+		field.Type = TType.Map;
+		field.ID = 56;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rankUpDataDM.Count));
+		foreach (string str35 in this.rankUpDataDM.Keys)
+		{
+			oprot.WriteString(str35);
+			this.rankUpDataDM[str35].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heroesGrowthDM";
+		field.Type = TType.Map;
+		field.ID = 57;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroesGrowthDM.Count));
+		foreach (string str36 in this.heroesGrowthDM.Keys)
+		{
+			oprot.WriteString(str36);
+			this.heroesGrowthDM[str36].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "evolveRequirementsDM";
+		field.Type = TType.Map;
+		field.ID = 58;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.evolveRequirementsDM.Count));
+		foreach (string str37 in this.evolveRequirementsDM.Keys)
+		{
+			oprot.WriteString(str37);
+			this.evolveRequirementsDM[str37].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "iAHandicapDM";
+		field.Type = TType.Map;
+		field.ID = 59;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.iAHandicapDM.Count));
+		foreach (string str38 in this.iAHandicapDM.Keys)
+		{
+			oprot.WriteString(str38);
+			this.iAHandicapDM[str38].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "lootHeroesDM";
+		field.Type = TType.Map;
+		field.ID = 60;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.lootHeroesDM.Count));
+		foreach (string str39 in this.lootHeroesDM.Keys)
+		{
+			oprot.WriteString(str39);
+			this.lootHeroesDM[str39].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heartStoreOffersDM";
+		field.Type = TType.List;
+		field.ID = 62;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.heartStoreOffersDM.Length));
+		foreach (HeartStoreOfferDM heartStoreOfferDM in this.heartStoreOffersDM)
+		{
+			heartStoreOfferDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "promoNotificationsDM";
+		field.Type = TType.Map;
+		field.ID = 70;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.promoNotificationsDM.Count));
+		foreach (string str40 in this.promoNotificationsDM.Keys)
+		{
+			oprot.WriteString(str40);
+			this.promoNotificationsDM[str40].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "audioConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 97;
+		oprot.WriteFieldBegin(field);
+		this.audioConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "generalConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 98;
+		oprot.WriteFieldBegin(field);
+		this.generalConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "assetBundlesDM";
+		field.Type = TType.Map;
+		field.ID = 99;
+		oprot.WriteFieldBegin(field);
+		// The key type here is I32, matching the int-keyed read of field 99.
+		oprot.WriteMapBegin(new TMap(TType.I32, TType.Struct, this.assetBundlesDM.Count));
+		foreach (int num in this.assetBundlesDM.Keys)
+		{
+			oprot.WriteI32(num);
+			this.assetBundlesDM[num].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "worldsDM";
+		field.Type = TType.Map;
+		field.ID = 100;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.worldsDM.Count));
+		foreach (string str41 in this.worldsDM.Keys)
+		{
+			oprot.WriteString(str41);
+			this.worldsDM[str41].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heroPowerRaritiesDM";
+		field.Type = TType.Map;
+		field.ID = 110;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroPowerRaritiesDM.Count));
+		foreach (string str42 in this.heroPowerRaritiesDM.Keys)
+		{
+			oprot.WriteString(str42);
+			this.heroPowerRaritiesDM[str42].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "heroPowerRankUpsDM";
+		field.Type = TType.List;
+		field.ID = 111;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.heroPowerRankUpsDM.Length));
+		foreach (HeroPowerRankUpDM heroPowerRankUpDM in this.heroPowerRankUpsDM)
+		{
+			heroPowerRankUpDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "soundAssetsDM";
+		field.Type = TType.Map;
+		field.ID = 150;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.soundAssetsDM.Count));
+		foreach (string str43 in this.soundAssetsDM.Keys)
+		{
+			oprot.WriteString(str43);
+			this.soundAssetsDM[str43].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "sfxCharactersDM";
+		field.Type = TType.Map;
+		field.ID = 151;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sfxCharactersDM.Count));
+		foreach (string str44 in this.sfxCharactersDM.Keys)
+		{
+			oprot.WriteString(str44);
+			this.sfxCharactersDM[str44].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "sfxTowerDM";
+		field.Type = TType.Map;
+		field.ID = 152;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sfxTowerDM.Count));
+		foreach (string str45 in this.sfxTowerDM.Keys)
+		{
+			oprot.WriteString(str45);
+			this.sfxTowerDM[str45].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "localizationsDM";
+		field.Type = TType.Map;
+		field.ID = 153;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.localizationsDM.Count));
+		foreach (string str46 in this.localizationsDM.Keys)
+		{
+			oprot.WriteString(str46);
+			this.localizationsDM[str46].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "arenaPointsBonuses";
+		field.Type = TType.List;
+		field.ID = 154;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.arenaPointsBonuses.Length));
+		foreach (ArenaPointsBonus arenaPointsBonus in this.arenaPointsBonuses)
+		{
+			arenaPointsBonus.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveChaptersDM";
+		field.Type = TType.Map;
+		field.ID = 200;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveChaptersDM.Count));
+		foreach (string str47 in this.pveChaptersDM.Keys)
+		{
+			oprot.WriteString(str47);
+			this.pveChaptersDM[str47].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveRewardSetsDM";
+		field.Type = TType.Map;
+		field.ID = 201;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveRewardSetsDM.Count));
+		foreach (string str48 in this.pveRewardSetsDM.Keys)
+		{
+			oprot.WriteString(str48);
+			this.pveRewardSetsDM[str48].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "terrainsDM";
+		field.Type = TType.Map;
+		field.ID = 202;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.terrainsDM.Count));
+		foreach (string str49 in this.terrainsDM.Keys)
+		{
+			oprot.WriteString(str49);
+			this.terrainsDM[str49].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveStagesDM";
+		field.Type = TType.Map;
+		field.ID = 203;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveStagesDM.Count));
+		foreach (string str50 in this.pveStagesDM.Keys)
+		{
+			oprot.WriteString(str50);
+			this.pveStagesDM[str50].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveStageDataDM";
+		field.Type = TType.Map;
+		field.ID = 204;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveStageDataDM.Count));
+		foreach (string str51 in this.pveStageDataDM.Keys)
+		{
+			oprot.WriteString(str51);
+			this.pveStageDataDM[str51].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 205;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveRewardsDM.Count));
+		foreach (string str52 in this.pveRewardsDM.Keys)
+		{
+			oprot.WriteString(str52);
+			this.pveRewardsDM[str52].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dialogSetDM";
+		field.Type = TType.Map;
+		field.ID = 206;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogSetDM.Count));
+		foreach (string str53 in this.dialogSetDM.Keys)
+		{
+			oprot.WriteString(str53);
+			this.dialogSetDM[str53].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dialogDM";
+		field.Type = TType.Map;
+		field.ID = 207;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogDM.Count));
+		foreach (string str54 in this.dialogDM.Keys)
+		{
+			oprot.WriteString(str54);
+			this.dialogDM[str54].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "pveConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 208;
+		oprot.WriteFieldBegin(field);
+		this.pveConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "playerTaskConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 250;
+		oprot.WriteFieldBegin(field);
+		this.playerTaskConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "playerTaskCategoriesDM";
+		field.Type = TType.Map;
+		field.ID = 251;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.playerTaskCategoriesDM.Count));
+		foreach (string str55 in this.playerTaskCategoriesDM.Keys)
+		{
+			oprot.WriteString(str55);
+			this.playerTaskCategoriesDM[str55].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "playerTasksDM";
+		field.Type = TType.Map;
+		field.ID = 252;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.playerTasksDM.Count));
+		foreach (string str56 in this.playerTasksDM.Keys)
+		{
+			oprot.WriteString(str56);
+			this.playerTasksDM[str56].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "characterDescLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 298;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.characterDescLocalizationsDM.Count));
+		foreach (string str57 in this.characterDescLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str57);
+			this.characterDescLocalizationsDM[str57].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "towersLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 299;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towersLocalizationsDM.Count));
+		foreach (string str58 in this.towersLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str58);
+			this.towersLocalizationsDM[str58].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "catchphrasesLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 300;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.catchphrasesLocalizationsDM.Count));
+		foreach (string str59 in this.catchphrasesLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str59);
+			this.catchphrasesLocalizationsDM[str59].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "tutorialLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 301;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tutorialLocalizationsDM.Count));
+		foreach (string str60 in this.tutorialLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str60);
+			this.tutorialLocalizationsDM[str60].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "treasuresLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 302;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.treasuresLocalizationsDM.Count));
+		foreach (string str61 in this.treasuresLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str61);
+			this.treasuresLocalizationsDM[str61].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dialogsLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 303;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogsLocalizationsDM.Count));
+		foreach (string str62 in this.dialogsLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str62);
+			this.dialogsLocalizationsDM[str62].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "stageNamesLocalizationsDM";
+		field.Type = TType.Map;
+		field.ID = 304;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stageNamesLocalizationsDM.Count));
+		foreach (string str63 in this.stageNamesLocalizationsDM.Keys)
+		{
+			oprot.WriteString(str63);
+			this.stageNamesLocalizationsDM[str63].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dailyRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 305;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dailyRewardsDM.Count));
+		foreach (string str64 in this.dailyRewardsDM.Keys)
+		{
+			oprot.WriteString(str64);
+			this.dailyRewardsDM[str64].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dailyBonusSetsDM";
+		field.Type = TType.Map;
+		field.ID = 306;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dailyBonusSetsDM.Count));
+		foreach (string str65 in this.dailyBonusSetsDM.Keys)
+		{
+			oprot.WriteString(str65);
+			this.dailyBonusSetsDM[str65].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "consecutiveLoginBonusDM";
+		field.Type = TType.Map;
+		field.ID = 307;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consecutiveLoginBonusDM.Count));
+		foreach (string str66 in this.consecutiveLoginBonusDM.Keys)
+		{
+			oprot.WriteString(str66);
+			this.consecutiveLoginBonusDM[str66].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "dailyBonusConfigDM";
+		field.Type = TType.Struct;
+		field.ID = 308;
+		oprot.WriteFieldBegin(field);
+		this.dailyBonusConfigDM.Write(oprot);
+		oprot.WriteFieldEnd();
+		field.Name = "skillEffectsDM";
+		field.Type = TType.Map;
+		field.ID = 309;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillEffectsDM.Count));
+		foreach (string str67 in this.skillEffectsDM.Keys)
+		{
+			oprot.WriteString(str67);
+			this.skillEffectsDM[str67].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillAssetsDM";
+		field.Type = TType.Map;
+		field.ID = 310;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillAssetsDM.Count));
+		foreach (string str68 in this.skillAssetsDM.Keys)
+		{
+			oprot.WriteString(str68);
+			this.skillAssetsDM[str68].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "globalVfxsDM";
+		field.Type = TType.Map;
+		field.ID = 336;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.globalVfxsDM.Count));
+		foreach (string str69 in this.globalVfxsDM.Keys)
+		{
+			oprot.WriteString(str69);
+			this.globalVfxsDM[str69].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "globalVfxEffectsDM";
+		field.Type = TType.Map;
+		field.ID = 337;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.globalVfxEffectsDM.Count));
+		foreach (string str70 in this.globalVfxEffectsDM.Keys)
+		{
+			oprot.WriteString(str70);
+			this.globalVfxEffectsDM[str70].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "powerSetsDM";
+		field.Type = TType.Map;
+		field.ID = 338;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.powerSetsDM.Count));
+		foreach (string str71 in this.powerSetsDM.Keys)
+		{
+			oprot.WriteString(str71);
+			this.powerSetsDM[str71].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillScopesDM";
+		field.Type = TType.Map;
+		field.ID = 339;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillScopesDM.Count));
+		foreach (string str72 in this.skillScopesDM.Keys)
+		{
+			oprot.WriteString(str72);
+			this.skillScopesDM[str72].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillBehavioursDM";
+		field.Type = TType.Map;
+		field.ID = 340;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillBehavioursDM.Count));
+		foreach (string str73 in this.skillBehavioursDM.Keys)
+		{
+			oprot.WriteString(str73);
+			this.skillBehavioursDM[str73].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillTriggersDM";
+		field.Type = TType.Map;
+		field.ID = 341;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillTriggersDM.Count));
+		foreach (string str74 in this.skillTriggersDM.Keys)
+		{
+			oprot.WriteString(str74);
+			this.skillTriggersDM[str74].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "skillSetsDM";
+		field.Type = TType.Map;
+		field.ID = 342;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillSetsDM.Count));
+		foreach (string str75 in this.skillSetsDM.Keys)
+		{
+			oprot.WriteString(str75);
+			this.skillSetsDM[str75].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "stepContentsDM";
+		field.Type = TType.Map;
+		field.ID = 351;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stepContentsDM.Count));
+		foreach (string str76 in this.stepContentsDM.Keys)
+		{
+			oprot.WriteString(str76);
+			this.stepContentsDM[str76].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "sequenceContentsDM";
+		field.Type = TType.Map;
+		field.ID = 352;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sequenceContentsDM.Count));
+		foreach (string str77 in this.sequenceContentsDM.Keys)
+		{
+			oprot.WriteString(str77);
+			this.sequenceContentsDM[str77].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "gachaContentsDM";
+		field.Type = TType.Map;
+		field.ID = 353;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaContentsDM.Count));
+		foreach (string str78 in this.gachaContentsDM.Keys)
+		{
+			oprot.WriteString(str78);
+			this.gachaContentsDM[str78].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "storeCategoriesDM";
+		field.Type = TType.Map;
+		field.ID = 354;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.storeCategoriesDM.Count));
+		foreach (string str79 in this.storeCategoriesDM.Keys)
+		{
+			oprot.WriteString(str79);
+			this.storeCategoriesDM[str79].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "storeOffersDM";
+		field.Type = TType.Map;
+		field.ID = 355;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.storeOffersDM.Count));
+		foreach (string str80 in this.storeOffersDM.Keys)
+		{
+			oprot.WriteString(str80);
+			this.storeOffersDM[str80].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "towerGrowthSetsDM";
+		field.Type = TType.Map;
+		field.ID = 360;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerGrowthSetsDM.Count));
+		foreach (string str81 in this.towerGrowthSetsDM.Keys)
+		{
+			oprot.WriteString(str81);
+			this.towerGrowthSetsDM[str81].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "towerLevelsDM";
+		field.Type = TType.List;
+		field.ID = 361;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteListBegin(new TList(TType.Struct, this.towerLevelsDM.Length));
+		foreach (TowerLevelDM towerLevelDM in this.towerLevelsDM)
+		{
+			towerLevelDM.Write(oprot);
+		}
+		oprot.WriteListEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "towerUpgradeDataDM";
+		field.Type = TType.Map;
+		field.ID = 362;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerUpgradeDataDM.Count));
+		foreach (string str82 in this.towerUpgradeDataDM.Keys)
+		{
+			oprot.WriteString(str82);
+			this.towerUpgradeDataDM[str82].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "towerUpgradeSetsDM";
+		field.Type = TType.Map;
+		field.ID = 363;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerUpgradeSetsDM.Count));
+		foreach (string str83 in this.towerUpgradeSetsDM.Keys)
+		{
+			oprot.WriteString(str83);
+			this.towerUpgradeSetsDM[str83].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "xPItemsDM";
+		field.Type = TType.Map;
+		field.ID = 364;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.xPItemsDM.Count));
+		foreach (string str84 in this.xPItemsDM.Keys)
+		{
+			oprot.WriteString(str84);
+			this.xPItemsDM[str84].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		field.Name = "friendLootRewardsDM";
+		field.Type = TType.Map;
+		field.ID = 365;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.friendLootRewardsDM.Count));
+		foreach (string str85 in this.friendLootRewardsDM.Keys)
+		{
+			oprot.WriteString(str85);
+			this.friendLootRewardsDM[str85].Write(oprot);
+		}
+		oprot.WriteMapEnd();
+		oprot.WriteFieldEnd();
+		// The Stop marker is what ends the field loop in Read.
+		oprot.WriteFieldStop();
+		oprot.WriteStructEnd();
+	}
+
+	/// <summary>
+	/// This is a plain holder for one chapter's stage chain and the loot treasure tied to it. It is
+	/// not part of the serialized struct.
+	/// </summary>
+	public class ChapterData
+	{
+		public string lootHeroTreasureId;
+
+		public string chapter;
+
+		public string stage;
+
+		public string previousStage;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Spine;
+
+
+/// <summary>
+/// Only Spine assets are listed.
+/// </summary>
+public enum EntityAssetType
+{
+    SPINE_ASSET,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Kind of gacha offer.
+/// </summary>
+public enum GachaType
+{
+    NORMAL,
+    BOX
+}

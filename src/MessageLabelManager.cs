@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Creates the message prefab under this manager; Start always creates one.
+/// </summary>
+public class MessageLabelManager : Singleton<MessageLabelManager>
+{
+    private MessageLabelController _controller;
+
+    public MessageLabelController controller
+    {
+        get
+        {
+            // Access before Start creates the controller early; Start then creates a second
+            // instance.
+            if (_controller == null)
+            {
+                Init();
+            }
+
+            return _controller;
+        }
+    }
+
+    void Start()
+    {
+        Init();
+    }
+
+    void Init()
+    {
+        var asset = Resources.Load("UI/CommonAssets/SystemMessages/SystemMessagesPrefab", typeof(GameObject)) as GameObject;
+
+        var obj = Instantiate(asset) as GameObject;
+
+        obj.transform.SetParent(transform);
+
+        _controller = obj.GetComponent<MessageLabelController>();
+    }
+}

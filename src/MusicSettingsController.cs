@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class MusicSettingsController : ToggleController
+{
+    #region MonoBehavior
+
+    private void Start()
+    {
+        // Setting the property here also shows the matching on/off elements.
+        isToggleOn = Singleton<AudioManager>.instance.IsMusicPreferenceOn();
+    }
+
+    #endregion
+
+    public override void OnToggleTap ()
+	{
+        // Toggle first so the stored preference gets the new state.
+        base.OnToggleTap();
+		Singleton<AudioFactory>.instance.PlaySfx("SND2601");
+		Singleton<AudioManager>.instance.SetMusicAllowed(isToggleOn);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+#if !UNITY_WII
+public class PrefabFont : MonoBehaviour {
+    public string savedName;
+}
+#endif

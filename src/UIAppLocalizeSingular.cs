@@ -1,0 +1,65 @@
+using System;
+using UnityEngine.UI;
+
+/// <summary>
+/// Switches to singularKey when the reference count reads exactly "1", otherwise uses the original
+/// key.
+/// </summary>
+public class UIAppLocalizeSingular : UIAppLocalize
+{
+	public string singularKey;
+
+	public Text referenceLabel;
+
+	private string cachedKey;
+
+	private string cachedReference;
+
+	protected override void Awake()
+	{
+		// The original key is stored before the base Awake, which may overwrite an empty key with
+		// the label text.
+		cachedKey = key;
+		base.Awake();
+	}
+
+	public override void Localize()
+	{
+		if (!string.IsNullOrEmpty(cachedReference))
+		{
+			key = ((!(cachedReference == "1")) ? cachedKey : singularKey);
+		}
+		base.Localize();
+	}
+
+	private void Update()
+	{
+		// Relocalizes only when the reference label's text changes.
+		if (referenceLabel != null && cachedReference != referenceLabel.text)
+		{
+			cachedReference = referenceLabel.text;
+			Localize();
+		}
+	}
+
+	public void Localize(int val)
+	{
+		// A linked reference label owns the count, so an explicit value is refused.
+		if ((UnityEngine.Object)referenceLabel != (UnityEngine.Object)null)
+		{
+			Log.Warning("Can't localize because a reference label is assigned to {0}", new object[1]
+			{
+				referenceLabel.name
+			});
+			return;
+		}
+		cachedReference = val.ToString();
+		Localize();
+		if ((UnityEngine.Object)lbl != (UnityEngine.Object)null)
+		{
+			// The localized string takes the count as placeholder {0}, e.g. "{0} coins" with 5
+			// becomes "5 coins".
+			lbl.text = string.Format(lbl.text, val);
+		}
+	}
+}
