@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Applies timed statuses to targets and remembers each one by target so zones can remove exactly

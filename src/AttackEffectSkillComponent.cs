@@ -1,4 +1,4 @@
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Direct damage to opposing-team targets.

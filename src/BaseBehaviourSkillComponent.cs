@@ -218,7 +218,7 @@ public class BaseBehaviourSkillComponent : SkillComponent
     }
 
     /// <summary>
-    /// Dead, dying and team-less entities are never valid. NONE scope means characters only and
+    /// Dead, dying and team-less entities are never valid. CHARACTER scope means characters only and
     /// TOWER means towers only; other scopes allow any type.
     /// </summary>
     protected bool IsValidEntity(Entity target)
@@ -227,7 +227,7 @@ public class BaseBehaviourSkillComponent : SkillComponent
             target.status == Entity.EntityStatus.DYING) return false;
 
         var sDM = skill.datamodel.scopeDM;
-        if (sDM.skillScopeTargetType == SkillScopeTargetType.NONE && target.type != Entity.Type.Character)
+        if (sDM.skillScopeTargetType == SkillScopeTargetType.CHARACTER && target.type != Entity.Type.Character)
             return false;
 
         if (sDM.skillScopeTargetType == SkillScopeTargetType.TOWER && target.type != Entity.Type.Tower) return false;

@@ -1,4 +1,4 @@
-using Extensions;
+using static Extensions;
 using System;
 using UnityEngine;
 

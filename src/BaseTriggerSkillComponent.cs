@@ -1,5 +1,5 @@
 using UnityEngine;
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Base trigger: counts a cooldown in minigame time, caps the number of uses and starts the skill

@@ -231,7 +231,7 @@ public class CharacterEntity : Entity
             closestEnemy.ReceiveDamage(attack);
             TriggerOnExecuteAttackEvent(closestEnemy);
         }
-        else if (def.characterDM.characterAttackType == CharacterAttackType.RANGE)
+        else if (def.characterDM.characterAttackType == CharacterAttackType.RANGED)
         {
             GameObject go = new GameObject("Projectile");
             go.SetLayerOnAllRecursive(LayerMask.NameToLayer("Minigame"));
@@ -290,7 +290,7 @@ public class CharacterEntity : Entity
     {
         if (numberStatType == MinigameNumberStat.NumberStatType.DEFAULT)
         {
-            numberStatType = (team == Team.ENEMY) ? MinigameNumberStat.NumberStatType.ENEMY : MinigameNumberStat.NumberStatType.HERO;
+            numberStatType = (team == Team.ENEMY) ? MinigameNumberStat.NumberStatType.DAMAGE_ENEMY : MinigameNumberStat.NumberStatType.DAMAGE_HERO;
         }
 
         MinigameNumberStat statText = DisposableSingleton<MinigameManager>.instance.minigameNumberStatPool.Get();

@@ -66,7 +66,7 @@ public class CollectRewardSlotController :  MonoBehaviour  {
 		// rewardIcon.
 		if(showXpIcon) {
 			xpIcon.gameObject.SetActive(true);
-			Multiverse.AssetInstantiatorHelper.AssetInstantiatorHelper.instance.ConfigureUserPicture(xpIcon, false);
+			AssetInstantiatorHelper.instance.ConfigureUserPicture(xpIcon, false);
 		} else if (String.IsNullOrEmpty(notifReward.iconAsset)) {
 			yield return StartCoroutine(LoadRewardIcon(rewardIcon, rewardLootAssetName, rewardLootAssetBundle));
 		} else {

@@ -148,7 +148,7 @@ public class CollectRewardsPopupController : PopupController {
 		MailboxManager.instance.GetValuesFromUserProfileAndUpdateBar (false);
 		WorldMapUIManager.instance.ShowMailboxElement (true);
 
-		Multiverse.LCD.LCDController.instance.StartCoroutine (Multiverse.LCD.LCDController.instance.UpdateHardCurrency());
+		LCDController.instance.StartCoroutine (LCDController.instance.UpdateHardCurrency());
 	};
 	
 	//Ajusta o tamanho do container

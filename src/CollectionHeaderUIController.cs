@@ -19,5 +19,6 @@ public enum CollectionViewState
     NORMAL = 1,
     EXPANDED,
     TRANSITION,
-    SELECTION
+    SELECTION,
+    OFF
 }

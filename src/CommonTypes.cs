@@ -77,7 +77,8 @@ public enum Team
 {
     NEUTRAL,
     HERO,
-    ENEMY
+    ENEMY,
+    NONE
 }
 
 /// <summary>

@@ -190,12 +190,12 @@ public class CurrencyButtonGroupController : DisposableSingleton<CurrencyButtonG
     }
 
     /// <summary>
-    /// Waits until initialization reaches ReportingReady before reading the profile, then
+    /// Waits until initialization reaches OnlineReady before reading the profile, then
     /// subscribes to updates.
     /// </summary>
     private IEnumerator Start()
     {
-        while (Singleton<InitializationManager>.instance.CurrentState < InitializationManager.GameInitializationState.ReportingReady)
+        while (Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.OnlineReady)
 		{
 			yield return null;
 		}

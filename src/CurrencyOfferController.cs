@@ -231,7 +231,7 @@ public class CurrencyOfferController : MonoBehaviour
 
                             AnalyticsBuyGems(true, true);
 
-                            PopupManager.ShowPopup(PopupModelBuilder.EarnedLootPopup(new LootItemData(lootData, offerAmountValue, LootRarity.PREMIUM, offerName, offerDescription), EarnedLootPopUpDataModel.EarnedComingFrom.NULL, onBuyButtonAction, onClosedCallback: null, addToCollection: true));
+                            PopupManager.ShowPopup(PopupModelBuilder.EarnedLootPopup(new LootItemData(lootData, offerAmountValue, LootRarity.PREMIUM, offerName, offerDescription), EarnedLootPopUpDataModel.EarnedComingFrom.NULL, onBuyButtonAction, null, true));
                             Singleton<AudioFactory>.instance.PlaySfx("SND2107");
                         }
                         else if (error.errorType == LCDError.ErrorType.User)

@@ -42,7 +42,7 @@ public class CurtainController : MonoBehaviour
         }
     }
 
-    public IEnumerator ShowLoadingCurtainCoroutineNew(bool showLoadingMessage, bool isPveLoading = false)
+    public IEnumerator ShowLoadingCurtainCoroutineNew(bool showLoadingMessage = false, bool isPveLoading = false)
     {
         Log.Debug("ShowLoadingCurtainCoroutineNew : " + status + ", locked: " + locked);
 

@@ -71,7 +71,7 @@ public class DeckCharacter : MonoBehaviour
 	/// </summary>
 	protected virtual IEnumerator Start ()
 	{
-		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.BootStatus.DEFAULT_SETTED)
+		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.DONE)
 		{
 			yield return null;
 		}

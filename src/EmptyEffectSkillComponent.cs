@@ -1,4 +1,4 @@
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Effect that only spawns the target visual effect; any team may receive it unless scoped

@@ -37,6 +37,7 @@ public abstract class Entity : MonoBehaviour
 		None = 0,
 		Character,
 		Tower,
+		Area,
 	};
 	/// <summary>
 	/// The 'new' modifier hides the inherited Component.type member, so code holding a plain

@@ -64,7 +64,7 @@ public class EntityAssetController : MonoBehaviour
 
             // Rarity skins lv1 to lv5 apply to heroes, and to both teams in arena battles; Reset
             // rebuilds the skeleton with that skin.
-            if (entity.team == Team.HERO || LevelManager.instance.type == LevelManager.LevelType.ARENA_BATTLE)
+            if (entity.team == Team.HERO || LevelManager.instance.type == GameType.PLAYER_VS_CPU)
             {
                 string skinName = string.Empty;
                 switch (characterEntity.def.rarity)

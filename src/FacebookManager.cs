@@ -92,11 +92,11 @@ public class FacebookManager : Singleton<FacebookManager>
 			});
 			JsonData jsonData = JsonMapper.ToObject(jsonToParse);
 			this.ParseAppRequestResult(jsonData);
-			if (jsonData.Contains("error"))
+			if (jsonData.ContainsKey("error"))
 			{
 				this.facebookGraphError = this.ParseError(jsonData["error"]);
 			}
-			else if (jsonData.Contains("error_code"))
+			else if (jsonData.ContainsKey("error_code"))
 			{
 				this.facebookGraphError = this.ParseError(jsonData);
 			}
@@ -106,7 +106,7 @@ public class FacebookManager : Singleton<FacebookManager>
 		{
 			// A cancel clears usersIds and sets code -1 with a message, so callers can tell a
 			// cancel apart from success without looking for Graph error fields.
-			if (data.Contains("cancelled") && data["cancelled"].IsBoolean && (bool)data["cancelled"])
+			if (data.ContainsKey("cancelled") && data["cancelled"].IsBoolean && (bool)data["cancelled"])
 			{
 				Log.Debug("AppRequest canceled by user", new object[0]);
 				this.usersIds = null;
@@ -115,12 +115,12 @@ public class FacebookManager : Singleton<FacebookManager>
 				this.facebookGraphError.message = "User has cancelled this app request!";
 				return;
 			}
-			if (data.Contains("request") && data["request"].IsString)
+			if (data.ContainsKey("request") && data["request"].IsString)
 			{
 				this.requestId = (string)data["request"];
 				// A request id with no "to" array, or an empty one, is treated as an error (code
 				// -1), even though requestId stays set.
-				if (data.Contains("to") && data["to"].IsArray && data["to"].Count > 0)
+				if (data.ContainsKey("to") && data["to"].IsArray && data["to"].Count > 0)
 				{
 					this.usersIds = new string[data["to"].Count];
 					int i = 0;
@@ -176,27 +176,27 @@ public class FacebookManager : Singleton<FacebookManager>
 			{
 				// Later keys win: "code" overrides "error_code" and "error_message" overrides
 				// "message". int.Parse throws when the value is not a numeric string.
-				if (errorData.Contains("error_code"))
+				if (errorData.ContainsKey("error_code"))
 				{
 					result.code = int.Parse((string)errorData["error_code"]);
 				}
-				if (errorData.Contains("code"))
+				if (errorData.ContainsKey("code"))
 				{
 					result.code = int.Parse((string)errorData["code"]);
 				}
-				if (errorData.Contains("error_subcode"))
+				if (errorData.ContainsKey("error_subcode"))
 				{
 					result.error_subcode = int.Parse((string)errorData["error_subcode"]);
 				}
-				if (errorData.Contains("message"))
+				if (errorData.ContainsKey("message"))
 				{
 					result.message = (string)errorData["message"];
 				}
-				if (errorData.Contains("error_message"))
+				if (errorData.ContainsKey("error_message"))
 				{
 					result.message = (string)errorData["error_message"];
 				}
-				if (errorData.Contains("type"))
+				if (errorData.ContainsKey("type"))
 				{
 					result.type = (string)errorData["type"];
 				}

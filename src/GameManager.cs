@@ -10,5 +10,6 @@ public enum GameTypeMode
 public enum GameType
 {
     PLAYER_VS_CPU,
-    PLAYER_VS_WAVE
+    PLAYER_VS_WAVE,
+    NONE
 }

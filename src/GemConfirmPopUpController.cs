@@ -31,8 +31,9 @@ public class GemConfirmPopUpController : PopupController {
 
     private void Awake()
     {
-        // Init must run before popUpModel is read below; the popup is modal.
-        Init(modal: true);
+        // Init must run before popUpModel is read below; the popup goes on the back-button stack,
+        // which its own buttons close through CloseCurrentPopUpScene.
+        Init(true);
 
         gemConfirmModel = popUpModel as GemConfirmPopupDataModel;
         avoidUpdateCurrenciesAfterPurchase = gemConfirmModel.avoidUpdateCurrenciesAfterPurchase;

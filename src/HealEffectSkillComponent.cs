@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Heals same-team targets by the scaled stat.

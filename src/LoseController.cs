@@ -139,7 +139,7 @@ public class LoseController : MonoBehaviour
                 SessionManager.instance.PveEnd((PveEndResponse response) =>
                 {
                     serverAnswerReady = true;
-                });
+                }, false);
                 break;
             case GameType.PLAYER_VS_CPU:
                 SessionManager.instance.PvpEnd((PvpEndResponse response) =>
@@ -147,7 +147,7 @@ public class LoseController : MonoBehaviour
                     GameStateVariables.instance.arenaTopRankingUsers = response.payload.ranking;
                     postBattleStats.winStreakBonusPoint = (int)response.payload.bonusArenaPoints;
                     serverAnswerReady = true;
-                });
+                }, false);
                 break;
         }
 

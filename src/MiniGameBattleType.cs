@@ -7,5 +7,6 @@ using UnityEngine.UI;
 public enum MiniGameBattleType
 {
     PVP,
-    PVE
+    PVE,
+    NORMAL
 }

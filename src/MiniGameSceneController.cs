@@ -302,7 +302,7 @@ public class MiniGameSceneController : SceneController
     private IEnumerator BackToWorldScene()
     {
         // show loadingcurtain
-        yield return StartCoroutine(Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew(closeCurrentPopUps: false, closeCurtainOnFinish : false));
+        yield return StartCoroutine(Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew());
 
         // load next scene
         Singleton<SceneTransitionManager>.instance.GoToScene(SceneRegistry.WorldMapScene);

@@ -13,7 +13,8 @@ public class MinigameNumberStat : MonoBehaviour
         DAMAGE,
         DAMAGE_HERO,
         DAMAGE_ENEMY,
-        HEAL
+        HEAL,
+        DEFAULT
     }
 
     [SerializeField]

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public delegate void OnClickDelegate();
 
 public class MissionsButtonController : BridaFen.MonoBehaviours.BaseBetterMonoBehaviour {
 

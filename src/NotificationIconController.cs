@@ -75,7 +75,7 @@ public class NotificationIconController : MonoBehaviour
         this.gameObject.SetActive(shouldShow);
     }
 
-    public void UpdateDisplay(string idToCheck)
+    public void UpdateDisplay(string idToCheck = null)
     {
         // Set before updating so a later Start does not hide a badge already shown.
         manuallyUpdated = true;

@@ -102,7 +102,7 @@ public class NotificationManager
 			if (dm.generalConfigDM != null 
 				&& dm.storeConfigDM != null
 				&& userProf != null
-				&& userProf.currencies.TryGetValue (CurrencyType.TICKET, out userCurrency)) {
+				&& userProf.currencies.TryGetValue ((int)Currency.TICKET, out userCurrency)) {
 
 
 				string msg = Singleton<AppLocalization>.instance.Get (dm.generalConfigDM.ticketRefill_LocalizationId);
@@ -132,7 +132,7 @@ public class NotificationManager
 			if (dm.generalConfigDM != null 
 				&& dm.storeConfigDM != null
 				&& userProf != null
-				&& userProf.currencies.TryGetValue (CurrencyType.HEART, out userCurrency)) {
+				&& userProf.currencies.TryGetValue ((int)Currency.HEART, out userCurrency)) {
 				
 
 				string msg = Singleton<AppLocalization>.instance.Get (dm.generalConfigDM.heartRefill_LocalizationId);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Takes over the caster's attack: when the skill fires, it replaces a normal attack.

@@ -57,7 +57,7 @@ public class OnStatChangeTriggerSkillComponent : BaseTriggerSkillComponent
 		}
 
 		var statTypeDM = datamodel.GetParam("statType", "none");
-		if (!ParseUtility.TryParseEnum(statTypeDM.textParamVal, out statType) || statType == StatType.none)
+		if (!ParseUtility.TryParseEnum(statTypeDM.textParamVal, ref statType) || statType == StatType.none)
 		{
 			Log.Error("Missing or invalid statType for OnStatChange Trigger. Found: {0}", statTypeDM.textParamVal);
 			return;

@@ -83,7 +83,7 @@ public class PlayerProfileController : MonoBehaviour {
 
     IEnumerator Start(){
 
-        while (InitializationManager.instance.CurrentState < InitializationManager.InitializationState.SYNCED) {
+        while (InitializationManager.instance.CurrentState < InitializationManager.State.OnlineReady) {
             yield return null;
         }
 

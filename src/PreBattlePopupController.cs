@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Extensions.Collections;
 using UI_Scripts.GuiLogic.WorldMap;
 using UnityEngine;
 using UnityEngine.UI;
@@ -270,7 +269,7 @@ public class PreBattlePopupController : PopupController
             }
 
             Close(true);
-        }, canClick: false);
+        }, false);
     }
 
     private void SetPlayCost(int amount)
@@ -361,7 +360,7 @@ public class PreBattlePopupController : PopupController
         }
 
         //We hide the backbutton when back button is pressed.
-        TopBarController.instance.HideBackButton(animate: true);
+        TopBarController.instance.HideBackButton(true);
         TopBarController.instance.ShowUserRankButton(false);
 
         foreach (TowerCardSlotController tController in towersSlotControllers)
@@ -784,7 +783,7 @@ public class PreBattlePopupController : PopupController
             // popup.
             towerDetailController.OpenClose(false);
             AssignBackButton();
-        }, canClick: false);
+        }, false);
     }
 
     private void NewTowerCardSelected(TowerCardSlotController tcs)
@@ -805,7 +804,7 @@ public class PreBattlePopupController : PopupController
         }
         else
         {
-            HowToGetModel model = PopupModelBuilder.HowToGetModel(tcs.towerId, LootType.TOWER, "0/1");
+            HowToGetModel model = PopupModelBuilder.HowToGetModel(tcs.towerId, LootType.TOWER, "0/1", null);
             PopupManager.ShowPopup( model );
         }
 
@@ -928,7 +927,7 @@ public class PreBattlePopupController : PopupController
 
             PopupManager.ShowPopup(PopupModelBuilder.CancelOk(title, desc,() => {
                 CurrencyButtonGroupController.instance.ShowCurrencyStoreButton((int)playCostCurrency);
-            }, popupSceneToOpen: PopupSceneRegistry.InfoTestPopup));
+            }, scene: PopupSceneRegistry.InfoTestPopup));
             return;
         }
 
@@ -993,7 +992,7 @@ public class PreBattlePopupController : PopupController
         {
             counter++;
 
-            StartCoroutine(AssetInstantiatorHelper.instance.InstantiatePrefabCoroutine(currencyAnimationSpawnPoint, prefabName));
+            StartCoroutine(AssetInstantiatorHelper.instance.InstantiatePrefabCoroutine(currencyAnimationSpawnPoint, prefabName, -1));
             if (CurrencyButtonGroupController.instance != null)
             {
                 CurrencyButtonGroupController.instance.DisplaySpendOneCurrency();

@@ -67,7 +67,7 @@ public class PveChapterChunkController : MonoBehaviour {
 			{
                 p = pillParentTransform.gameObject.AddComponent<PrefabProxy>();
 				// The prefab has to finish loading before its StageController can be read.
-				yield return StartCoroutine(p.ChangeAssetCoroutine(pillPath));
+				yield return StartCoroutine(p.ChangeAssetCoroutine(pillPath, -1));
 
 				sc = p.Prefab.GetComponent<StageController>();
 

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using Holoville.HOTween;
 using System.Collections.Generic;
+using Holoville.HOTween.Plugins;
 
 /// <summary>
 /// Player energy meter. Energy grows over time up to the current cap, and the cap can be raised by
@@ -198,9 +199,9 @@ public class ResourceButtonController : MonoBehaviour {
 
 	public virtual IEnumerator Start() 
 	{
-		// Waits until the manager has started visualization; the singletons used below need that
+		// Waits until the manager has finished booting (DONE); the singletons used below need that
 		// state.
-		while (DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.BootStatus.StartedVisualization) 
+		while (DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.DONE) 
 		{
 			yield return null;
 		}

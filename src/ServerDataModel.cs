@@ -1494,7 +1494,7 @@ public class ServerDataModel : TAbstractBase, TBase {
             TProtocolUtil.Skip(iprot, field.Type);
           }
           break;
-        case 211:
+        case 305:
           if (field.Type == TType.Map) {
             {
               TMap _map243 = iprot.ReadMapBegin();
@@ -1514,7 +1514,7 @@ public class ServerDataModel : TAbstractBase, TBase {
             TProtocolUtil.Skip(iprot, field.Type);
           }
           break;
-        case 212:
+        case 306:
           if (field.Type == TType.Map) {
             {
               TMap _map247 = iprot.ReadMapBegin();
@@ -1534,7 +1534,7 @@ public class ServerDataModel : TAbstractBase, TBase {
             TProtocolUtil.Skip(iprot, field.Type);
           }
           break;
-        case 213:
+        case 307:
           if (field.Type == TType.Map) {
             {
               TMap _map251 = iprot.ReadMapBegin();
@@ -1554,7 +1554,7 @@ public class ServerDataModel : TAbstractBase, TBase {
             TProtocolUtil.Skip(iprot, field.Type);
           }
           break;
-        case 214:
+        case 308:
           if (field.Type == TType.Struct) {
             dailyBonusConfigDM = new DailyBonusConfigDM();
             dailyBonusConfigDM.Read(iprot);
@@ -2759,7 +2759,7 @@ public class ServerDataModel : TAbstractBase, TBase {
     oprot.WriteFieldEnd();
     field.Name = "dailyRewardsDM";
     field.Type = TType.Map;
-    field.ID = 211;
+    field.ID = 305;
     oprot.WriteFieldBegin(field);
     {
       oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, dailyRewardsDM.Count));
@@ -2773,7 +2773,7 @@ public class ServerDataModel : TAbstractBase, TBase {
     oprot.WriteFieldEnd();
     field.Name = "dailyBonusSetsDM";
     field.Type = TType.Map;
-    field.ID = 212;
+    field.ID = 306;
     oprot.WriteFieldBegin(field);
     {
       oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, dailyBonusSetsDM.Count));
@@ -2787,7 +2787,7 @@ public class ServerDataModel : TAbstractBase, TBase {
     oprot.WriteFieldEnd();
     field.Name = "consecutiveLoginBonusDM";
     field.Type = TType.Map;
-    field.ID = 213;
+    field.ID = 307;
     oprot.WriteFieldBegin(field);
     {
       oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, consecutiveLoginBonusDM.Count));
@@ -2801,7 +2801,7 @@ public class ServerDataModel : TAbstractBase, TBase {
     oprot.WriteFieldEnd();
     field.Name = "dailyBonusConfigDM";
     field.Type = TType.Struct;
-    field.ID = 214;
+    field.ID = 308;
     oprot.WriteFieldBegin(field);
     dailyBonusConfigDM.Write(oprot);
     oprot.WriteFieldEnd();

@@ -34,7 +34,7 @@ public class StatusFactory : DisposableSingleton<StatusFactory> {
 		return go;
 	}
 
-    public Status AddStatus(Entity c, string effectStatusId, Entity caster = null, Team casterTeam = Team.None, float effectiveness = 1, float basePower = 1)
+    public Status AddStatus(Entity c, string effectStatusId, Entity caster = null, Team casterTeam = Team.NONE, float effectiveness = 1, float basePower = 1)
     {
         // An unknown id returns null before any GameObject is created, so nothing is left behind.
         SkillEffectDM skillEffectDm = ClientDataModel.current.skillEffectsDM.TryGetValue(effectStatusId);

@@ -64,7 +64,7 @@ public class StoreCardResultsPopUpController : PopupController
 
             // While the reveal runs, back acts as skip; once it is done, the handler clears itself
             // so later back presses fall through to the parent's normal handling.
-            if (thisModel.buyAnimation != StoreOfferController.STORE_BUY_ANIMATION_TYPE.WITHOUT_FACEBOOK && thisModel.parentController != null)
+            if (thisModel.buyAnimation != BuyAnimation.NONE && thisModel.parentController != null)
             {
                 thisModel.parentController.OnBackButtonSpecialAction = () =>
                 {
@@ -87,7 +87,7 @@ public class StoreCardResultsPopUpController : PopupController
     private IEnumerator Start()
     {
         GameObject emptyPrefabsContainer;
-        if (thisModel.buyAnimation == StoreOfferController.STORE_BUY_ANIMATION_TYPE.WITHOUT_FACEBOOK)
+        if (thisModel.buyAnimation == BuyAnimation.NONE)
         {
             if (skipButton != null)
             {
@@ -420,7 +420,7 @@ public class StoreCardResultsPopUpController : PopupController
             return;
         }
         
-        if (fromBackButton && thisModel.buyAnimation != StoreOfferController.STORE_BUY_ANIMATION_TYPE.WITHOUT_FACEBOOK)
+        if (fromBackButton && thisModel.buyAnimation != BuyAnimation.NONE)
         {
             OnSkipButtonTap();
         }

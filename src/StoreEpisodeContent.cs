@@ -23,12 +23,12 @@ public class StoreEpisodeContent : StoreCardBasicController, IStoreOfferContaine
     private bool isShowStoreDetailsRunning;
 
     /// <summary>
-    /// Waits for boot, goes online, then waits for the minimum init state before reading the user
-    /// profile; this is skipped if that state is already reached.
+    /// Waits for boot, goes online, then waits for OnlineReady before reading the user profile;
+    /// this is skipped if that state is already reached.
     /// </summary>
     private IEnumerator Start()
     {
-        if (InitializationManager.MINIMUM_REQUIREMENTS_FULFILLED > Singleton<InitializationManager>.instance.CurrentState)
+        if (InitializationManager.State.OnlineReady > Singleton<InitializationManager>.instance.CurrentState)
         {
             while (InitializationManager.State.BootReady != Singleton<InitializationManager>.instance.CurrentState)
             {
@@ -37,7 +37,7 @@ public class StoreEpisodeContent : StoreCardBasicController, IStoreOfferContaine
 
             Singleton<InitializationManager>.instance.GoOnline();
 
-            while (InitializationManager.MINIMUM_REQUIREMENTS_FULFILLED > Singleton<InitializationManager>.instance.CurrentState)
+            while (InitializationManager.State.OnlineReady > Singleton<InitializationManager>.instance.CurrentState)
             {
                 yield return null;
             }

@@ -510,7 +510,7 @@ public class StoreOfferController : MonoBehaviour
 						iName = tDM_power.name_localizationId;
 					}
 					break;
-				case LootType.NONE:
+				case LootType.CURRENCY:
 					CurrencyDM tDM_hcurrency;
 					if (ClientDataModel.current.currenciesDM.TryGetValue(tlootDM.lootId, out tDM_hcurrency))
 					{
@@ -563,9 +563,9 @@ public class StoreOfferController : MonoBehaviour
 			}
 		}
 		aso.itemName = iName;
-		// Currency loot is reported as NONE_<currency>, for example NONE_GEM. A treasure found in
+		// Currency loot is reported as CURRENCY_<currency>, for example CURRENCY_GEM. A treasure found in
 		// heroTreasuresDM is reported as HEROTREASURE.
-		aso.itemType = isHeroTreasure ? "HEROTREASURE" : rewardDm.lootType == LootType.NONE ? rewardDm.lootType.ToString() + "_" + currencyType.ToString() : rewardDm.lootType.ToString();
+		aso.itemType = isHeroTreasure ? "HEROTREASURE" : rewardDm.lootType == LootType.CURRENCY ? rewardDm.lootType.ToString() + "_" + currencyType.ToString() : rewardDm.lootType.ToString();
 
 		aso.itemQty = arenaStoreItem.amount;
 		aso.qtyCoinsSpent = wasAPurchase ? 0 : arenaStoreItem.resetCost;

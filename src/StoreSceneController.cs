@@ -61,21 +61,21 @@ public class StoreSceneController : SceneController
 	}
 	
 	/// <summary>
-	/// In normal flow the client is already online. If the file system is not ready yet, this waits
-	/// for BootReady, goes online, and then waits for FileSystemReady before building the store.
+	/// In normal flow the client is already online. If it is not online yet, this waits for
+	/// BootReady, goes online, and then waits for OnlineReady before building the store.
 	/// </summary>
 	private IEnumerator Start()
 	{
 		//For testing purposes, we could start the store from here and go online.
 		//For live environment, we expect the client to be already online at this point.
 		//EG: client was on map, clicked store button and transitionned to the store scene.
-		if (Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.FileSystemReady)
+		if (Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.OnlineReady)
 		{
 			while(Singleton<InitializationManager>.instance.CurrentState != InitializationManager.State.BootReady)
 				yield return null;
 			
 			Singleton<InitializationManager>.instance.GoOnline();
-			while(Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.FileSystemReady)
+			while(Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.OnlineReady)
 				yield return null;
 		}
 
@@ -243,7 +243,7 @@ public class StoreSceneController : SceneController
 	
 	private IEnumerator BackToStadiumMap()
 	{
-		yield return StartCoroutine (Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew (isVictoryScene:false, isBattleLoading:false));
+		yield return StartCoroutine (Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew ());
 		Singleton<SceneTransitionManager>.instance.GoToScene(SceneRegistry.WorldMapScene);
 	}
 	
@@ -251,7 +251,7 @@ public class StoreSceneController : SceneController
 	{
 		Singleton<MissionProgressManager>.instance.CleanLastTargetStageData();
 
-		yield return StartCoroutine (Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew (isVictoryScene:false, isBattleLoading:false));
+		yield return StartCoroutine (Singleton<CurtainManager>.instance.controller.ShowLoadingCurtainCoroutineNew ());
 		MissionMapSceneController.MissionMapSceneModel missionMapModel = new MissionMapSceneController.MissionMapSceneModel();
 		missionMapModel.pveSelectedChapter = Singleton<MissionProgressManager>.instance.GetLastChapterPlayed();
 		Singleton<SceneTransitionManager>.instance.GoToScene(missionMapModel, SceneRegistry.MissionMapScene);

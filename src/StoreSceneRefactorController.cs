@@ -60,11 +60,11 @@ public class StoreSceneRefactorController : SceneController {
     // Use this for initialization
     new public IEnumerator Start() {
         // Waits for boot to finish, then goes online, so the store never initialises against an
-        // offline session. If already Online this block is skipped entirely.
-        if (InitializationManager.instance.CurrentState < InitializationManager.State.Online) {
+        // offline session. If already OnlineReady this block is skipped entirely.
+        if (InitializationManager.instance.CurrentState < InitializationManager.State.OnlineReady) {
             while (InitializationManager.instance.CurrentState != InitializationManager.State.BootReady) { yield return null; }
             InitializationManager.instance.GoOnline();
-            while (InitializationManager.instance.CurrentState < InitializationManager.State.Online) { yield return null; }
+            while (InitializationManager.instance.CurrentState < InitializationManager.State.OnlineReady) { yield return null; }
         }
 
         InstantiateCurrencyButtonGroup();

@@ -43,12 +43,9 @@ public class TexturePackerParserAdaptor: MonoBehaviour {
             newFrame.sourceSize.h = (int)sourceSize["h"];
 
             newFrame.pivot = Vector2.zero;
-            // Pivot values such as 0 or 1 may be read as integers, so they are retyped as floats
-            // before reading.
-            pivot["x"].SetJsonType(JsonType.Float);
-            pivot["y"].SetJsonType(JsonType.Float);
-            newFrame.pivot.x = eachFrame["pivot"]["x"].GetFloat();
-            newFrame.pivot.y = eachFrame["pivot"]["y"].GetFloat();
+            // Pivot values such as 0 or 1 may be read as integers, so both kinds are read.
+            newFrame.pivot.x = pivot["x"].IsInt ? (int)pivot["x"] : (float)(double)pivot["x"];
+            newFrame.pivot.y = pivot["y"].IsInt ? (int)pivot["y"] : (float)(double)pivot["y"];
             
             retValue.framesList.Add(newFrame);
         }    

@@ -41,14 +41,14 @@ public class TopBarController : DisposableSingleton<TopBarController> {
 
 
 	/// <summary>
-	/// Runs as a coroutine so it can wait until initialization reaches PortraitReady before reading
+	/// Runs as a coroutine so it can wait until initialization reaches OnlineReady before reading
 	/// the avatar, league and profile.
 	/// </summary>
 	IEnumerator Start(){
 
 		backButton.SetActive(false);
 
-		while(Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.PortraitReady){
+		while(Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.OnlineReady){
 			yield return null;
 		}
 

@@ -49,7 +49,7 @@ public class TowerDetailController : MonoBehaviour {
 
 	private IEnumerator ChangeTowerAssetCoroutine () {
 		loadingContainer.SetActive(true);
-		yield return StartCoroutine(prefabProxy.ChangeAssetCoroutine(tDef.towerDM.assetPath, tDef.towerDM.bundleId, -1, refreshAbsoluteUrl:true));
+		yield return StartCoroutine(prefabProxy.ChangeAssetCoroutine(tDef.towerDM.assetPath, tDef.towerDM.bundleId, -1, true));
 		loadingContainer.SetActive(false);
 		prefabProxy.Prefab.gameObject.layer = LayerMask.NameToLayer("UI");
 		

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 
 // behaviour for tower skill button
 public class TowerSkillButtonController : MonoBehaviour {
@@ -39,8 +40,8 @@ public class TowerSkillButtonController : MonoBehaviour {
 
 	// Use this for initialization
 	protected virtual IEnumerator Start () {
-		// Uses <= here, so it waits until the boot status is past Initialized.
-		while(DisposableSingleton<MinigameManager>.instance.bootStatus <= MinigameManager.BootStatus.Initialized){
+		// Waits until the level is ready, when the hero player and its tower skill exist.
+		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.LEVEL_READY){
 			yield return null;
 		}
 

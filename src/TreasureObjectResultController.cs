@@ -155,7 +155,7 @@ public class TreasureObjectResultController : MonoBehaviour
 					configuringAssetPath = currencyDM.bigIconAssetPath;
 					configuringAssetBundle = currencyDM.bundleId;
 
-					if(currencyDM.currency == Currency.HARD)
+					if(currencyDM.currency == Currency.GEM)
 					{
 						// Receiving hard currency also refreshes that counter on the display.
 						StartCoroutine(Singleton<LCDController>.instance.UpdateHardCurrency());

@@ -53,7 +53,7 @@ public class TutorialManager : Singleton<TutorialManager>
 			return false;
 		}
 		Singleton<MessageLabelManager>.instance.controller.PrepareMessageAnalytics(TimeUtility.DeviceTs, tutorialId);
-		Singleton<MessageLabelManager>.instance.controller.ShowHighlight(ownerPos, currentTutorialIsForced, showSkip: true, onClick);
+		Singleton<MessageLabelManager>.instance.controller.ShowHighlight(ownerPos, currentTutorialIsForced, true, onClick);
 		CheckMessageState(tutorialId);
 		return true;
 	}
@@ -156,6 +156,6 @@ public class TutorialManager : Singleton<TutorialManager>
 
 	public void ForceTutorialHide()
 	{
-		Singleton<MessageLabelManager>.instance.controller.Hide(animate: false);
+		Singleton<MessageLabelManager>.instance.controller.Hide(false);
 	}
 }

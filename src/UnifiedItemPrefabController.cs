@@ -420,7 +420,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		{
 			result = Singleton<UserProfileManager>.instance.userProfile.GetCurrencyCoinsAmount();
 		}
-		else if (currencyById == Currency.GEMS)
+		else if (currencyById == Currency.GEM)
 		{
 			result = Singleton<UserProfileManager>.instance.userProfile.GetCurrencyGemsAmount();
 		}

@@ -24,7 +24,7 @@ public class VirtualDeckCharacter : DeckCharacter
 	{
 		characterDefinition = def;
 		
-		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.BootStatus.DEFAULT_SETTED)
+		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.DONE)
 		{
 			yield return null;
 		}

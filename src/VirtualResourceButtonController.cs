@@ -61,7 +61,7 @@ public class VirtualResourceButtonController : ResourceButtonController {
 
 	public override IEnumerator Start() 
 	{
-		while (DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.BootStatus.StartedVisualization) 
+		while (DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.DONE) 
 		{
 			yield return null;
 		}

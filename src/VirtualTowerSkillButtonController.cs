@@ -20,9 +20,9 @@ public class VirtualTowerSkillButtonController : TowerSkillButtonController
 	}
 
 	protected override IEnumerator Start() {
-		// Waits until the minigame boot passes PrepareEnvironment, because the enemy player and
+		// Waits until the minigame boot reaches LEVEL_READY, because the enemy player and
 		// its tower are read right after.
-		while(DisposableSingleton<MinigameManager>.instance.bootStatus <= MinigameManager.BootStatus.PrepareEnvironment) {
+		while(DisposableSingleton<MinigameManager>.instance.bootStatus < MinigameManager.MinigameBootStatus.LEVEL_READY) {
 			yield return null;
 		}
 

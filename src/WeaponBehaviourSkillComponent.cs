@@ -2,7 +2,7 @@ using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using Extensions;
+using static Extensions;
 
 /// <summary>
 /// Detection-zone behaviour that loads its visual assets under a container attached to the caster's

@@ -117,7 +117,7 @@ public class WorldMapUIManager : DisposableSingleton<WorldMapUIManager>
         
         // Nothing profile-dependent may run until the user has signed in; this waits frame by
         // frame.
-        while(InitializationManager.instance.CurrentState < InitializationStates.UserSignInState)
+        while(InitializationManager.instance.CurrentState < InitializationManager.State.BootReady)
             yield return null;
 
         playerTaskNotification.SetActive(PlayerTaskNotificationManager.instance.HasNotification());
@@ -640,7 +640,7 @@ public class WorldMapUIManager : DisposableSingleton<WorldMapUIManager>
         
         
         //--------------Unlock and Finish the transition
-        _collectionState = (backTransition ? CollectionViewState.NORMAL : CollectionViewState.COLLECTION);
+        _collectionState = (backTransition ? CollectionViewState.NORMAL : CollectionViewState.EXPANDED);
         
         EnableEventSystem();
         yield break;
@@ -1322,7 +1322,7 @@ public class WorldMapUIManager : DisposableSingleton<WorldMapUIManager>
             string desc = Singleton<AppLocalization>.instance.Get("buy_tickets_popup_desc");
 
             PopupManager.ShowPopup(PopupModelBuilder.CancelOk(title, desc, 
-                (System.Action)(()=>{DisposableSingleton<CurrencyButtonGroupController>.instance.ShowCurrencyStoreButton((int)CheckoutType.TICKET, null);}),
+                (System.Action)(()=>{DisposableSingleton<CurrencyButtonGroupController>.instance.ShowCurrencyStoreButton((int)Currency.TICKET, null);}),
                 null,
                 PopupSceneRegistry.InfoTestPopup
                 ));

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace Entity_Logic
-{
 	/// <summary>
 	/// One side of the battle. Resource reads and writes pass through the UI resource button
 	/// controller.
@@ -204,4 +202,3 @@ namespace Entity_Logic
 		}
 
 	}
-}

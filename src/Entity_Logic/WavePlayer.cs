@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace Entity_Logic
-{
 	/// <summary>
 	/// A player with unlimited resources: any cost is accepted and a spawn never spends.
 	/// </summary>
@@ -29,4 +27,3 @@ namespace Entity_Logic
 
 
 	}
-}

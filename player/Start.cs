@@ -1,0 +1,192 @@
+// What the start does: engine paths, server, scene table, first scene, frames and typed input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public class Start : IDisposable
+{
+    public const string FirstScene = "SplashScene";
+    // Game time that runs after each tap, click or key line.
+    const float SecondsAfterInput = 1f;
+
+    readonly string repo;
+    readonly string data;
+    readonly Assembly game = typeof(AppConfig).Assembly;
+    List<string> scenes = new List<string>();
+
+    public Start(string repo, string data)
+    {
+        this.repo = repo;
+        this.data = data;
+    }
+
+    public bool QuitRequested { get { return quit || Runtime.QuitRequested; } }
+    bool quit;
+
+    public static string FindRepo()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (dir != null && !File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
+        {
+            dir = dir.Parent;
+        }
+        if (dir == null)
+        {
+            throw new InvalidOperationException("no repo above " + AppContext.BaseDirectory);
+        }
+        return dir.FullName;
+    }
+
+    public void Boot()
+    {
+        Directory.CreateDirectory(data);
+        Runtime.Init(data, Path.Combine(repo, "StreamingAssets"), Path.Combine(repo, "Resources"));
+        foreach (var scene in SceneTable.Scenes)
+        {
+            var types = new List<Type>();
+            foreach (string name in scene.Value)
+            {
+                Type t = game.GetType(name);
+                if (t == null)
+                {
+                    Console.WriteLine("[start] scene " + scene.Key + ": " + name + " is not in the build");
+                }
+                else
+                {
+                    types.Add(t);
+                }
+            }
+            Runtime.RegisterScene(scene.Key, types.ToArray());
+        }
+        Console.WriteLine("[start] loading " + FirstScene);
+        Runtime.LoadScene(FirstScene);
+        Run(SecondsAfterInput);
+    }
+
+    public void Command(string line)
+    {
+        string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return;
+        }
+        string verb = words[0];
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        try
+        {
+            switch (verb)
+            {
+                case "tap": Tap(arg); Run(SecondsAfterInput); break;
+                case "click": Click(arg); Run(SecondsAfterInput); break;
+                case "key": Runtime.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Run(SecondsAfterInput); break;
+                case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "get": Console.WriteLine("[get] " + arg + " = " + Show(Get(arg))); break;
+                case "quit": quit = true; Console.WriteLine("[start] quit"); break;
+                default: Console.WriteLine("[start] unknown line: " + line); break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("[start] " + line + ": " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+        }
+    }
+
+    void Run(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
+        for (int i = 0; i < frames && !QuitRequested; i++)
+        {
+            Runtime.Frame();
+            var now = Runtime.LoadedScenes.ToList();
+            foreach (string s in now.Except(scenes)) Console.WriteLine("[scene] loaded " + s);
+            foreach (string s in scenes.Except(now)) Console.WriteLine("[scene] unloaded " + s);
+            scenes = now;
+        }
+    }
+
+    // "Type.Method": calls the public method that the scene's button is wired to.
+    void Tap(string target)
+    {
+        object owner; string member;
+        Resolve(target, out owner, out member);
+        MethodInfo m = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .Where(x => x.Name == member).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+        if (m == null) throw new MissingMethodException(owner.GetType().Name, member);
+        object[] values = m.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue
+            : (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null)).ToArray();
+        Console.WriteLine("[input] tap " + target);
+        object result = m.Invoke(owner, values);
+        if (result is System.Collections.IEnumerator routine && owner is MonoBehaviour mb)
+        {
+            mb.StartCoroutine(routine);
+        }
+    }
+
+    // "Type.field": fires the onClick listeners of a Button field.
+    void Click(string target)
+    {
+        object button = Get(target);
+        if (button == null) throw new NullReferenceException(target + " is null");
+        object onClick = Member(button, "onClick");
+        Console.WriteLine("[input] click " + target);
+        onClick.GetType().GetMethod("Invoke", Type.EmptyTypes).Invoke(onClick, null);
+    }
+
+    // "Type.member.member...": reads fields and properties from the live component of that type.
+    object Get(string path)
+    {
+        object owner; string rest;
+        Resolve(path, out owner, out rest);
+        object value = owner;
+        foreach (string name in rest.Split('.'))
+        {
+            value = Member(value, name);
+        }
+        return value;
+    }
+
+    void Resolve(string path, out object owner, out string rest)
+    {
+        int dot = path.IndexOf('.');
+        if (dot < 0) throw new ArgumentException("expected Type.member: " + path);
+        string typeName = path.Substring(0, dot);
+        rest = path.Substring(dot + 1);
+        Type t = game.GetType(typeName) ?? game.GetTypes().FirstOrDefault(x => x.Name == typeName);
+        if (t == null) throw new ArgumentException("no type " + typeName);
+        owner = Runtime.FindObject(t);
+        if ((UnityEngine.Object)owner == null) throw new ArgumentException("no live " + typeName);
+    }
+
+    static object Member(object owner, string name)
+    {
+        if (owner == null) return null;
+        for (Type t = owner.GetType(); t != null; t = t.BaseType)
+        {
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+            FieldInfo f = t.GetField(name, all);
+            if (f != null) return f.GetValue(owner);
+            PropertyInfo p = t.GetProperty(name, all);
+            if (p != null && p.GetIndexParameters().Length == 0) return p.GetValue(owner);
+        }
+        throw new MissingMemberException(owner.GetType().Name, name);
+    }
+
+    static string Show(object value)
+    {
+        if (value == null) return "null";
+        if (value is string s) return s;
+        if (value is System.Collections.IEnumerable e)
+        {
+            return "[" + string.Join(", ", e.Cast<object>().Select(Show)) + "]";
+        }
+        return value.ToString();
+    }
+
+    public void Dispose()
+    {
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class AudioConfigDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public float victorySFXDuration;
+    public float defeatSFXDuration;
+
+    public AudioConfigDM()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.victorySFXDuration = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 2:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.defeatSFXDuration = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("AudioConfigDM");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        field.Name = "victorySFXDuration";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(victorySFXDuration);
+        oprot.WriteFieldEnd();
+        field.Name = "defeatSFXDuration";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(defeatSFXDuration);
+        oprot.WriteFieldEnd();
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

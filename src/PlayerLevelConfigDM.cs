@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class PlayerLevelConfigDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+
+    public PlayerLevelConfigDM()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("PlayerLevelConfigDM");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

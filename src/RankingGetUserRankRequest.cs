@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class RankingGetUserRankRequest : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public long userId;
+
+    public RankingGetUserRankRequest()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.I64)
+                    {
+                        this.userId = iprot.ReadI64();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("RankingGetUserRankRequest");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        field.Name = "userId";
+        field.Type = Thrift.Protocol.TType.I64;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI64(userId);
+        oprot.WriteFieldEnd();
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class RetentionMessageDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public string id;
+    public int hoursFromRegistering;
+    public string messageKey;
+    public string messageTitle;
+
+    public RetentionMessageDM()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.id = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 2:
+                    if (field.Type == Thrift.Protocol.TType.I32)
+                    {
+                        this.hoursFromRegistering = iprot.ReadI32();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 3:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.messageKey = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 4:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.messageTitle = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("RetentionMessageDM");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        if (id != null)
+        {
+            field.Name = "id";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 1;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(id);
+            oprot.WriteFieldEnd();
+        }
+        field.Name = "hoursFromRegistering";
+        field.Type = Thrift.Protocol.TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(hoursFromRegistering);
+        oprot.WriteFieldEnd();
+        if (messageKey != null)
+        {
+            field.Name = "messageKey";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 3;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(messageKey);
+            oprot.WriteFieldEnd();
+        }
+        if (messageTitle != null)
+        {
+            field.Name = "messageTitle";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 4;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(messageTitle);
+            oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class StoreCoinStoreItemBuyRequest : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public string storeItemId;
+
+    public StoreCoinStoreItemBuyRequest()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.storeItemId = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("StoreCoinStoreItemBuyRequest");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        if (storeItemId != null)
+        {
+            field.Name = "storeItemId";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 1;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(storeItemId);
+            oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

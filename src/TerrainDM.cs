@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class TerrainDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public string id;
+    public string terrainPrefab;
+    public int bundleId;
+    public string music_soundAssetId;
+
+    public TerrainDM()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.id = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 2:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.terrainPrefab = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 3:
+                    if (field.Type == Thrift.Protocol.TType.I32)
+                    {
+                        this.bundleId = iprot.ReadI32();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 4:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.music_soundAssetId = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("TerrainDM");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        if (id != null)
+        {
+            field.Name = "id";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 1;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(id);
+            oprot.WriteFieldEnd();
+        }
+        if (terrainPrefab != null)
+        {
+            field.Name = "terrainPrefab";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 2;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(terrainPrefab);
+            oprot.WriteFieldEnd();
+        }
+        field.Name = "bundleId";
+        field.Type = Thrift.Protocol.TType.I32;
+        field.ID = 3;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(bundleId);
+        oprot.WriteFieldEnd();
+        if (music_soundAssetId != null)
+        {
+            field.Name = "music_soundAssetId";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 4;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(music_soundAssetId);
+            oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class WaveDefinition : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+    public string id;
+    public EnemyFlowDefinition[] flows = new EnemyFlowDefinition[0];
+
+    public WaveDefinition()
+    {
+    }
+
+    public void Read(Thrift.Protocol.TProtocol iprot)
+    {
+        iprot.ReadStructBegin();
+        while (true)
+        {
+            Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+            if (field.Type == Thrift.Protocol.TType.Stop)
+            {
+                break;
+            }
+            switch (field.ID)
+            {
+                case 1:
+                    if (field.Type == Thrift.Protocol.TType.String)
+                    {
+                        this.id = iprot.ReadString();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 2:
+                    if (field.Type == Thrift.Protocol.TType.List)
+                    {
+                        {
+                            Thrift.Protocol.TList _list1 = iprot.ReadListBegin();
+                            this.flows = new EnemyFlowDefinition[_list1.Count];
+                            for (int _i2 = 0; _i2 < _list1.Count; ++_i2)
+                            {
+                                this.flows[_i2] = new EnemyFlowDefinition();
+                                this.flows[_i2].Read(iprot);
+                            }
+                            iprot.ReadListEnd();
+                        }
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                default:
+                    Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    break;
+            }
+            iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot)
+    {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("WaveDefinition");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        if (id != null)
+        {
+            field.Name = "id";
+            field.Type = Thrift.Protocol.TType.String;
+            field.ID = 1;
+            oprot.WriteFieldBegin(field);
+            oprot.WriteString(id);
+            oprot.WriteFieldEnd();
+        }
+        if (flows != null)
+        {
+            field.Name = "flows";
+            field.Type = Thrift.Protocol.TType.List;
+            field.ID = 2;
+            oprot.WriteFieldBegin(field);
+            {
+                oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, flows.Length));
+                foreach (EnemyFlowDefinition _iter3 in flows)
+                {
+                    _iter3.Write(oprot);
+                }
+                oprot.WriteListEnd();
+            }
+            oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+    }
+}

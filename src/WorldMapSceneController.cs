@@ -1,0 +1,82 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Root of the world map (the arena hub): loads the shared world map UI scene on top, plays the
+/// world map music, lifts the curtain, and then does what its model asks: after a battle, show
+/// the player profile animating from the XP and level before the match; or open the collection.
+/// </summary>
+public class WorldMapSceneController : SceneController
+{
+	/// <summary>
+	/// What to show on arrival. lastPlayerExpAmount -1 with lastPlayerLevel 0 means no battle
+	/// result (the profile shows the current values without animating).
+	/// </summary>
+	public class WorldmapSceneModel : SceneModel
+	{
+		public bool showUserProfile;
+		public bool showCollection;
+		public int lastPlayerExpAmount = -1;
+		public int lastPlayerLevel = 0;
+	}
+
+	private IEnumerator Start()
+	{
+		AsyncOperation async = Application.LoadLevelAdditiveAsync(SceneRegistry.WorldMapUIScene.ToString());
+		yield return async;
+
+		WorldMapUIManager ui = DisposableSingleton<WorldMapUIManager>.instance;
+		if (ui != null)
+		{
+			// The UI goes with this scene when it is left.
+			ui.transform.SetParent(transform);
+		}
+		else
+		{
+			Log.Error("WorldMapSceneController: the world map UI scene has no WorldMapUIManager");
+		}
+
+		CurrencyButtonGroupController currencies = DisposableSingleton<CurrencyButtonGroupController>.instance;
+		if (currencies != null)
+		{
+			currencies.typeOfGame = MiniGameBattleType.PVP;
+		}
+
+		yield return StartCoroutine(PlayWorldMapMusic());
+
+		yield return StartCoroutine(Singleton<CurtainManager>.instance.controller.HideLoadingCurtainCoroutine());
+
+		WorldmapSceneModel model = sceneModel as WorldmapSceneModel;
+		if (model == null || ui == null)
+		{
+			yield break;
+		}
+		if (model.showUserProfile)
+		{
+			ui.playerProfileController.Show(model.lastPlayerExpAmount, model.lastPlayerLevel);
+		}
+		else if (model.showCollection)
+		{
+			ui.ActivateCollectionTransition();
+		}
+	}
+
+	/// <summary>
+	/// Loads and loops the music that the data model names for the world map
+	/// (generalConfigDM.worldMapBackgroundMusicKey, a sound asset id).
+	/// </summary>
+	private IEnumerator PlayWorldMapMusic()
+	{
+		ClientDataModel dm = ClientDataModel.current;
+		string musicKey = (dm != null && dm.generalConfigDM != null) ? dm.generalConfigDM.worldMapBackgroundMusicKey : null;
+		SoundAssetDM music;
+		if (string.IsNullOrEmpty(musicKey) || dm.soundAssetsDM == null || !dm.soundAssetsDM.TryGetValue(musicKey, out music))
+		{
+			Log.Warning("WorldMapSceneController: no world map music (key '{0}')", musicKey);
+			yield break;
+		}
+
+		yield return StartCoroutine(Singleton<AudioManager>.instance.LoadSound(music.soundAssetName, music.soundAssetBundleId));
+		Singleton<AudioManager>.instance.PlayMusic(music.soundAssetName);
+	}
+}

@@ -1,0 +1,90 @@
+// Stands in for the maker's platform SDK (LCD.Bank): the bank calls (wallet, store catalogue,
+// purchases). The catalogue is a short fixed list of gem bundles; the balance is kept in the local
+// account file with the user id (see LCDAccountStore). Calls answer at once through their callback.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LCD.Bank
+{
+    public static class LCDBank
+    {
+        /// <summary>Error code of a purchase that was not paid (no billing here).</summary>
+        public const int ErrorCodeNotPaid = 3;
+        /// <summary>Error code of a call made before LCDSDK.SignIn.</summary>
+        public const int ErrorCodeNotSignedIn = 401;
+
+        private static bool nextPurchasePaid;
+
+        /// <summary>The gem bundles the store sells: sku, USD price, gems.</summary>
+        private static readonly VirtualCurrencyBundle[] catalogue = new VirtualCurrencyBundle[]
+        {
+            new VirtualCurrencyBundle("gems_tier1", 0.99, 100),
+            new VirtualCurrencyBundle("gems_tier2", 4.99, 550),
+            new VirtualCurrencyBundle("gems_tier3", 9.99, 1200),
+            new VirtualCurrencyBundle("gems_tier4", 19.99, 2500),
+            new VirtualCurrencyBundle("gems_tier5", 49.99, 6500),
+            new VirtualCurrencyBundle("gems_tier6", 99.99, 14000),
+        };
+
+        /// <summary>Reads the hard-currency wallet of the signed-in user.</summary>
+        public static void GetWallet(Action<Wallet, LCDError> callback)
+        {
+            LCDError error = CheckSignedIn();
+            Wallet wallet = error == null ? new Wallet(LCD.LCDAccountStore.hardCurrency) : null;
+            if (callback != null)
+            {
+                callback(wallet, error);
+            }
+        }
+
+        /// <summary>Lists the store's gem bundles (a new list each call).</summary>
+        public static void GetBundles(Action<List<VirtualCurrencyBundle>, LCDError> callback)
+        {
+            LCDError error = CheckSignedIn();
+            List<VirtualCurrencyBundle> bundles = error == null ? new List<VirtualCurrencyBundle>(catalogue) : null;
+            if (callback != null)
+            {
+                callback(bundles, error);
+            }
+        }
+
+        /// <summary>
+        /// For tests only: the next purchase is paid (its gems are added to the wallet). The game
+        /// never calls this, so in play every purchase answers unpaid.
+        /// </summary>
+        public static void MarkNextPurchasePaid()
+        {
+            nextPurchasePaid = true;
+        }
+
+        internal static void Buy(VirtualCurrencyBundle bundle, out Wallet wallet, out LCDError error)
+        {
+            wallet = null;
+            error = CheckSignedIn();
+            if (error != null)
+            {
+                return;
+            }
+            if (!nextPurchasePaid)
+            {
+                error = new LCDError(LCDError.ErrorType.System, ErrorCodeNotPaid,
+                    "Billing is not available: the purchase of " + bundle.sku + " was not paid.");
+                return;
+            }
+            nextPurchasePaid = false;
+            LCD.LCDAccountStore.hardCurrency += bundle.value;
+            LCD.LCDAccountStore.Save();
+            wallet = new Wallet(LCD.LCDAccountStore.hardCurrency);
+        }
+
+        private static LCDError CheckSignedIn()
+        {
+            if (!LCD.LCDSDK.IsSignedIn)
+            {
+                return new LCDError(LCDError.ErrorType.System, ErrorCodeNotSignedIn, "Not signed in.");
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stands in for the Apache Thrift C# runtime: TField, a field header (name, type, id).
+namespace Thrift.Protocol
+{
+	public struct TField
+	{
+		public TField(string name, TType type, short id)
+		{
+			Name = name;
+			Type = type;
+			ID = id;
+		}
+
+		public string Name { get; set; }
+
+		public TType Type { get; set; }
+
+		public short ID { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.AnimatorClipInfo (Unity engine): a clip that an Animator layer is playing.
+namespace UnityEngine
+{
+    public struct AnimatorClipInfo
+    {
+        private readonly AnimationClip m_Clip;
+
+        internal AnimatorClipInfo(AnimationClip clip)
+        {
+            m_Clip = clip;
+        }
+
+        public AnimationClip clip { get { return m_Clip; } }
+    }
+}

@@ -1,0 +1,161 @@
+// Part of the Unity engine stand-in: builds a Resources asset from its JSON file, as Unity's serializer
+// would from the asset: each key of the JSON object names a public or [SerializeField] field; values are
+// strings, numbers, booleans, enums (by name or number), arrays and lists, nested objects for
+// [Serializable] classes and structs, and a path string (or null) for a reference to another asset.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine.StandIn
+{
+    internal static class JsonAssets
+    {
+        internal static void Populate(object target, string file, GameObject ownerGo)
+        {
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+                {
+                    if (doc.RootElement.ValueKind != JsonValueKind.Object)
+                    {
+                        Debug.LogWarning("Resources: " + file + " does not hold a JSON object.");
+                        return;
+                    }
+                    SetFields(target, doc.RootElement, file, ownerGo);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("Resources: cannot read " + file + ": " + e.Message);
+            }
+        }
+
+        internal static void AfterDeserialize(object target)
+        {
+            ISerializationCallbackReceiver receiver = target as ISerializationCallbackReceiver;
+            if (receiver == null)
+            {
+                return;
+            }
+            try
+            {
+                receiver.OnAfterDeserialize();
+            }
+            catch (Exception e)
+            {
+                Engine.LogException(e);
+            }
+        }
+
+        private static FieldInfo FindField(Type type, string name)
+        {
+            foreach (FieldInfo f in Placeholders.SerializedFieldsOfAnyType(type))
+            {
+                if (f.Name == name)
+                {
+                    return f;
+                }
+            }
+            return null;
+        }
+
+        private static void SetFields(object target, JsonElement json, string file, GameObject ownerGo)
+        {
+            foreach (JsonProperty property in json.EnumerateObject())
+            {
+                FieldInfo f = FindField(target.GetType(), property.Name);
+                if (f == null)
+                {
+                    Debug.LogWarning("Resources: " + file + ": " + target.GetType().Name + " has no serialized field '" + property.Name + "'.");
+                    continue;
+                }
+                object value = Convert(property.Value, f.FieldType, file, ownerGo);
+                f.SetValue(target, value);
+            }
+        }
+
+        private static object Convert(JsonElement json, Type type, string file, GameObject ownerGo)
+        {
+            if (json.ValueKind == JsonValueKind.Null)
+            {
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            }
+            if (type == typeof(string))
+            {
+                return json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();
+            }
+            if (type == typeof(bool))
+            {
+                return json.ValueKind == JsonValueKind.True || (json.ValueKind == JsonValueKind.Number && json.GetDouble() != 0);
+            }
+            if (type.IsEnum)
+            {
+                if (json.ValueKind == JsonValueKind.String)
+                {
+                    return Enum.Parse(type, json.GetString(), true);
+                }
+                return Enum.ToObject(type, json.GetInt64());
+            }
+            if (type.IsPrimitive || type == typeof(decimal))
+            {
+                string text = json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();
+                return System.Convert.ChangeType(double.Parse(text, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture);
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                // A reference to another asset, by its Resources path.
+                return json.ValueKind == JsonValueKind.String ? Resources.Load(json.GetString(), type) : null;
+            }
+            if (type.IsArray)
+            {
+                Type elementType = type.GetElementType();
+                List<object> items = ConvertItems(json, elementType, file, ownerGo);
+                Array array = Array.CreateInstance(elementType, items.Count);
+                for (int i = 0; i < items.Count; i++)
+                {
+                    array.SetValue(items[i], i);
+                }
+                return array;
+            }
+            if (Placeholders.IsList(type))
+            {
+                IList list = (IList)Activator.CreateInstance(type);
+                foreach (object item in ConvertItems(json, type.GetGenericArguments()[0], file, ownerGo))
+                {
+                    list.Add(item);
+                }
+                return list;
+            }
+            if (json.ValueKind == JsonValueKind.Object)
+            {
+                object instance = Activator.CreateInstance(type, true);
+                SetFields(instance, json, file, ownerGo);
+                if (!type.IsValueType)
+                {
+                    // Fields the file leaves out get what Unity's serializer gives them ("" and empty lists).
+                    Placeholders.Fill(instance, ownerGo, new List<Type> { type });
+                }
+                return instance;
+            }
+            throw new FormatException("cannot read " + json.GetRawText() + " as " + type.Name);
+        }
+
+        private static List<object> ConvertItems(JsonElement json, Type elementType, string file, GameObject ownerGo)
+        {
+            List<object> items = new List<object>();
+            if (json.ValueKind != JsonValueKind.Array)
+            {
+                throw new FormatException("expected an array for a list of " + elementType.Name);
+            }
+            foreach (JsonElement item in json.EnumerateArray())
+            {
+                items.Add(Convert(item, elementType, file, ownerGo));
+            }
+            return items;
+        }
+    }
+}

@@ -1,0 +1,162 @@
+// Part of the Unity engine stand-in: 2D physics contacts, run once a frame after LateUpdate through
+// Runtime.PhysicsStep (Install sets it). Each frame it takes the live, enabled colliders on objects active
+// in the hierarchy, their world boxes (position, lossy scale, size and offset; rotation ignored), and for
+// each overlapping pair on two different objects:
+//  - when either is a trigger: OnTriggerEnter2D(Collider2D other) the first frame, OnTriggerStay2D after,
+//    OnTriggerExit2D once they part or one goes away;
+//  - otherwise, when either has a Rigidbody2D: OnCollisionEnter2D / Stay2D / Exit2D (Collision2D).
+// Messages go to every script on each side's object, by name, private methods included. Bodies are not
+// moved. All pairs are tested (O(n^2)), in creation order, so runs repeat.
+using System.Collections.Generic;
+
+namespace UnityEngine.StandIn
+{
+    internal static class Physics2DWorld
+    {
+        private struct Pair
+        {
+            public Collider2D a;
+            public Collider2D b;
+            public bool trigger;
+        }
+
+        private sealed class PairComparer : IEqualityComparer<Pair>
+        {
+            public bool Equals(Pair x, Pair y)
+            {
+                return ReferenceEquals(x.a, y.a) && ReferenceEquals(x.b, y.b);
+            }
+
+            public int GetHashCode(Pair p)
+            {
+                return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(p.a) * 31
+                    + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(p.b);
+            }
+        }
+
+        // The pairs in contact after the last step, in the order they began.
+        private static List<Pair> s_Contacts = new List<Pair>();
+
+        /// <summary>Hooks the step into the frame loop.</summary>
+        internal static void Install()
+        {
+            Runtime.PhysicsStep = Step;
+        }
+
+        /// <summary>Forgets every contact (a new game).</summary>
+        internal static void Reset()
+        {
+            s_Contacts = new List<Pair>();
+        }
+
+        internal static void Step()
+        {
+            List<Collider2D> colliders = new List<Collider2D>();
+            foreach (GameObject go in Engine.GameObjects.ToArray())
+            {
+                if (!Object.IsAlive(go) || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.components)
+                {
+                    Collider2D col = c as Collider2D;
+                    if (col != null && !col.isDestroyed && col.enabled)
+                    {
+                        colliders.Add(col);
+                    }
+                }
+            }
+
+            int n = colliders.Count;
+            Vector2[] mins = new Vector2[n];
+            Vector2[] maxs = new Vector2[n];
+            bool[] bodies = new bool[n];
+            for (int i = 0; i < n; i++)
+            {
+                colliders[i].GetWorldBox(out mins[i], out maxs[i]);
+                bodies[i] = colliders[i].attachedRigidbody != null;
+            }
+
+            PairComparer comparer = new PairComparer();
+            List<Pair> current = new List<Pair>();
+            HashSet<Pair> currentSet = new HashSet<Pair>(comparer);
+            for (int i = 0; i < n; i++)
+            {
+                for (int j = i + 1; j < n; j++)
+                {
+                    Collider2D a = colliders[i];
+                    Collider2D b = colliders[j];
+                    if (ReferenceEquals(a.gameObject, b.gameObject))
+                    {
+                        continue;
+                    }
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger && !bodies[i] && !bodies[j])
+                    {
+                        continue;
+                    }
+                    if (mins[i].x > maxs[j].x || mins[j].x > maxs[i].x || mins[i].y > maxs[j].y || mins[j].y > maxs[i].y)
+                    {
+                        continue;
+                    }
+                    Pair p = new Pair { a = a, b = b, trigger = trigger };
+                    current.Add(p);
+                    currentSet.Add(p);
+                }
+            }
+
+            HashSet<Pair> previousSet = new HashSet<Pair>(s_Contacts, comparer);
+            List<Pair> previous = s_Contacts;
+            s_Contacts = current;
+
+            // Exits first (pairs that parted, or whose collider went away or changed kind), then enters and stays.
+            foreach (Pair p in previous)
+            {
+                Pair now;
+                bool still = currentSet.TryGetValue(p, out now) && now.trigger == p.trigger;
+                if (!still)
+                {
+                    Notify(p, p.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
+                }
+            }
+            foreach (Pair p in current)
+            {
+                Pair before;
+                bool was = previousSet.TryGetValue(p, out before) && before.trigger == p.trigger;
+                if (p.trigger)
+                {
+                    Notify(p, was ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+                }
+                else
+                {
+                    Notify(p, was ? "OnCollisionStay2D" : "OnCollisionEnter2D");
+                }
+            }
+        }
+
+        private static void Notify(Pair p, string message)
+        {
+            bool trigger = message.StartsWith("OnTrigger", System.StringComparison.Ordinal);
+            SendTo(p.a, trigger ? (object)p.b : new Collision2D(p.b), message);
+            SendTo(p.b, trigger ? (object)p.a : new Collision2D(p.a), message);
+        }
+
+        private static void SendTo(Collider2D self, object argument, string message)
+        {
+            GameObject go = self.owner;
+            if (self.isDestroyed || go == null || !Object.IsAlive(go) || !go.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in go.components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb.isDestroyed)
+                {
+                    Messages.Send(mb, message, argument);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,287 @@
+// Part of the Unity engine stand-in: blank stand-ins for missing scene and prefab content. When the
+// engine builds a scene object, copies a prefab or returns a missing resource, each null serialized field
+// (public or [SerializeField]; not static, not [NonSerialized]) of a project script gets a value: a
+// placeholder GameObject (child of the owner, named after the field) holding a component of the field's
+// type, a blank asset, "", an empty array or list, or a new [Serializable] object filled the same way.
+// The filling stops where a type repeats on the path.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.StandIn
+{
+    internal static class Placeholders
+    {
+        private static readonly Dictionary<Type, FieldInfo[]> serializedFieldCache = new Dictionary<Type, FieldInfo[]>();
+        private static readonly Dictionary<Type, FieldInfo[]> allSerializedFieldCache = new Dictionary<Type, FieldInfo[]>();
+
+        /// <summary>Types of the engine itself (UnityEngine and its namespaces, and the engine's own
+        /// stand-ins), whose fields are not filled.</summary>
+        internal static bool IsEngineType(Type t)
+        {
+            string ns = t.Namespace;
+            return ns != null && (ns == "UnityEngine" || ns.StartsWith("UnityEngine.", StringComparison.Ordinal));
+        }
+
+        internal static bool IsSerializedField(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+            {
+                return false;
+            }
+            if (f.IsDefined(typeof(CompilerGeneratedAttribute), false))
+            {
+                return false;
+            }
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        /// <summary>The serialized fields that project types declare, from the most derived type up.</summary>
+        internal static FieldInfo[] SerializedFields(Type type)
+        {
+            return SerializedFields(type, false);
+        }
+
+        /// <summary>The serialized fields, those that engine types declare too.</summary>
+        internal static FieldInfo[] SerializedFieldsOfAnyType(Type type)
+        {
+            return SerializedFields(type, true);
+        }
+
+        private static FieldInfo[] SerializedFields(Type type, bool withEngineTypes)
+        {
+            Dictionary<Type, FieldInfo[]> cache = withEngineTypes ? allSerializedFieldCache : serializedFieldCache;
+            FieldInfo[] fields;
+            if (cache.TryGetValue(type, out fields))
+            {
+                return fields;
+            }
+            List<FieldInfo> list = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            {
+                if (!withEngineTypes && IsEngineType(t))
+                {
+                    continue;
+                }
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (IsSerializedField(f))
+                    {
+                        list.Add(f);
+                    }
+                }
+            }
+            fields = list.ToArray();
+            cache[type] = fields;
+            return fields;
+        }
+
+        internal static bool IsSerializableClass(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                && !t.IsArray && !t.IsGenericTypeDefinition && t != typeof(string)
+                && t.IsDefined(typeof(SerializableAttribute), false)
+                && (t.Namespace == null || !t.Namespace.StartsWith("System", StringComparison.Ordinal))
+                && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        }
+
+        internal static bool IsList(Type t)
+        {
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        }
+
+        /// <summary>Fills the null serialized fields of a project object (a component or a plain
+        /// serializable object). Placeholder GameObjects go under ownerGo (an asset root when ownerGo is
+        /// null). path holds the types being filled, to stop repeats.</summary>
+        internal static void Fill(object target, GameObject ownerGo, List<Type> path)
+        {
+            if (target == null || IsEngineType(target.GetType()))
+            {
+                return;
+            }
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                object current;
+                try
+                {
+                    current = f.GetValue(target);
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+                if (current != null)
+                {
+                    continue;
+                }
+                object value = MakeValue(f.FieldType, f.Name, ownerGo, path);
+                if (value != null)
+                {
+                    try
+                    {
+                        f.SetValue(target, value);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+        }
+
+        private static object MakeValue(Type type, string name, GameObject ownerGo, List<Type> path)
+        {
+            if (type == typeof(string))
+            {
+                return "";
+            }
+            if (type.IsArray)
+            {
+                return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+            }
+            if (IsList(type))
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (path.Contains(type))
+                {
+                    return null;
+                }
+                return MakeObject(type, name, ownerGo, path);
+            }
+            if (IsSerializableClass(type))
+            {
+                if (path.Contains(type))
+                {
+                    return null;
+                }
+                object instance;
+                try
+                {
+                    instance = Activator.CreateInstance(type, true);
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                path.Add(type);
+                Fill(instance, ownerGo, path);
+                path.RemoveAt(path.Count - 1);
+                return instance;
+            }
+            return null;
+        }
+
+        /// <summary>A new placeholder GameObject, active, with a RectTransform, under the parent (or an
+        /// asset root when there is none). No lifecycle method runs here.</summary>
+        internal static GameObject NewPlaceholderObject(string name, GameObject parent)
+        {
+            GameObject go = new GameObject(name, true, true);
+            go.isPlaceholder = true;
+            if (parent != null)
+            {
+                go.transformComponent.parentTransform = parent.transformComponent;
+                parent.transformComponent.children.Add(go.transformComponent);
+            }
+            else
+            {
+                go.assetRoot = true;
+            }
+            return go;
+        }
+
+        private static Object MakeObject(Type type, string name, GameObject ownerGo, List<Type> path)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                return NewPlaceholderObject(name, ownerGo);
+            }
+            if (typeof(Transform).IsAssignableFrom(type) || type == typeof(Component))
+            {
+                return NewPlaceholderObject(name, ownerGo).transformComponent;
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || type == typeof(Behaviour))
+                {
+                    return null;
+                }
+                GameObject go = NewPlaceholderObject(name, ownerGo);
+                return AttachFilled(go, type, path);
+            }
+            return CreateBlankAsset(type, name, path);
+        }
+
+        /// <summary>Attaches a component (no lifecycle yet) and fills its fields when it is a project type.</summary>
+        internal static Component AttachFilled(GameObject go, Type type, List<Type> path)
+        {
+            Component c = Engine.AttachComponent(go, type);
+            if (c != null && !IsEngineType(c.GetType()))
+            {
+                path.Add(type);
+                Fill(c, go, path);
+                path.RemoveAt(path.Count - 1);
+            }
+            return c;
+        }
+
+        /// <summary>A blank instance of an asset type (Sprite, Material, Texture, AudioClip, ...), named;
+        /// project asset types get their fields filled.</summary>
+        internal static Object CreateBlankAsset(Type type, string name, List<Type> path)
+        {
+            if (type.IsAbstract || type.IsInterface)
+            {
+                return null;
+            }
+            Object asset;
+            try
+            {
+                ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (ctor != null)
+                {
+                    asset = (Object)ctor.Invoke(null);
+                }
+                else
+                {
+                    asset = (Object)RuntimeHelpers.GetUninitializedObject(type);
+                    typeof(Object).GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(asset, null);
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            asset.name = name;
+            if (!IsEngineType(type))
+            {
+                if (path == null)
+                {
+                    path = new List<Type>();
+                }
+                path.Add(type);
+                Fill(asset, null, path);
+                path.RemoveAt(path.Count - 1);
+            }
+            return asset;
+        }
+
+        /// <summary>What a placeholder GameObject answers to GetComponent for a missing component: a blank
+        /// one, added now (with Awake and OnEnable when the object is active).</summary>
+        internal static Component AddBlankComponent(GameObject go, Type type)
+        {
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type == typeof(Behaviour))
+            {
+                return null;
+            }
+            Component c = AttachFilled(go, type, new List<Type>());
+            if (c != null)
+            {
+                Engine.RefreshTree(go);
+            }
+            return c;
+        }
+    }
+}
