@@ -17,6 +17,10 @@ public class Start : IDisposable
     readonly string data;
     readonly Assembly game = typeof(AppConfig).Assembly;
     List<string> scenes = new List<string>();
+    GameServerStandIn server;
+
+    /// <summary>The game-server stand-in (stubs/LocalServer) that Boot starts, or null before.</summary>
+    public GameServerStandIn Server { get { return server; } }
 
     public Start(string repo, string data)
     {
@@ -29,6 +33,11 @@ public class Start : IDisposable
 
     public static string FindRepo()
     {
+        string given = Environment.GetEnvironmentVariable("GAME_REPO");
+        if (!string.IsNullOrEmpty(given))
+        {
+            return Path.GetFullPath(given);
+        }
         var dir = new DirectoryInfo(AppContext.BaseDirectory);
         while (dir != null && !File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
         {
@@ -62,6 +71,8 @@ public class Start : IDisposable
             }
             Runtime.RegisterScene(scene.Key, types.ToArray());
         }
+        server = GameServerStandIn.Start(Path.Combine(repo, "StreamingAssets", "datamodel.json"));
+        AppConfig.serverUrl = server.Url;
         Console.WriteLine("[start] loading " + FirstScene);
         Runtime.LoadScene(FirstScene);
         Run(SecondsAfterInput);
@@ -86,6 +97,7 @@ public class Start : IDisposable
                 case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "get": Console.WriteLine("[get] " + arg + " = " + Show(Get(arg))); break;
                 case "quit": quit = true; Console.WriteLine("[start] quit"); break;
+                case "server": ServerCommand(arg); break;
                 default: Console.WriteLine("[start] unknown line: " + line); break;
             }
         }
@@ -142,6 +154,7 @@ public class Start : IDisposable
         object owner; string rest;
         Resolve(path, out owner, out rest);
         object value = owner;
+        if (rest == null) return value;
         foreach (string name in rest.Split('.'))
         {
             value = Member(value, name);
@@ -157,6 +170,15 @@ public class Start : IDisposable
         rest = path.Substring(dot + 1);
         Type t = game.GetType(typeName) ?? game.GetTypes().FirstOrDefault(x => x.Name == typeName);
         if (t == null) throw new ArgumentException("no type " + typeName);
+        string first = rest.Split('.')[0];
+        MemberInfo statics = t.GetMember(first, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+        if (statics != null)
+        {
+            // A static member: "Type.staticMember.member..."
+            owner = statics is FieldInfo f ? f.GetValue(null) : ((PropertyInfo)statics).GetValue(null);
+            rest = rest.Contains('.') ? rest.Substring(first.Length + 1) : null;
+            return;
+        }
         owner = Runtime.FindObject(t);
         if ((UnityEngine.Object)owner == null) throw new ArgumentException("no live " + typeName);
     }
@@ -186,7 +208,25 @@ public class Start : IDisposable
         return value.ToString();
     }
 
+    // "server down" refuses connections, "server up" listens again, "server fail <ErrorCode>"
+    // answers the next game request with that error (the stand-in's Unreachable and FailNext).
+    void ServerCommand(string arg)
+    {
+        string[] words = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        string what = words.Length > 0 ? words[0] : string.Empty;
+        if (what == "down") server.Unreachable = true;
+        else if (what == "up") server.Unreachable = false;
+        else if (what == "fail" && words.Length > 1) server.FailNext((ErrorCode)Enum.Parse(typeof(ErrorCode), words[1], true));
+        else throw new ArgumentException("expected: server down | server up | server fail <ErrorCode>");
+        Console.WriteLine("[input] server " + arg);
+    }
+
     public void Dispose()
     {
+        if (server != null)
+        {
+            server.Stop();
+            server = null;
+        }
     }
 }

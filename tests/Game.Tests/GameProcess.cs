@@ -16,6 +16,17 @@ namespace Game.Tests
             return dir;
         }
 
+        // The value that a "get path" line printed.
+        public static string Value(string log, string path)
+        {
+            string prefix = "[get] " + path + " = ";
+            foreach (string line in log.Split('\n'))
+            {
+                if (line.StartsWith(prefix)) return line.Substring(prefix.Length).TrimEnd('\r');
+            }
+            return null;
+        }
+
         public static string Run(params string[] lines)
         {
             return RunIn(NewDataFolder(), lines);

@@ -1,0 +1,41 @@
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The data model: the shipped file unbundled, read and post-processed at boot (issue 3).
+    public class DataModelTests
+    {
+        [Fact]
+        public void FirstStartUnbundlesTheShippedDataAndReadsIt()
+        {
+            string data = GameProcess.NewDataFolder();
+            string log = GameProcess.RunIn(data, "wait 3", "tap InitializationManager.DataModelCacheData",
+                "get ClientDataModel.current.pveChaptersDM.Count",
+                "get ClientDataModel.current.infoDM.version", "quit");
+            Assert.Contains("DataModelFile: unbundling", log);
+            Assert.Contains("[get] ClientDataModel.current.pveChaptersDM.Count = 1", log);
+            Assert.Contains("[get] ClientDataModel.current.infoDM.version = 1", log);
+            Assert.True(File.Exists(Path.Combine(data, "datamodel.json")));
+
+            // A second start reads the cached copy without unbundling.
+            string again = GameProcess.RunIn(data, "wait 3", "tap InitializationManager.DataModelCacheData",
+                "get ClientDataModel.current.infoDM.version", "quit");
+            Assert.DoesNotContain("DataModelFile: unbundling", again);
+            Assert.Contains("[get] ClientDataModel.current.infoDM.version = 1", again);
+        }
+
+        [Fact]
+        public void ATooOldCopyIsDiscardedAndTheShippedOneUnbundled()
+        {
+            string data = GameProcess.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "datamodel.json"), "not a data model");
+            File.WriteAllText(Path.Combine(data, "datamodel.config"), "version=0\nhash=x\nassetUrl=file:///\n");
+            string log = GameProcess.RunIn(data, "wait 3", "tap InitializationManager.DataModelCacheData",
+                "get ClientDataModel.current.infoDM.version", "quit");
+            Assert.Contains("discarding the dynamic data model", log);
+            Assert.Contains("DataModel too old, going to unbundle and try again.", log);
+            Assert.Contains("[get] ClientDataModel.current.infoDM.version = 1", log);
+        }
+    }
+}
