@@ -162,6 +162,13 @@ public static class GameServer
 			}
 		}
 
+		// The profile parts that an answer carries update the client's profile before its handler runs.
+		IUserProfileResponse withProfile = message as IUserProfileResponse;
+		if (error == null && withProfile != null && withProfile.userProfile != null)
+		{
+			Singleton<UserProfileManager>.instance.UpdateUserProfile(withProfile.userProfile);
+		}
+
 		cb(error, message, session);
 	}
 

@@ -1,0 +1,160 @@
+// Stands in for the game server: the battle parts that PvE and PvP share: the stage rewards that
+// drop (each reward of a set by its chance, seeded), giving them, the powers taken into a battle,
+// the battle now playing, and the stage definition's decks and towers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public static class BattleRewards
+{
+    /// <summary>The rewards of a PvE reward set that drop this time (each by its chance).</summary>
+    public static List<string> RollPve(ServerPlayer player, string rewardSetId)
+    {
+        var result = new List<string>();
+        PveRewardSetDM set;
+        if (rewardSetId == null || player.data.model.pveRewardSetsDM == null
+            || !player.data.model.pveRewardSetsDM.TryGetValue(rewardSetId, out set) || set.PveRewardIds == null)
+        {
+            return result;
+        }
+        foreach (string rewardId in set.PveRewardIds)
+        {
+            PveRewardDM reward;
+            if (player.data.model.pveRewardsDM != null && player.data.model.pveRewardsDM.TryGetValue(rewardId, out reward)
+                && player.Drops(reward.chance))
+            {
+                result.Add(rewardId);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>The PvP rewards (pvpRewardsDM) that drop this time (each by its chance).</summary>
+    public static List<string> RollPvp(ServerPlayer player)
+    {
+        var result = new List<string>();
+        if (player.data.model.pvpRewardsDM == null)
+        {
+            return result;
+        }
+        foreach (PvpRewardDM reward in player.data.model.pvpRewardsDM.Values)
+        {
+            if (player.Drops(reward.chance))
+            {
+                result.Add(reward.id);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>Gives stage rewards by id (PvE or PvP rewards: their loot and amount).</summary>
+    public static void Give(ServerPlayer player, IEnumerable<string> rewardIds)
+    {
+        if (rewardIds == null)
+        {
+            return;
+        }
+        foreach (string rewardId in rewardIds)
+        {
+            PveRewardDM pve;
+            PvpRewardDM pvp;
+            if (player.data.model.pveRewardsDM != null && player.data.model.pveRewardsDM.TryGetValue(rewardId, out pve))
+            {
+                player.Grant(pve.lootId, pve.amount);
+            }
+            else if (player.data.model.pvpRewardsDM != null && player.data.model.pvpRewardsDM.TryGetValue(rewardId, out pvp))
+            {
+                player.Grant(pvp.lootId, pvp.amount);
+            }
+            else
+            {
+                player.Log("unknown stage reward " + rewardId + " not given");
+            }
+        }
+    }
+
+    /// <summary>
+    /// The powers taken into a battle: an owned power is used up, any other is paid its coin
+    /// cost (PowerDM.coinCost).
+    /// </summary>
+    public static void TakePowers(ServerPlayer player, string[] powerIds)
+    {
+        if (powerIds == null)
+        {
+            return;
+        }
+        foreach (string powerId in powerIds)
+        {
+            PowerDM power;
+            if (powerId == null || player.data.model.powersDM == null || !player.data.model.powersDM.TryGetValue(powerId, out power))
+            {
+                throw ServerError.Api("unknown power " + powerId);
+            }
+            int owned;
+            player.profile.powers.TryGetValue(power.power, out owned);
+            if (owned > 0)
+            {
+                player.profile.powers[power.power] = owned - 1;
+                player.Touch(ProfilePart.Powers);
+            }
+            else
+            {
+                player.Spend(Currency.COIN, power.coinCost, "power " + powerId);
+            }
+        }
+    }
+
+    /// <summary>The tower the player takes into battle: the one named, else the current one.</summary>
+    public static TowerDefinition SelectedTower(ServerPlayer player, string towerInstanceId)
+    {
+        string id = string.IsNullOrEmpty(towerInstanceId) ? player.profile.currentTowerId : towerInstanceId;
+        TowerDefinition tower;
+        if (id == null || !player.profile.ownedTowers.TryGetValue(id, out tower))
+        {
+            throw ServerError.Api("tower " + id + " not owned");
+        }
+        return tower;
+    }
+
+    public static void BeginPlaying(ServerPlayer player, GameType type, string stageId, string[] powers, TowerDefinition tower, string[] loots)
+    {
+        var playing = new NowPlayingData();
+        playing.gameType = type;
+        playing.stageId = stageId;
+        playing.deck = (string[])player.profile.deck.Clone();
+        playing.selectedPowers = powers ?? new string[0];
+        playing.selectedTower = tower.id;
+        playing.beginTs = player.Now;
+        player.profile.nowPlaying = playing;
+        player.battleLoots = loots;
+        player.Touch(ProfilePart.NowPlaying);
+    }
+
+    /// <summary>The battle begun of that type; refuses an end without a begin.</summary>
+    public static NowPlayingData EndPlaying(ServerPlayer player, GameType type)
+    {
+        NowPlayingData playing = player.profile.nowPlaying;
+        if (playing == null || playing.gameType != type)
+        {
+            throw ServerError.Api("no " + type + " battle begun");
+        }
+        player.profile.nowPlaying = null;
+        return playing;
+    }
+
+    public static float Power(IEnumerable<CharacterDefinition> deck)
+    {
+        return deck.Sum(d => d.power);
+    }
+
+    /// <summary>A copy of a tower definition (its own object for the answer).</summary>
+    public static TowerDefinition Copy(TowerDefinition tower)
+    {
+        return ThriftUtility.DeserializeBinary<TowerDefinition>(ThriftUtility.SerializeBinary(tower));
+    }
+
+    public static CharacterDefinition Copy(CharacterDefinition def)
+    {
+        return ThriftUtility.DeserializeBinary<CharacterDefinition>(ThriftUtility.SerializeBinary(def));
+    }
+}

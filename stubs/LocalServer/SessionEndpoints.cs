@@ -1,0 +1,52 @@
+// Stands in for the game server: the login and the account check. /session/login starts a new
+// session (its id goes out in the Session-* headers with the data model's version, hash and
+// download URL) and answers the whole profile, making a new player's at the first login, with the
+// arena's top ranking. /user/exists tells whether the server has a player yet.
+using System.Globalization;
+
+public static class SessionEndpoints
+{
+    public static void Register(EndpointTable table, GameServerStandIn server)
+    {
+        table.Add<SessionLoginRequest>("/session/login", (c, r) => Login(c, r, server), true);
+        table.Add<UserExistsRequest>("/user/exists", Exists, true);
+    }
+
+    private static SessionLoginResponse Login(RequestContext c, SessionLoginRequest request, GameServerStandIn server)
+    {
+        ServerPlayer player = c.player;
+        long userId;
+        long.TryParse(c.lcdUserId, NumberStyles.Integer, CultureInfo.InvariantCulture, out userId);
+        if (player.profile == null)
+        {
+            player.NewProfile(userId);
+            c.note = "new player";
+        }
+        else
+        {
+            if (player.profile.basicUserData._id == 0 && userId != 0)
+            {
+                player.profile.basicUserData._id = userId;
+            }
+            c.note = "returning player";
+        }
+        string session = server.NewSession();
+        c.note += ", session " + session;
+        player.Touch(ProfilePart.All);
+        var response = new SessionLoginResponse();
+        response.userProfile = player.TakeChanges();
+        response.payload = RankingEndpoints.Ranking(player).ToArray();
+        return response;
+    }
+
+    private static UserExistsResponse Exists(RequestContext c, UserExistsRequest request)
+    {
+        var response = new UserExistsResponse();
+        response.exists = c.player.profile != null;
+        if (c.player.profile != null)
+        {
+            response.userProfile = c.player.TakeChanges();
+        }
+        return response;
+    }
+}
