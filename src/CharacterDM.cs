@@ -43,6 +43,12 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
     public float kbPy;
     public float kbPz;
     public float dPx;
+    public int hp;
+    public int atk;
+    public float atkSpeed;
+    public float moveSpeed;
+    public float cooldown;
+    public int batteryCost;
 
     public CharacterDM()
     {
@@ -450,6 +456,66 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
                         Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
                     }
                     break;
+                case 40:
+                    if (field.Type == Thrift.Protocol.TType.I32)
+                    {
+                        this.hp = iprot.ReadI32();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 41:
+                    if (field.Type == Thrift.Protocol.TType.I32)
+                    {
+                        this.atk = iprot.ReadI32();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 42:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.atkSpeed = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 43:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.moveSpeed = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 44:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.cooldown = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 45:
+                    if (field.Type == Thrift.Protocol.TType.I32)
+                    {
+                        this.batteryCost = iprot.ReadI32();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
                 default:
                     Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
                     break;
@@ -751,6 +817,42 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
         field.ID = 39;
         oprot.WriteFieldBegin(field);
         oprot.WriteDouble(dPx);
+        oprot.WriteFieldEnd();
+        field.Name = "hp";
+        field.Type = Thrift.Protocol.TType.I32;
+        field.ID = 40;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(hp);
+        oprot.WriteFieldEnd();
+        field.Name = "atk";
+        field.Type = Thrift.Protocol.TType.I32;
+        field.ID = 41;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(atk);
+        oprot.WriteFieldEnd();
+        field.Name = "atkSpeed";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 42;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(atkSpeed);
+        oprot.WriteFieldEnd();
+        field.Name = "moveSpeed";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 43;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(moveSpeed);
+        oprot.WriteFieldEnd();
+        field.Name = "cooldown";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 44;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(cooldown);
+        oprot.WriteFieldEnd();
+        field.Name = "batteryCost";
+        field.Type = Thrift.Protocol.TType.I32;
+        field.ID = 45;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(batteryCost);
         oprot.WriteFieldEnd();
         oprot.WriteFieldStop();
         oprot.WriteStructEnd();

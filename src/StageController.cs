@@ -63,6 +63,7 @@ public class StageController : MonoBehaviour
         stageNumberText.text = stageNumber.ToString();
         stageTitleText.text = Singleton<AppLocalization>.instance.Get(stageData.stageTitle);
         ShowStatus(status);
+        Log.Debug("StageController: stage {0} {1} \"{2}\" {3}", stageNumber, stageData.pveStageDataId, stageTitleText.text, status);
         yield break;
     }
 

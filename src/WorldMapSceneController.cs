@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Root of the world map (the arena hub): loads the shared world map UI scene on top, plays the
@@ -8,6 +10,11 @@ using UnityEngine;
 /// </summary>
 public class WorldMapSceneController : SceneController
 {
+	/// <summary>The map's raycaster, which the UI switches off while its blur covers the map.</summary>
+	[SerializeField] private GraphicRaycaster mapGraphicRaycaster;
+	/// <summary>The map's arena chunk: the stadium (the arena stage) and the missions portal (the chapter).</summary>
+	[SerializeField] private SeasonChunkController seasonChunk;
+
 	/// <summary>
 	/// What to show on arrival. lastPlayerExpAmount -1 with lastPlayerLevel 0 means no battle
 	/// result (the profile shows the current values without animating).
@@ -28,7 +35,9 @@ public class WorldMapSceneController : SceneController
 		WorldMapUIManager ui = DisposableSingleton<WorldMapUIManager>.instance;
 		if (ui != null)
 		{
+			ui.currentMapGraphicRaycaster = mapGraphicRaycaster;
 			// The UI goes with this scene when it is left.
+			KeepUISceneTogether(ui);
 			ui.transform.SetParent(transform);
 		}
 		else
@@ -41,6 +50,8 @@ public class WorldMapSceneController : SceneController
 		{
 			currencies.typeOfGame = MiniGameBattleType.PVP;
 		}
+
+		ConfigureSeasonChunk();
 
 		yield return StartCoroutine(PlayWorldMapMusic());
 
@@ -59,6 +70,49 @@ public class WorldMapSceneController : SceneController
 		{
 			ui.ActivateCollectionTransition();
 		}
+	}
+
+	/// <summary>
+	/// The UI scene's other roots (the top bar, the currency bar, the leaderboard and the side
+	/// buttons) go under its manager, so that they go with it when the map is left.
+	/// </summary>
+	public static void KeepUISceneTogether(WorldMapUIManager ui)
+	{
+		MonoBehaviour[] parts =
+		{
+			DisposableSingleton<TopBarController>.instance,
+			DisposableSingleton<CurrencyButtonGroupController>.instance,
+			(MonoBehaviour)FindObjectOfType(typeof(LeaderboardController)),
+			(MonoBehaviour)FindObjectOfType(typeof(StoreButtonControler)),
+			(MonoBehaviour)FindObjectOfType(typeof(TokenStoreButtonController)),
+			(MonoBehaviour)FindObjectOfType(typeof(PlayerTaskWorldButtonController)),
+		};
+		foreach (MonoBehaviour part in parts)
+		{
+			if (part != null && part.transform.parent == null)
+			{
+				part.transform.SetParent(ui.transform);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The arena chunk of the map is the first area of the data model: its season stage
+	/// (the area id with "S01" for its last three characters) places the stadium and the
+	/// missions portal.
+	/// </summary>
+	private void ConfigureSeasonChunk()
+	{
+		ClientDataModel dm = ClientDataModel.current;
+		if (seasonChunk == null || dm == null || dm.areasDM == null || dm.areasDM.Count == 0)
+		{
+			Log.Warning("WorldMapSceneController: no area for the season chunk");
+			return;
+		}
+		List<string> areaIds = new List<string>(dm.areasDM.Keys);
+		areaIds.Sort(string.CompareOrdinal);
+		seasonChunk.completeChunkId = areaIds[0];
+		seasonChunk.ConfigureSeason();
 	}
 
 	/// <summary>

@@ -2,6 +2,8 @@
 // data-model file that the client bundles (Thrift JSON, ClientDataModel.Read through
 // TJSONProtocol), serves its bytes for the data-model download, and looks up prices and rewards
 // in it. It never runs the client's PostProcess: every lookup here reads the tables as stored.
+// The server-only tables of the same file (ServerDataModel: the starting deck and amounts,
+// defaultDeckConfigDM) are read from it as a ServerDataModel.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +12,8 @@ using System.Linq;
 public class ServerGameData
 {
     public readonly ClientDataModel model;
+    /// <summary>The same file read as the server's data model, for its server-only tables.</summary>
+    public readonly ServerDataModel serverModel;
     /// <summary>The file's bytes, as the data-model download answers them.</summary>
     public readonly byte[] bytes;
     /// <summary>Lowercase hex SHA-1 of the bytes (DataModelFile.Hash).</summary>
@@ -24,6 +28,7 @@ public class ServerGameData
         }
         bytes = File.ReadAllBytes(dataModelPath);
         model = ThriftUtility.DeserializeJson<ClientDataModel>(bytes);
+        serverModel = ThriftUtility.DeserializeJson<ServerDataModel>(bytes);
         hash = DataModelFile.Hash(bytes);
         version = model.infoDM != null ? model.infoDM.version : 0;
     }
@@ -31,6 +36,12 @@ public class ServerGameData
     public GeneralConfigDM General
     {
         get { return model.generalConfigDM ?? new GeneralConfigDM(); }
+    }
+
+    /// <summary>What a new player starts with: the starting deck and amounts (empty when absent).</summary>
+    public DefaultDeckConfig DefaultDeck
+    {
+        get { return serverModel.defaultDeckConfigDM ?? new DefaultDeckConfig(); }
     }
 
     public StoreConfigDM StoreConfig

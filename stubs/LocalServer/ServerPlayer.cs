@@ -2,7 +2,9 @@
 // src/UserProfile.cs), and what every request does to it: spending and giving currencies, giving
 // loots as the game data names them, the timers that refill hearts and tickets and reset tasks
 // and stage tries, and the answer's profile (basicUserData and the parts that changed).
-// Where the data names no value, the constants below give small plain ones.
+// A new player's deck and amounts come from the data's DefaultDeckConfig, the characters' battle
+// stats from their CharacterDM. Where the data names no value, the constants below give small
+// plain ones.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,38 +12,14 @@ using System.Linq;
 
 public class ServerPlayer
 {
-    // ---- Starting amounts and values that the game data does not name ----
+    // ---- Values that the game data does not name ----
 
-    /// <summary>Coins of a new player.</summary>
-    public const int StartingCoins = 500;
-    /// <summary>Arena tokens of a new player.</summary>
-    public const int StartingTokens = 0;
-    /// <summary>Nukes (instant stage wins) of a new player.</summary>
-    public const int StartingNukes = 3;
-    /// <summary>
-    /// Heroes in a new player's deck: the first of the data's heroes by rarity (then data order).
-    /// The other heroes are listed locked (rank 0) so the collection shows their cards.
-    /// </summary>
-    public const int StartingDeckHeroes = 3;
     /// <summary>Amount of each treasure that Debug/giveAllTreasures gives.</summary>
     public const int DebugTreasureAmount = 100;
     /// <summary>Amount of each XP item that Debug/giveAllXpItems gives.</summary>
     public const int DebugXpItemAmount = 10;
     /// <summary>Seed of the server's random picks (gacha, reward chances), so runs repeat.</summary>
     public const int RandomSeed = 20260105;
-
-    /// <summary>
-    /// Battle stats of a hero or monster by class. The data has no growth table (HeroGrowthDM
-    /// holds ids only), so stats stay the same at every level and rank.
-    /// hp, atk, atkSpeed (s between attacks), moveSpeed, cooldown (s), batteryCost (energy).
-    /// </summary>
-    private static readonly Dictionary<CharacterClass, float[]> ClassStats = new Dictionary<CharacterClass, float[]>
-    {
-        { CharacterClass.BALANCE, new float[] { 300f, 30f, 1.1f, 50f, 5f, 3f } },
-        { CharacterClass.TANK, new float[] { 500f, 20f, 1.6f, 30f, 6f, 4f } },
-        { CharacterClass.DAMAGE, new float[] { 200f, 45f, 1.1f, 50f, 5f, 3f } },
-        { CharacterClass.RUNNER, new float[] { 180f, 25f, 0.7f, 80f, 3f, 2f } },
-    };
 
     // ---- State ----
 
@@ -138,10 +116,15 @@ public class ServerPlayer
 
     // ---- A new player ----
 
-    /// <summary>A new player's profile: level 1, the starting deck, tower and currencies.</summary>
+    /// <summary>
+    /// A new player's profile: level 1, the starting deck, coins, tokens and nukes of the data's
+    /// DefaultDeckConfig, the initial tower, and full hearts and tickets. The heroes outside the
+    /// deck are listed locked (rank 0) so the collection shows their cards.
+    /// </summary>
     public void NewProfile(long userId)
     {
         GeneralConfigDM general = data.General;
+        DefaultDeckConfig start = data.DefaultDeck;
         StoreConfigDM store = data.StoreConfig;
         long now = Now;
 
@@ -159,26 +142,20 @@ public class ServerPlayer
         var p = new UserProfile(basic);
         p.progressCompleted = new Dictionary<string, ProgressCompleted>();
         p.ownedCharacters = new Dictionary<string, CharacterDefinition>();
-        var deck = new List<string>();
+        string[] deckIds = start.deckCharacterIds ?? new string[0];
         if (data.model.heroesDM != null)
         {
             List<CharacterDM> heroes = data.model.heroesDM.Values
                 .Select((hero, index) => new { hero, index })
                 .OrderBy(x => x.hero.characterRarity).ThenBy(x => x.index)
                 .Select(x => x.hero).ToList();
-            int deckSize = Math.Min(StartingDeckHeroes, general.deckSize > 0 ? general.deckSize : StartingDeckHeroes);
             foreach (CharacterDM hero in heroes)
             {
-                bool inDeck = deck.Count < deckSize;
-                CharacterDefinition def = NewCharacter(hero, inDeck ? 1 : 0);
+                CharacterDefinition def = NewCharacter(hero, deckIds.Contains(hero.characterId) ? 1 : 0);
                 p.ownedCharacters[def.id] = def;
-                if (inDeck)
-                {
-                    deck.Add(def.id);
-                }
             }
         }
-        p.deck = deck.ToArray();
+        p.deck = deckIds.Where(id => p.ownedCharacters.ContainsKey(id)).ToArray();
 
         p.ownedTowers = new Dictionary<string, TowerDefinition>();
         TowerDM initialTower = data.Tower(general.initial_towerId);
@@ -199,15 +176,17 @@ public class ServerPlayer
 
         p.treasures = new Dictionary<string, Treasure>();
         p.currencies = new Dictionary<int, UserCurrency>();
-        SetAmount(p, Currency.COIN, StartingCoins);
-        SetAmount(p, Currency.TOKEN, StartingTokens);
-        SetAmount(p, Currency.NUKE, StartingNukes);
+        SetAmount(p, Currency.COIN, start.coins);
+        SetAmount(p, Currency.TOKEN, start.tokens);
+        SetAmount(p, Currency.NUKE, start.nukes);
         SetAmount(p, Currency.HEART, store.heartCapAmount);
         SetAmount(p, Currency.TICKET, store.ticketCapAmount);
         p.currentGachaBox = new Dictionary<string, FreeGachaBoxContent>();
         p.arenaStoreInfo = new Dictionary<string, ArenaStoreInfo>();
         p.tutorialEvents = new Dictionary<string, TutorialEvent>();
         p.notifications = new Notifications();
+        // No stage played yet: an empty last stage (the client reads its stageId unchecked).
+        p.lastStage = new LastStage();
         p.powers = new Dictionary<Power, int>();
         p.dailyPlayerTasks = new PlayerTasks();
         p.weeklyPlayerTasks = new PlayerTasks();
@@ -241,14 +220,13 @@ public class ServerPlayer
         p.currencies[(int)currency] = new UserCurrency { currencyId = (int)currency, amount = amount };
     }
 
-    /// <summary>A hero or monster as the battle reads it: its data and the stats of its class.</summary>
+    /// <summary>
+    /// A hero or monster as the battle reads it: its data and its battle stats (CharacterDM.hp ..
+    /// batteryCost). The data has no growth table (HeroGrowthDM holds ids only), so stats stay
+    /// the same at every level and rank.
+    /// </summary>
     public CharacterDefinition NewCharacter(CharacterDM dm, int rank)
     {
-        float[] stats;
-        if (!ClassStats.TryGetValue(dm.characterClass, out stats))
-        {
-            stats = ClassStats[CharacterClass.BALANCE];
-        }
         var def = new CharacterDefinition();
         def.id = dm.characterId;
         def.characterId = dm.characterId;
@@ -256,13 +234,13 @@ public class ServerPlayer
         def.exp = 0;
         def.rank = rank;
         def.rarity = dm.characterRarity;
-        def.hp = (int)stats[0];
-        def.atk = (int)stats[1];
-        def.atkSpeed = stats[2];
-        def.moveSpeed = stats[3];
+        def.hp = dm.hp;
+        def.atk = dm.atk;
+        def.atkSpeed = dm.atkSpeed;
+        def.moveSpeed = dm.moveSpeed;
         def.knockBack = dm.knockbackDamage;
-        def.cooldown = stats[4];
-        def.batteryCost = (int)stats[5];
+        def.cooldown = dm.cooldown;
+        def.batteryCost = dm.batteryCost;
         def.dps = def.atkSpeed > 0f ? def.atk / def.atkSpeed : def.atk;
         // Power: hp and dps weighed by the config's hero power factors (hp counted in tens).
         def.power = def.hp / 10f * data.General.heroPowerHpFactor + def.dps * data.General.heroPowerDpsFactor;

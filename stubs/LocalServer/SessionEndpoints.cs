@@ -1,7 +1,8 @@
 // Stands in for the game server: the login and the account check. /session/login starts a new
 // session (its id goes out in the Session-* headers with the data model's version, hash and
 // download URL) and answers the whole profile, making a new player's at the first login, with the
-// arena's top ranking. /user/exists tells whether the server has a player yet.
+// arena's top ranking. Its log note names the platform user (Lcd-User-Id) and whether the login
+// carried a Facebook token. /user/exists tells whether the server has a player yet.
 using System.Globalization;
 
 public static class SessionEndpoints
@@ -29,6 +30,11 @@ public static class SessionEndpoints
                 player.profile.basicUserData._id = userId;
             }
             c.note = "returning player";
+        }
+        c.note += " " + c.lcdUserId;
+        if (!string.IsNullOrEmpty(request.facebookAccessToken))
+        {
+            c.note += " with Facebook";
         }
         string session = server.NewSession();
         c.note += ", session " + session;

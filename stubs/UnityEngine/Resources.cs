@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.Resources (Unity engine): assets by path. Where <resources folder>/<path>.json
 // exists (the folder given to StandIn.Runtime.Init), the asset is built from it: a JSON object of public
 // and [SerializeField] field names to values, then OnAfterDeserialize. A component type comes on a prefab
-// GameObject. Anything else is a blank placeholder of the asked type (missing art), a prefab GameObject
-// for GameObject. The same path and type give the same asset again.
+// GameObject; a GameObject's file names its components by type, each with its fields (see JsonAssets).
+// Anything else is a blank placeholder of the asked type (missing art), a prefab GameObject for
+// GameObject. The same path and type give the same asset again.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,6 +83,10 @@ namespace UnityEngine
                 GameObject prefab = Placeholders.NewPlaceholderObject(name, null);
                 if (type == typeof(GameObject))
                 {
+                    if (file != null && File.Exists(file))
+                    {
+                        JsonAssets.PopulatePrefab(prefab, file);
+                    }
                     return prefab;
                 }
                 if (type.IsAbstract || type.IsInterface || typeof(Transform).IsAssignableFrom(type))

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Transform (Unity engine): position, rotation and scale of a GameObject,
-// and the parent/child hierarchy. World values are composed through the parents (T * R * S).
+// and the parent/child hierarchy. World values are composed through the parents (T * R * S). Find on a
+// placeholder (missing prefab or scene content) answers a missing child with a blank placeholder child of
+// that name, made the first time it is asked, as GetComponent answers a missing component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,6 +144,10 @@ namespace UnityEngine
                         next = child;
                         break;
                     }
+                }
+                if (next == null && current.owner.isPlaceholder && Object.IsAlive(current.owner))
+                {
+                    next = Placeholders.NewPlaceholderObject(part, current.owner).transformComponent;
                 }
                 if (next == null)
                 {

@@ -1,7 +1,10 @@
 // Part of the Unity engine stand-in: builds a Resources asset from its JSON file, as Unity's serializer
 // would from the asset: each key of the JSON object names a public or [SerializeField] field; values are
 // strings, numbers, booleans, enums (by name or number), arrays and lists, nested objects for
-// [Serializable] classes and structs, and a path string (or null) for a reference to another asset.
+// [Serializable] classes and structs, a path string (or null) for a reference to another asset, and an
+// object for a GameObject or component of the prefab itself (a child of the owner). A prefab
+// GameObject's file names its root's components by type, each with its fields, and may give "name"
+// and "children" (child GameObjects in the same form).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,6 +35,85 @@ namespace UnityEngine.StandIn
             {
                 Debug.LogWarning("Resources: cannot read " + file + ": " + e.Message);
             }
+        }
+
+        /// <summary>A prefab GameObject from its file: each key names a component type of the prefab's
+        /// root, each value holds that component's fields; "name" names the object and "children" lists
+        /// its child GameObjects in the same form.</summary>
+        internal static void PopulatePrefab(GameObject prefab, string file)
+        {
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+                {
+                    if (doc.RootElement.ValueKind != JsonValueKind.Object)
+                    {
+                        Debug.LogWarning("Resources: " + file + " does not hold a JSON object.");
+                        return;
+                    }
+                    AddComponents(prefab, doc.RootElement, file);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("Resources: cannot read " + file + ": " + e.Message);
+            }
+        }
+
+        private static void AddComponents(GameObject go, JsonElement json, string file)
+        {
+            foreach (JsonProperty property in json.EnumerateObject())
+            {
+                if (property.Name == "name")
+                {
+                    go.name = property.Value.GetString();
+                    continue;
+                }
+                if (property.Name == "children")
+                {
+                    foreach (JsonElement item in property.Value.EnumerateArray())
+                    {
+                        AddComponents(Placeholders.NewPlaceholderObject("GameObject", go), item, file);
+                    }
+                    continue;
+                }
+                Type type = FindComponentType(property.Name);
+                if (type == null)
+                {
+                    Debug.LogWarning("Resources: " + file + ": no component type '" + property.Name + "'.");
+                    continue;
+                }
+                AddComponent(go, type, property.Value, file);
+            }
+        }
+
+        private static Component AddComponent(GameObject go, Type type, JsonElement fields, string file)
+        {
+            Component c = Engine.AttachComponent(go, type);
+            if (c == null || Placeholders.IsEngineType(type))
+            {
+                return c;
+            }
+            if (fields.ValueKind == JsonValueKind.Object)
+            {
+                SetFields(c, fields, file, go);
+            }
+            Placeholders.Fill(c, go, new List<Type> { type });
+            AfterDeserialize(c);
+            return c;
+        }
+
+        private static Type FindComponentType(string name)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(name, false);
+                if (type != null && typeof(Component).IsAssignableFrom(type))
+                {
+                    return type;
+                }
+            }
+            return null;
         }
 
         internal static void AfterDeserialize(object target)
@@ -107,6 +189,18 @@ namespace UnityEngine.StandIn
             }
             if (typeof(Object).IsAssignableFrom(type))
             {
+                if (json.ValueKind == JsonValueKind.Object && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+                {
+                    // An object of the prefab itself: a child of the owner; a GameObject's value names
+                    // its components, a component's value holds its fields.
+                    GameObject child = Placeholders.NewPlaceholderObject(type.Name, ownerGo);
+                    if (type == typeof(GameObject))
+                    {
+                        AddComponents(child, json, file);
+                        return child;
+                    }
+                    return AddComponent(child, type, json, file);
+                }
                 // A reference to another asset, by its Resources path.
                 return json.ValueKind == JsonValueKind.String ? Resources.Load(json.GetString(), type) : null;
             }

@@ -3,7 +3,10 @@
 // (public or [SerializeField]; not static, not [NonSerialized]) of a project script gets a value: a
 // placeholder GameObject (child of the owner, named after the field) holding a component of the field's
 // type, a blank asset, "", an empty array or list, or a new [Serializable] object filled the same way.
-// The filling stops where a type repeats on the path.
+// The filling stops where a type repeats on the path. While a scene is built, a field whose type is one of
+// the scene's root types gets that root (a list or array of it: every root of that type, in table order),
+// as the scene would have wired it. A placeholder made for a field of a component type that declares
+// OnEnable starts inactive: such a component is one the code shows later (SetActive(true) runs it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +19,9 @@ namespace UnityEngine.StandIn
     {
         private static readonly Dictionary<Type, FieldInfo[]> serializedFieldCache = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<Type, FieldInfo[]> allSerializedFieldCache = new Dictionary<Type, FieldInfo[]>();
+
+        /// <summary>The root components of the scene being built (Scenes.Build), else null.</summary>
+        internal static List<Component> SceneRoots;
 
         /// <summary>Types of the engine itself (UnityEngine and its namespaces, and the engine's own
         /// stand-ins), whose fields are not filled.</summary>
@@ -132,6 +138,11 @@ namespace UnityEngine.StandIn
 
         private static object MakeValue(Type type, string name, GameObject ownerGo, List<Type> path)
         {
+            object sceneValue = SceneReference(type);
+            if (sceneValue != null)
+            {
+                return sceneValue;
+            }
             if (type == typeof(string))
             {
                 return "";
@@ -175,6 +186,44 @@ namespace UnityEngine.StandIn
             return null;
         }
 
+        /// <summary>The scene's root (or roots, for a list or array) of the field's type, or null.</summary>
+        private static object SceneReference(Type type)
+        {
+            if (SceneRoots == null)
+            {
+                return null;
+            }
+            Type element = type.IsArray ? type.GetElementType() : IsList(type) ? type.GetGenericArguments()[0] : type;
+            if (element == null || !typeof(Component).IsAssignableFrom(element) || element == typeof(Transform) || element == typeof(RectTransform) || element == typeof(Component))
+            {
+                return null;
+            }
+            List<Component> roots = SceneRoots.FindAll(c => element.IsInstanceOfType(c));
+            if (roots.Count == 0)
+            {
+                return null;
+            }
+            if (type.IsArray)
+            {
+                Array array = Array.CreateInstance(element, roots.Count);
+                for (int i = 0; i < roots.Count; i++)
+                {
+                    array.SetValue(roots[i], i);
+                }
+                return array;
+            }
+            if (IsList(type))
+            {
+                IList list = (IList)Activator.CreateInstance(type);
+                foreach (Component c in roots)
+                {
+                    list.Add(c);
+                }
+                return list;
+            }
+            return roots[0];
+        }
+
         /// <summary>A new placeholder GameObject, active, with a RectTransform, under the parent (or an
         /// asset root when there is none). No lifecycle method runs here.</summary>
         internal static GameObject NewPlaceholderObject(string name, GameObject parent)
@@ -210,9 +259,25 @@ namespace UnityEngine.StandIn
                     return null;
                 }
                 GameObject go = NewPlaceholderObject(name, ownerGo);
+                if (DeclaresOnEnable(type))
+                {
+                    go.activeSelfFlag = false;
+                }
                 return AttachFilled(go, type, path);
             }
             return CreateBlankAsset(type, name, path);
+        }
+
+        private static bool DeclaresOnEnable(Type type)
+        {
+            for (Type t = type; t != null && !IsEngineType(t); t = t.BaseType)
+            {
+                if (t.GetMethod("OnEnable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>Attaches a component (no lifecycle yet) and fills its fields when it is a project type.</summary>

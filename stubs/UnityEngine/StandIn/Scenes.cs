@@ -1,7 +1,8 @@
 // Part of the Unity engine stand-in: scenes built from the table that the start registers (scene name to
 // its root controller types). Each root is a GameObject named after its type holding that component,
 // made inactive, its placeholders filled, then activated (Awake, OnEnable); Start comes before its first
-// Update.
+// Update. The roots are attached before any is filled, so that the scene's fields of a root type get
+// the roots (see Placeholders).
 using System;
 using System.Collections.Generic;
 
@@ -60,12 +61,28 @@ namespace UnityEngine.StandIn
             }
             LoadedScene scene = new LoadedScene();
             scene.name = name;
+            List<Component> rootComponents = new List<Component>();
             foreach (Type type in rootTypes)
             {
                 GameObject go = new GameObject(type.Name, false, true);
                 go.isPlaceholder = true;
-                Placeholders.AttachFilled(go, type, new List<Type>());
+                rootComponents.Add(Engine.AttachComponent(go, type));
                 scene.roots.Add(go);
+            }
+            Placeholders.SceneRoots = rootComponents.FindAll(c => c != null);
+            try
+            {
+                foreach (Component c in Placeholders.SceneRoots)
+                {
+                    if (!Placeholders.IsEngineType(c.GetType()))
+                    {
+                        Placeholders.Fill(c, c.gameObject, new List<Type> { c.GetType() });
+                    }
+                }
+            }
+            finally
+            {
+                Placeholders.SceneRoots = null;
             }
             Loaded.Add(scene);
             // All the roots are active before the first Awake, so an Awake finds the other roots.
