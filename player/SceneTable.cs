@@ -1,6 +1,8 @@
 // The scene table that the start registers: scene name to the scene's root controller types
 // (by name, so a scene whose controller is not in the build only warns). Scene and popup names
-// are those of SceneRegistry and PopupSceneRegistry (src/HistoryManager.cs).
+// are those of SceneRegistry and PopupSceneRegistry (src/HistoryManager.cs). A root may carry the
+// settings of its fields, "Type field=value ...", as the scene's content sets them (see the
+// engine's Scenes: an enum by name, a number, or the roots of the named types).
 using System.Collections.Generic;
 
 public static class SceneTable
@@ -10,12 +12,21 @@ public static class SceneTable
         { "SplashScene", new[] { "SplashSceneController" } },
         { "MainMenuScene", new[] { "MainMenuSceneController" } },
         { "DeckScene", new[] { "DeckSceneController" } },
-        { "MiniGameScene", new[] { "MiniGameSceneController" } },
+        { "MiniGameScene", new[] { "MiniGameSceneController", "MinigameManager", "LevelManager", "EntityFactory", "SpawnManager",
+            "WaveManager", "LootManager", "PveDialogMessageManager", "PostBattleScreenManager", "AssetsPoolManager", "StatusFactory",
+            "IA", "IATower", "ResourceButtonController", "TowerSkillButtonController",
+            "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter",
+            "PowerButtonController", "PowerButtonController", "PowerButtonController" } },
         { "WorldMapScene", new[] { "WorldMapSceneController" } },
-        { "WorldMapUIScene", new[] { "WorldMapUIManager", "TopBarController", "CurrencyButtonGroupController", "LeaderboardController", "StoreButtonControler", "TokenStoreButtonController", "PlayerTaskWorldButtonController" } },
+        { "WorldMapUIScene", new[] { "WorldMapUIManager", "TopBarController", "CurrencyButtonGroupController", "LeaderboardController", "StoreButtonControler", "TokenStoreButtonController", "PlayerTaskWorldButtonController",
+            "CollectionButtonController", "CollectionButtonController", "CollectionButtonController", "CollectionButtonController", "CollectionButtonController",
+            "MailboxBarController", "NotificationIconController type=PROMO" } },
         { "DebugScene", new[] { "DebugSceneController" } },
-        { "StoreScene", new[] { "StoreSceneController" } },
-        { "StoreSceneRefactor", new[] { "StoreSceneRefactorController", "StoreCardsManager", "StoreCardTextColorsUtil", "CurrencyButtonGroupController" } },
+        { "StoreScene", new[] { "StoreSceneController storeCardObjects=StoreEpisodeContent", "StoreEpisodeContent parent=StoreSceneController",
+            "StoreOfferController parent=StoreSceneController", "StoreOfferController parent=StoreSceneController", "StoreOfferController parent=StoreSceneController",
+            "StoreOfferController parent=StoreSceneController", "CurrencyButtonGroupController parent=StoreSceneController" } },
+        { "StoreSceneRefactor", new[] { "StoreSceneRefactorController", "StoreCardsManager parent=StoreSceneRefactorController",
+            "StoreCardTextColorsUtil parent=StoreSceneRefactorController", "CurrencyButtonGroupController parent=StoreSceneRefactorController" } },
         { "MissionMapScene", new[] { "MissionMapSceneController" } },
         { "MissionMapTransitionScene", new[] { "MissionMapTransitionController" } },
         { "PlayerTaskScene", new[] { "PlayerTaskSceneController" } },
@@ -24,11 +35,17 @@ public static class SceneTable
         { "InfoTestPopup", new[] { "InfoTestPopupController" } },
         { "CollectionScene", new[] { "CollectionSceneController" } },
         { "GemConfirmPopUp", new[] { "GemConfirmPopUpController" } },
-        { "CurrencyShopScene", new[] { "CurrencyStoreSceneController" } },
+        { "CurrencyShopScene", new[] { "CurrencyStoreSceneController currencyButtonControllers=CurrencyStoreButtonController",
+            "CurrencyStoreButtonController currency=GEM offersList=CurrencyOfferController parent=CurrencyStoreSceneController",
+            "CurrencyStoreButtonController currency=COIN offersList=CurrencyOfferController parent=CurrencyStoreSceneController",
+            "CurrencyStoreButtonController currency=TICKET offersList=CurrencyOfferController parent=CurrencyStoreSceneController",
+            "CurrencyStoreButtonController currency=HEART offersList=CurrencyOfferController parent=CurrencyStoreSceneController",
+            "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController",
+            "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController" } },
         { "ForceUpdatePopUp", new[] { "ForceUpdatePopUpController" } },
         { "RateUsPopUp", new[] { "RateUsSceneController" } },
         { "CollectRewardsPopUp", new[] { "CollectRewardsPopupController" } },
-        { "PreBattlePopup", new[] { "PreBattlePopupController" } },
+        { "PreBattlePopup", new[] { "PreBattlePopupController", "TowerRankUpItemController", "TowerRankUpItemController", "TowerRankUpItemController" } },
         { "EarnedLootResultsPopUp", new[] { "EarnedLootResultsPopUpController" } },
         { "HeroRewardPopup", new[] { "HeroRewardPopup" } },
         { "ChapterSelectionPopUp", new[] { "ChapterSelectionPopUpController" } },

@@ -54,11 +54,16 @@ public class Start : IDisposable
     {
         Directory.CreateDirectory(data);
         Runtime.Init(data, Path.Combine(repo, "StreamingAssets"), Path.Combine(repo, "Resources"));
+        PhysicsSettings.Apply();
         foreach (var scene in SceneTable.Scenes)
         {
             var types = new List<Type>();
-            foreach (string name in scene.Value)
+            var settings = new List<string>();
+            foreach (string entry in scene.Value)
             {
+                // "Type field=value ...": a root and the settings of its fields.
+                string[] parts = entry.Split(new[] { ' ' }, 2);
+                string name = parts[0];
                 Type t = game.GetType(name);
                 if (t == null)
                 {
@@ -67,9 +72,10 @@ public class Start : IDisposable
                 else
                 {
                     types.Add(t);
+                    settings.Add(parts.Length > 1 ? parts[1] : null);
                 }
             }
-            Runtime.RegisterScene(scene.Key, types.ToArray());
+            Runtime.RegisterScene(scene.Key, types.ToArray(), settings.ToArray());
         }
         server = GameServerStandIn.Start(Path.Combine(repo, "StreamingAssets", "datamodel.json"));
         AppConfig.serverUrl = server.Url;
@@ -121,16 +127,28 @@ public class Start : IDisposable
     }
 
     // "Type.Method": calls the public method that the scene's button is wired to.
-    void Tap(string target)
+    void Tap(string line)
     {
+        // "Type.Method 2": the values that the button passes, as its scene wires them.
+        string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        string target = words[0];
         object owner; string member;
         Resolve(target, out owner, out member);
+        // "Type.member.1.Method": the method of the object that the path before it names.
+        int lastDot = member.LastIndexOf('.');
+        if (lastDot >= 0)
+        {
+            foreach (string name in member.Substring(0, lastDot).Split('.')) owner = Member(owner, name);
+            member = member.Substring(lastDot + 1);
+        }
         MethodInfo m = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .Where(x => x.Name == member).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+            .Where(x => x.Name == member && x.GetParameters().Length >= words.Length - 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
         if (m == null) throw new MissingMethodException(owner.GetType().Name, member);
-        object[] values = m.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue
+        object[] values = m.GetParameters().Select((p, i) => i + 1 < words.Length
+            ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i + 1], true) : Convert.ChangeType(words[i + 1], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture))
+            : p.HasDefaultValue ? p.DefaultValue
             : (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null)).ToArray();
-        Console.WriteLine("[input] tap " + target);
+        Console.WriteLine("[input] tap " + line);
         object result = m.Invoke(owner, values);
         if (result is System.Collections.IEnumerator routine && owner is MonoBehaviour mb)
         {
@@ -186,6 +204,9 @@ public class Start : IDisposable
     static object Member(object owner, string name)
     {
         if (owner == null) return null;
+        // A number indexes a list or an array: "cards.1" is the second card.
+        int index;
+        if (owner is System.Collections.IList list && int.TryParse(name, out index)) return list[index];
         for (Type t = owner.GetType(); t != null; t = t.BaseType)
         {
             const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;

@@ -117,6 +117,7 @@ public class ChapterSlotController : MonoBehaviour {
         canvasCurrent.SetActive(itsOn);
         canvasUnlocked.SetActive(isAbleToPlayChapter);
         canvasLocked.SetActive(!isAbleToPlayChapter);
+        Log.Debug("ChapterSlotController: chapter {0} {1}{2}", pveChapterDM.chapterId, isAbleToPlayChapter ? "playable" : "locked", itsOn ? ", current" : string.Empty);
 
         if (isAbleToPlayChapter) {
             AnimateCanvas();

@@ -41,7 +41,8 @@ public class MissionMapSceneController : SceneController
 		yield return async;
         
         DisposableSingleton<WorldMapUIManager>.instance.currentMapGraphicRaycaster = mapGraphicRaycaster;
-        // Parents the additive UI manager under this scene's object.
+        // Parents the additive UI manager (with the UI scene's other parts) under this scene's object.
+        WorldMapSceneController.KeepUISceneTogether(DisposableSingleton<WorldMapUIManager>.instance);
         DisposableSingleton<WorldMapUIManager>.instance.transform.SetParent(this.transform);
 
         if (sceneModel != null)

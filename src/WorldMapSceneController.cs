@@ -73,15 +73,37 @@ public class WorldMapSceneController : SceneController
 	}
 
 	/// <summary>
-	/// The UI scene's other roots (the top bar, the currency bar, the leaderboard and the side
-	/// buttons) go under its manager, so that they go with it when the map is left.
+	/// Back goes first to the open UI screen (a popup, the profile, the leaderboard, a hero card,
+	/// the collection, the prebattle), as on the mission map; with none open, the scene's own
+	/// back runs (the previous scene, or the offer to quit).
+	/// </summary>
+	public override void OnBackButton()
+	{
+		WorldMapUIManager ui = DisposableSingleton<WorldMapUIManager>.instance;
+		if (ui != null && ui.PreviousButtonOnClick())
+		{
+			return;
+		}
+		base.OnBackButton();
+	}
+
+	/// <summary>
+	/// The UI scene's other roots go under its manager, as in the scene's hierarchy, so that they
+	/// go with it when the map is left: the top bar, holding the currency bar (the store destroys
+	/// the top bar before it loads its own), the leaderboard, the side buttons, the mailbox bar
+	/// with its promo badge, and the deck slots.
 	/// </summary>
 	public static void KeepUISceneTogether(WorldMapUIManager ui)
 	{
+		TopBarController topBar = DisposableSingleton<TopBarController>.instance;
+		CurrencyButtonGroupController currencies = DisposableSingleton<CurrencyButtonGroupController>.instance;
+		if (topBar != null && currencies != null && currencies.transform.parent == null)
+		{
+			currencies.transform.SetParent(topBar.transform);
+		}
 		MonoBehaviour[] parts =
 		{
-			DisposableSingleton<TopBarController>.instance,
-			DisposableSingleton<CurrencyButtonGroupController>.instance,
+			topBar,
 			(MonoBehaviour)FindObjectOfType(typeof(LeaderboardController)),
 			(MonoBehaviour)FindObjectOfType(typeof(StoreButtonControler)),
 			(MonoBehaviour)FindObjectOfType(typeof(TokenStoreButtonController)),
@@ -92,6 +114,24 @@ public class WorldMapSceneController : SceneController
 			if (part != null && part.transform.parent == null)
 			{
 				part.transform.SetParent(ui.transform);
+			}
+		}
+		MailboxBarController mailbox = ui.mailboxBarController;
+		if (mailbox != null && mailbox.transform.parent == null)
+		{
+			mailbox.transform.SetParent(ui.transform);
+		}
+		if (mailbox != null && mailbox.promoBannerNotificationIconController != null
+			&& mailbox.promoBannerNotificationIconController.transform.parent == null)
+		{
+			mailbox.promoBannerNotificationIconController.transform.SetParent(mailbox.promoNBController.transform);
+		}
+		// The deck slots sit together in the deck bar, which the collection view slides as one.
+		foreach (CollectionButtonController slot in ui.currentDeckSortedList)
+		{
+			if (slot != null && slot.transform.parent == null)
+			{
+				slot.transform.SetParent(ui.deckCanvas.transform);
 			}
 		}
 	}

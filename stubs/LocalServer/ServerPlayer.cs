@@ -185,6 +185,9 @@ public class ServerPlayer
         p.arenaStoreInfo = new Dictionary<string, ArenaStoreInfo>();
         p.tutorialEvents = new Dictionary<string, TutorialEvent>();
         p.notifications = new Notifications();
+        // The promo banners that the data holds active wait in the new player's mailbox until seen.
+        p.notifications.promoNotifications = (data.model.promoNotificationsDM ?? new Dictionary<string, PromoNotificationDM>())
+            .Values.Where(b => b.isActive).Select(b => b.promoNotificationId).ToArray();
         // No stage played yet: an empty last stage (the client reads its stageId unchecked).
         p.lastStage = new LastStage();
         p.powers = new Dictionary<Power, int>();

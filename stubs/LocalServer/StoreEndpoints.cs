@@ -1,5 +1,5 @@
 // Stands in for the game server: the store (/store/*), with the prices and contents of the data.
-// buyOffer buys an offer's current step (the first step of its sequences with purchases left):
+// buyOffer buys an offer's current step (the one its store card shows, see NextStep):
 // free when the offer's free spin is due (freeSpinResetTime hours since the last free pull), else
 // at the step's reset price, or for an offer without free spins at the step's price; it gives the
 // step's gacha contents: all of them for a NORMAL step, and for a BOX step `spins` contents not
@@ -47,7 +47,7 @@ public static class StoreEndpoints
 
         string sequenceId;
         SequenceStep sequenceStep;
-        if (!NextStep(model, offer, info, out sequenceId, out sequenceStep))
+        if (!NextStep(model, info, offer, out sequenceId, out sequenceStep))
         {
             throw ServerError.Api("store offer " + offer.sku + " has nothing left to buy");
         }
@@ -123,38 +123,70 @@ public static class StoreEndpoints
     }
 
     /// <summary>
-    /// The step to buy: the first step, over the offer's sequences in order, with purchases left
-    /// (an unlimited step, -1 repetitions, always has; UserProfile.HasPurchasesLeft).
+    /// The step to buy: the step the store card shows (StoreCardController.ConfigureCurrentSteps,
+    /// StoreCardsManager), the first one over the offer's sequences. With nothing bought yet, the
+    /// first step of the first sequence. Else, over the sequences with purchases (the others are
+    /// skipped): the last bought step again while its BOX has pulls left (contents / spins pulls,
+    /// counted over all its purchases), or the next step after it, wrapping round once, that is
+    /// unlimited or has repetitions left.
     /// </summary>
-    private static bool NextStep(ClientDataModel model, StoreOfferDM offer, StoreOffer info, out string sequenceId, out SequenceStep step)
+    private static bool NextStep(ClientDataModel model, StoreOffer info, StoreOfferDM offer, out string sequenceId, out SequenceStep step)
     {
+        sequenceId = null;
+        step = null;
+        bool boughtBefore = info.sequences.Count > 0;
         foreach (string id in offer.sequenceIds ?? new string[0])
         {
             SequenceContentDM sequence;
-            if (model.sequenceContentsDM == null || !model.sequenceContentsDM.TryGetValue(id, out sequence) || sequence.steps == null)
+            if (model.sequenceContentsDM == null || !model.sequenceContentsDM.TryGetValue(id, out sequence) || sequence.steps == null || sequence.steps.Length == 0)
             {
                 continue;
             }
-            foreach (SequenceStep candidate in sequence.steps)
+            StoreSequence bought;
+            if (!boughtBefore)
             {
-                int times = 0;
-                StoreSequence bought;
-                StoreStep boughtStep;
-                if (info.sequences.TryGetValue(id, out bought) && bought.steps.TryGetValue(candidate.stepId, out boughtStep))
-                {
-                    times = boughtStep.timesPurchased;
-                }
-                if (candidate.IsInfinite || times < candidate.stepRepetitions)
-                {
-                    sequenceId = id;
-                    step = candidate;
-                    return true;
-                }
+                step = sequence.steps[0];
+            }
+            else if (info.sequences.TryGetValue(id, out bought) && !string.IsNullOrEmpty(bought.lastPurchasedStep))
+            {
+                int last = Math.Max(0, Array.FindIndex(sequence.steps, x => x.stepId == bought.lastPurchasedStep));
+                step = BoxHasPullsLeft(model, bought) ? sequence.steps[last] : NextAvailable(sequence.steps, last, bought);
+            }
+            if (step != null)
+            {
+                sequenceId = id;
+                return true;
             }
         }
-        sequenceId = null;
-        step = null;
         return false;
+    }
+
+    private static bool BoxHasPullsLeft(ClientDataModel model, StoreSequence bought)
+    {
+        StepContentDM last;
+        StoreStep lastBought;
+        if (model.stepContentsDM == null || !model.stepContentsDM.TryGetValue(bought.lastPurchasedStep, out last) || last.gachaType != GachaType.BOX
+            || !bought.steps.TryGetValue(bought.lastPurchasedStep, out lastBought))
+        {
+            return false;
+        }
+        int pulls = (last.gachaContentIds ?? new string[0]).Length / Math.Max(1, last.spins);
+        return pulls - lastBought.timesPurchased > 0;
+    }
+
+    private static SequenceStep NextAvailable(SequenceStep[] steps, int last, StoreSequence bought)
+    {
+        for (int n = 1; n <= steps.Length; n++)
+        {
+            SequenceStep candidate = steps[(last + n) % steps.Length];
+            StoreStep boughtStep;
+            int times = bought.steps.TryGetValue(candidate.stepId, out boughtStep) ? boughtStep.timesPurchased : 0;
+            if (candidate.IsInfinite || times < candidate.stepRepetitions)
+            {
+                return candidate;
+            }
+        }
+        return null;
     }
 
     // ---- The old gacha boxes ----

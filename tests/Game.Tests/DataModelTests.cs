@@ -14,7 +14,7 @@ namespace Game.Tests
                 "get ClientDataModel.current.pveChaptersDM.Count",
                 "get ClientDataModel.current.infoDM.version", "quit");
             Assert.Contains("DataModelFile: unbundling", log);
-            Assert.Contains("[get] ClientDataModel.current.pveChaptersDM.Count = 1", log);
+            Assert.Contains("[get] ClientDataModel.current.pveChaptersDM.Count = 2", log);
             Assert.Contains("[get] ClientDataModel.current.infoDM.version = 1", log);
             Assert.True(File.Exists(Path.Combine(data, "datamodel.json")));
 

@@ -6,7 +6,9 @@
 //    OnTriggerExit2D once they part or one goes away;
 //  - otherwise, when either has a Rigidbody2D: OnCollisionEnter2D / Stay2D / Exit2D (Collision2D).
 // Messages go to every script on each side's object, by name, private methods included. Bodies are not
-// moved. All pairs are tested (O(n^2)), in creation order, so runs repeat.
+// moved. All pairs are tested (O(n^2)), in creation order, so runs repeat. Pairs on two layers that the
+// layer collision matrix (the project's physics settings, which the start gives through
+// Runtime.IgnoreLayerCollision; all layers collide by default) ignores never touch.
 using System.Collections.Generic;
 
 namespace UnityEngine.StandIn
@@ -37,6 +39,15 @@ namespace UnityEngine.StandIn
         // The pairs in contact after the last step, in the order they began.
         private static List<Pair> s_Contacts = new List<Pair>();
 
+        // The layer pairs that do not collide.
+        private static bool[,] s_IgnoredLayers = new bool[32, 32];
+
+        internal static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+        {
+            s_IgnoredLayers[layer1, layer2] = ignore;
+            s_IgnoredLayers[layer2, layer1] = ignore;
+        }
+
         /// <summary>Hooks the step into the frame loop.</summary>
         internal static void Install()
         {
@@ -47,6 +58,7 @@ namespace UnityEngine.StandIn
         internal static void Reset()
         {
             s_Contacts = new List<Pair>();
+            s_IgnoredLayers = new bool[32, 32];
         }
 
         internal static void Step()
@@ -87,7 +99,7 @@ namespace UnityEngine.StandIn
                 {
                     Collider2D a = colliders[i];
                     Collider2D b = colliders[j];
-                    if (ReferenceEquals(a.gameObject, b.gameObject))
+                    if (ReferenceEquals(a.gameObject, b.gameObject) || s_IgnoredLayers[a.gameObject.layer & 31, b.gameObject.layer & 31])
                     {
                         continue;
                     }

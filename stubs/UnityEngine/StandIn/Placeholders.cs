@@ -2,7 +2,8 @@
 // engine builds a scene object, copies a prefab or returns a missing resource, each null serialized field
 // (public or [SerializeField]; not static, not [NonSerialized]) of a project script gets a value: a
 // placeholder GameObject (child of the owner, named after the field) holding a component of the field's
-// type, a blank asset, "", an empty array or list, or a new [Serializable] object filled the same way.
+// type, a blank asset, "", an empty array or list, or a new [Serializable] object filled the same way
+// (a [Serializable] struct's fields are filled in place).
 // The filling stops where a type repeats on the path. While a scene is built, a field whose type is one of
 // the scene's root types gets that root (a list or array of it: every root of that type, in table order),
 // as the scene would have wired it. A placeholder made for a field of a component type that declares
@@ -93,6 +94,13 @@ namespace UnityEngine.StandIn
                 && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
 
+        internal static bool IsSerializableStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && !IsEngineType(t)
+                && t.IsDefined(typeof(SerializableAttribute), false)
+                && (t.Namespace == null || !t.Namespace.StartsWith("System", StringComparison.Ordinal));
+        }
+
         internal static bool IsList(Type t)
         {
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
@@ -120,6 +128,21 @@ namespace UnityEngine.StandIn
                 }
                 if (current != null)
                 {
+                    // A [Serializable] struct of a project type is never null: its own fields are
+                    // filled in a copy, which is then set back.
+                    if (IsSerializableStruct(f.FieldType) && !path.Contains(f.FieldType))
+                    {
+                        path.Add(f.FieldType);
+                        Fill(current, ownerGo, path);
+                        path.RemoveAt(path.Count - 1);
+                        try
+                        {
+                            f.SetValue(target, current);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
                     continue;
                 }
                 object value = MakeValue(f.FieldType, f.Name, ownerGo, path);

@@ -26,6 +26,20 @@ namespace UnityEngine.StandIn
             Scenes.Register(name, rootTypes);
         }
 
+        /// <summary>A scene whose roots come with settings ("field=value ...", one per root, null for
+        /// none), set as the scene's content would (see Scenes).</summary>
+        public static void RegisterScene(string name, Type[] rootTypes, string[] rootSettings)
+        {
+            Scenes.Register(name, rootTypes, rootSettings);
+        }
+
+        /// <summary>The project's 2D layer collision matrix: colliders on these two layers never touch
+        /// (or touch again, with ignore false). Runtime.Init clears it (all layers collide).</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            Physics2DWorld.IgnoreLayerCollision(layer1, layer2, ignore);
+        }
+
         /// <summary>Loads a scene alone (objects not kept by DontDestroyOnLoad go); its objects live at
         /// once, and Start runs in the next frame.</summary>
         public static void LoadScene(string name)

@@ -2,9 +2,15 @@
 // its root controller types). Each root is a GameObject named after its type holding that component,
 // made inactive, its placeholders filled, then activated (Awake, OnEnable); Start comes before its first
 // Update. The roots are attached before any is filled, so that the scene's fields of a root type get
-// the roots (see Placeholders).
+// the roots (see Placeholders). A root may come with settings, "field=value ...", set after the filling
+// as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
+// component type (or a list or array of them) the roots of the named types ("a,b"), in table order;
+// "parent=Type" puts the root under that root, as part of its content (it goes when that root goes).
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 
 namespace UnityEngine.StandIn
 {
@@ -17,17 +23,20 @@ namespace UnityEngine.StandIn
     internal static class Scenes
     {
         private static Dictionary<string, Type[]> table = new Dictionary<string, Type[]>();
+        private static Dictionary<string, string[]> settingsTable = new Dictionary<string, string[]>();
         internal static List<LoadedScene> Loaded = new List<LoadedScene>();
 
         internal static void Reset()
         {
             table = new Dictionary<string, Type[]>();
+            settingsTable = new Dictionary<string, string[]>();
             Loaded = new List<LoadedScene>();
         }
 
-        internal static void Register(string name, Type[] rootTypes)
+        internal static void Register(string name, Type[] rootTypes, string[] rootSettings = null)
         {
             table[name] = rootTypes ?? new Type[0];
+            settingsTable[name] = rootSettings;
         }
 
         /// <summary>Additive load: the scene is built at the start of the next frame, and the operation
@@ -79,6 +88,17 @@ namespace UnityEngine.StandIn
                         Placeholders.Fill(c, c.gameObject, new List<Type> { c.GetType() });
                     }
                 }
+                string[] settings;
+                if (settingsTable.TryGetValue(name, out settings) && settings != null)
+                {
+                    for (int i = 0; i < settings.Length && i < rootComponents.Count; i++)
+                    {
+                        if (rootComponents[i] != null && !string.IsNullOrEmpty(settings[i]))
+                        {
+                            Apply(rootComponents[i], settings[i], Placeholders.SceneRoots);
+                        }
+                    }
+                }
             }
             finally
             {
@@ -97,6 +117,62 @@ namespace UnityEngine.StandIn
                     Engine.RefreshTree(go);
                 }
             }
+        }
+
+        private static void Apply(Component root, string settings, List<Component> roots)
+        {
+            foreach (string setting in settings.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = setting.IndexOf('=');
+                if (eq > 0 && setting.Substring(0, eq) == "parent")
+                {
+                    Component parent = (Component)SettingValue(typeof(Component), setting.Substring(eq + 1), roots);
+                    if (parent != null)
+                    {
+                        root.transform.SetParent(parent.transform);
+                    }
+                    continue;
+                }
+                FieldInfo f = eq > 0 ? Array.Find(Placeholders.SerializedFieldsOfAnyType(root.GetType()), x => x.Name == setting.Substring(0, eq)) : null;
+                if (f == null)
+                {
+                    Debug.LogWarning("Scene setting '" + setting + "': " + root.GetType().Name + " has no such serialized field.");
+                    continue;
+                }
+                f.SetValue(root, SettingValue(f.FieldType, setting.Substring(eq + 1), roots));
+            }
+        }
+
+        private static object SettingValue(Type type, string text, List<Component> roots)
+        {
+            Type element = type.IsArray ? type.GetElementType() : Placeholders.IsList(type) ? type.GetGenericArguments()[0] : type;
+            if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
+            {
+                List<string> names = new List<string>(text.Split(','));
+                List<object> found = new List<object>();
+                foreach (Component c in roots)
+                {
+                    if (names.Contains(c.GetType().Name))
+                    {
+                        found.Add(element == typeof(GameObject) ? (object)c.gameObject : c);
+                    }
+                }
+                if (type.IsArray || Placeholders.IsList(type))
+                {
+                    IList list = type.IsArray ? (IList)Array.CreateInstance(element, found.Count) : (IList)Activator.CreateInstance(type);
+                    for (int i = 0; i < found.Count; i++)
+                    {
+                        if (type.IsArray) list[i] = found[i]; else list.Add(found[i]);
+                    }
+                    return list;
+                }
+                return found.Count > 0 ? found[0] : null;
+            }
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text, true);
+            }
+            return type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>A destroyed root (or one moved under DontDestroyOnLoad) leaves its scene; a scene
