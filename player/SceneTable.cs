@@ -20,7 +20,9 @@ public static class SceneTable
         { "WorldMapScene", new[] { "WorldMapSceneController" } },
         { "WorldMapUIScene", new[] { "WorldMapUIManager", "TopBarController", "CurrencyButtonGroupController", "LeaderboardController", "StoreButtonControler", "TokenStoreButtonController", "PlayerTaskWorldButtonController",
             "CollectionButtonController", "CollectionButtonController", "CollectionButtonController", "CollectionButtonController", "CollectionButtonController",
-            "MailboxBarController", "NotificationIconController type=PROMO" } },
+            "MailboxBarController", "NotificationIconController type=PROMO",
+            "ArenaSeasonManager", "LeaderboardRewardsTabController parent=LeaderboardController rewardsExtraElements=SeasonTimerController",
+            "SeasonTimerController seasonWeekTimer=true parent=LeaderboardRewardsTabController active=false" } },
         { "DebugScene", new[] { "DebugSceneController" } },
         { "StoreScene", new[] { "StoreSceneController storeCardObjects=StoreEpisodeContent", "StoreEpisodeContent parent=StoreSceneController",
             "StoreOfferController parent=StoreSceneController", "StoreOfferController parent=StoreSceneController", "StoreOfferController parent=StoreSceneController",
@@ -61,6 +63,6 @@ public static class SceneTable
         { "PlayerTaskResultsPopUp", new[] { "PlayerTaskResultsPopupController" } },
         { "NukeResultsPopUp", new[] { "NukeResultsPopUpController" } },
         { "TowerItemPopup", new[] { "TowerItemPopupController" } },
-        { "SettingsPopUp", new[] { "SettingsPopUpController" } },
+        { "SettingsPopUp", new[] { "SettingsPopUpController", "MusicSettingsController", "SFXSettingsController", "PlayerInfoController", "TermsBehaviour" } },
     };
 }

@@ -54,7 +54,7 @@ public class Start : IDisposable
     {
         Directory.CreateDirectory(data);
         Runtime.Init(data, Path.Combine(repo, "StreamingAssets"), Path.Combine(repo, "Resources"));
-        PhysicsSettings.Apply();
+        ProjectSettings.Apply();
         foreach (var scene in SceneTable.Scenes)
         {
             var types = new List<Type>();

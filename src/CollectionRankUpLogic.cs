@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The rank panel of the hero card: the hero's rank and the level cap that rank allows. Once an
-/// owned hero reaches the cap, the rank-up button asks the server to raise its rank, which lifts
-/// the cap; the card then refreshes from the updated profile.
+/// The rank panel of the hero card: the hero's rank and its level out of the level cap. Once an
+/// owned hero reaches the cap, the rank-up button asks the server to raise its rank; the card then
+/// refreshes from the updated profile. A hero below the cap is refused with a message.
 /// </summary>
 public class CollectionRankUpLogic : MonoBehaviour
 {
@@ -48,7 +48,7 @@ public class CollectionRankUpLogic : MonoBehaviour
         rankText.text = def.rank.ToString();
         levelCapText.text = owned ? def.level + "/" + def.GetMaxLevelCap() : string.Empty;
 
-        bool canRankUp = owned && def.level >= def.GetMaxLevelCap() && !IsLastLevel(def.GetMaxLevelCap());
+        bool canRankUp = CanRankUp(def);
         rankUpGroup.SetActive(canRankUp);
         rankUpButton.interactable = canRankUp && !requestRunning;
     }
@@ -57,6 +57,15 @@ public class CollectionRankUpLogic : MonoBehaviour
     {
         if (cachedHeroDef == null || requestRunning || DisposableSingleton<CollectionHeroCardLogic>.instance.heroUpgradeEventRunning)
         {
+            return;
+        }
+
+        if (!CanRankUp(cachedHeroDef))
+        {
+            Singleton<AudioFactory>.instance.PlaySfx("SND2506");
+            string message = string.Format(Singleton<AppLocalization>.instance.Get("collection_rankup_locked_desc"), cachedHeroDef.GetMaxLevelCap());
+            Log.Debug("CollectionRankUpLogic: " + cachedHeroDef.id + " refused: " + message);
+            PopupManager.ShowPopup(PopupModelBuilder.Ok(Singleton<AppLocalization>.instance.Get("collection_rankup_locked_title"), message, PopupSceneRegistry.InfoTestPopup));
             return;
         }
 
@@ -80,6 +89,15 @@ public class CollectionRankUpLogic : MonoBehaviour
             // Goes through SetHeroCard, which calls UpdateRankUpDef with the new definition.
             DisposableSingleton<CollectionHeroCardLogic>.instance.UpdateStats();
         }, oldDef.id);
+    }
+
+    /// <summary>
+    /// An owned hero at its level cap, while the cap is below the last level of the experience
+    /// curves.
+    /// </summary>
+    private static bool CanRankUp(CharacterDefinition def)
+    {
+        return def.rank > 0 && def.level >= def.GetMaxLevelCap() && !IsLastLevel(def.GetMaxLevelCap());
     }
 
     /// <summary>

@@ -144,8 +144,8 @@ public class PromoBannerManager : Singleton<PromoBannerManager>
 	}
 
     /// <summary>
-    /// Setting the list back to null makes the next promoNotificationsQueue read rebuild it from
-    /// the profile.
+    /// Setting the list and the queue back to null makes the next promoNotificationsQueue read
+    /// rebuild them from the profile, or answer null when the profile holds no promo left.
     /// </summary>
     public void ClearPromoNotifications()
     {
@@ -153,5 +153,6 @@ public class PromoBannerManager : Singleton<PromoBannerManager>
             _promoNotifications.Clear();
         
         _promoNotifications = null;
+        _promoNotificationsQueue = null;
     }
 }

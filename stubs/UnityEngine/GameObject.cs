@@ -17,6 +17,8 @@ namespace UnityEngine
         internal bool assetRoot;
         // Made by the engine for missing content.
         internal bool isPlaceholder;
+        // Copied by Instantiate (a prefab or template): the start's lookup prefers its copies.
+        internal bool copied;
         internal bool dontDestroyOnLoad;
         private int layerValue;
         private string tagValue = "Untagged";

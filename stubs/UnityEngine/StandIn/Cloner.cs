@@ -29,6 +29,7 @@ namespace UnityEngine.StandIn
                 return copy;
             }
             GameObject source = go ?? component.owner;
+            source.copied = true;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject clone = CloneTree(source, map, pairs, true);

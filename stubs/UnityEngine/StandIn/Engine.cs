@@ -501,9 +501,16 @@ namespace UnityEngine.StandIn
 
         internal static Object FindObjectOfType(Type type)
         {
+            return FindObjectOfType(type, false);
+        }
+
+        /// <summary>skipCopied: passes over objects that Instantiate has copied (a prefab or template,
+        /// and their children).</summary>
+        internal static Object FindObjectOfType(Type type, bool skipCopied)
+        {
             foreach (GameObject go in GameObjects.ToArray())
             {
-                if (!Object.IsAlive(go) || !go.activeInHierarchy)
+                if (!Object.IsAlive(go) || !go.activeInHierarchy || (skipCopied && IsCopied(go)))
                 {
                     continue;
                 }
@@ -516,6 +523,18 @@ namespace UnityEngine.StandIn
                 }
             }
             return null;
+        }
+
+        private static bool IsCopied(GameObject go)
+        {
+            for (Transform t = go.transformComponent; t != null; t = t.parentTransform)
+            {
+                if (t.owner != null && t.owner.copied)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         internal static GameObject FindGameObject(string name)

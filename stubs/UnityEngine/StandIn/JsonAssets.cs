@@ -4,7 +4,8 @@
 // [Serializable] classes and structs, a path string (or null) for a reference to another asset, and an
 // object for a GameObject or component of the prefab itself (a child of the owner). A prefab
 // GameObject's file names its root's components by type, each with its fields, and may give "name"
-// and "children" (child GameObjects in the same form).
+// and "children" (child GameObjects in the same form). A Transform's value may give its localPosition
+// and localScale ({"x": .., "y": .., "z": ..}).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,6 +91,21 @@ namespace UnityEngine.StandIn
         private static Component AddComponent(GameObject go, Type type, JsonElement fields, string file)
         {
             Component c = Engine.AttachComponent(go, type);
+            Transform t = c as Transform;
+            if (t != null && fields.ValueKind == JsonValueKind.Object)
+            {
+                foreach (JsonProperty property in fields.EnumerateObject())
+                {
+                    if (property.Name == "localPosition")
+                    {
+                        t.localPosition = (Vector3)Convert(property.Value, typeof(Vector3), file, go);
+                    }
+                    else if (property.Name == "localScale")
+                    {
+                        t.localScale = (Vector3)Convert(property.Value, typeof(Vector3), file, go);
+                    }
+                }
+            }
             if (c == null || Placeholders.IsEngineType(type))
             {
                 return c;

@@ -1,7 +1,10 @@
 // Part of the Unity engine stand-in: the state that the value types, UI and physics keep between frames
-// (the random generator, the 2D contacts, the enabled EventSystems, the layer table), so that a new game
+// (the random generator, the 2D contacts and layer matrix, the enabled EventSystems, the layer table, the
+// component types that placeholders never make up), so that a new game
 // (Runtime.Init, through Engine.Reset) starts from the same state and runs repeat. It also hooks the 2D
 // physics step into the frame loop when the assembly loads.
+using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.StandIn
@@ -27,6 +30,7 @@ namespace UnityEngine.StandIn
             Physics2DWorld.Reset();
             UnityEngine.EventSystems.EventSystem.ResetState();
             LayerMask.ResetState();
+            Placeholders.NeverBlank = new HashSet<Type>();
         }
     }
 }

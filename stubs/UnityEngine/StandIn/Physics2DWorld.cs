@@ -3,7 +3,8 @@
 // in the hierarchy, their world boxes (position, lossy scale, size and offset; rotation ignored), and for
 // each overlapping pair on two different objects:
 //  - when either is a trigger: OnTriggerEnter2D(Collider2D other) the first frame, OnTriggerStay2D after,
-//    OnTriggerExit2D once they part or one goes away;
+//    OnTriggerExit2D once they part or one is disabled or leaves the hierarchy (none when one is
+//    destroyed: Unity 5's 2D physics, which this game was written for, sends no callback then);
 //  - otherwise, when either has a Rigidbody2D: OnCollisionEnter2D / Stay2D / Exit2D (Collision2D).
 // Messages go to every script on each side's object, by name, private methods included. Bodies are not
 // moved. All pairs are tested (O(n^2)), in creation order, so runs repeat. Pairs on two layers that the
@@ -127,7 +128,7 @@ namespace UnityEngine.StandIn
             {
                 Pair now;
                 bool still = currentSet.TryGetValue(p, out now) && now.trigger == p.trigger;
-                if (!still)
+                if (!still && !Gone(p.a) && !Gone(p.b))
                 {
                     Notify(p, p.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
                 }
@@ -145,6 +146,11 @@ namespace UnityEngine.StandIn
                     Notify(p, was ? "OnCollisionStay2D" : "OnCollisionEnter2D");
                 }
             }
+        }
+
+        private static bool Gone(Collider2D c)
+        {
+            return c.isDestroyed || c.owner == null || !Object.IsAlive(c.owner);
         }
 
         private static void Notify(Pair p, string message)

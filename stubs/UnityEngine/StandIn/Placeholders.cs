@@ -356,11 +356,15 @@ namespace UnityEngine.StandIn
             return asset;
         }
 
+        /// <summary>Component types that missing content never holds (the project's settings, through
+        /// Runtime.NeverBlank): a placeholder answers GetComponent for them with null.</summary>
+        internal static HashSet<Type> NeverBlank = new HashSet<Type>();
+
         /// <summary>What a placeholder GameObject answers to GetComponent for a missing component: a blank
         /// one, added now (with Awake and OnEnable when the object is active).</summary>
         internal static Component AddBlankComponent(GameObject go, Type type)
         {
-            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type == typeof(Behaviour))
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type == typeof(Behaviour) || NeverBlank.Contains(type))
             {
                 return null;
             }

@@ -40,6 +40,13 @@ namespace UnityEngine.StandIn
             Physics2DWorld.IgnoreLayerCollision(layer1, layer2, ignore);
         }
 
+        /// <summary>A component type that the project's missing content never holds: a placeholder answers
+        /// GetComponent for it with null instead of a blank one. Runtime.Init clears the list.</summary>
+        public static void NeverBlank(Type componentType)
+        {
+            Placeholders.NeverBlank.Add(componentType);
+        }
+
         /// <summary>Loads a scene alone (objects not kept by DontDestroyOnLoad go); its objects live at
         /// once, and Start runs in the next frame.</summary>
         public static void LoadScene(string name)
@@ -110,10 +117,11 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>The first live component of this type (or a subclass) on an object active in the
-        /// hierarchy; null if none.</summary>
+        /// hierarchy; null if none. Objects that the code copies with Instantiate (a prefab or template
+        /// placeholder) come only when nothing else is found: the player sees and taps the copies.</summary>
         public static Object FindObject(Type type)
         {
-            return Engine.FindObjectOfType(type);
+            return Engine.FindObjectOfType(type, true) ?? Engine.FindObjectOfType(type);
         }
 
         public static IList<string> LoadedScenes

@@ -5,7 +5,8 @@
 // the roots (see Placeholders). A root may come with settings, "field=value ...", set after the filling
 // as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
 // component type (or a list or array of them) the roots of the named types ("a,b"), in table order;
-// "parent=Type" puts the root under that root, as part of its content (it goes when that root goes).
+// "parent=Type" puts the root under that root, as part of its content (it goes when that root goes);
+// "active=false" leaves the root inactive, as content that the code shows later.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -71,6 +72,7 @@ namespace UnityEngine.StandIn
             LoadedScene scene = new LoadedScene();
             scene.name = name;
             List<Component> rootComponents = new List<Component>();
+            HashSet<GameObject> inactive = new HashSet<GameObject>();
             foreach (Type type in rootTypes)
             {
                 GameObject go = new GameObject(type.Name, false, true);
@@ -95,7 +97,10 @@ namespace UnityEngine.StandIn
                     {
                         if (rootComponents[i] != null && !string.IsNullOrEmpty(settings[i]))
                         {
-                            Apply(rootComponents[i], settings[i], Placeholders.SceneRoots);
+                            if (!Apply(rootComponents[i], settings[i], Placeholders.SceneRoots))
+                            {
+                                inactive.Add(rootComponents[i].gameObject);
+                            }
                         }
                     }
                 }
@@ -108,7 +113,7 @@ namespace UnityEngine.StandIn
             // All the roots are active before the first Awake, so an Awake finds the other roots.
             foreach (GameObject go in scene.roots)
             {
-                go.activeSelfFlag = true;
+                go.activeSelfFlag = !inactive.Contains(go);
             }
             foreach (GameObject go in scene.roots.ToArray())
             {
@@ -119,11 +124,18 @@ namespace UnityEngine.StandIn
             }
         }
 
-        private static void Apply(Component root, string settings, List<Component> roots)
+        /// <summary>Sets the root's settings; false for "active=false".</summary>
+        private static bool Apply(Component root, string settings, List<Component> roots)
         {
+            bool active = true;
             foreach (string setting in settings.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = setting.IndexOf('=');
+                if (eq > 0 && setting.Substring(0, eq) == "active")
+                {
+                    active = bool.Parse(setting.Substring(eq + 1));
+                    continue;
+                }
                 if (eq > 0 && setting.Substring(0, eq) == "parent")
                 {
                     Component parent = (Component)SettingValue(typeof(Component), setting.Substring(eq + 1), roots);
@@ -141,6 +153,7 @@ namespace UnityEngine.StandIn
                 }
                 f.SetValue(root, SettingValue(f.FieldType, setting.Substring(eq + 1), roots));
             }
+            return active;
         }
 
         private static object SettingValue(Type type, string text, List<Component> roots)
