@@ -406,8 +406,8 @@ public class AssetsPoolManager : DisposableSingleton<AssetsPoolManager> {
 				break;
 			case 3:
 				localPos.x = characterDM.dPx;
-				localPos.y = characterDM.dPx;
-				localPos.z = characterDM.dPx;
+				localPos.y = characterDM.dPy;
+				localPos.z = characterDM.dPz;
 				break;
 			}
 

@@ -49,6 +49,8 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
     public float moveSpeed;
     public float cooldown;
     public int batteryCost;
+    public float dPy;
+    public float dPz;
 
     public CharacterDM()
     {
@@ -516,6 +518,26 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
                         Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
                     }
                     break;
+                case 46:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.dPy = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
+                case 47:
+                    if (field.Type == Thrift.Protocol.TType.Double)
+                    {
+                        this.dPz = (float)iprot.ReadDouble();
+                    }
+                    else
+                    {
+                        Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+                    }
+                    break;
                 default:
                     Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
                     break;
@@ -853,6 +875,18 @@ public class CharacterDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
         field.ID = 45;
         oprot.WriteFieldBegin(field);
         oprot.WriteI32(batteryCost);
+        oprot.WriteFieldEnd();
+        field.Name = "dPy";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 46;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(dPy);
+        oprot.WriteFieldEnd();
+        field.Name = "dPz";
+        field.Type = Thrift.Protocol.TType.Double;
+        field.ID = 47;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteDouble(dPz);
         oprot.WriteFieldEnd();
         oprot.WriteFieldStop();
         oprot.WriteStructEnd();

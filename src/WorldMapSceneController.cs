@@ -37,7 +37,6 @@ public class WorldMapSceneController : SceneController
 		{
 			ui.currentMapGraphicRaycaster = mapGraphicRaycaster;
 			// The UI goes with this scene when it is left.
-			KeepUISceneTogether(ui);
 			ui.transform.SetParent(transform);
 		}
 		else
@@ -85,55 +84,6 @@ public class WorldMapSceneController : SceneController
 			return;
 		}
 		base.OnBackButton();
-	}
-
-	/// <summary>
-	/// The UI scene's other roots go under its manager, as in the scene's hierarchy, so that they
-	/// go with it when the map is left: the top bar, holding the currency bar (the store destroys
-	/// the top bar before it loads its own), the leaderboard, the side buttons, the mailbox bar
-	/// with its promo badge, and the deck slots.
-	/// </summary>
-	public static void KeepUISceneTogether(WorldMapUIManager ui)
-	{
-		TopBarController topBar = DisposableSingleton<TopBarController>.instance;
-		CurrencyButtonGroupController currencies = DisposableSingleton<CurrencyButtonGroupController>.instance;
-		if (topBar != null && currencies != null && currencies.transform.parent == null)
-		{
-			currencies.transform.SetParent(topBar.transform);
-		}
-		MonoBehaviour[] parts =
-		{
-			topBar,
-			(MonoBehaviour)FindObjectOfType(typeof(LeaderboardController)),
-			(MonoBehaviour)FindObjectOfType(typeof(StoreButtonControler)),
-			(MonoBehaviour)FindObjectOfType(typeof(TokenStoreButtonController)),
-			(MonoBehaviour)FindObjectOfType(typeof(PlayerTaskWorldButtonController)),
-		};
-		foreach (MonoBehaviour part in parts)
-		{
-			if (part != null && part.transform.parent == null)
-			{
-				part.transform.SetParent(ui.transform);
-			}
-		}
-		MailboxBarController mailbox = ui.mailboxBarController;
-		if (mailbox != null && mailbox.transform.parent == null)
-		{
-			mailbox.transform.SetParent(ui.transform);
-		}
-		if (mailbox != null && mailbox.promoBannerNotificationIconController != null
-			&& mailbox.promoBannerNotificationIconController.transform.parent == null)
-		{
-			mailbox.promoBannerNotificationIconController.transform.SetParent(mailbox.promoNBController.transform);
-		}
-		// The deck slots sit together in the deck bar, which the collection view slides as one.
-		foreach (CollectionButtonController slot in ui.currentDeckSortedList)
-		{
-			if (slot != null && slot.transform.parent == null)
-			{
-				slot.transform.SetParent(ui.deckCanvas.transform);
-			}
-		}
 	}
 
 	/// <summary>

@@ -1,0 +1,179 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The collection, the hero card's level up / rank up / evolve, the deck, the towers and the
+    // arena pre-battle (issue 10), from the world map after going online.
+    public class CollectionTests
+    {
+        // Online on the world map with the day's bonus claimed and its popups closed.
+        static readonly string[] Online =
+        {
+            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
+            "tap DailyBonusPopupController.OnClaim", "wait 3", "key Escape", "wait 2", "key Escape", "wait 2", "key Escape", "wait 2",
+        };
+
+        // The debug screen gives every treasure (hero cards too) and XP item, then back to the map.
+        static readonly string[] DebugItems =
+        {
+            "tap WorldMapUIManager.DebugButtonOnClick", "wait 5", "tap DebugSceneController.AddXpItems", "wait 1",
+            "tap DebugSceneController.GiveAllTreasures", "wait 1", "tap DebugSceneController.BackToWorldMap", "wait 8",
+        };
+
+        // Tapping a hero of the deck row opens the collection.
+        static readonly string[] OpenCollection = { "tap WorldMapUIManager.currentDeckSortedList.0.ButtonClick", "wait 3" };
+
+        static string Run(params string[][] parts)
+        {
+            return GameProcess.Run(parts.SelectMany(p => p).Concat(new[] { "quit" }).ToArray());
+        }
+
+        static string Get(string log, string path)
+        {
+            return GameProcess.Value(log, path);
+        }
+
+        [Fact]
+        public void CollectionListsOwnedAndLockedHeroesSortedAndAHeroCardShowsItsStats()
+        {
+            string log = Run(Online, OpenCollection, new[]
+            {
+                "get CollectionSceneController.sortedOwnedHeroes",
+                "get CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name",
+                "get CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name",
+                "get CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf",
+                "tap CollectionSceneController.collectionGridElements.0.ButtonClick", "wait 1",
+                "tap CollectionLevelUpStatsLogic.StatsButtonOnClick true", "wait 1",
+                "get CollectionLevelUpStatsLogic.heroPower.text", "get CollectionStatsViewLogic.hpText.text",
+            });
+            Assert.Contains("[scene] loaded CollectionScene", log);
+            // Hired heroes first by power, then the locked ones (rank 0) by power.
+            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT, H_PALADIN, H_CLERIC, H_MAGE]", Get(log, "CollectionSceneController.sortedOwnedHeroes"));
+            Assert.Equal("uncommonRarityStars", Get(log, "CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name"));
+            Assert.Equal("rareRarityStars", Get(log, "CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name"));
+            Assert.Equal("True", Get(log, "CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf"));
+            Assert.Contains("Hero name: hero_knight_name, power: 63", log);
+            Assert.Equal("63", Get(log, "CollectionLevelUpStatsLogic.heroPower.text"));
+            Assert.Equal("500", Get(log, "CollectionStatsViewLogic.hpText.text"));
+        }
+
+        [Fact]
+        public void HeroLevelsUpForCoinsRanksUpAtTheCapAndEvolvesWithCards()
+        {
+            string levelUp = "tap CollectionLevelUpStatsLogic.LevelUpSpendCoinsButtonLogic";
+            string log = Run(Online, DebugItems, OpenCollection, new[]
+            {
+                "tap WorldMapUIManager.ShowHeroCard H_ARCHER", "wait 1",
+                levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
+                "get CollectionRankUpLogic.levelCapText.text", "get CollectionLevelUpStatsLogic.expByCoinsLabel.text",
+                "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 3", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
+                "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1",
+                "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
+            });
+            // The archer's fast curve: 80 + 120 + 160 + 200 coins to the cap of a level 1 player.
+            Assert.Contains("[server] /card/coinsLevelUp: ok (H_ARCHER to level 5 for 200 coins)", log);
+            Assert.Equal("5/5", Get(log, "CollectionRankUpLogic.levelCapText.text"));
+            Assert.Contains("[server] /card/rankUp: ok (H_ARCHER to rank 2)", log);
+            Assert.Equal("2", GameProcess.Value(log.Substring(log.IndexOf("/card/rankUp")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
+            // The locked mage is hired for the 40 cards of its rarity.
+            Assert.Contains("[server] /card/evolve: ok (H_MAGE hired for 40 cards)", log);
+            Assert.Equal("1", GameProcess.Value(log.Substring(log.IndexOf("/card/evolve")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
+        }
+
+        [Fact]
+        public void HeroesShortOfTheRequirementAreRefusedWithTheirMessage()
+        {
+            string levelUp = "tap CollectionLevelUpStatsLogic.LevelUpSpendCoinsButtonLogic";
+            string log = Run(Online, OpenCollection, new[]
+            {
+                "tap WorldMapUIManager.ShowHeroCard H_KNIGHT", "wait 1",
+                "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 2", "get InfoTestPopupController.message.text", "key Escape", "wait 2",
+                levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
+                "get InfoTestPopupController.message.text", "key Escape", "wait 2",
+                "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1",
+                "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 2", "get HowToGetPopupController.titleText.text",
+            });
+            Assert.Equal("Reach level 5 to rank up.", Get(log, "InfoTestPopupController.message.text"));
+            Assert.DoesNotContain("/card/rankUp", log);
+            // 600 coins pay for levels 2 to 4 (100 + 150 + 200); level 5 costs 250.
+            Assert.Contains("[server] /card/coinsLevelUp: ok (H_KNIGHT to level 4 for 200 coins)", log);
+            Assert.DoesNotContain("to level 5", log);
+            Assert.Contains("[scene] loaded GemConfirmPopUp", log);
+            Assert.DoesNotContain("/card/evolve", log);
+            Assert.Equal("hero_mage_name", Get(log, "HowToGetPopupController.titleText.text"));
+        }
+
+        [Fact]
+        public void EditingTheDeckSwapsHeroesSendsItAndTheNextBattleUsesIt()
+        {
+            string log = Run(Online, DebugItems, OpenCollection, new[]
+            {
+                "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1", "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8",
+                "tap WorldMapUIManager.HideHeroCard", "wait 1",
+                "tap CollectionSceneController.EditButtonLogic", "wait 1",
+                "tap CollectionSceneController.collectionGridElements.0.ButtonClick", "wait 1",
+                "tap CollectionSceneController.collectionGridElements.4.ButtonClick", "wait 1",
+                "tap CollectionSceneController.ConfirmButtonLogic", "wait 3",
+                "tap WorldMapUIManager.CollectionPreviousButtonOnClick", "wait 3",
+                "tap WorldMapUIManager.ClickOnStage", "wait 3", "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
+                "get MinigameManager.instance.playerDeck",
+            });
+            // The knight's slot goes to the newly hired mage.
+            Assert.Contains("[server] /card/updateDeck: ok (H_MAGE, H_ARCHER, H_SCOUT)", log);
+            Assert.Contains("[scene] loaded MiniGameScene", log);
+            Assert.Equal("[H_MAGE, H_ARCHER, H_SCOUT]", Get(log, "MinigameManager.instance.playerDeck"));
+        }
+
+        [Fact]
+        public void TowerDetailLevelsUpWithXpItemsUpgradesAndNamesWhereTreasuresComeFrom()
+        {
+            string log = Run(Online, DebugItems, new[]
+            {
+                "tap WorldMapUIManager.ClickOnStage", "wait 3", "tap PreBattlePopupController.ClickOnTowersButton", "wait 1",
+                "tap PreBattlePopupController.towersSlotControllers.0.OnInfoClicked", "wait 2",
+                "get TowerDetailLevelUpController.levelText.text", "get TowerDetailLevelUpController.hpText.text",
+                "tap TowerDetailLevelUpController.OnLevelUpButton", "wait 2",
+                "tap TowerItemPopupController.towerItemList.1.OnAddXpItem", "wait 1", "tap TowerItemPopupController.OnPayButton", "wait 3",
+                "get TowerDetailLevelUpController.levelText.text",
+                "tap TowerDetailRankUpController.OnUpgradeButton", "wait 3",
+                "get TowerDetailRankUpController.rankUpElements.upgradeButtonText.text", "get TowerDetailLevelUpController.skillDescriptionText.text",
+                "tap TowerDetailRankUpController.rankUpElements.rankUpItems.0.OnTreasureClick", "wait 2",
+                "get HowToGetPopupController.titleText.text",
+                "get HowToGetPopupController.listContainer.transform.children.0.gameObject.components.1.titleText.text",
+            });
+            Assert.Equal("Level 1/3", Get(log, "TowerDetailLevelUpController.levelText.text"));
+            Assert.Equal("1000", Get(log, "TowerDetailLevelUpController.hpText.text"));
+            // One big XP item: 200 xp for a tax of 30 coins, level 3 (the cap of a level 1 player).
+            Assert.Contains("[server] /tower/useItem: ok (T_CASTLE +200 xp)", log);
+            Assert.Equal("Level 3/3", GameProcess.Value(log.Substring(log.IndexOf("/tower/useItem")), "TowerDetailLevelUpController.levelText.text"));
+            Assert.Contains("[server] /tower/upgrade: ok (T_CASTLE to upgrade TUD_CASTLE_2)", log);
+            Assert.Equal("Upgrade 2/3", Get(log, "TowerDetailRankUpController.rankUpElements.upgradeButtonText.text"));
+            Assert.Equal("Arrow Storm II", Get(log, "TowerDetailLevelUpController.skillDescriptionText.text"));
+            // The next upgrade's first cost, iron, and the first place it comes from.
+            Assert.Equal("Iron", Get(log, "HowToGetPopupController.titleText.text"));
+            Assert.Equal("Token store", Get(log, "HowToGetPopupController.listContainer.transform.children.0.gameObject.components.1.titleText.text"));
+        }
+
+        [Fact]
+        public void ArenaPreBattleShowsDeckPowersAndStartsThePvpBattleAgainstTheOpponent()
+        {
+            string log = Run(Online, new[]
+            {
+                "get WorldMapUIManager.currentDeckSortedList.0.characterInstance",
+                "tap WorldMapUIManager.ClickOnStage", "wait 3",
+                "get PreBattlePopupController.powersSlotControllers.0.powerName.text", "get PreBattlePopupController.playButtonAmountText.text",
+                "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
+                "get MinigameManager.instance.playerDeck",
+            });
+            Assert.Equal("H_KNIGHT", Get(log, "WorldMapUIManager.currentDeckSortedList.0.characterInstance"));
+            Assert.Contains("[scene] loaded PreBattlePopup", log);
+            Assert.Equal("Lightning", Get(log, "PreBattlePopupController.powersSlotControllers.0.powerName.text"));
+            Assert.Equal("x1", Get(log, "PreBattlePopupController.playButtonAmountText.text"));
+            Assert.Contains("[server] /pvp/begin: ok (against BOT_02", log);
+            Assert.Contains("[scene] loaded MiniGameScene", log);
+            Assert.Contains("Enemy name: BOT_02", log);
+            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", Get(log, "MinigameManager.instance.playerDeck"));
+        }
+    }
+}
