@@ -238,7 +238,8 @@ public class Start : IDisposable
         if (what == "down") server.Unreachable = true;
         else if (what == "up") server.Unreachable = false;
         else if (what == "fail" && words.Length > 1) server.FailNext((ErrorCode)Enum.Parse(typeof(ErrorCode), words[1], true));
-        else throw new ArgumentException("expected: server down | server up | server fail <ErrorCode>");
+        else if (what == "reward" && words.Length > 2) server.SendReward(words[1], int.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+        else throw new ArgumentException("expected: server down | server up | server fail <ErrorCode> | server reward <lootId> <amount>");
         Console.WriteLine("[input] server " + arg);
     }
 

@@ -4,8 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Root of the world map (the arena hub): loads the shared world map UI scene on top, plays the
-/// world map music, lifts the curtain, and then does what its model asks: after a battle, show
+/// Root of the world map (the arena hub): loads the shared world map UI scene on top and hands it
+/// the map's raycaster, sets up the map's arena chunk (the stadium and the missions portal), plays
+/// the world map music, lifts the curtain, and then does what its model asks: after a battle, show
 /// the player profile animating from the XP and level before the match; or open the collection.
 /// </summary>
 public class WorldMapSceneController : SceneController
@@ -36,6 +37,7 @@ public class WorldMapSceneController : SceneController
 		if (ui != null)
 		{
 			ui.currentMapGraphicRaycaster = mapGraphicRaycaster;
+			KeepUISceneTogether(ui);
 			// The UI goes with this scene when it is left.
 			ui.transform.SetParent(transform);
 		}
@@ -84,6 +86,26 @@ public class WorldMapSceneController : SceneController
 			return;
 		}
 		base.OnBackButton();
+	}
+
+	/// <summary>
+	/// Puts the UI scene's deck slots (its roots, under the UI manager) into the deck bar, whose
+	/// group the collection view slides as one (CollectionTransition moves the slots' parent).
+	/// The mission map, which loads the same UI scene, calls it too.
+	/// </summary>
+	public static void KeepUISceneTogether(WorldMapUIManager ui)
+	{
+		if (ui == null)
+		{
+			return;
+		}
+		foreach (CollectionButtonController slot in ui.currentDeckSortedList)
+		{
+			if (slot != null && slot.transform.parent == ui.transform)
+			{
+				slot.transform.SetParent(ui.deckCanvas.transform);
+			}
+		}
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@
 // (TimeUtility.DeviceTs) and it sends no Server-Ts header, so runs repeat.
 // For tests and the start: Unreachable refuses connections (the listener is closed, and opened
 // again on the same port when set back to false); FailNext answers the next game request with an
-// Error of that code.
+// Error of that code; SendReward puts a reward in the player's mailbox.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -112,6 +112,29 @@ public class GameServerStandIn
             failNext = code;
         }
         Log("the next request fails with " + code);
+    }
+
+    /// <summary>
+    /// Puts a reward in the player's mailbox (a reward notification of that loot and amount, as
+    /// the arena's ranking rewards come), which the client sees with the next answer and collects
+    /// through /notification/dismissNotification. The title, description and icon are left to the
+    /// client, which reads them from the loot. False before the first login.
+    /// </summary>
+    public bool SendReward(string lootId, int amount)
+    {
+        lock (gate)
+        {
+            if (player.profile == null || data.Loot(lootId) == null)
+            {
+                return false;
+            }
+            Notifications n = player.profile.notifications;
+            var reward = new NotificationReward { lootId = lootId, amount = amount, title = string.Empty, description = string.Empty, iconAsset = string.Empty };
+            n.rewardNotification = new List<NotificationReward>(n.rewardNotification ?? new NotificationReward[0]) { reward }.ToArray();
+            player.Touch(ProfilePart.Notifications);
+        }
+        Log("mailbox reward: " + amount + " " + lootId);
+        return true;
     }
 
     /// <summary>The player's profile as the server holds it (a copy), or null before the first login.</summary>

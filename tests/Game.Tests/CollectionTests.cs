@@ -66,19 +66,24 @@ namespace Game.Tests
             {
                 "tap WorldMapUIManager.ShowHeroCard H_ARCHER", "wait 1",
                 levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
-                "get CollectionRankUpLogic.levelCapText.text", "get CollectionLevelUpStatsLogic.expByCoinsLabel.text",
+                "get CollectionRankUpLogic.levelCapText.text", "get CollectionLevelUpStatsLogic.currentLevelTexts.0.text",
                 "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 3", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
                 "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1",
                 "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
+                "get CollectionRarityStarsLogic.currentRarityStars.2.activeSelf", "get CollectionRarityStarsLogic.currentRarityStars.3.activeSelf",
             });
             // The archer's fast curve: 80 + 120 + 160 + 200 coins to the cap of a level 1 player.
             Assert.Contains("[server] /card/coinsLevelUp: ok (H_ARCHER to level 5 for 200 coins)", log);
             Assert.Equal("5/5", Get(log, "CollectionRankUpLogic.levelCapText.text"));
+            Assert.Equal("Level 5", Get(log, "CollectionLevelUpStatsLogic.currentLevelTexts.0.text"));
             Assert.Contains("[server] /card/rankUp: ok (H_ARCHER to rank 2)", log);
             Assert.Equal("2", GameProcess.Value(log.Substring(log.IndexOf("/card/rankUp")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
             // The locked mage is hired for the 40 cards of its rarity.
             Assert.Contains("[server] /card/evolve: ok (H_MAGE hired for 40 cards)", log);
             Assert.Equal("1", GameProcess.Value(log.Substring(log.IndexOf("/card/evolve")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
+            // A rare hero's card shows three stars.
+            Assert.Equal("True", Get(log, "CollectionRarityStarsLogic.currentRarityStars.2.activeSelf"));
+            Assert.Equal("False", Get(log, "CollectionRarityStarsLogic.currentRarityStars.3.activeSelf"));
         }
 
         [Fact]
@@ -89,10 +94,10 @@ namespace Game.Tests
             {
                 "tap WorldMapUIManager.ShowHeroCard H_KNIGHT", "wait 1",
                 "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 2", "get InfoTestPopupController.message.text", "key Escape", "wait 2",
-                levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
-                "get InfoTestPopupController.message.text", "key Escape", "wait 2",
+                levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", "key Escape", "wait 2",
                 "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1",
                 "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 2", "get HowToGetPopupController.titleText.text",
+                "get HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text",
             });
             Assert.Equal("Reach level 5 to rank up.", Get(log, "InfoTestPopupController.message.text"));
             Assert.DoesNotContain("/card/rankUp", log);
@@ -101,7 +106,9 @@ namespace Game.Tests
             Assert.DoesNotContain("to level 5", log);
             Assert.Contains("[scene] loaded GemConfirmPopUp", log);
             Assert.DoesNotContain("/card/evolve", log);
-            Assert.Equal("hero_mage_name", Get(log, "HowToGetPopupController.titleText.text"));
+            // The mage's cards: none of the 40 that hire it.
+            Assert.Equal("Mage", Get(log, "HowToGetPopupController.titleText.text"));
+            Assert.Equal("0/40", Get(log, "HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text"));
         }
 
         [Fact]
@@ -163,6 +170,7 @@ namespace Game.Tests
                 "get WorldMapUIManager.currentDeckSortedList.0.characterInstance",
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
                 "get PreBattlePopupController.powersSlotControllers.0.powerName.text", "get PreBattlePopupController.playButtonAmountText.text",
+                "tap PreBattlePopupController.powersSlotControllers.0.ClickOnCard", "wait 1", "get PreBattlePopupController.selectedPowersIds",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
                 "get MinigameManager.instance.playerDeck",
             });
@@ -170,7 +178,9 @@ namespace Game.Tests
             Assert.Contains("[scene] loaded PreBattlePopup", log);
             Assert.Equal("Lightning", Get(log, "PreBattlePopupController.powersSlotControllers.0.powerName.text"));
             Assert.Equal("x1", Get(log, "PreBattlePopupController.playButtonAmountText.text"));
+            Assert.Equal("[P_LIGHTNING]", Get(log, "PreBattlePopupController.selectedPowersIds"));
             Assert.Contains("[server] /pvp/begin: ok (against BOT_02", log);
+            Assert.Contains("\"playerPower1\":{\"id\":\"P_LIGHTNING\"", log);
             Assert.Contains("[scene] loaded MiniGameScene", log);
             Assert.Contains("Enemy name: BOT_02", log);
             Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", Get(log, "MinigameManager.instance.playerDeck"));

@@ -409,7 +409,11 @@ namespace UnityEngine.StandIn
                 }
             }
             behavioursDirty = true;
-            Scenes.ObjectDestroyed(root);
+            // A scene's root put under another root ("parent=" in the scene table) goes with it.
+            foreach (GameObject go in tree)
+            {
+                Scenes.ObjectDestroyed(go);
+            }
         }
 
         private static void DestroyComponentNow(Component c)

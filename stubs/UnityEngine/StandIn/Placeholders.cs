@@ -5,7 +5,8 @@
 // type, a blank asset, "", an empty array or list, or a new [Serializable] object filled the same way
 // (a [Serializable] struct's fields are filled in place).
 // The filling stops where a type repeats on the path. While a scene is built, a field whose type is one of
-// the scene's root types gets that root (a list or array of it: every root of that type, in table order),
+// the scene's root types gets that root (a list or array of it, also one left empty by its initializer:
+// every root of that type, in table order),
 // as the scene would have wired it. A placeholder made for a field of a component type that declares
 // OnEnable starts inactive: such a component is one the code shows later (SetActive(true) runs it).
 using System;
@@ -125,6 +126,17 @@ namespace UnityEngine.StandIn
                 catch (Exception)
                 {
                     continue;
+                }
+                // The scene's roots also take the place of an empty list or array that the
+                // field's initializer made, as the scene's serialized list would.
+                if (current is IList && ((IList)current).Count == 0 && SceneRoots != null)
+                {
+                    object roots = SceneReference(f.FieldType);
+                    if (roots != null)
+                    {
+                        f.SetValue(target, roots);
+                        continue;
+                    }
                 }
                 if (current != null)
                 {

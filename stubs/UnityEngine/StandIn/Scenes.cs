@@ -4,7 +4,8 @@
 // Update. The roots are attached before any is filled, so that the scene's fields of a root type get
 // the roots (see Placeholders). A root may come with settings, "field=value ...", set after the filling
 // as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
-// component type (or a list or array of them) the roots of the named types ("a,b"), in table order;
+// component type (or a list or array of them) the roots of the named types ("a,b"), in table order,
+// or for a list or array a number: that many blank placeholders (slots that the content holds);
 // "parent=Type" puts the root under that root, as part of its content (it goes when that root goes);
 // "active=false" leaves the root inactive, as content that the code shows later.
 using System;
@@ -151,9 +152,29 @@ namespace UnityEngine.StandIn
                     Debug.LogWarning("Scene setting '" + setting + "': " + root.GetType().Name + " has no such serialized field.");
                     continue;
                 }
+                int count;
+                Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : Placeholders.IsList(f.FieldType) ? f.FieldType.GetGenericArguments()[0] : null;
+                if (element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) && int.TryParse(setting.Substring(eq + 1), out count))
+                {
+                    f.SetValue(root, BlankPlaceholders(f.FieldType, element, count, f.Name, root.gameObject));
+                    continue;
+                }
                 f.SetValue(root, SettingValue(f.FieldType, setting.Substring(eq + 1), roots));
             }
             return active;
+        }
+
+        /// <summary>A list or array of count blank placeholders under the root, named after the field.</summary>
+        private static IList BlankPlaceholders(Type type, Type element, int count, string name, GameObject owner)
+        {
+            IList list = type.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject go = Placeholders.NewPlaceholderObject(name + i, owner);
+                object item = element == typeof(GameObject) ? (object)go : Placeholders.AttachFilled(go, element, new List<Type>());
+                if (type.IsArray) list[i] = item; else list.Add(item);
+            }
+            return list;
         }
 
         private static object SettingValue(Type type, string text, List<Component> roots)

@@ -1,0 +1,135 @@
+// The arena leaderboard, seasons and player tasks (issue 12), each run from the start as a player does.
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LeaderboardAndTasksTests
+    {
+        // Online to the world map, the daily bonus claimed and its loot closed.
+        static readonly string[] ToWorldMap =
+        {
+            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
+            "tap DailyBonusPopupController.OnClaim", "wait 5",
+            "tap EarnedLootResultsPopUpController.Close", "wait 5",
+            "tap EarnedLootResultsPopUpController.Close", "wait 5",
+        };
+
+        static string Run(params string[] lines)
+        {
+            return GameProcess.Run(ToWorldMap.Concat(lines).Concat(new[] { "quit" }).ToArray());
+        }
+
+        [Fact]
+        public void LeaderboardShowsRankTop10RewardsAndFriends()
+        {
+            string log = Run(
+                "tap WorldMapUIManager.OpenLeaderboard", "wait 3",
+                "get LeaderboardController.slotUserControllersList.Count",
+                "get LeaderboardSlotController.userName.text",
+                "get UserProfileManager.instance.userProfile.basicUserData.currentRank",
+                "tap LeaderboardController.OpenTop10Leaderboard", "wait 3",
+                "get LeaderboardController.slotTop10ControllersList.Count",
+                "tap LeaderboardController.OpenRewardsSection", "wait 3",
+                "get LeaderboardRewardsTabController.weeklyReward.arenaRewardIds",
+                "get LeaderboardRewardSlotController.placeLabel.text",
+                "get LootItemDisplayLogic.lootAmountText.text",
+                // Friends: not signed in to Facebook, so the connect button; signing in restarts.
+                "tap LeaderboardController.OpenFriendsLeaderboard", "wait 2",
+                "tap InfoTestPopupController.OnRightButton", "wait 2",
+                "get LeaderboardController.fbButtonConnect.activeSelf",
+                "tap LeaderboardController.FbButtonHandler", "wait 3",
+                "tap InfoTestPopupController.OnRightButton", "wait 5",
+                "tap SplashSceneController.PlayButtonHandler", "wait 10",
+                "tap WorldMapUIManager.OpenLeaderboard", "wait 3",
+                "tap LeaderboardController.OpenFriendsLeaderboard", "wait 3",
+                "get LeaderboardController.slotFriendsControllersList.Count",
+                "get LeaderboardSlotController.userName.text");
+
+            Assert.Contains("[server] /ranking/getMyRanking: ok (3 entries)", log);
+            Assert.Equal("3", GameProcess.Value(log, "LeaderboardController.slotUserControllersList.Count"));
+            Assert.Equal("3", GameProcess.Value(log, "UserProfileManager.instance.userProfile.basicUserData.currentRank"));
+            Assert.Contains("[server] /ranking/getTop10Ranking: ok (3 entries)", log);
+            Assert.Equal("3", GameProcess.Value(log, "LeaderboardController.slotTop10ControllersList.Count"));
+            Assert.Equal("[AR_TOP1, AR_TOP10, AR_TOP100]", GameProcess.Value(log, "LeaderboardRewardsTabController.weeklyReward.arenaRewardIds"));
+            Assert.Equal("1", GameProcess.Value(log, "LeaderboardRewardSlotController.placeLabel.text"));
+            Assert.Equal("x100", GameProcess.Value(log, "LootItemDisplayLogic.lootAmountText.text"));
+            Assert.Equal("True", GameProcess.Value(log, "LeaderboardController.fbButtonConnect.activeSelf"));
+            Assert.Contains("[server] /ranking/getFbFriendsRank: ok (1 entries)", log);
+            Assert.Equal("1", GameProcess.Value(log, "LeaderboardController.slotFriendsControllersList.Count"));
+            Assert.Contains("[get] LeaderboardSlotController.userName.text = Local Tester", log);
+        }
+
+        [Fact]
+        public void SeasonWeekCountsDownAndTheNextWeekIsPickedWhenItEnds()
+        {
+            string log = Run(
+                "get ArenaSeasonManager.currentSeason.seasonId",
+                "get ArenaSeasonManager.currentWeek.weekId",
+                "tap WorldMapUIManager.OpenRewardsLeaderboard", "wait 2",
+                "get SeasonTimerController.amountLabel.text",
+                "wait 65",
+                "get SeasonTimerController.amountLabel.text",
+                // The week ends ten minutes after the engine clock starts.
+                "wait 540",
+                "get InfoTestPopupController.title.text",
+                "tap InfoTestPopupController.OnRightButton", "wait 5",
+                "tap SplashSceneController.PlayButtonHandler", "wait 10",
+                "get ArenaSeasonManager.currentWeek.weekId");
+
+            Assert.Equal("SEASON_2026_1", GameProcess.Value(log, "ArenaSeasonManager.currentSeason.seasonId"));
+            Assert.Equal("SW_2026_01", GameProcess.Value(log, "ArenaSeasonManager.currentWeek.weekId"));
+            string[] minutes = log.Split('\n').Where(l => l.StartsWith("[get] SeasonTimerController.amountLabel.text = "))
+                .Select(l => l.Substring(l.IndexOf('=') + 2).Trim()).ToArray();
+            Assert.Equal(new[] { "9", "8" }, minutes);
+            Assert.Equal("A new week begins", GameProcess.Value(log, "InfoTestPopupController.title.text"));
+            Assert.Contains("[get] ArenaSeasonManager.currentWeek.weekId = SW_2026_02", log);
+        }
+
+        [Fact]
+        public void PlayerTasksListProgressAndAFinishedOneIsClaimed()
+        {
+            string log = Run(
+                // A hero recruited from the debug screen finishes the mission task PT_M_RECRUIT.
+                "tap WorldMapUIManager.DebugButtonOnClick", "wait 5",
+                "tap DebugSceneController.GiveRandomHero", "wait 3",
+                "tap DebugSceneController.BackToWorldMap", "wait 10",
+                "tap WorldMapUIManager.QuestButtonLogic", "wait 5",
+                "get PlayerTaskSceneController.itemList.content.childCount",
+                "get PlayerTaskListItemController.taskDM.taskId",
+                "get PlayerTaskListItemController.claimButton.activeSelf",
+                "tap PlayerTaskSceneController.OnWeeklyClick",
+                "get PlayerTaskSceneController.itemList.content.childCount",
+                "tap PlayerTaskSceneController.OnMissionClick",
+                "get PlayerTaskSceneController.itemList.content.childCount",
+                "get PlayerTaskListItemController.progressBar.value",
+                "tap PlayerTaskListItemController.OnClaimButton", "wait 3",
+                "get TreasureObjectResultController.treasureQuantity.text",
+                "get UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted");
+
+            string[] counts = log.Split('\n').Where(l => l.StartsWith("[get] PlayerTaskSceneController.itemList.content.childCount = "))
+                .Select(l => l.Substring(l.IndexOf('=') + 2).Trim()).ToArray();
+            Assert.Equal(new[] { "3", "4", "3" }, counts);
+            // The daily task shown first is unfinished: no claim button.
+            Assert.Equal("PT_D_PLAY_STAGES", GameProcess.Value(log, "PlayerTaskListItemController.taskDM.taskId"));
+            Assert.Equal("False", GameProcess.Value(log, "PlayerTaskListItemController.claimButton.activeSelf"));
+            Assert.Equal("1", GameProcess.Value(log, "PlayerTaskListItemController.progressBar.value"));
+            Assert.Contains("[server] /user/claimPlayerTaskReward: ok (PT_M_RECRUIT (GLOBAL))", log);
+            Assert.Contains("[scene] loaded PlayerTaskResultsPopUp", log);
+            Assert.Equal("+150", GameProcess.Value(log, "TreasureObjectResultController.treasureQuantity.text"));
+            Assert.Equal("[PT_M_RECRUIT]", GameProcess.Value(log, "UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted"));
+        }
+
+        [Fact]
+        public void TheServerRefusesToClaimAnUnfinishedTask()
+        {
+            string log = Run(
+                "tap WorldMapUIManager.QuestButtonLogic", "wait 5",
+                "tap PlayerTaskListItemController.OnClaimButton", "wait 3",
+                "get UserProfileManager.instance.userProfile.dailyPlayerTasks.playerTasksCompleted");
+
+            Assert.Contains("[server] /user/claimPlayerTaskReward: API player task PT_D_PLAY_STAGES is not complete: 0/3", log);
+            Assert.Equal("[]", GameProcess.Value(log, "UserProfileManager.instance.userProfile.dailyPlayerTasks.playerTasksCompleted"));
+        }
+    }
+}
