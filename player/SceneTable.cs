@@ -13,7 +13,7 @@ public static class SceneTable
         { "MainMenuScene", new[] { "MainMenuSceneController" } },
         { "DeckScene", new[] { "DeckSceneController" } },
         { "MiniGameScene", new[] { "MiniGameSceneController", "MinigameManager", "LevelManager", "EntityFactory", "SpawnManager",
-            "WaveManager", "LootManager", "PveDialogMessageManager", "PostBattleScreenManager", "AssetsPoolManager", "StatusFactory",
+            "WaveManager", "LootManager", "PveDialogMessageManager", "PostBattleScreenManager", "HeroesStatsUIController parent=PostBattleScreenManager heroesSlotControllers=5", "AssetsPoolManager", "StatusFactory",
             "IA", "IATower", "ResourceButtonController", "TowerSkillButtonController",
             "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter",
             "PowerButtonController", "PowerButtonController", "PowerButtonController" } },
