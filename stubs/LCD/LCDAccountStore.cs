@@ -2,6 +2,7 @@
 // text file "lcd_account.txt" under Application.persistentDataPath with the lines
 // "userId=<digits>" and "hardCurrency=<gems>". A new account's id is made from a hash of the
 // folder's path, so runs repeat and a second start in the same folder keeps the same id.
+// The game server's side (LCDBankServer) works on it from the server's thread, under gate.
 using System;
 using System.Globalization;
 using System.IO;
@@ -14,6 +15,9 @@ namespace LCD
     internal static class LCDAccountStore
     {
         private const string FileName = "lcd_account.txt";
+
+        /// <summary>Held while the account is read or changed (the client's and the server's threads).</summary>
+        internal static readonly object gate = new object();
 
         internal static string userId;
         internal static int hardCurrency;
@@ -32,6 +36,14 @@ namespace LCD
 
         /// <summary>Reads the account file, making and saving a new account when there is none.</summary>
         internal static void Load()
+        {
+            lock (gate)
+            {
+                LoadLocked();
+            }
+        }
+
+        private static void LoadLocked()
         {
             string path = FilePath;
             if (loaded && loadedFrom == path)
@@ -66,11 +78,19 @@ namespace LCD
             if (string.IsNullOrEmpty(userId))
             {
                 userId = MakeUserId(path);
-                Save();
+                SaveLocked();
             }
         }
 
         internal static void Save()
+        {
+            lock (gate)
+            {
+                SaveLocked();
+            }
+        }
+
+        private static void SaveLocked()
         {
             string path = FilePath;
             string dir = Path.GetDirectoryName(path);

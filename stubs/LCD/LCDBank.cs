@@ -1,6 +1,7 @@
 // Stands in for the maker's platform SDK (LCD.Bank): the bank calls (wallet, store catalogue,
 // purchases). The catalogue is a short fixed list of gem bundles; the balance is kept in the local
-// account file with the user id (see LCDAccountStore). Calls answer at once through their callback.
+// account file with the user id (see LCDAccountStore), which the game server moves through
+// LCDBankServer. Calls answer at once through their callback.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -73,9 +74,12 @@ namespace LCD.Bank
                 return;
             }
             nextPurchasePaid = false;
-            LCD.LCDAccountStore.hardCurrency += bundle.value;
-            LCD.LCDAccountStore.Save();
-            wallet = new Wallet(LCD.LCDAccountStore.hardCurrency);
+            lock (LCD.LCDAccountStore.gate)
+            {
+                LCD.LCDAccountStore.hardCurrency += bundle.value;
+                LCD.LCDAccountStore.Save();
+                wallet = new Wallet(LCD.LCDAccountStore.hardCurrency);
+            }
         }
 
         private static LCDError CheckSignedIn()

@@ -298,6 +298,7 @@ public class GameServerStandIn
     {
         EndpointTable.Endpoint endpoint = endpoints.Find(path);
         byte[] snapshot = player.Snapshot();
+        player.BeginRequest(lcdUserId);
         try
         {
             if (failNext.HasValue)
@@ -335,6 +336,7 @@ public class GameServerStandIn
                 Log(path + ": " + e);
             }
             player.Restore(snapshot);
+            player.UndoWallet();
             if (refusal.code == ErrorCode.SessionExpired)
             {
                 sessionId = null;

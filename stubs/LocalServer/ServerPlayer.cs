@@ -4,11 +4,13 @@
 // and stage tries, and the answer's profile (basicUserData and the parts that changed).
 // A new player's deck and amounts come from the data's DefaultDeckConfig, the characters' battle
 // stats from their CharacterDM. Where the data names no value, the constants below give small
-// plain ones.
+// plain ones. Gems are not in the profile: they live in the platform's wallet (stubs/LCD), which
+// the player's gem prices and rewards move through LCDBankServer, by the request's platform user.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using LCD.Bank;
 
 public class ServerPlayer
 {
@@ -32,6 +34,10 @@ public class ServerPlayer
     public string[] battleLoots;
     /// <summary>Gacha contents already drawn from a box step, by "offer/step".</summary>
     private readonly Dictionary<string, List<string>> boxDraws = new Dictionary<string, List<string>>();
+    /// <summary>The platform user of the request in hand (its Lcd-User-Id): whose gem wallet it moves.</summary>
+    private string walletUser;
+    /// <summary>Gems that the request in hand has moved in the wallet (+ credited, - charged).</summary>
+    private int walletMoved;
 
     public ServerPlayer(ServerGameData data, Action<string> log)
     {
@@ -112,6 +118,25 @@ public class ServerPlayer
     public void ForgetChanges()
     {
         changed = ProfilePart.None;
+    }
+
+    /// <summary>A request begins: its gem prices and rewards move lcdUserId's platform wallet.</summary>
+    public void BeginRequest(string lcdUserId)
+    {
+        walletUser = lcdUserId;
+        walletMoved = 0;
+    }
+
+    /// <summary>A refused request gives back the gems it charged and takes back those it credited.</summary>
+    public void UndoWallet()
+    {
+        int moved = walletMoved;
+        walletMoved = 0;
+        if (moved != 0)
+        {
+            bool undone = moved > 0 ? LCDBankServer.TryDebit(walletUser, moved) : LCDBankServer.Credit(walletUser, -moved);
+            Log("gems " + Signed(-moved) + " back to the platform wallet of user " + walletUser + (undone ? string.Empty : ": not done"));
+        }
     }
 
     // ---- A new player ----
@@ -285,6 +310,10 @@ public class ServerPlayer
 
     public int Amount(Currency currency)
     {
+        if (currency == Currency.GEM)
+        {
+            return LCDBankServer.Balance(walletUser);
+        }
         UserCurrency c;
         return profile.currencies.TryGetValue((int)currency, out c) ? c.amount : 0;
     }
@@ -295,6 +324,11 @@ public class ServerPlayer
         {
             return;
         }
+        if (currency == Currency.GEM)
+        {
+            MoveGems(amount, "gems given");
+            return;
+        }
         UserCurrency c;
         if (!profile.currencies.TryGetValue((int)currency, out c))
         {
@@ -302,17 +336,13 @@ public class ServerPlayer
             profile.currencies[(int)currency] = c;
         }
         c.amount += amount;
-        if (currency == Currency.GEM)
-        {
-            Log("gems " + Signed(amount) + " kept in the profile only: the gem wallet is the platform's (stubs/LCD)");
-        }
         Touch(ProfilePart.Currencies);
     }
 
     /// <summary>
-    /// Spends a price. Gems are the platform's wallet (stubs/LCD), which this server cannot reach:
-    /// a gem price is not checked nor charged. Any other currency short of the price refuses the
-    /// request. Spending hearts or tickets below their cap starts their refill timer.
+    /// Spends a price: gems from the platform wallet, the rest from the profile. A currency short
+    /// of the price refuses the request. Spending hearts or tickets below their cap starts their
+    /// refill timer.
     /// </summary>
     public void Spend(Currency? currency, int amount, string what)
     {
@@ -323,7 +353,7 @@ public class ServerPlayer
         Currency c = currency.Value;
         if (c == Currency.GEM)
         {
-            Log(what + ": gem price " + amount + " not charged: the gem wallet is the platform's (stubs/LCD)");
+            MoveGems(-amount, what);
             return;
         }
         int before = Amount(c);
@@ -356,6 +386,26 @@ public class ServerPlayer
             throw ServerError.Api(what + ": unknown currency " + currencyId);
         }
         Spend(currency, amount, what);
+    }
+
+    /// <summary>
+    /// Credits (amount above 0) or charges gems in the request's user's platform wallet; a charge
+    /// short of the balance, or a user with no wallet, refuses the request.
+    /// </summary>
+    private void MoveGems(int amount, string what)
+    {
+        int before = LCDBankServer.Balance(walletUser);
+        bool moved = amount > 0 ? LCDBankServer.Credit(walletUser, amount) : LCDBankServer.TryDebit(walletUser, -amount);
+        if (!moved)
+        {
+            if (!LCDBankServer.HasWallet(walletUser))
+            {
+                throw ServerError.Api(what + ": platform user '" + walletUser + "' has no gem wallet");
+            }
+            throw ServerError.Api(what + ": " + (-amount) + " " + Currency.GEM + " needed, " + before + " owned");
+        }
+        walletMoved += amount;
+        Log(what + ": " + Signed(amount) + " GEM, platform wallet of user " + walletUser + " now " + LCDBankServer.Balance(walletUser));
     }
 
     private static string Signed(int amount)

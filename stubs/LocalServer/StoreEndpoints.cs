@@ -7,7 +7,7 @@
 // The gacha box pulls draw one reward from the old gacha box tables (the free one records it in
 // the profile's free box); the arena store sells ArenaStoreItemDM items for their cost and
 // restocks them for the reset cost (a day later for free); the coin, ticket and heart stores sell
-// their packs for gems. Gem prices are not charged here (the wallet is the platform's, stubs/LCD).
+// their packs for gems. Gem prices are charged to the platform's wallet (ServerPlayer.Spend).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -189,10 +189,9 @@ public static class UserEndpoints
                 break;
             case NotificationType.REWARD:
                 {
-                    // The rewards at the indexes sent are given and leave the list; none sent means all.
-                    int[] indexes = request.rewardIndexes != null && request.rewardIndexes.Length > 0
-                        ? request.rewardIndexes
-                        : Enumerable.Range(0, n.rewardNotification.Length).ToArray();
+                    // The rewards at the indexes sent (those the player collected) are given and
+                    // leave the list; none sent gives none.
+                    int[] indexes = request.rewardIndexes ?? new int[0];
                     var kept = new List<NotificationReward>();
                     for (int i = 0; i < n.rewardNotification.Length; i++)
                     {

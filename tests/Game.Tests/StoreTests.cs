@@ -94,7 +94,7 @@ namespace Game.Tests
                 "tap StoreCardResultsPopUpController.OnSkipButtonTap", "wait 2", "tap HeroRewardPopup.Close",
                 "get " + Cards + ".1.cardTabTextEndsIn.text", "get " + Cards + ".1.cardTabTextTimeCounter.text", "get " + Cards + ".1.cardItemCost.text",
                 "tap " + Cards + ".1.OnBuyButtonClick", "get PurchasePopUpController.contentText.text", "tap PurchasePopUpController.OnPurchaseButtonTap",
-                "wait 2");
+                "wait 2", "get CurrencyButtonGroupController.gemsText.text");
             Assert.Matches(@"/store/buyOffer: ok \(OFFER_HERO_BOX STEP_HERO_BOX for free spin: GC_\w+, GC_\w+, GC_\w+\)", log);
             Assert.Equal(3, GameProcess.Value(log, "StoreCardResultsPopUpController.sortedGachaContentIds").Split(',').Length);
             Assert.Equal("Free in", GameProcess.Value(log, Cards + ".1.cardTabTextEndsIn.text"));
@@ -102,6 +102,8 @@ namespace Game.Tests
             Assert.Equal("10", GameProcess.Value(log, Cards + ".1.cardItemCost.text"));
             Assert.Equal("This costs 10 GEM.", GameProcess.Value(log, "PurchasePopUpController.contentText.text"));
             Assert.Matches(@"/store/buyOffer: ok \(OFFER_HERO_BOX STEP_HERO_BOX for 10 GEM: GC_\w+, GC_\w+, GC_\w+\)", log);
+            // The platform wallet is charged and the top bar shows what is left.
+            Assert.Equal("40", GameProcess.Value(log, "CurrencyButtonGroupController.gemsText.text"));
             Assert.Equal(2, Count(log, "[scene] loaded StoreCardResultsPopUp"));
         }
 

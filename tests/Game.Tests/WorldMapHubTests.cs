@@ -288,5 +288,22 @@ namespace Game.Tests
             Assert.Contains("[get] CurrencyButtonGroupController.coinsText.text = 500", log);
             Assert.Contains("[get] TopBarController.userLevelText.text = 1", log);
         }
+
+        [Fact]
+        public void AMailboxRewardLeftUncollectedIsNotGiven()
+        {
+            // The leaderboard's answer brings the reward to the mailbox; the first back dismisses
+            // the mailbox hint, the second closes the popup with nothing collected.
+            string log = Run(ToWorldMap, "server reward L_COIN 200", "get CurrencyButtonGroupController.coinsText.text",
+                "tap TopBarController.OpenLeaderboard", "wait 2", "key Escape", "wait 2",
+                "tap MailboxBarController.OnRewardsButtonClick", "wait 3", "key Escape", "wait 2", "key Escape", "wait 3",
+                "get CurrencyButtonGroupController.coinsText.text",
+                "get UserProfileManager.instance.userProfile.notifications.rewardNotification.Length");
+            Assert.Contains("[server] /notification/dismissNotification: ok (REWARD)", log);
+            string[] coins = log.Split('\n').Where(l => l.StartsWith("[get] CurrencyButtonGroupController.coinsText.text = ")).ToArray();
+            Assert.Equal(2, coins.Length);
+            Assert.Equal(coins[0], coins[1]);
+            Assert.Equal("1", Get(log, "UserProfileManager.instance.userProfile.notifications.rewardNotification.Length"));
+        }
     }
 }
