@@ -207,7 +207,8 @@ public class BaseBehaviourSkillComponent : SkillComponent
             var maxDelay = 0f;
             for (int i = 0, max = skill.effectList.Count; i < max; i++)
             {
-                if (skill.effectList[i].effectDatamodel.delay > maxDelay)
+                // The status component (ApplyStatusEffectSkillComponent) has no data model of its own.
+                if (skill.effectList[i].effectDatamodel != null && skill.effectList[i].effectDatamodel.delay > maxDelay)
                 {
                     maxDelay = skill.effectList[i].effectDatamodel.delay;
                 }

@@ -67,7 +67,7 @@ namespace Game.Tests
                     "tap LevelManager.deckButtonsList.0.ButtonClick",
                     "get SpawnManager.GetHeroElements.0.def.characterId", "get LevelManager.heroPlayer.currentResources",
                     "wait 15", "get SpawnManager.GetEnemyElements.0.currentHp",
-                    "tap TowerSkillButtonController.TriggerTowerSkill", "wait 3",
+                    "tap LevelManager.towerSkillButtonController.TriggerTowerSkill", "wait 3",
                     "tap PowerButtonController.OnClick", "wait 2", "get PowerButtonController.used" });
             Assert.Contains("[server] /pve/begin: ok (SD_C001S001", log);
             Assert.Contains("[scene] loaded MiniGameScene", log);
@@ -112,7 +112,7 @@ namespace Game.Tests
             for (int i = 0; i < 90; i++)
             {
                 play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
-                if (i % 10 == 0) play.Add("tap TowerSkillButtonController.TriggerTowerSkill");
+                if (i % 10 == 0) play.Add("tap LevelManager.towerSkillButtonController.TriggerTowerSkill");
             }
             play.AddRange(new[] { "get LevelManager.enemyTower.currentHp", "get LevelManager.status", "get MinigameManager.minigameReportGatherer.isVictory",
                 "tap PveDialogMessageController.Close", "wait 10" });
@@ -164,7 +164,8 @@ namespace Game.Tests
         // The CPU starts in the STARTER mood and soon draws SWEEPER (its score grows with the square
         // of the distance to the closest enemy, the whole field here), whose actions deploy by
         // damage: the archer (the best DPS) and, while it cools down, the next best DPS (the scout),
-        // never the knight. Its energy cap grows at the data's handicap times (20 s, 40 s).
+        // never the knight. Its energy cap grows by the data's handicaps, each after its own wait: 20 s,
+        // then 40 s more.
         [Fact]
         public void CpuPlayerChoosesByItsMoodsActionsAndGetsItsHandicapsOnTime()
         {
@@ -175,7 +176,7 @@ namespace Game.Tests
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 6", "get IA.currentMood", cap,
                 "wait 10", "get IA.currentMood", "get SpawnManager.GetEnemyElements.Count",
                 "get SpawnManager.GetEnemyElements.0.def.characterId", "get SpawnManager.GetEnemyElements.1.def.characterId",
-                "wait 10", cap, "wait 20", cap,
+                "wait 10", cap, "wait 40", cap,
             });
             Assert.Equal(new[] { "STARTER", "SWEEPER" }, Values(log, "IA.currentMood"));
             Assert.True(Number(log, "SpawnManager.GetEnemyElements.Count") >= 2, log);
