@@ -39,3 +39,35 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using System;
+    using System.Collections;
+    using System.Reflection;
+
+    // The two models share one wire form: what the server's model writes, the client's reads.
+    public class DataModelWireTests
+    {
+        [Fact]
+        public void TheServersModelWritesTheDailyBonusTablesWhereTheClientReadsThem()
+        {
+            byte[] shipped = File.ReadAllBytes(Path.Combine(Start.FindRepo(), "StreamingAssets", "datamodel.json"));
+            ServerDataModel server = ThriftUtility.DeserializeJson<ServerDataModel>(shipped);
+            // Tables that only the server keeps are not in the shipped file: give them empty values.
+            foreach (FieldInfo f in typeof(ServerDataModel).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.GetValue(server) != null) continue;
+                f.SetValue(server, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+            }
+            ClientDataModel client = ThriftUtility.DeserializeBinary<ClientDataModel>(ThriftUtility.SerializeBinary(server));
+            ClientDataModel expected = ThriftUtility.DeserializeJson<ClientDataModel>(shipped);
+
+            Assert.NotEmpty(expected.dailyRewardsDM);
+            Assert.Equal(expected.dailyRewardsDM.Count, client.dailyRewardsDM.Count);
+            Assert.Equal(expected.dailyBonusSetsDM.Count, client.dailyBonusSetsDM.Count);
+            Assert.Equal(expected.consecutiveLoginBonusDM.Count, client.consecutiveLoginBonusDM.Count);
+            Assert.Equal(expected.dailyBonusConfigDM.dailyBonusUnlockLevel, client.dailyBonusConfigDM.dailyBonusUnlockLevel);
+        }
+    }
+}
