@@ -53,7 +53,7 @@ namespace Game.Tests
             Assert.Equal("uncommonRarityStars", Get(log, "CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name"));
             Assert.Equal("rareRarityStars", Get(log, "CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name"));
             Assert.Equal("True", Get(log, "CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf"));
-            Assert.Contains("Hero name: hero_knight_name, power: 63", log);
+            Assert.Contains("Hero name: Knight, power: 63", log);
             Assert.Equal("63", Get(log, "CollectionLevelUpStatsLogic.heroPower.text"));
             Assert.Equal("500", Get(log, "CollectionStatsViewLogic.hpText.text"));
         }
