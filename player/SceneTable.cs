@@ -52,7 +52,9 @@ public static class SceneTable
             "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController", "CurrencyOfferController parent=CurrencyStoreSceneController" } },
         { "ForceUpdatePopUp", new[] { "ForceUpdatePopUpController" } },
         { "RateUsPopUp", new[] { "RateUsSceneController" } },
-        { "CollectRewardsPopUp", new[] { "CollectRewardsPopupController" } },
+        // The slot prefab's collect button holds its label, a Text (here the button stands as that label).
+        { "CollectRewardsPopUp", new[] { "CollectRewardsPopupController collectRewardSlot=CollectRewardSlotController",
+            "CollectRewardSlotController parent=CollectRewardsPopupController collectButton=UIAppLocalize", "UIAppLocalize parent=CollectRewardSlotController" } },
         { "PreBattlePopup", new[] { "PreBattlePopupController", "TowerRankUpItemController parent=PreBattlePopupController",
             "TowerRankUpItemController parent=PreBattlePopupController", "TowerRankUpItemController parent=PreBattlePopupController" } },
         { "EarnedLootResultsPopUp", new[] { "EarnedLootResultsPopUpController" } },

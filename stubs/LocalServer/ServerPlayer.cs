@@ -574,15 +574,26 @@ public class ServerPlayer
         }
     }
 
-    /// <summary>Player experience; the level follows the data's experience totals.</summary>
+    /// <summary>
+    /// Player experience; the level follows the data's experience totals, and each level reached
+    /// gives its rewards (PlayerLevelExpRequirementDM.playerLevelRewards: each loot once).
+    /// </summary>
     public void AddPlayerExp(int amount)
     {
         BasicUserData basic = profile.basicUserData;
         basic.exp += amount;
         int level = data.PlayerLevelForExp(basic.exp);
-        if (level > basic.level)
+        while (level > basic.level)
         {
-            basic.level = level;
+            basic.level++;
+            PlayerLevelExpRequirementDM reached = data.PlayerLevel(basic.level);
+            if (reached != null && reached.playerLevelRewards != null)
+            {
+                foreach (PlayerLevelRewardDM reward in reached.playerLevelRewards)
+                {
+                    Grant(reward.lootId, 1);
+                }
+            }
         }
     }
 

@@ -87,19 +87,30 @@ namespace Game.Tests
             Assert.Equal("True", GameProcess.Value(log, "PowerButtonController.used"));
         }
 
+        // The player sends its deck in turn; as the heroes come near the CPU's tower the CPU turns
+        // DEFENDER or STRUGGLER and casts its tower skill.
         [Fact]
         public void CpuPlayerDeploysItsDeckByItsMoodInTheArena()
         {
+            var play = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < 40; i++)
+            {
+                play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
+                play.Add("get IA.currentMood");
+            }
             string log = Run(ToWorldMap, new[]
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
-                "tap PreBattlePopupController.ClickOnPlayButton", "wait 30",
-                "get LevelManager.enemyPlayer", "get IA.currentMood", "get SpawnManager.GetEnemyElements.Count",
+                "tap PreBattlePopupController.ClickOnPlayButton", "wait 6",
+            }, play.ToArray(), new[]
+            {
+                "get LevelManager.enemyPlayer", "get SpawnManager.GetEnemyElements.Count", "get MinigameManager.minigameReportGatherer.countOppFire",
                 "get SpawnManager.GetEnemyElements.0.def.characterId", "get LevelManager.enemyPlayer.deck.Count",
             });
             Assert.Contains("[server] /pvp/begin: ok", log);
             Assert.Equal("CPUPlayer", GameProcess.Value(log, "LevelManager.enemyPlayer"));
-            Assert.Contains(GameProcess.Value(log, "IA.currentMood"), new[] { "BUILDER", "DEFENDER", "PUSHER", "STARTER", "STRUGGLER", "SWEEPER" });
+            Assert.Contains(Values(log, "IA.currentMood"), m => m == "DEFENDER" || m == "STRUGGLER");
+            Assert.True(Number(log, "MinigameManager.minigameReportGatherer.countOppFire") >= 1, log);
             Assert.Equal("3", GameProcess.Value(log, "LevelManager.enemyPlayer.deck.Count"));
             Assert.True(Number(log, "SpawnManager.GetEnemyElements.Count") >= 2, log);
             Assert.Contains(GameProcess.Value(log, "SpawnManager.GetEnemyElements.0.def.characterId"), new[] { "H_KNIGHT", "H_ARCHER", "H_SCOUT" });

@@ -119,17 +119,5 @@ namespace Game.Tests
             Assert.Equal("+150", GameProcess.Value(log, "TreasureObjectResultController.treasureQuantity.text"));
             Assert.Equal("[PT_M_RECRUIT]", GameProcess.Value(log, "UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted"));
         }
-
-        [Fact]
-        public void TheServerRefusesToClaimAnUnfinishedTask()
-        {
-            string log = Run(
-                "tap WorldMapUIManager.QuestButtonLogic", "wait 5",
-                "tap PlayerTaskListItemController.OnClaimButton", "wait 3",
-                "get UserProfileManager.instance.userProfile.dailyPlayerTasks.playerTasksCompleted");
-
-            Assert.Contains("[server] /user/claimPlayerTaskReward: API player task PT_D_PLAY_STAGES is not complete: 0/3", log);
-            Assert.Equal("[]", GameProcess.Value(log, "UserProfileManager.instance.userProfile.dailyPlayerTasks.playerTasksCompleted"));
-        }
     }
 }

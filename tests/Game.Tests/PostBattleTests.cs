@@ -66,11 +66,13 @@ namespace Game.Tests
                 gets.Add("get " + Results + ".lootSlots." + i + ".treasureName.text");
                 gets.Add("get " + Results + ".lootSlots." + i + ".treasureQuantity.text");
             }
-            string log = Run(IntoFirstBattle, play, new[] { "tap PveDialogMessageController.Close", "wait 15" }, gets, new[]
+            const string Gems = "CurrencyButtonGroupController.gemsText.text";
+            string log = Run(ToWorldMap, new[] { "get " + Gems }, IntoFirstBattle.Skip(ToWorldMap.Length), play,
+                new[] { "tap PveDialogMessageController.Close", "wait 15" }, gets, new[]
             {
                 "tap WinController.Clicked", "wait 15",
                 "get LevelUpResultController.oldLevelLabel.text", "get LevelUpResultController.newLevelLabel.text",
-                "get LevelUpResultController.messageLabel.text",
+                "get LevelUpResultController.messageLabel.text", "get " + Gems,
             });
             Assert.Contains("[server] /pve/end: ok (SD_C001S001 won, 4 rewards, 50 coins)", log);
             Assert.Equal("True", GameProcess.Value(log, "WinController.winMessage.activeSelf"));
@@ -86,6 +88,10 @@ namespace Game.Tests
             Assert.Equal("1", GameProcess.Value(log, "LevelUpResultController.oldLevelLabel.text"));
             Assert.Equal("2", GameProcess.Value(log, "LevelUpResultController.newLevelLabel.text"));
             Assert.Equal("The Shield power opens at level 2.", GameProcess.Value(log, "LevelUpResultController.messageLabel.text"));
+            // The stage's 10 gems and level 2's reward, a gem loot (once), in the top bar.
+            Assert.Contains("[server] gems given: +1 GEM", log);
+            int[] gems = log.Split('\n').Where(l => l.StartsWith("[get] " + Gems + " = ")).Select(l => int.Parse(l.Substring(l.IndexOf('=') + 2))).ToArray();
+            Assert.Equal(new[] { gems[0], gems[0] + 11 }, gems);
         }
 
         [Fact]
@@ -151,7 +157,9 @@ namespace Game.Tests
             const string Stars = "WholeHeroResultController.currentRarityStarsLogic.currentRarityStars";
             string log = Run(ToWorldMap, MailboxReward("L_TOWER_FORT", 1), new[]
             {
-                "tap CollectRewardsPopupController.controllersItems.0.CollectRewardAction", "wait 3",
+                // A tower reward's slot highlights its collect button (tutorial TE00023): the tap
+                // on the highlight collects it.
+                "tap MessageLabelController.Hide true", "wait 3",
                 "get TowerEarnedPopUpController.towerName.text", "get TowerEarnedPopUpController.towerType.text",
                 "get TowerEarnedPopUpController.skipButton.activeSelf",
                 "tap TowerEarnedPopUpController.Close", "wait 2", "key Escape", "wait 5",
@@ -163,6 +171,8 @@ namespace Game.Tests
                 "get HeroRewardPopup.skipButton.activeSelf", "get " + Stars + ".1.activeSelf", "get " + Stars + ".2.activeSelf",
                 "tap HeroRewardPopup.Close", "wait 2",
             });
+            Assert.Contains("[server] /tutorial/addTutorialEvent: ok (TE00023)", log);
+            Assert.DoesNotContain("[Exception]", log);
             Assert.Contains("[scene] loaded TowerPowerPopUp", log);
             Assert.Equal("Cannon Fort", GameProcess.Value(log, "TowerEarnedPopUpController.towerName.text"));
             Assert.Equal("Cannon Blast", GameProcess.Value(log, "TowerEarnedPopUpController.towerType.text"));

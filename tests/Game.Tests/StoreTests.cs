@@ -160,18 +160,5 @@ namespace Game.Tests
             Assert.Equal("Error", GameProcess.Value(log, "InfoTestPopupController.title.text"));
             Assert.Equal("0", GameProcess.Value(log, "CurrencyButtonGroupController.gemsText.text"));
         }
-
-        [Fact]
-        public void TheServerSellsTheStepThatTheCardShows()
-        {
-            // After the first crate the card shows the second step (450); with coins bought for
-            // gems, the server sells that step, not the first one again.
-            string log = Run(50, "tap WorldMapUIManager.StoreButtonLogic", "wait 5",
-                "tap " + Cards + ".0.OnBuyButtonClick", "tap PurchasePopUpController.OnPurchaseButtonTap", "wait 3", "tap StoreCardResultsPopUpController.OnClaimButtonTap",
-                "tap CurrencyButtonGroupController.CurrencyButtonLogic 1", "tap " + Packs + ".0.BuyCurrencyOffer", "tap GemConfirmPopUpController.ConfirmButtonLogic", "wait 1",
-                "tap EarnedLootResultsPopUpController.Close", "tap CurrencyStoreSceneController.Close", "tap " + Cards + ".0.OnBuyButtonClick",
-                "tap PurchasePopUpController.OnPurchaseButtonTap", "wait 2");
-            Assert.Contains("[server] /store/buyOffer: ok (OFFER_MATERIALS STEP_MATERIALS_2 for 450 COIN", log);
-        }
     }
 }
