@@ -41,8 +41,7 @@ public class MissionMapSceneController : SceneController
 		yield return async;
         
         DisposableSingleton<WorldMapUIManager>.instance.currentMapGraphicRaycaster = mapGraphicRaycaster;
-        // Parents the additive UI manager (with the UI scene's other parts) under this scene's object.
-        WorldMapSceneController.KeepUISceneTogether(DisposableSingleton<WorldMapUIManager>.instance);
+        // Parents the additive UI manager under this scene's object.
         DisposableSingleton<WorldMapUIManager>.instance.transform.SetParent(this.transform);
 
         if (sceneModel != null)

@@ -37,7 +37,6 @@ public class WorldMapSceneController : SceneController
 		if (ui != null)
 		{
 			ui.currentMapGraphicRaycaster = mapGraphicRaycaster;
-			KeepUISceneTogether(ui);
 			// The UI goes with this scene when it is left.
 			ui.transform.SetParent(transform);
 		}
@@ -86,26 +85,6 @@ public class WorldMapSceneController : SceneController
 			return;
 		}
 		base.OnBackButton();
-	}
-
-	/// <summary>
-	/// Puts the UI scene's deck slots (its roots, under the UI manager) into the deck bar, whose
-	/// group the collection view slides as one (CollectionTransition moves the slots' parent).
-	/// The mission map, which loads the same UI scene, calls it too.
-	/// </summary>
-	public static void KeepUISceneTogether(WorldMapUIManager ui)
-	{
-		if (ui == null)
-		{
-			return;
-		}
-		foreach (CollectionButtonController slot in ui.currentDeckSortedList)
-		{
-			if (slot != null && slot.transform.parent == ui.transform)
-			{
-				slot.transform.SetParent(ui.deckCanvas.transform);
-			}
-		}
 	}
 
 	/// <summary>

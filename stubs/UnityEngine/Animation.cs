@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animation (Unity engine): the legacy animation component. It keeps the clips
-// added by name and records each state that Play starts (playedStates); a state plays for its clip's length.
+// added by name; Play starts one, and a state plays for its clip's length.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-        private readonly List<string> m_Played = new List<string>();
         private AnimationState m_Current;
         private float m_StartTime;
 
@@ -42,7 +41,6 @@ namespace UnityEngine
             }
             m_Current = state;
             m_StartTime = Time.time;
-            m_Played.Add(animation);
             return true;
         }
 
@@ -50,12 +48,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return m_Current != null && Time.time - m_StartTime < m_Current.length; }
-        }
-
-        /// <summary>Stand-in only: the names of the states that Play started, in order.</summary>
-        public IList<string> playedStates
-        {
-            get { return m_Played.AsReadOnly(); }
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Animator (Unity engine): the state machine player. The controller's graph (art)
 // is not here, so it plays one state at a time, each a blank 1 s clip: the first state ("Entry") starts when
 // the animator is first read or told something, CrossFade starts the named state, SetTrigger starts a state named after the
-// trigger. Game time drives the state's normalizedTime. Parameters and calls are kept (standInCalls).
+// trigger. Game time drives the state's normalizedTime. SetBool does nothing (no graph reads parameters).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,9 +10,7 @@ namespace UnityEngine
     {
         internal const string EntryState = "Entry";
 
-        private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         private readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
-        private readonly List<string> m_Calls = new List<string>();
         private string m_State = EntryState;
         // Game time when the state started; below zero until the first state's clock is first read.
         private float m_StateStart = -1f;
@@ -21,25 +19,15 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            m_Calls.Add("SetTrigger " + name);
             EnterState(name);
         }
 
         public void SetBool(string name, bool value)
         {
-            m_Calls.Add("SetBool " + name + " " + (value ? "true" : "false"));
-            m_Bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return m_Bools.TryGetValue(name, out value) && value;
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration)
         {
-            m_Calls.Add("CrossFade " + stateName);
             EnterState(stateName);
         }
 
@@ -63,19 +51,6 @@ namespace UnityEngine
                 m_Clips[m_State] = clip;
             }
             return new AnimatorClipInfo[] { new AnimatorClipInfo(clip) };
-        }
-
-        /// <summary>Stand-in only: the name of the state being played.</summary>
-        public string currentStateName
-        {
-            get { return m_State; }
-        }
-
-        /// <summary>Stand-in only: every SetTrigger, SetBool and CrossFade call, in order, as
-        /// "SetTrigger Show", "SetBool LoopAgain true", "CrossFade Idle".</summary>
-        public IList<string> standInCalls
-        {
-            get { return m_Calls.AsReadOnly(); }
         }
 
         private void EnterState(string name)

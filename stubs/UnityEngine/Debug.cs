@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Debug (Unity engine): log lines to StandIn.Runtime.LogSink (standard output
-// by default); warnings and errors carry their level in front.
+// Stand-in for UnityEngine.Debug (Unity engine): log lines to standard output; warnings and errors carry their level in front.
 using System;
 using UnityEngine.StandIn;
 

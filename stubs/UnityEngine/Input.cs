@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input (Unity engine): keys and touches that the start sets through
-// StandIn.Runtime (PressKey, SetTouches).
+// Stand-in for UnityEngine.Input (Unity engine): the keys that the start presses through
+// StandIn.Runtime.PressKey; no touches.
 using UnityEngine.StandIn;
 
 namespace UnityEngine

@@ -77,13 +77,14 @@ namespace UnityEngine
                 name = path.Substring(slash + 1);
             }
             string file = string.IsNullOrEmpty(Engine.ResourcesPath) ? null : Path.Combine(Engine.ResourcesPath, path + ".json");
-            bool fromJson = file != null && File.Exists(file) && type != typeof(GameObject);
+            bool fileExists = file != null && File.Exists(file);
+            bool fromJson = fileExists && type != typeof(GameObject);
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject prefab = Placeholders.NewPlaceholderObject(name, null);
                 if (type == typeof(GameObject))
                 {
-                    if (file != null && File.Exists(file))
+                    if (fileExists)
                     {
                         JsonAssets.PopulatePrefab(prefab, file);
                     }
@@ -102,10 +103,7 @@ namespace UnityEngine
                 {
                     JsonAssets.Populate(c, file, prefab);
                 }
-                if (!Placeholders.IsEngineType(type))
-                {
-                    Placeholders.Fill(c, prefab, new List<Type> { type });
-                }
+                Placeholders.Fill(c, prefab, new List<Type> { type });
                 if (fromJson)
                 {
                     JsonAssets.AfterDeserialize(c);

@@ -40,10 +40,7 @@ namespace UnityEngine.StandIn
             }
             foreach (KeyValuePair<Component, Component> pair in pairs)
             {
-                if (!Placeholders.IsEngineType(pair.Value.GetType()))
-                {
-                    Placeholders.Fill(pair.Value, pair.Value.owner, new List<Type> { pair.Value.GetType() });
-                }
+                Placeholders.Fill(pair.Value, pair.Value.owner, new List<Type> { pair.Value.GetType() });
             }
             if (setPose)
             {
@@ -70,27 +67,15 @@ namespace UnityEngine.StandIn
                 {
                     continue;
                 }
-                Component d;
-                try
+                Component d = Engine.Construct(copy, c.GetType());
+                if (d == null)
                 {
-                    d = (Component)Activator.CreateInstance(c.GetType(), true);
-                }
-                catch (Exception e)
-                {
-                    Engine.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
                     continue;
                 }
-                d.owner = copy;
-                copy.components.Add(d);
                 Behaviour sourceBehaviour = c as Behaviour;
                 if (sourceBehaviour != null)
                 {
                     ((Behaviour)d).isEnabled = sourceBehaviour.isEnabled;
-                }
-                MonoBehaviour mb = d as MonoBehaviour;
-                if (mb != null)
-                {
-                    Engine.Behaviours.Add(mb);
                 }
                 map[c] = d;
                 pairs.Add(new KeyValuePair<Component, Component>(c, d));

@@ -67,7 +67,7 @@ namespace UnityEngine.StandIn
             }
             catch (TargetInvocationException e)
             {
-                Engine.LogException(e.InnerException ?? e);
+                Engine.LogException(e);
                 return null;
             }
             return Start(owner, routine, methodName);
@@ -75,13 +75,7 @@ namespace UnityEngine.StandIn
 
         internal static void StopByName(MonoBehaviour owner, string methodName)
         {
-            foreach (Coroutine co in active.ToArray())
-            {
-                if (!co.finished && ReferenceEquals(co.owner, owner) && co.methodName == methodName)
-                {
-                    Kill(co);
-                }
-            }
+            StopWhere(co => ReferenceEquals(co.owner, owner) && co.methodName == methodName);
         }
 
         internal static void StopByRoutine(MonoBehaviour owner, IEnumerator routine)
@@ -90,13 +84,7 @@ namespace UnityEngine.StandIn
             {
                 return;
             }
-            foreach (Coroutine co in active.ToArray())
-            {
-                if (!co.finished && ReferenceEquals(co.owner, owner) && ReferenceEquals(co.routine, routine))
-                {
-                    Kill(co);
-                }
-            }
+            StopWhere(co => ReferenceEquals(co.owner, owner) && ReferenceEquals(co.routine, routine));
         }
 
         internal static void Stop(Coroutine co)
@@ -109,9 +97,15 @@ namespace UnityEngine.StandIn
 
         internal static void StopAll(MonoBehaviour owner)
         {
+            StopWhere(co => ReferenceEquals(co.owner, owner));
+        }
+
+        /// <summary>Stops every running coroutine that matches, in start order.</summary>
+        private static void StopWhere(Predicate<Coroutine> match)
+        {
             foreach (Coroutine co in active.ToArray())
             {
-                if (!co.finished && ReferenceEquals(co.owner, owner))
+                if (!co.finished && match(co))
                 {
                     Kill(co);
                 }
@@ -153,35 +147,27 @@ namespace UnityEngine.StandIn
             co.running = true;
             try
             {
-                while (true)
+                bool more;
+                try
                 {
-                    bool more;
-                    try
-                    {
-                        more = co.routine.MoveNext();
-                    }
-                    catch (Exception e)
-                    {
-                        Engine.LogException(e);
-                        more = false;
-                    }
-                    if (co.finished)
-                    {
-                        // Stopped from inside its own step.
-                        return;
-                    }
-                    if (!more)
-                    {
-                        co.finished = true;
-                        active.Remove(co);
-                        ReleaseWaiters(co);
-                        return;
-                    }
-                    if (SetWait(co, co.routine.Current))
-                    {
-                        return;
-                    }
+                    more = co.routine.MoveNext();
                 }
+                catch (Exception e)
+                {
+                    Engine.LogException(e);
+                    more = false;
+                }
+                if (co.finished)
+                {
+                    // Stopped from inside its own step.
+                    return;
+                }
+                if (!more)
+                {
+                    Kill(co);
+                    return;
+                }
+                SetWait(co, co.routine.Current);
             }
             finally
             {
@@ -189,8 +175,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        // Returns false when the coroutine may go on at once.
-        private static bool SetWait(Coroutine co, object yielded)
+        private static void SetWait(Coroutine co, object yielded)
         {
             co.waitFrame = Engine.FrameCount;
             co.waitTarget = null;
@@ -203,36 +188,15 @@ namespace UnityEngine.StandIn
             {
                 co.waitKind = WaitKind.EndOfFrame;
                 // Before the end-of-frame pass of this frame: that pass; otherwise the next frame's.
-                bool thisFrame = Engine.Phase != FramePhase.Idle && Engine.Phase < FramePhase.EndOfFrame;
-                co.waitFrame = thisFrame ? Engine.FrameCount : Engine.FrameCount + 1;
+                co.waitFrame = Engine.EndOfFrameAhead ? Engine.FrameCount : Engine.FrameCount + 1;
             }
             else if (yielded is Coroutine)
             {
-                Coroutine child = (Coroutine)yielded;
-                if (child.finished)
-                {
-                    co.waitKind = WaitKind.NextFrame;
-                }
-                else
-                {
-                    co.waitKind = WaitKind.Coroutine;
-                    co.waitTarget = child;
-                    child.waiters.Add(co);
-                }
+                WaitOn(co, (Coroutine)yielded);
             }
             else if (yielded is IEnumerator)
             {
-                Coroutine child = Start(co.owner, (IEnumerator)yielded, null);
-                if (child == null || child.finished)
-                {
-                    co.waitKind = WaitKind.NextFrame;
-                }
-                else
-                {
-                    co.waitKind = WaitKind.Coroutine;
-                    co.waitTarget = child;
-                    child.waiters.Add(co);
-                }
+                WaitOn(co, Start(co.owner, (IEnumerator)yielded, null));
             }
             else if (yielded is AsyncOperation)
             {
@@ -249,7 +213,22 @@ namespace UnityEngine.StandIn
                 // null, a number, a bool, WaitForFixedUpdate or anything else: the next frame.
                 co.waitKind = WaitKind.NextFrame;
             }
-            return true;
+        }
+
+        /// <summary>Waits until the child coroutine ends; a frame when it has already ended (or did not
+        /// start).</summary>
+        private static void WaitOn(Coroutine co, Coroutine child)
+        {
+            if (child == null || child.finished)
+            {
+                co.waitKind = WaitKind.NextFrame;
+            }
+            else
+            {
+                co.waitKind = WaitKind.Coroutine;
+                co.waitTarget = child;
+                child.waiters.Add(co);
+            }
         }
 
         private static bool Ready(Coroutine co, bool endOfFrame)

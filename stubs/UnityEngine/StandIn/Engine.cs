@@ -6,20 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.StandIn
 {
-    internal enum FramePhase
-    {
-        Idle,
-        Pending,
-        Start,
-        FixedUpdate,
-        Coroutines,
-        Update,
-        LateUpdate,
-        Physics,
-        EndOfFrame,
-        Destroy
-    }
-
     internal static class Engine
     {
         internal const float FrameStep = 1f / 60f;
@@ -27,7 +13,8 @@ namespace UnityEngine.StandIn
         internal static int FrameCount;
         internal static float CurrentTime;
         internal static float LevelLoadTime;
-        internal static FramePhase Phase = FramePhase.Idle;
+        // True in a frame until its end-of-frame pass: a WaitForEndOfFrame yielded then resumes in it.
+        internal static bool EndOfFrameAhead;
 
         internal static string PersistentDataPath = "";
         internal static string StreamingAssetsPath = "";
@@ -39,31 +26,30 @@ namespace UnityEngine.StandIn
 
         internal static HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> KeysPressedForNextFrame = new HashSet<KeyCode>();
-        internal static Touch[] Touches = new Touch[0];
+        internal static readonly Touch[] Touches = new Touch[0];
 
         // Every live GameObject (scene objects and assets) and every live MonoBehaviour, in creation order.
         internal static List<GameObject> GameObjects = new List<GameObject>();
         internal static List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
-        private static bool behavioursDirty;
+        // Set where a GameObject or a MonoBehaviour becomes destroyed: the lists then drop it at the next Compact.
+        private static bool anyDestroyed;
 
         private static List<Object> destroyQueue = new List<Object>();
         private static List<AsyncOperation> pendingOperations = new List<AsyncOperation>();
 
         internal static void Log(string message)
         {
-            Action<string> sink = Runtime.LogSink;
-            if (sink != null)
-            {
-                sink(message);
-            }
-            else
-            {
-                Console.Out.WriteLine(message);
-            }
+            Console.Out.WriteLine(message);
         }
 
+        /// <summary>Prints the exception; one thrown by a method called through reflection is printed as
+        /// the method threw it.</summary>
         internal static void LogException(Exception e)
         {
+            if (e is System.Reflection.TargetInvocationException && e.InnerException != null)
+            {
+                e = e.InnerException;
+            }
             Debug.LogException(e);
         }
 
@@ -74,15 +60,11 @@ namespace UnityEngine.StandIn
             Coroutines.Reset();
             foreach (GameObject go in GameObjects)
             {
-                go.isDestroyed = true;
-                foreach (Component c in go.components)
-                {
-                    c.isDestroyed = true;
-                }
+                MarkDestroyed(go);
             }
             GameObjects = new List<GameObject>();
             Behaviours = new List<MonoBehaviour>();
-            behavioursDirty = false;
+            anyDestroyed = false;
             destroyQueue = new List<Object>();
             pendingOperations = new List<AsyncOperation>();
             Scenes.Reset();
@@ -90,7 +72,7 @@ namespace UnityEngine.StandIn
             FrameCount = 0;
             CurrentTime = 0f;
             LevelLoadTime = 0f;
-            Phase = FramePhase.Idle;
+            EndOfFrameAhead = false;
             PersistentDataPath = persistentDataPath ?? "";
             StreamingAssetsPath = streamingAssetsPath ?? "";
             ResourcesPath = resourcesPath ?? "";
@@ -99,7 +81,6 @@ namespace UnityEngine.StandIn
             QuitRequested = false;
             KeysDown = new HashSet<KeyCode>();
             KeysPressedForNextFrame = new HashSet<KeyCode>();
-            Touches = new Touch[0];
             Screen.sleepTimeout = 0;
             PassiveState.Reset();
         }
@@ -162,6 +143,13 @@ namespace UnityEngine.StandIn
                     }
                 }
             }
+            return Construct(go, type);
+        }
+
+        /// <summary>Runs the component's constructor and attaches it to the object (last in its list),
+        /// a script also to the live scripts; null, with the exception printed, when the constructor throws.</summary>
+        internal static Component Construct(GameObject go, Type type)
+        {
             Component c;
             try
             {
@@ -169,7 +157,7 @@ namespace UnityEngine.StandIn
             }
             catch (Exception e)
             {
-                LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                LogException(e);
                 return null;
             }
             c.owner = go;
@@ -288,24 +276,29 @@ namespace UnityEngine.StandIn
                     mb.onEnableCalled = true;
                     Messages.Send(mb, "OnEnable");
                 }
-                else if (!mb.enabled && mb.onEnableCalled)
+                else if (!mb.enabled)
                 {
-                    mb.onEnableCalled = false;
-                    Messages.Send(mb, "OnDisable");
+                    SendDisable(mb);
                 }
             }
             else
             {
-                if (mb.onEnableCalled)
-                {
-                    mb.onEnableCalled = false;
-                    Messages.Send(mb, "OnDisable");
-                }
+                SendDisable(mb);
                 if (!go.activeInHierarchy)
                 {
                     // As in Unity, deactivating the GameObject ends the coroutines of its scripts.
                     Coroutines.StopAll(mb);
                 }
+            }
+        }
+
+        /// <summary>OnDisable, if the script was enabled.</summary>
+        private static void SendDisable(MonoBehaviour mb)
+        {
+            if (mb.onEnableCalled)
+            {
+                mb.onEnableCalled = false;
+                Messages.Send(mb, "OnDisable");
             }
         }
 
@@ -371,10 +364,9 @@ namespace UnityEngine.StandIn
                 foreach (Component c in go.components.ToArray())
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null && mb.onEnableCalled)
+                    if (mb != null)
                     {
-                        mb.onEnableCalled = false;
-                        Messages.Send(mb, "OnDisable");
+                        SendDisable(mb);
                     }
                 }
             }
@@ -402,13 +394,9 @@ namespace UnityEngine.StandIn
             }
             foreach (GameObject go in tree)
             {
-                go.isDestroyed = true;
-                foreach (Component c in go.components)
-                {
-                    c.isDestroyed = true;
-                }
+                MarkDestroyed(go);
             }
-            behavioursDirty = true;
+            anyDestroyed = true;
             // A scene's root put under another root ("parent=" in the scene table) goes with it.
             foreach (GameObject go in tree)
             {
@@ -422,23 +410,28 @@ namespace UnityEngine.StandIn
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (mb.onEnableCalled)
-                {
-                    mb.onEnableCalled = false;
-                    Messages.Send(mb, "OnDisable");
-                }
+                SendDisable(mb);
                 Coroutines.StopAll(mb);
                 if (mb.awakeCalled && !mb.onDestroyCalled)
                 {
                     mb.onDestroyCalled = true;
                     Messages.Send(mb, "OnDestroy");
                 }
-                behavioursDirty = true;
+                anyDestroyed = true;
             }
             c.isDestroyed = true;
             if (go != null)
             {
                 go.components.Remove(c);
+            }
+        }
+
+        private static void MarkDestroyed(GameObject go)
+        {
+            go.isDestroyed = true;
+            foreach (Component c in go.components)
+            {
+                c.isDestroyed = true;
             }
         }
 
@@ -459,12 +452,13 @@ namespace UnityEngine.StandIn
 
         private static void Compact()
         {
-            if (behavioursDirty)
+            // Only DestroyGameObjectNow and DestroyComponentNow destroy what the lists hold; both set the flag.
+            if (anyDestroyed)
             {
                 Behaviours.RemoveAll(b => b.isDestroyed);
-                behavioursDirty = false;
+                GameObjects.RemoveAll(g => g.isDestroyed);
+                anyDestroyed = false;
             }
-            GameObjects.RemoveAll(g => g.isDestroyed);
         }
 
         internal static void DontDestroyOnLoad(Object target)
@@ -608,48 +602,32 @@ namespace UnityEngine.StandIn
                 CurrentTime = (float)(FrameCount / 60.0);
                 KeysDown = KeysPressedForNextFrame;
                 KeysPressedForNextFrame = new HashSet<KeyCode>();
+                EndOfFrameAhead = true;
 
-                Phase = FramePhase.Pending;
                 CompletePendingOperations();
-
-                Phase = FramePhase.Start;
                 RunStarts();
-
-                Phase = FramePhase.FixedUpdate;
-                SendToRunning("FixedUpdate");
-
-                Phase = FramePhase.Coroutines;
+                // Only RunStarts sets startCalled: scripts made later in the frame wait for the next one.
+                List<MonoBehaviour> started = Behaviours.FindAll(mb => mb.startCalled);
+                SendToRunning(started, "FixedUpdate");
                 Coroutines.RunPass();
-
-                Phase = FramePhase.Update;
-                SendToRunning("Update");
-
-                Phase = FramePhase.LateUpdate;
-                SendToRunning("LateUpdate");
-
-                Phase = FramePhase.Physics;
-                Action physics = Runtime.PhysicsStep;
-                if (physics != null)
+                SendToRunning(started, "Update");
+                SendToRunning(started, "LateUpdate");
+                try
                 {
-                    try
-                    {
-                        physics();
-                    }
-                    catch (Exception e)
-                    {
-                        LogException(e);
-                    }
+                    Physics2DWorld.Step();
+                }
+                catch (Exception e)
+                {
+                    LogException(e);
                 }
 
-                Phase = FramePhase.EndOfFrame;
+                EndOfFrameAhead = false;
                 Coroutines.RunEndOfFrame();
-
-                Phase = FramePhase.Destroy;
                 ProcessDestroyQueue();
             }
             finally
             {
-                Phase = FramePhase.Idle;
+                EndOfFrameAhead = false;
                 KeysDown = new HashSet<KeyCode>();
                 inFrame = false;
             }
@@ -715,27 +693,13 @@ namespace UnityEngine.StandIn
             }
         }
 
-        private static void SendToRunning(string message)
+        private static void SendToRunning(List<MonoBehaviour> started, string message)
         {
-            MonoBehaviour[] snapshot = Behaviours.ToArray();
-            foreach (MonoBehaviour mb in snapshot)
+            foreach (MonoBehaviour mb in started)
             {
-                if (mb.startCalled && IsRunning(mb) && Messages.Has(mb.GetType(), message))
+                if (Messages.Has(mb.GetType(), message) && IsRunning(mb))
                 {
                     Messages.Send(mb, message);
-                }
-            }
-        }
-
-        /// <summary>Sends a message (such as OnApplicationPause) to every running script.</summary>
-        internal static void Broadcast(string message, params object[] args)
-        {
-            MonoBehaviour[] snapshot = Behaviours.ToArray();
-            foreach (MonoBehaviour mb in snapshot)
-            {
-                if (IsRunning(mb))
-                {
-                    Messages.Send(mb, message, args);
                 }
             }
         }

@@ -7,7 +7,6 @@
 // and "children" (child GameObjects in the same form). A Transform's value may give its localPosition
 // and localScale ({"x": .., "y": .., "z": ..}).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -220,25 +219,10 @@ namespace UnityEngine.StandIn
                 // A reference to another asset, by its Resources path.
                 return json.ValueKind == JsonValueKind.String ? Resources.Load(json.GetString(), type) : null;
             }
-            if (type.IsArray)
+            Type elementType = Placeholders.ElementType(type);
+            if (elementType != null)
             {
-                Type elementType = type.GetElementType();
-                List<object> items = ConvertItems(json, elementType, file, ownerGo);
-                Array array = Array.CreateInstance(elementType, items.Count);
-                for (int i = 0; i < items.Count; i++)
-                {
-                    array.SetValue(items[i], i);
-                }
-                return array;
-            }
-            if (Placeholders.IsList(type))
-            {
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (object item in ConvertItems(json, type.GetGenericArguments()[0], file, ownerGo))
-                {
-                    list.Add(item);
-                }
-                return list;
+                return Placeholders.MakeCollection(type, ConvertItems(json, elementType, file, ownerGo));
             }
             if (json.ValueKind == JsonValueKind.Object)
             {

@@ -66,10 +66,6 @@ namespace UnityEngine.StandIn
             {
                 return m.Invoke(target, callArgs);
             }
-            catch (TargetInvocationException e)
-            {
-                Engine.LogException(e.InnerException ?? e);
-            }
             catch (Exception e)
             {
                 Engine.LogException(e);

@@ -1,5 +1,5 @@
-// Part of the Unity engine stand-in: 2D physics contacts, run once a frame after LateUpdate through
-// Runtime.PhysicsStep (Install sets it). Each frame it takes the live, enabled colliders on objects active
+// Part of the Unity engine stand-in: 2D physics contacts, run once a frame after LateUpdate (Engine.Frame
+// calls Step). Each frame it takes the live, enabled colliders on objects active
 // in the hierarchy, their world boxes (position, lossy scale, size and offset; rotation ignored), and for
 // each overlapping pair on two different objects:
 //  - when either is a trigger: OnTriggerEnter2D(Collider2D other) the first frame, OnTriggerStay2D after,
@@ -37,8 +37,9 @@ namespace UnityEngine.StandIn
             }
         }
 
-        // The pairs in contact after the last step, in the order they began.
+        // The pairs in contact after the last step, in the order they began, and the same as a set.
         private static List<Pair> s_Contacts = new List<Pair>();
+        private static HashSet<Pair> s_ContactSet = new HashSet<Pair>(new PairComparer());
 
         // The layer pairs that do not collide.
         private static bool[,] s_IgnoredLayers = new bool[32, 32];
@@ -49,25 +50,20 @@ namespace UnityEngine.StandIn
             s_IgnoredLayers[layer2, layer1] = ignore;
         }
 
-        /// <summary>Hooks the step into the frame loop.</summary>
-        internal static void Install()
-        {
-            Runtime.PhysicsStep = Step;
-        }
-
         /// <summary>Forgets every contact (a new game).</summary>
         internal static void Reset()
         {
             s_Contacts = new List<Pair>();
+            s_ContactSet = new HashSet<Pair>(new PairComparer());
             s_IgnoredLayers = new bool[32, 32];
         }
 
         internal static void Step()
         {
             List<Collider2D> colliders = new List<Collider2D>();
-            foreach (GameObject go in Engine.GameObjects.ToArray())
+            foreach (GameObject go in Engine.GameObjects)
             {
-                if (!Object.IsAlive(go) || !go.activeInHierarchy)
+                if (!Object.IsAlive(go))
                 {
                     continue;
                 }
@@ -76,6 +72,10 @@ namespace UnityEngine.StandIn
                     Collider2D col = c as Collider2D;
                     if (col != null && !col.isDestroyed && col.enabled)
                     {
+                        if (!go.activeInHierarchy)
+                        {
+                            break;
+                        }
                         colliders.Add(col);
                     }
                 }
@@ -91,9 +91,8 @@ namespace UnityEngine.StandIn
                 bodies[i] = colliders[i].attachedRigidbody != null;
             }
 
-            PairComparer comparer = new PairComparer();
             List<Pair> current = new List<Pair>();
-            HashSet<Pair> currentSet = new HashSet<Pair>(comparer);
+            HashSet<Pair> currentSet = new HashSet<Pair>(new PairComparer());
             for (int i = 0; i < n; i++)
             {
                 for (int j = i + 1; j < n; j++)
@@ -119,9 +118,10 @@ namespace UnityEngine.StandIn
                 }
             }
 
-            HashSet<Pair> previousSet = new HashSet<Pair>(s_Contacts, comparer);
             List<Pair> previous = s_Contacts;
+            HashSet<Pair> previousSet = s_ContactSet;
             s_Contacts = current;
+            s_ContactSet = currentSet;
 
             // Exits first (pairs that parted, or whose collider went away or changed kind), then enters and stays.
             foreach (Pair p in previous)
@@ -155,9 +155,8 @@ namespace UnityEngine.StandIn
 
         private static void Notify(Pair p, string message)
         {
-            bool trigger = message.StartsWith("OnTrigger", System.StringComparison.Ordinal);
-            SendTo(p.a, trigger ? (object)p.b : new Collision2D(p.b), message);
-            SendTo(p.b, trigger ? (object)p.a : new Collision2D(p.a), message);
+            SendTo(p.a, p.trigger ? (object)p.b : new Collision2D(p.b), message);
+            SendTo(p.b, p.trigger ? (object)p.a : new Collision2D(p.a), message);
         }
 
         private static void SendTo(Collider2D self, object argument, string message)

@@ -107,6 +107,32 @@ namespace UnityEngine.StandIn
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
 
+        /// <summary>The element type of an array or List&lt;T&gt; type; null for any other type.</summary>
+        internal static Type ElementType(Type t)
+        {
+            return t.IsArray ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : null;
+        }
+
+        /// <summary>A new array (of one dimension) or List&lt;T&gt; of that type holding the items, in order.</summary>
+        internal static IList MakeCollection(Type type, IList items)
+        {
+            if (type.IsArray)
+            {
+                Array array = Array.CreateInstance(type.GetElementType(), items.Count);
+                for (int i = 0; i < items.Count; i++)
+                {
+                    array.SetValue(items[i], i);
+                }
+                return array;
+            }
+            IList list = (IList)Activator.CreateInstance(type);
+            foreach (object item in items)
+            {
+                list.Add(item);
+            }
+            return list;
+        }
+
         /// <summary>Fills the null serialized fields of a project object (a component or a plain
         /// serializable object). Placeholder GameObjects go under ownerGo (an asset root when ownerGo is
         /// null). path holds the types being filled, to stop repeats.</summary>
@@ -228,8 +254,8 @@ namespace UnityEngine.StandIn
             {
                 return null;
             }
-            Type element = type.IsArray ? type.GetElementType() : IsList(type) ? type.GetGenericArguments()[0] : type;
-            if (element == null || !typeof(Component).IsAssignableFrom(element) || element == typeof(Transform) || element == typeof(RectTransform) || element == typeof(Component))
+            Type element = ElementType(type) ?? type;
+            if (!typeof(Component).IsAssignableFrom(element) || element == typeof(Transform) || element == typeof(RectTransform) || element == typeof(Component))
             {
                 return null;
             }
@@ -238,25 +264,7 @@ namespace UnityEngine.StandIn
             {
                 return null;
             }
-            if (type.IsArray)
-            {
-                Array array = Array.CreateInstance(element, roots.Count);
-                for (int i = 0; i < roots.Count; i++)
-                {
-                    array.SetValue(roots[i], i);
-                }
-                return array;
-            }
-            if (IsList(type))
-            {
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (Component c in roots)
-                {
-                    list.Add(c);
-                }
-                return list;
-            }
-            return roots[0];
+            return ElementType(type) != null ? MakeCollection(type, roots) : roots[0];
         }
 
         /// <summary>A new placeholder GameObject, active, with a RectTransform, under the parent (or an
@@ -319,7 +327,7 @@ namespace UnityEngine.StandIn
         internal static Component AttachFilled(GameObject go, Type type, List<Type> path)
         {
             Component c = Engine.AttachComponent(go, type);
-            if (c != null && !IsEngineType(c.GetType()))
+            if (c != null)
             {
                 path.Add(type);
                 Fill(c, go, path);
@@ -355,16 +363,13 @@ namespace UnityEngine.StandIn
                 return null;
             }
             asset.name = name;
-            if (!IsEngineType(type))
+            if (path == null)
             {
-                if (path == null)
-                {
-                    path = new List<Type>();
-                }
-                path.Add(type);
-                Fill(asset, null, path);
-                path.RemoveAt(path.Count - 1);
+                path = new List<Type>();
             }
+            path.Add(type);
+            Fill(asset, null, path);
+            path.RemoveAt(path.Count - 1);
             return asset;
         }
 

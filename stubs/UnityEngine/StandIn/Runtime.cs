@@ -8,22 +8,11 @@ namespace UnityEngine.StandIn
 {
     public static class Runtime
     {
-        /// <summary>Where Debug output goes; standard output when null.</summary>
-        public static Action<string> LogSink = delegate(string line) { Console.Out.WriteLine(line); };
-
-        /// <summary>Called once a frame, after LateUpdate (the 2D trigger step).</summary>
-        public static Action PhysicsStep;
-
         /// <summary>Resets the whole engine state (objects, scenes and the scene table, time, input,
-        /// coroutines, loaded resources) and sets the paths. LogSink and PhysicsStep stay.</summary>
+        /// coroutines, loaded resources) and sets the paths.</summary>
         public static void Init(string persistentDataPath, string streamingAssetsPath, string resourcesPath)
         {
             Engine.Reset(persistentDataPath, streamingAssetsPath, resourcesPath);
-        }
-
-        public static void RegisterScene(string name, params Type[] rootTypes)
-        {
-            Scenes.Register(name, rootTypes);
         }
 
         /// <summary>A scene whose roots come with settings ("field=value ...", one per root, null for
@@ -61,59 +50,10 @@ namespace UnityEngine.StandIn
             Engine.Frame();
         }
 
-        public static void RunFrames(int n)
-        {
-            for (int i = 0; i < n; i++)
-            {
-                Engine.Frame();
-            }
-        }
-
-        /// <summary>Runs the frames that make this much game time (60 a second).</summary>
-        public static void RunSeconds(float seconds)
-        {
-            RunFrames(FramesFor(seconds));
-        }
-
-        /// <summary>Runs frames until the condition holds (checked before each frame and at the end) or
-        /// maxSeconds of game time have passed; tells whether it holds.</summary>
-        public static bool RunUntil(Func<bool> condition, float maxSeconds)
-        {
-            int frames = FramesFor(maxSeconds);
-            for (int i = 0; i < frames; i++)
-            {
-                if (condition())
-                {
-                    return true;
-                }
-                Engine.Frame();
-            }
-            return condition();
-        }
-
-        private static int FramesFor(float seconds)
-        {
-            return Math.Max(0, (int)Math.Ceiling(seconds * 60.0 - 1e-3));
-        }
-
         /// <summary>Input.GetKeyDown sees the key during the next frame only.</summary>
         public static void PressKey(KeyCode key)
         {
             Engine.KeysPressedForNextFrame.Add(key);
-        }
-
-        /// <summary>The touches that Input reports from now on (none by default).</summary>
-        public static void SetTouches(params Touch[] touches)
-        {
-            Engine.Touches = touches ?? new Touch[0];
-        }
-
-        /// <summary>The application going to the background (true) or coming back (false): every running
-        /// script gets OnApplicationPause(paused) and OnApplicationFocus(!paused).</summary>
-        public static void SetPaused(bool paused)
-        {
-            Engine.Broadcast("OnApplicationPause", paused);
-            Engine.Broadcast("OnApplicationFocus", !paused);
         }
 
         /// <summary>The first live component of this type (or a subclass) on an object active in the
@@ -132,11 +72,6 @@ namespace UnityEngine.StandIn
         public static bool QuitRequested
         {
             get { return Engine.QuitRequested; }
-        }
-
-        public static int FrameCount
-        {
-            get { return Engine.FrameCount; }
         }
     }
 }

@@ -6,7 +6,8 @@
 // as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
 // component type (or a list or array of them) the roots of the named types ("a,b"), in table order,
 // or for a list or array a number: that many blank placeholders (slots that the content holds);
-// "parent=Type" puts the root under that root, as part of its content (it goes when that root goes);
+// "parent=Type" puts the root under that root, as part of its content (it goes when that root goes),
+// "parent=Type.field" under the object in that root's field;
 // "active=false" leaves the root inactive, as content that the code shows later.
 using System;
 using System.Collections;
@@ -86,10 +87,7 @@ namespace UnityEngine.StandIn
             {
                 foreach (Component c in Placeholders.SceneRoots)
                 {
-                    if (!Placeholders.IsEngineType(c.GetType()))
-                    {
-                        Placeholders.Fill(c, c.gameObject, new List<Type> { c.GetType() });
-                    }
+                    Placeholders.Fill(c, c.gameObject, new List<Type> { c.GetType() });
                 }
                 string[] settings;
                 if (settingsTable.TryGetValue(name, out settings) && settings != null)
@@ -139,7 +137,14 @@ namespace UnityEngine.StandIn
                 }
                 if (eq > 0 && setting.Substring(0, eq) == "parent")
                 {
-                    Component parent = (Component)SettingValue(typeof(Component), setting.Substring(eq + 1), roots);
+                    string[] path = setting.Substring(eq + 1).Split('.');
+                    Component parent = (Component)SettingValue(typeof(Component), path[0], roots);
+                    if (parent != null && path.Length > 1)
+                    {
+                        FieldInfo held = Array.Find(Placeholders.SerializedFieldsOfAnyType(parent.GetType()), x => x.Name == path[1]);
+                        object part = held != null ? held.GetValue(parent) : null;
+                        parent = part is GameObject ? ((GameObject)part).transform : part as Component;
+                    }
                     if (parent != null)
                     {
                         root.transform.SetParent(parent.transform);
@@ -153,7 +158,7 @@ namespace UnityEngine.StandIn
                     continue;
                 }
                 int count;
-                Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : Placeholders.IsList(f.FieldType) ? f.FieldType.GetGenericArguments()[0] : null;
+                Type element = Placeholders.ElementType(f.FieldType);
                 if (element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) && int.TryParse(setting.Substring(eq + 1), out count))
                 {
                     f.SetValue(root, BlankPlaceholders(f.FieldType, element, count, f.Name, root.gameObject));
@@ -167,19 +172,18 @@ namespace UnityEngine.StandIn
         /// <summary>A list or array of count blank placeholders under the root, named after the field.</summary>
         private static IList BlankPlaceholders(Type type, Type element, int count, string name, GameObject owner)
         {
-            IList list = type.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+            List<object> items = new List<object>();
             for (int i = 0; i < count; i++)
             {
                 GameObject go = Placeholders.NewPlaceholderObject(name + i, owner);
-                object item = element == typeof(GameObject) ? (object)go : Placeholders.AttachFilled(go, element, new List<Type>());
-                if (type.IsArray) list[i] = item; else list.Add(item);
+                items.Add(element == typeof(GameObject) ? (object)go : Placeholders.AttachFilled(go, element, new List<Type>()));
             }
-            return list;
+            return Placeholders.MakeCollection(type, items);
         }
 
         private static object SettingValue(Type type, string text, List<Component> roots)
         {
-            Type element = type.IsArray ? type.GetElementType() : Placeholders.IsList(type) ? type.GetGenericArguments()[0] : type;
+            Type element = Placeholders.ElementType(type) ?? type;
             if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
             {
                 List<string> names = new List<string>(text.Split(','));
@@ -191,14 +195,9 @@ namespace UnityEngine.StandIn
                         found.Add(element == typeof(GameObject) ? (object)c.gameObject : c);
                     }
                 }
-                if (type.IsArray || Placeholders.IsList(type))
+                if (Placeholders.ElementType(type) != null)
                 {
-                    IList list = type.IsArray ? (IList)Array.CreateInstance(element, found.Count) : (IList)Activator.CreateInstance(type);
-                    for (int i = 0; i < found.Count; i++)
-                    {
-                        if (type.IsArray) list[i] = found[i]; else list.Add(found[i]);
-                    }
-                    return list;
+                    return Placeholders.MakeCollection(type, found);
                 }
                 return found.Count > 0 ? found[0] : null;
             }
