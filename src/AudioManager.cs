@@ -29,8 +29,9 @@ public class AudioManager : Singleton<AudioManager>
 
 	private readonly List<AudioSource> sfxSources = new List<AudioSource>();
 	private readonly AudioIndexer audioIndexer = new AudioIndexer();
-	// Effects waiting out their delay, by sound index.
-	private readonly Dictionary<ulong, AudioSource> delayedSfx = new Dictionary<ulong, AudioSource>();
+	// Effects waiting out their delay: the sound index waiting on each source (a source waits for
+	// one sound at most, as playing on it cancels what it waited for).
+	private readonly Dictionary<AudioSource, ulong> delayedSfx = new Dictionary<AudioSource, ulong>();
 
 	private AudioSource musicSource
 	{
@@ -247,7 +248,7 @@ public class AudioManager : Singleton<AudioManager>
 
 		AudioSource source = TakeSfxSource(channel);
 		// The source's earlier sounds have ended or are cut off here.
-		CancelDelayed(source);
+		delayedSfx.Remove(source);
 		source.Stop();
 		audioIndexer.RemoveSfxByAudioSource(source);
 
@@ -256,7 +257,7 @@ public class AudioManager : Singleton<AudioManager>
 		source.loop = loop;
 		if (delaySeconds > 0f)
 		{
-			delayedSfx[soundIndex] = source;
+			delayedSfx[source] = soundIndex;
 			StartCoroutine(PlayDelayed(soundIndex, source, delaySeconds));
 		}
 		else
@@ -270,7 +271,7 @@ public class AudioManager : Singleton<AudioManager>
 	{
 		yield return new WaitForSeconds(delaySeconds);
 		// Stopped (or its source taken) while waiting.
-		if (!delayedSfx.Remove(soundIndex))
+		if (!RemoveDelayed(source, soundIndex))
 		{
 			yield break;
 		}
@@ -294,7 +295,7 @@ public class AudioManager : Singleton<AudioManager>
 		for (int i = 0; i < sfxSources.Count; i++)
 		{
 			AudioSource source = sfxSources[i];
-			if (!source.isPlaying && !delayedSfx.ContainsValue(source))
+			if (!source.isPlaying && !delayedSfx.ContainsKey(source))
 			{
 				return source;
 			}
@@ -305,27 +306,17 @@ public class AudioManager : Singleton<AudioManager>
 		return newSource;
 	}
 
-	private void CancelDelayed(AudioSource source)
+	/// <summary>True when the source waits to play that sound.</summary>
+	private bool IsDelayed(AudioSource source, ulong soundIndex)
 	{
-		List<ulong> waiting = null;
-		foreach (KeyValuePair<ulong, AudioSource> kvp in delayedSfx)
-		{
-			if (kvp.Value == source)
-			{
-				if (waiting == null)
-				{
-					waiting = new List<ulong>();
-				}
-				waiting.Add(kvp.Key);
-			}
-		}
-		if (waiting != null)
-		{
-			foreach (ulong index in waiting)
-			{
-				delayedSfx.Remove(index);
-			}
-		}
+		ulong waiting;
+		return !ReferenceEquals(source, null) && delayedSfx.TryGetValue(source, out waiting) && waiting == soundIndex;
+	}
+
+	/// <summary>Ends the source's wait when it waits for that sound; answers whether it did.</summary>
+	private bool RemoveDelayed(AudioSource source, ulong soundIndex)
+	{
+		return IsDelayed(source, soundIndex) && delayedSfx.Remove(source);
 	}
 
 	/// <summary>
@@ -338,7 +329,7 @@ public class AudioManager : Singleton<AudioManager>
 		{
 			return false;
 		}
-		if (delayedSfx.ContainsKey(soundIndex))
+		if (IsDelayed(data.source, soundIndex))
 		{
 			return true;
 		}
@@ -355,7 +346,7 @@ public class AudioManager : Singleton<AudioManager>
 		{
 			return;
 		}
-		delayedSfx.Remove(soundIndex);
+		RemoveDelayed(data.source, soundIndex);
 		if (data.source != null && data.source.clip == data.clip)
 		{
 			data.source.Stop();
@@ -363,13 +354,15 @@ public class AudioManager : Singleton<AudioManager>
 		audioIndexer.RemoveSfxByIndex(soundIndex);
 	}
 
+	/// <summary>
+	/// Stops every sound; each waiting one is among the active indexes, so none is left waiting.
+	/// </summary>
 	private void StopAllSfx()
 	{
 		foreach (ulong soundIndex in audioIndexer.GetAllActiveSoundIndexes().ToArray())
 		{
 			StopSfxBySoundIndex(soundIndex);
 		}
-		delayedSfx.Clear();
 	}
 	#endregion
 }

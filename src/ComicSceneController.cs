@@ -39,10 +39,7 @@ public class ComicSceneController : SceneController
 				comicContainer = new GameObject("Comic");
 				comicContainer.transform.SetParent(transform);
 			}
-			if (comicContainer.GetComponent<PrefabInflator>() == null)
-			{
-				comicContainer.AddComponent<PrefabInflator>();
-			}
+			// PrefabProxy requires a PrefabInflator, which the engine adds with it.
 			PrefabProxy comicProxy = comicContainer.AddComponent<PrefabProxy>();
 			yield return StartCoroutine(comicProxy.ChangeAssetCoroutine(model.chapterDM.comicPath, model.chapterDM.bundleId));
 		}

@@ -17,8 +17,9 @@ using UnityEngine;
 ///   Application.streamingAssetsPath/datamodel.json    the bundled copy (read-only)
 ///   Application.persistentDataPath/datamodel.json     the dynamic copy
 ///   Application.persistentDataPath/datamodel.config   beside it, "key=value" lines:
-///       version=&lt;infoDM.version&gt;   hash=&lt;lowercase hex SHA-1 of datamodel.json's bytes&gt;
+///       version=&lt;infoDM.version&gt;
 ///       assetUrl=&lt;base URL of the asset bundles: the folder the copy came from&gt;
+/// The copy's hash (lowercase hex SHA-1 of datamodel.json's bytes) is computed from the bytes.
 /// The dynamic copy counts as too old (error OldVersion) when absent or when its version is below
 /// AppConfig.bundledDataModelVersion, or below the bundled copy's version while the build leaves
 /// that at 0. It is unbundled again when absent or older than the bundled copy.
@@ -33,10 +34,13 @@ public class DataModelFile : Singleton<DataModelFile>
 	// Parsed by ReadThriftDMConfig and made current by the next SetLastReadThriftDM.
 	private ClientDataModel lastReadThriftDM;
 
-	// The bundled copy's version, read once per bundled file.
-	private string bundledConfigPath;
-	private DateTime bundledConfigWriteTime;
-	private ConnectDataModel bundledConfig;
+	// The model that Store parsed and wrote, with what ReadThriftDMConfig tells about it; the next
+	// ReadThriftDMConfig takes them instead of reading the file again.
+	private ClientDataModel storedModel;
+	private ConnectDataModel storedHandle;
+
+	// The bundled copy's version, read once (or learnt when Store writes the bundled bytes).
+	private int? bundledVersion;
 
 	private static string DynamicPath
 	{
@@ -64,12 +68,12 @@ public class DataModelFile : Singleton<DataModelFile>
 			return true;
 		}
 
-		ConnectDataModel bundled = ReadBundledConfig();
+		int? bundled = BundledVersion();
 		if (bundled == null)
 		{
 			return false;
 		}
-		return config.version < bundled.version;
+		return config.version < bundled.Value;
 	}
 
 	/// <summary>
@@ -77,24 +81,8 @@ public class DataModelFile : Singleton<DataModelFile>
 	/// </summary>
 	public void UnbundleDynamic(Action<string> cb)
 	{
-		StartCoroutine(UnbundleCoroutine(cb));
-	}
-
-	private IEnumerator UnbundleCoroutine(Action<string> cb)
-	{
 		string path = BundledPath;
-		Log.Info("DataModelFile: unbundling {0}", path);
-		WWW www = new WWW(ToUrl(path));
-		yield return www;
-
-		string error = www.error;
-		byte[] bytes = www.bytes;
-		www.Dispose();
-		if (string.IsNullOrEmpty(error))
-		{
-			error = Store(bytes, FolderUrl(ToUrl(path)));
-		}
-		Finish(cb, error);
+		StartCoroutine(FetchCoroutine("unbundling", path, ToUrl(path), true, cb));
 	}
 
 	/// <summary>
@@ -103,10 +91,14 @@ public class DataModelFile : Singleton<DataModelFile>
 	/// </summary>
 	public void DownloadThriftDynamic(string url, Action<string> cb)
 	{
-		StartCoroutine(DownloadCoroutine(url, cb));
+		StartCoroutine(FetchCoroutine("downloading", url, url, false, cb));
 	}
 
-	private IEnumerator DownloadCoroutine(string url, Action<string> cb)
+	/// <summary>
+	/// Reads url through the engine's WWW and stores what it answers (Store); the log line names
+	/// the verb and what is fetched (the bundled file's path, or the download's url).
+	/// </summary>
+	private IEnumerator FetchCoroutine(string verb, string what, string url, bool bundled, Action<string> cb)
 	{
 		if (string.IsNullOrEmpty(url))
 		{
@@ -114,7 +106,7 @@ public class DataModelFile : Singleton<DataModelFile>
 			yield break;
 		}
 
-		Log.Info("DataModelFile: downloading {0}", url);
+		Log.Info("DataModelFile: {0} {1}", verb, what);
 		WWW www = new WWW(url);
 		yield return www;
 
@@ -123,7 +115,7 @@ public class DataModelFile : Singleton<DataModelFile>
 		www.Dispose();
 		if (string.IsNullOrEmpty(error))
 		{
-			error = Store(bytes, FolderUrl(url));
+			error = Store(bytes, FolderUrl(url), bundled);
 		}
 		Finish(cb, error);
 	}
@@ -147,22 +139,41 @@ public class DataModelFile : Singleton<DataModelFile>
 	/// <summary>
 	/// Reads the dynamic copy's config and the copy itself: OldVersion when either is absent or
 	/// the version is below the required one (RequiredVersion), Corrupted when the copy does not
-	/// read. On success the parsed model is kept for SetLastReadThriftDM.
+	/// read. On success the parsed model is kept for SetLastReadThriftDM. Right after Store, the
+	/// model it parsed is taken as it is (only its version is checked), once: a later call reads
+	/// the file again, so no model is post-processed twice.
 	/// </summary>
 	public AccessBase.Error ReadThriftDMConfig(out ConnectDataModel dataHandle)
 	{
 		dataHandle = null;
 		lastReadThriftDM = null;
 
+		int required;
+		if (storedModel != null)
+		{
+			ClientDataModel stored = storedModel;
+			ConnectDataModel handle = storedHandle;
+			storedModel = null;
+			storedHandle = null;
+			required = RequiredVersion();
+			if (handle.version < required)
+			{
+				return VersionTooOld(handle.version, required);
+			}
+			lastReadThriftDM = stored;
+			dataHandle = handle;
+			return null;
+		}
+
 		ConnectDataModel config = ReadConfig();
 		if (config == null)
 		{
 			return new AccessBase.Error(AccessBase.Error.Code.OldVersion, "no data model config at " + ConfigPath);
 		}
-		int required = RequiredVersion();
+		required = RequiredVersion();
 		if (config.version < required)
 		{
-			return new AccessBase.Error(AccessBase.Error.Code.OldVersion, string.Format(CultureInfo.InvariantCulture, "data model version {0} is below the required {1}", config.version, required));
+			return VersionTooOld(config.version, required);
 		}
 
 		byte[] bytes;
@@ -183,7 +194,7 @@ public class DataModelFile : Singleton<DataModelFile>
 		int version = VersionOf(model);
 		if (version < required)
 		{
-			return new AccessBase.Error(AccessBase.Error.Code.OldVersion, string.Format(CultureInfo.InvariantCulture, "data model version {0} is below the required {1}", version, required));
+			return VersionTooOld(version, required);
 		}
 
 		lastReadThriftDM = model;
@@ -192,6 +203,11 @@ public class DataModelFile : Singleton<DataModelFile>
 		dataHandle.hash = Hash(bytes);
 		dataHandle.assetUrl = config.assetUrl ?? string.Empty;
 		return null;
+	}
+
+	private static AccessBase.Error VersionTooOld(int version, int required)
+	{
+		return new AccessBase.Error(AccessBase.Error.Code.OldVersion, string.Format(CultureInfo.InvariantCulture, "data model version {0} is below the required {1}", version, required));
 	}
 
 	/// <summary>
@@ -205,8 +221,8 @@ public class DataModelFile : Singleton<DataModelFile>
 		{
 			return AppConfig.bundledDataModelVersion;
 		}
-		ConnectDataModel bundled = ReadBundledConfig();
-		return bundled != null ? bundled.version : 0;
+		int? bundled = BundledVersion();
+		return bundled ?? 0;
 	}
 
 	/// <summary>
@@ -253,15 +269,18 @@ public class DataModelFile : Singleton<DataModelFile>
 	{
 		Log.Warning("DataModelFile: discarding the dynamic data model");
 		lastReadThriftDM = null;
+		storedModel = null;
+		storedHandle = null;
 		AccessBase.Delete(DynamicPath);
 		AccessBase.Delete(ConfigPath);
 	}
 
 	/// <summary>
 	/// Checks that the bytes read as a data model, then writes them as the dynamic copy with its
-	/// config. Answers null or the error text.
+	/// config and keeps the parsed model for the next ReadThriftDMConfig. The bundled copy's bytes
+	/// (bundled) also tell the bundled version. Answers null or the error text.
 	/// </summary>
-	private string Store(byte[] bytes, string assetUrl)
+	private string Store(byte[] bytes, string assetUrl, bool bundled)
 	{
 		if (bytes == null || bytes.Length == 0)
 		{
@@ -279,8 +298,14 @@ public class DataModelFile : Singleton<DataModelFile>
 		config.version = VersionOf(model);
 		config.hash = Hash(bytes);
 		config.assetUrl = assetUrl;
+		if (bundled)
+		{
+			bundledVersion = config.version;
+		}
 
 		// The config goes last, so a copy without its config counts as absent.
+		storedModel = null;
+		storedHandle = null;
 		AccessBase.Delete(ConfigPath);
 		error = AccessBase.WriteBytes(DynamicPath, bytes);
 		if (error == null)
@@ -293,6 +318,8 @@ public class DataModelFile : Singleton<DataModelFile>
 		}
 
 		lastReadThriftDM = null;
+		storedModel = model;
+		storedHandle = config;
 		Log.Info("DataModelFile: stored data model version {0} hash {1}", config.version, config.hash);
 		return null;
 	}
@@ -326,34 +353,37 @@ public class DataModelFile : Singleton<DataModelFile>
 		return Convert.ToHexStringLower(SHA1.HashData(bytes));
 	}
 
-	private ConnectDataModel ReadBundledConfig()
+	/// <summary>
+	/// The bundled copy's version, read from its file the first time; null (and logged) when the
+	/// file is absent or does not read.
+	/// </summary>
+	private int? BundledVersion()
 	{
+		if (bundledVersion != null)
+		{
+			return bundledVersion;
+		}
+
 		string path = BundledPath;
-		if (!File.Exists(path))
+		byte[] bytes;
+		AccessBase.Error error = AccessBase.ReadBytes(path, out bytes);
+		if (error != null && error.code == AccessBase.Error.Code.OldVersion)
 		{
 			Log.Error("DataModelFile: no bundled data model at {0}", path);
 			return null;
 		}
-
-		DateTime writeTime = File.GetLastWriteTimeUtc(path);
-		if (bundledConfig == null || bundledConfigPath != path || bundledConfigWriteTime != writeTime)
+		ClientDataModel model = null;
+		if (error == null)
 		{
-			byte[] bytes = File.ReadAllBytes(path);
-			ClientDataModel model;
-			AccessBase.Error error = Parse(bytes, out model);
-			if (error != null)
-			{
-				Log.Error("DataModelFile: bundled data model: {0}", error);
-				return null;
-			}
-			bundledConfig = new ConnectDataModel();
-			bundledConfig.version = VersionOf(model);
-			bundledConfig.hash = Hash(bytes);
-			bundledConfig.assetUrl = FolderUrl(ToUrl(path));
-			bundledConfigPath = path;
-			bundledConfigWriteTime = writeTime;
+			error = Parse(bytes, out model);
 		}
-		return bundledConfig;
+		if (error != null)
+		{
+			Log.Error("DataModelFile: bundled data model: {0}", error);
+			return null;
+		}
+		bundledVersion = VersionOf(model);
+		return bundledVersion;
 	}
 
 	private static ConnectDataModel ReadConfig()
@@ -381,10 +411,6 @@ public class DataModelFile : Singleton<DataModelFile>
 				{
 					hasVersion = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out config.version);
 				}
-				else if (key == "hash")
-				{
-					config.hash = value;
-				}
 				else if (key == "assetUrl")
 				{
 					config.assetUrl = value;
@@ -402,7 +428,6 @@ public class DataModelFile : Singleton<DataModelFile>
 	private static string FormatConfig(ConnectDataModel config)
 	{
 		return "version=" + config.version.ToString(CultureInfo.InvariantCulture) + "\n"
-			+ "hash=" + (config.hash ?? string.Empty) + "\n"
 			+ "assetUrl=" + (config.assetUrl ?? string.Empty) + "\n";
 	}
 

@@ -34,7 +34,6 @@
 //   TimeUtility.ServerTs then follows it. A stand-in that sends it takes it from the same engine
 //   clock (TimeUtility.DeviceTs), so runs repeat.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 using UnityEngine;
@@ -149,11 +148,7 @@ public static class GameServer
 		{
 			try
 			{
-				if (response.bodyBytes == null || response.bodyBytes.Length == 0)
-				{
-					throw new Exception("empty body");
-				}
-				message = ThriftUtility.DeserializeBinary<T>(response.bodyBytes);
+				message = ReadBody<T>(response);
 			}
 			catch (Exception e)
 			{
@@ -176,17 +171,23 @@ public static class GameServer
 	{
 		try
 		{
-			if (response.bodyBytes == null || response.bodyBytes.Length == 0)
-			{
-				throw new Exception("empty body");
-			}
-			Error error = ThriftUtility.DeserializeBinary<Error>(response.bodyBytes);
+			Error error = ReadBody<Error>(response);
 			return error ?? new Error(ErrorCode.UnknownError, string.Empty);
 		}
 		catch (Exception e)
 		{
 			return Error.Deserialize("Error: " + e.Message);
 		}
+	}
+
+	/// <summary>The body read as a T; throws when it is empty or does not read.</summary>
+	private static T ReadBody<T>(NetworkQueue.Response response) where T : TBase, new()
+	{
+		if (response.bodyBytes == null || response.bodyBytes.Length == 0)
+		{
+			throw new Exception("empty body");
+		}
+		return ThriftUtility.DeserializeBinary<T>(response.bodyBytes);
 	}
 
 	private static Session ReadSession(NetworkQueue.Response response)
@@ -224,20 +225,9 @@ public static class GameServer
 		{
 			return null;
 		}
+		// The response's headers compare names without case.
 		string value;
-		if (response.headers.TryGetValue(name, out value))
-		{
-			return value;
-		}
-		// A dictionary made elsewhere may compare names with case.
-		foreach (KeyValuePair<string, string> header in response.headers)
-		{
-			if (string.Equals(header.Key, name, StringComparison.OrdinalIgnoreCase))
-			{
-				return header.Value;
-			}
-		}
-		return null;
+		return response.headers.TryGetValue(name, out value) ? value : null;
 	}
 
 	private static bool IsTrue(string value)

@@ -41,16 +41,15 @@ public class KeyValueStorage
 	}
 
 	/// <summary>
-	/// The store of that name, read from its file the first time. A store read under another
-	/// persistent data path (a new start in the same process) is read again from the current one.
+	/// The store of that name, read from its file the first time (after Init, which each boot
+	/// calls).
 	/// </summary>
 	public static KeyValueStorage Instance(Storage storage)
 	{
-		string path = FilePath(storage);
 		KeyValueStorage kvs;
-		if (!instances.TryGetValue(storage, out kvs) || kvs.path != path)
+		if (!instances.TryGetValue(storage, out kvs))
 		{
-			kvs = new KeyValueStorage(path);
+			kvs = new KeyValueStorage(FilePath(storage));
 			instances[storage] = kvs;
 		}
 		return kvs;
@@ -178,18 +177,11 @@ public class KeyValueStorage
 			sb.Append(Escape(key)).Append('=').Append(Escape(values[key])).Append('\n');
 		}
 
-		try
+		AccessBase.Error error = AccessBase.WriteBytes(path, new UTF8Encoding(false).GetBytes(sb.ToString()));
+		if (error != null)
 		{
-			string folder = Path.GetDirectoryName(path);
-			if (!string.IsNullOrEmpty(folder))
-			{
-				Directory.CreateDirectory(folder);
-			}
-			File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
-		}
-		catch (Exception e)
-		{
-			Log.Error("KeyValueStorage: cannot write {0}: {1}", path, e.Message);
+			// "cannot write <path>: <reason>"
+			Log.Error("KeyValueStorage: {0}", error.description);
 		}
 	}
 

@@ -98,16 +98,7 @@ public class LCDController : Singleton<LCDController>
 	/// </summary>
 	public void UpdateHardCurrencyWithCallback(Action callback)
 	{
-		StartCoroutine(UpdateHardCurrencyThen(callback));
-	}
-
-	private IEnumerator UpdateHardCurrencyThen(Action callback)
-	{
-		yield return StartCoroutine(UpdateHardCurrency());
-		if (callback != null)
-		{
-			callback();
-		}
+		ExecuteAfterCoroutine(UpdateHardCurrency(), callback);
 	}
 
 	/// <summary>
@@ -142,16 +133,9 @@ public class LCDController : Singleton<LCDController>
 	/// </summary>
 	public void LinkAccount(Action<AsyncResult<string>> callback)
 	{
-		AsyncResult<string> result = new AsyncResult<string>();
 		Action<LCDError> answer = delegate(LCDError error)
 		{
-			result.error = error != null || string.IsNullOrEmpty(userId);
-			result.value = error != null ? error.ToString() : userId;
-			result.isDone = true;
-			if (callback != null)
-			{
-				callback(result);
-			}
+			Answer(callback, error);
 		};
 
 		if (string.IsNullOrEmpty(accessToken))
@@ -175,7 +159,6 @@ public class LCDController : Singleton<LCDController>
 
 	private IEnumerator LoadExistingGameDataCoroutine(Action<AsyncResult<string>> callback)
 	{
-		AsyncResult<string> result = new AsyncResult<string>();
 		bool signedIn = false;
 		LCDError signInError = null;
 		SignIn(delegate(LCDError error)
@@ -193,8 +176,18 @@ public class LCDController : Singleton<LCDController>
 			yield return StartCoroutine(UpdateHardCurrency());
 		}
 
-		result.error = signInError != null || string.IsNullOrEmpty(userId);
-		result.value = signInError != null ? signInError.ToString() : userId;
+		Answer(callback, signInError);
+	}
+
+	/// <summary>
+	/// Gives callback a finished result: the user id, or an error (the sign-in's message, or an
+	/// empty user id when there is none).
+	/// </summary>
+	private void Answer(Action<AsyncResult<string>> callback, LCDError error)
+	{
+		AsyncResult<string> result = new AsyncResult<string>();
+		result.error = error != null || string.IsNullOrEmpty(userId);
+		result.value = error != null ? error.ToString() : userId;
 		result.isDone = true;
 		if (callback != null)
 		{

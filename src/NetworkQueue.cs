@@ -38,11 +38,6 @@ public class NetworkQueue : Singleton<NetworkQueue>
 
 		public Action<Response> callback;
 
-		// Set while the request is queued or in flight, and to the answer once it came.
-		public bool sent;
-		public bool done;
-		public Response response;
-
 		public Request(string url, string method)
 		{
 			this.url = url;
@@ -56,12 +51,12 @@ public class NetworkQueue : Singleton<NetworkQueue>
 			return this;
 		}
 
-		/// <summary>Clears what the last send left, so the request can be enqueued again.</summary>
+		/// <summary>
+		/// Readies the request to be enqueued again. A send leaves nothing on the request (its
+		/// answer goes to the callback), so there is nothing to clear.
+		/// </summary>
 		public void ResetState()
 		{
-			sent = false;
-			done = false;
-			response = null;
 		}
 
 		public override string ToString()
@@ -79,7 +74,7 @@ public class NetworkQueue : Singleton<NetworkQueue>
 		public Request request;
 		public int statusCode;
 		public string error;
-		public Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+		public readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		public byte[] bodyBytes;
 
 		public bool isError
@@ -97,9 +92,6 @@ public class NetworkQueue : Singleton<NetworkQueue>
 		{
 			return;
 		}
-		request.sent = true;
-		request.done = false;
-		request.response = null;
 		queue.Enqueue(request);
 
 		if (!processing)
@@ -118,8 +110,6 @@ public class NetworkQueue : Singleton<NetworkQueue>
 			response.request = request;
 			yield return StartCoroutine(Send(request, response));
 
-			request.done = true;
-			request.response = response;
 			if (request.trace)
 			{
 				Log.Debug("NetworkQueue: {0} answered {1}{2}, {3} bytes", request, response.statusCode,
