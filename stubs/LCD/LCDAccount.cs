@@ -5,6 +5,5 @@ namespace LCD
     {
         public string userId;
         public string accessToken;
-        internal string dataPath;
     }
 }

@@ -22,19 +22,16 @@ namespace LCD
         internal static string userId;
         internal static int hardCurrency;
         private static bool loaded;
-        private static string loadedFrom;
 
         private static string FilePath
         {
-            get { return Path.Combine(CurrentPath, FileName); }
+            get { return Path.Combine(Application.persistentDataPath ?? string.Empty, FileName); }
         }
 
-        internal static string CurrentPath
-        {
-            get { return Application.persistentDataPath ?? string.Empty; }
-        }
-
-        /// <summary>Reads the account file, making and saving a new account when there is none.</summary>
+        /// <summary>
+        /// Reads the account file once (the data folder stays the same for the process), making and
+        /// saving a new account when there is none.
+        /// </summary>
         internal static void Load()
         {
             lock (gate)
@@ -45,15 +42,12 @@ namespace LCD
 
         private static void LoadLocked()
         {
-            string path = FilePath;
-            if (loaded && loadedFrom == path)
+            if (loaded)
             {
                 return;
             }
             loaded = true;
-            loadedFrom = path;
-            userId = null;
-            hardCurrency = 0;
+            string path = FilePath;
             if (File.Exists(path))
             {
                 foreach (string line in File.ReadAllLines(path))

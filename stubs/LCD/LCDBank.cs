@@ -15,8 +15,6 @@ namespace LCD.Bank
         /// <summary>Error code of a call made before LCDSDK.SignIn.</summary>
         public const int ErrorCodeNotSignedIn = 401;
 
-        private static bool nextPurchasePaid;
-
         /// <summary>The gem bundles the store sells: sku, USD price, gems.</summary>
         private static readonly VirtualCurrencyBundle[] catalogue = new VirtualCurrencyBundle[]
         {
@@ -50,36 +48,11 @@ namespace LCD.Bank
             }
         }
 
-        /// <summary>
-        /// For tests only: the next purchase is paid (its gems are added to the wallet). The game
-        /// never calls this, so in play every purchase answers unpaid.
-        /// </summary>
-        public static void MarkNextPurchasePaid()
+        /// <summary>A purchase's error: there is no billing, so a signed-in user's purchase answers unpaid.</summary>
+        internal static LCDError Buy(VirtualCurrencyBundle bundle)
         {
-            nextPurchasePaid = true;
-        }
-
-        internal static void Buy(VirtualCurrencyBundle bundle, out Wallet wallet, out LCDError error)
-        {
-            wallet = null;
-            error = CheckSignedIn();
-            if (error != null)
-            {
-                return;
-            }
-            if (!nextPurchasePaid)
-            {
-                error = new LCDError(LCDError.ErrorType.System, ErrorCodeNotPaid,
-                    "Billing is not available: the purchase of " + bundle.sku + " was not paid.");
-                return;
-            }
-            nextPurchasePaid = false;
-            lock (LCD.LCDAccountStore.gate)
-            {
-                LCD.LCDAccountStore.hardCurrency += bundle.value;
-                LCD.LCDAccountStore.Save();
-                wallet = new Wallet(LCD.LCDAccountStore.hardCurrency);
-            }
+            return CheckSignedIn() ?? new LCDError(LCDError.ErrorType.System, ErrorCodeNotPaid,
+                "Billing is not available: the purchase of " + bundle.sku + " was not paid.");
         }
 
         private static LCDError CheckSignedIn()

@@ -1,7 +1,6 @@
 // Stands in for the maker's platform SDK (LCD.Bank): a gem bundle of the store's catalogue
 // (sku, real-money price, gems given) and its purchase. There is no billing here: a purchase
-// answers unpaid (a System error) unless a test called LCDBank.MarkNextPurchasePaid first, in which
-// case the gems are added to the wallet and the new wallet is answered.
+// answers unpaid (a System error).
 using System;
 using UnityEngine;
 
@@ -26,23 +25,14 @@ namespace LCD.Bank
             this.displayPrice = "$" + usdPrice.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Answers at once with the new wallet, or with an error.</summary>
+        /// <summary>Answers at once with no wallet and the error (the purchase is not paid).</summary>
         public void Purchase(Action<Wallet, LCDError> callback)
         {
-            Wallet wallet;
-            LCDError error;
-            LCDBank.Buy(this, out wallet, out error);
-            if (error != null)
-            {
-                Debug.Log("LCD.Bank: purchase of " + sku + " failed: " + error);
-            }
-            else
-            {
-                Debug.Log("LCD.Bank: purchase of " + sku + " paid, balance " + wallet.balance);
-            }
+            LCDError error = LCDBank.Buy(this);
+            Debug.Log("LCD.Bank: purchase of " + sku + " failed: " + error);
             if (callback != null)
             {
-                callback(wallet, error);
+                callback(null, error);
             }
         }
     }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Thrift.Protocol;
 
 public static class BattleRewards
 {
@@ -107,21 +108,16 @@ public static class BattleRewards
     /// <summary>The tower the player takes into battle: the one named, else the current one.</summary>
     public static TowerDefinition SelectedTower(ServerPlayer player, string towerInstanceId)
     {
-        string id = string.IsNullOrEmpty(towerInstanceId) ? player.profile.currentTowerId : towerInstanceId;
-        TowerDefinition tower;
-        if (id == null || !player.profile.ownedTowers.TryGetValue(id, out tower))
-        {
-            throw ServerError.Api("tower " + id + " not owned");
-        }
-        return tower;
+        return TowerEndpoints.Tower(player, string.IsNullOrEmpty(towerInstanceId) ? player.profile.currentTowerId : towerInstanceId);
     }
 
-    public static void BeginPlaying(ServerPlayer player, GameType type, string stageId, string[] powers, TowerDefinition tower, string[] loots)
+    /// <summary>A battle begins: what it plays with (its own copy of the deck) and the rewards that will drop.</summary>
+    public static void BeginPlaying(ServerPlayer player, GameType type, string stageId, string[] deck, string[] powers, TowerDefinition tower, string[] loots)
     {
         var playing = new NowPlayingData();
         playing.gameType = type;
         playing.stageId = stageId;
-        playing.deck = (string[])player.profile.deck.Clone();
+        playing.deck = (string[])deck.Clone();
         playing.selectedPowers = powers ?? new string[0];
         playing.selectedTower = tower.id;
         playing.beginTs = player.Now;
@@ -130,8 +126,11 @@ public static class BattleRewards
         player.Touch(ProfilePart.NowPlaying);
     }
 
-    /// <summary>The battle begun of that type; refuses an end without a begin.</summary>
-    public static NowPlayingData EndPlaying(ServerPlayer player, GameType type)
+    /// <summary>
+    /// The battle begun of that type, and the rewards that dropped in it (taken from the player);
+    /// refuses an end without a begin.
+    /// </summary>
+    public static NowPlayingData EndPlaying(ServerPlayer player, GameType type, out string[] loots)
     {
         NowPlayingData playing = player.profile.nowPlaying;
         if (playing == null || playing.gameType != type)
@@ -139,6 +138,8 @@ public static class BattleRewards
             throw ServerError.Api("no " + type + " battle begun");
         }
         player.profile.nowPlaying = null;
+        loots = player.battleLoots ?? new string[0];
+        player.battleLoots = null;
         return playing;
     }
 
@@ -147,14 +148,9 @@ public static class BattleRewards
         return deck.Sum(d => d.power);
     }
 
-    /// <summary>A copy of a tower definition (its own object for the answer).</summary>
-    public static TowerDefinition Copy(TowerDefinition tower)
+    /// <summary>A copy of a message (its own object for the answer, e.g. a tower or a hero).</summary>
+    public static T Copy<T>(T message) where T : TBase, new()
     {
-        return ThriftUtility.DeserializeBinary<TowerDefinition>(ThriftUtility.SerializeBinary(tower));
-    }
-
-    public static CharacterDefinition Copy(CharacterDefinition def)
-    {
-        return ThriftUtility.DeserializeBinary<CharacterDefinition>(ThriftUtility.SerializeBinary(def));
+        return ThriftUtility.DeserializeBinary<T>(ThriftUtility.SerializeBinary(message));
     }
 }

@@ -19,7 +19,8 @@ public static class CardEndpoints
         table.Add<CardRequest>("/card/evolve", Evolve);
     }
 
-    private static CharacterDefinition Hero(ServerPlayer player, string id, bool hired)
+    /// <summary>An owned hero by instance id (hired when asked); refuses the request otherwise.</summary>
+    public static CharacterDefinition Hero(ServerPlayer player, string id, bool hired)
     {
         CharacterDefinition def;
         if (id == null || !player.profile.ownedCharacters.TryGetValue(id, out def))
@@ -41,13 +42,6 @@ public static class CardEndpoints
             throw ServerError.Api("hero " + def.characterId + " is not in the data");
         }
         return dm;
-    }
-
-    private static DefaultResponse Answer(RequestContext c)
-    {
-        var response = new DefaultResponse();
-        response.userProfile = c.player.TakeChanges();
-        return response;
     }
 
     private static CardUpdateDeckResponse UpdateDeck(RequestContext c, CardUpdateDeckRequest request)
@@ -116,7 +110,7 @@ public static class CardEndpoints
         player.UpdateDeckPower();
         player.Touch(ProfilePart.Characters);
         c.note = def.id + " to level " + def.level + " for " + cost + " coins";
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse RankUp(RequestContext c, CardRequest request)
@@ -132,7 +126,7 @@ public static class CardEndpoints
         player.CountTasks(t => t.heroesRanked++);
         player.Touch(ProfilePart.Characters);
         c.note = def.id + " to rank " + def.rank;
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse Evolve(RequestContext c, CardRequest request)
@@ -166,6 +160,6 @@ public static class CardEndpoints
             c.note = def.id + " evolved to " + target + " for " + need + " cards";
         }
         player.Touch(ProfilePart.Characters);
-        return Answer(c);
+        return c.Answer();
     }
 }

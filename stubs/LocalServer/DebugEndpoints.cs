@@ -21,13 +21,6 @@ public static class DebugEndpoints
         table.Add<DefaultRequest>("/Debug/resetAccount", ResetAccount);
     }
 
-    private static DefaultResponse Answer(RequestContext c)
-    {
-        var response = new DefaultResponse();
-        response.userProfile = c.player.TakeChanges();
-        return response;
-    }
-
     /// <summary>currencyId is the Currency's number (CurrencyTypes.cs).</summary>
     private static DefaultResponse AddCurrency(RequestContext c, DebugAddCurrencyRequest request)
     {
@@ -38,14 +31,14 @@ public static class DebugEndpoints
         Currency currency = (Currency)request.currencyId;
         c.player.Add(currency, request.amount);
         c.note = request.amount + " " + currency;
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse GiveAP(RequestContext c, DebugGiveAPRequest request)
     {
         c.player.profile.basicUserData.arenaPoints += request.ap;
         c.note = request.ap + " arena points";
-        return Answer(c);
+        return c.Answer();
     }
 
     /// <summary>The next player level: the experience that level requires.</summary>
@@ -60,7 +53,7 @@ public static class DebugEndpoints
         basic.exp = System.Math.Max(basic.exp, next.expRequired);
         basic.level = next.level;
         c.note = "level " + basic.level;
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse GiveAllHeroes(RequestContext c, DefaultRequest request)
@@ -68,21 +61,20 @@ public static class DebugEndpoints
         int given = 0;
         foreach (CharacterDM hero in c.data.model.heroesDM.Values)
         {
-            CharacterDefinition def = c.player.OwnedHero(hero.characterId);
-            if (def == null || def.rank == 0)
+            if (!c.player.IsHired(hero.characterId))
             {
                 c.player.GiveHero(hero.characterId);
                 given++;
             }
         }
         c.note = given + " heroes";
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse GiveRandomHero(RequestContext c, DefaultRequest request)
     {
         List<string> missing = c.data.model.heroesDM.Keys
-            .Where(id => { CharacterDefinition def = c.player.OwnedHero(id); return def == null || def.rank == 0; })
+            .Where(id => !c.player.IsHired(id))
             .ToList();
         if (missing.Count == 0)
         {
@@ -91,7 +83,7 @@ public static class DebugEndpoints
         string heroId = missing[c.player.random.Next(missing.Count)];
         c.player.GiveHero(heroId);
         c.note = heroId;
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse RankUpAllHeroes(RequestContext c, DefaultRequest request)
@@ -105,7 +97,7 @@ public static class DebugEndpoints
             }
         }
         c.player.Touch(ProfilePart.Characters);
-        return Answer(c);
+        return c.Answer();
     }
 
     /// <summary>ServerPlayer.DebugTreasureAmount of each treasure and hero card.</summary>
@@ -119,7 +111,7 @@ public static class DebugEndpoints
             c.player.AddTreasure(id, ServerPlayer.DebugTreasureAmount);
         }
         c.note = ids.Count + " treasures";
-        return Answer(c);
+        return c.Answer();
     }
 
     /// <summary>ServerPlayer.DebugXpItemAmount of each XP item.</summary>
@@ -129,13 +121,11 @@ public static class DebugEndpoints
         {
             foreach (string id in c.data.model.xPItemsDM.Keys)
             {
-                int owned;
-                c.player.profile.xpItems.TryGetValue(id, out owned);
-                c.player.profile.xpItems[id] = owned + ServerPlayer.DebugXpItemAmount;
+                c.player.AddXpItem(id, ServerPlayer.DebugXpItemAmount);
             }
         }
         c.player.Touch(ProfilePart.XpItems);
-        return Answer(c);
+        return c.Answer();
     }
 
     /// <summary>Every PvE stage cleared, with its tries as a stage never played has them.</summary>
@@ -153,13 +143,13 @@ public static class DebugEndpoints
         }
         c.player.Touch(ProfilePart.Progress);
         c.note = c.player.profile.progressCompleted.Count + " stages cleared";
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse ResetAccount(RequestContext c, DefaultRequest request)
     {
         c.player.NewProfile(c.player.profile.basicUserData._id);
         c.note = "new player";
-        return Answer(c);
+        return c.Answer();
     }
 }

@@ -8,7 +8,6 @@ public class EndpointTable
 {
     public class Endpoint
     {
-        public string path;
         /// <summary>Answers without a session or a player (login, user exists).</summary>
         public bool open;
         public Func<RequestContext, byte[], TBase> handle;
@@ -20,7 +19,6 @@ public class EndpointTable
     {
         byPath[path] = new Endpoint
         {
-            path = path,
             open = open,
             handle = delegate (RequestContext context, byte[] body)
             {
@@ -42,10 +40,5 @@ public class EndpointTable
     {
         Endpoint endpoint;
         return path != null && byPath.TryGetValue(path, out endpoint) ? endpoint : null;
-    }
-
-    public IEnumerable<string> Paths
-    {
-        get { return byPath.Keys; }
     }
 }

@@ -39,9 +39,6 @@ public class GameServerStandIn
     /// <summary>The server's address, e.g. http://127.0.0.1:40123 (no trailing slash).</summary>
     public string Url { get; private set; }
 
-    /// <summary>Prints one line per request ("[server] ...") to standard output; on by default.</summary>
-    public bool LogRequests { get; set; }
-
     private GameServerStandIn(string dataModelPath)
     {
         data = new ServerGameData(dataModelPath);
@@ -55,7 +52,6 @@ public class GameServerStandIn
         TowerEndpoints.Register(endpoints);
         RankingEndpoints.Register(endpoints);
         DebugEndpoints.Register(endpoints);
-        LogRequests = true;
         port = FreePort();
         Url = "http://127.0.0.1:" + port.ToString(CultureInfo.InvariantCulture);
     }
@@ -137,30 +133,6 @@ public class GameServerStandIn
         return true;
     }
 
-    /// <summary>The player's profile as the server holds it (a copy), or null before the first login.</summary>
-    public UserProfile Profile
-    {
-        get
-        {
-            lock (gate)
-            {
-                byte[] bytes = player.Snapshot();
-                return bytes == null ? null : ThriftUtility.DeserializeBinary<UserProfile>(bytes);
-            }
-        }
-    }
-
-    /// <summary>The session id of the last login, or null.</summary>
-    public string SessionId
-    {
-        get { lock (gate) { return sessionId; } }
-    }
-
-    internal ServerPlayer Player
-    {
-        get { return player; }
-    }
-
     /// <summary>Starts a new session (a login): older session ids expire.</summary>
     internal string NewSession()
     {
@@ -169,12 +141,10 @@ public class GameServerStandIn
         return sessionId;
     }
 
+    /// <summary>One line to standard output ("[server] ...").</summary>
     private void Log(string line)
     {
-        if (LogRequests)
-        {
-            Console.WriteLine("[server] " + line);
-        }
+        Console.WriteLine("[server] " + line);
     }
 
     private static int FreePort()

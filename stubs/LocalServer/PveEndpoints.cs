@@ -62,12 +62,13 @@ public static class PveEndpoints
         BattleRewards.TakePowers(player, request.selectedPowers);
         player.CountTasks(t => ServerPlayer.CountKey(t.stagesPlayed, stage.pveStageDataId));
         List<string> loots = RollRewards(player, stage);
-        BattleRewards.BeginPlaying(player, GameType.PLAYER_VS_WAVE, stage.pveStageDataId, request.selectedPowers, tower, loots.ToArray());
+        BattleRewards.BeginPlaying(player, GameType.PLAYER_VS_WAVE, stage.pveStageDataId, player.profile.deck, request.selectedPowers, tower, loots.ToArray());
 
+        List<WaveDefinition> waves = Waves(c.data, stage.pveStageDataId);
         var definition = new StageDefinition();
         definition.id = stage.pveStageDataId;
         definition.loots = loots.ToArray();
-        definition.opponentDeck = Monsters(player, stage.pveStageDataId).ToArray();
+        definition.opponentDeck = Monsters(player, waves).ToArray();
         TowerDM enemyTower = c.data.PveEnemyTower;
         definition.opponentTower = enemyTower != null ? player.NewTower(enemyTower) : null;
         definition.opponentName = string.Empty;
@@ -76,7 +77,7 @@ public static class PveEndpoints
         definition.opponentDeckPower = BattleRewards.Power(definition.opponentDeck);
         definition.deckPower = player.profile.basicUserData.deckPower;
         definition.isBot = false;
-        definition.waves = Waves(c.data, stage.pveStageDataId).ToArray();
+        definition.waves = waves.ToArray();
 
         c.note = stage.pveStageDataId + ", " + loots.Count + " rewards to drop";
         var response = new PveBeginResponse();
@@ -121,9 +122,8 @@ public static class PveEndpoints
     private static PveEndResponse End(RequestContext c, PveEndRequest request)
     {
         ServerPlayer player = c.player;
-        NowPlayingData playing = BattleRewards.EndPlaying(player, GameType.PLAYER_VS_WAVE);
-        string[] loots = player.battleLoots ?? new string[0];
-        player.battleLoots = null;
+        string[] loots;
+        NowPlayingData playing = BattleRewards.EndPlaying(player, GameType.PLAYER_VS_WAVE, out loots);
         PveStageDataDM stage = StageData(c.data, playing.stageId);
         if (request.didWin)
         {
@@ -174,26 +174,22 @@ public static class PveEndpoints
         progress.trimesReset++;
         player.Touch(ProfilePart.Progress);
         c.note = stage.pveStageDataId + " refilled";
-        var response = new DefaultResponse();
-        response.userProfile = player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 
     /// <summary>A power used in battle: it was paid for at the battle's begin.</summary>
     public static DefaultResponse UsePower(RequestContext c, string powerId)
     {
         c.note = powerId;
-        var response = new DefaultResponse();
-        response.userProfile = c.player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 
     /// <summary>The monsters of a stage's waves, each once, in the order they first come.</summary>
-    private static List<CharacterDefinition> Monsters(ServerPlayer player, string stageId)
+    private static List<CharacterDefinition> Monsters(ServerPlayer player, List<WaveDefinition> waves)
     {
         var result = new List<CharacterDefinition>();
         var seen = new HashSet<string>();
-        foreach (EnemyFlowDM flow in Flows(player.data, stageId).Select(x => x.Value))
+        foreach (EnemyFlowDefinition flow in waves.SelectMany(w => w.flows))
         {
             if (flow.monsterId == null || !seen.Add(flow.monsterId))
             {
@@ -245,30 +241,5 @@ public static class PveEndpoints
             result.Add(definition);
         }
         return result;
-    }
-
-    private static IEnumerable<KeyValuePair<string, EnemyFlowDM>> Flows(ServerGameData data, string stageId)
-    {
-        PveStageDM stage;
-        if (data.model.pveStagesDM == null || !data.model.pveStagesDM.TryGetValue(stageId, out stage) || stage.waveIds == null)
-        {
-            yield break;
-        }
-        foreach (string waveId in stage.waveIds)
-        {
-            WaveDM wave;
-            if (data.model.wavesDM == null || !data.model.wavesDM.TryGetValue(waveId, out wave) || wave.enemyFlowIds == null)
-            {
-                continue;
-            }
-            foreach (string flowId in wave.enemyFlowIds)
-            {
-                EnemyFlowDM flow;
-                if (data.model.enemyFlowsDM != null && data.model.enemyFlowsDM.TryGetValue(flowId, out flow))
-                {
-                    yield return new KeyValuePair<string, EnemyFlowDM>(flowId, flow);
-                }
-            }
-        }
     }
 }

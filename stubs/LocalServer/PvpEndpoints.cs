@@ -28,12 +28,7 @@ public static class PvpEndpoints
             {
                 continue;
             }
-            CharacterDefinition hero;
-            if (!player.profile.ownedCharacters.TryGetValue(id, out hero) || hero.rank <= 0)
-            {
-                throw ServerError.Api("hero " + id + " is not hired");
-            }
-            deck.Add(hero);
+            deck.Add(CardEndpoints.Hero(player, id, true));
         }
         if (deck.Count == 0)
         {
@@ -62,8 +57,7 @@ public static class PvpEndpoints
         definition.opponentDeckPower = definition.deckPower;
         definition.isBot = true;
 
-        BattleRewards.BeginPlaying(player, GameType.PLAYER_VS_CPU, definition.id, request.selectedPowers, tower, loots.ToArray());
-        player.profile.nowPlaying.deck = deck.Select(d => d.id).ToArray();
+        BattleRewards.BeginPlaying(player, GameType.PLAYER_VS_CPU, definition.id, deck.Select(d => d.id).ToArray(), request.selectedPowers, tower, loots.ToArray());
         c.note = "against " + bots[bot] + ", " + loots.Count + " rewards to drop";
         var response = new PvpBeginResponse();
         response.payload = definition;
@@ -74,9 +68,8 @@ public static class PvpEndpoints
     private static PvpEndResponse End(RequestContext c, PvpEndRequest request)
     {
         ServerPlayer player = c.player;
-        BattleRewards.EndPlaying(player, GameType.PLAYER_VS_CPU);
-        string[] loots = player.battleLoots ?? new string[0];
-        player.battleLoots = null;
+        string[] loots;
+        BattleRewards.EndPlaying(player, GameType.PLAYER_VS_CPU, out loots);
         GeneralConfigDM general = c.data.General;
         BasicUserData basic = player.profile.basicUserData;
         float bonus = 0f;

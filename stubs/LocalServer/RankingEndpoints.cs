@@ -67,8 +67,7 @@ public static class RankingEndpoints
                 score = BotScores[i % BotScores.Length],
             });
         }
-        List<RankingItem> sorted = items.Select((item, index) => new { item, index })
-            .OrderByDescending(x => x.item.score).ThenBy(x => x.index).Select(x => x.item).ToList();
+        List<RankingItem> sorted = items.OrderByDescending(item => item.score).ToList();
         for (int i = 0; i < sorted.Count; i++)
         {
             sorted[i].userPosition = i + 1;

@@ -22,4 +22,12 @@ public class RequestContext
     {
         get { return player.profile; }
     }
+
+    /// <summary>The plain answer: the profile's changes since the last answer.</summary>
+    public DefaultResponse Answer()
+    {
+        var response = new DefaultResponse();
+        response.userProfile = player.TakeChanges();
+        return response;
+    }
 }

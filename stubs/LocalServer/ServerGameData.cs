@@ -180,23 +180,13 @@ public class ServerGameData
         return model.playerLevelExpRequirementDM.FirstOrDefault(r => r.level == level);
     }
 
-    public int MaxPlayerLevel
-    {
-        get
-        {
-            return model.playerLevelExpRequirementDM == null || model.playerLevelExpRequirementDM.Length == 0
-                ? 1 : model.playerLevelExpRequirementDM.Max(r => r.level);
-        }
-    }
-
     /// <summary>The hero level cap at a player level (the client's CharacterDefinition.GetMaxLevelCap).</summary>
     public int HeroLevelCap(int playerLevel)
     {
-        PlayerLevelExpRequirementDM[] table = model.playerLevelExpRequirementDM;
-        if (table != null && table.Length > 0)
+        PlayerLevelExpRequirementDM row = LevelCapRow(playerLevel);
+        if (row != null)
         {
-            int index = Math.Max(0, Math.Min(playerLevel - 1, table.Length - 1));
-            return table[index].heroLevelCap;
+            return row.heroLevelCap;
         }
         return model.levelsDM != null ? model.levelsDM.Count : 1;
     }
@@ -204,13 +194,26 @@ public class ServerGameData
     /// <summary>The tower level cap at a player level (PlayerLevelExpRequirementDM.towerLevelCap).</summary>
     public int TowerLevelCap(int playerLevel)
     {
-        PlayerLevelExpRequirementDM[] table = model.playerLevelExpRequirementDM;
-        if (table != null && table.Length > 0)
+        PlayerLevelExpRequirementDM row = LevelCapRow(playerLevel);
+        if (row != null)
         {
-            int index = Math.Max(0, Math.Min(playerLevel - 1, table.Length - 1));
-            return table[index].towerLevelCap;
+            return row.towerLevelCap;
         }
         return model.towerLevelsDM != null ? model.towerLevelsDM.Length : 1;
+    }
+
+    /// <summary>
+    /// The player-level row that holds the level caps at a player level: the table's row at that
+    /// position, kept within the table; null when the table is empty.
+    /// </summary>
+    private PlayerLevelExpRequirementDM LevelCapRow(int playerLevel)
+    {
+        PlayerLevelExpRequirementDM[] table = model.playerLevelExpRequirementDM;
+        if (table == null || table.Length == 0)
+        {
+            return null;
+        }
+        return table[Math.Max(0, Math.Min(playerLevel - 1, table.Length - 1))];
     }
 
     /// <summary>

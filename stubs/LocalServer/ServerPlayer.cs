@@ -115,11 +115,6 @@ public class ServerPlayer
         changed = ProfilePart.None;
     }
 
-    public void ForgetChanges()
-    {
-        changed = ProfilePart.None;
-    }
-
     /// <summary>A request begins: its gem prices and rewards move lcdUserId's platform wallet.</summary>
     public void BeginRequest(string lcdUserId)
     {
@@ -170,10 +165,7 @@ public class ServerPlayer
         string[] deckIds = start.deckCharacterIds ?? new string[0];
         if (data.model.heroesDM != null)
         {
-            List<CharacterDM> heroes = data.model.heroesDM.Values
-                .Select((hero, index) => new { hero, index })
-                .OrderBy(x => x.hero.characterRarity).ThenBy(x => x.index)
-                .Select(x => x.hero).ToList();
+            List<CharacterDM> heroes = data.model.heroesDM.Values.OrderBy(hero => hero.characterRarity).ToList();
             foreach (CharacterDM hero in heroes)
             {
                 CharacterDefinition def = NewCharacter(hero, deckIds.Contains(hero.characterId) ? 1 : 0);
@@ -491,13 +483,8 @@ public class ServerPlayer
                 AddPlayerExp(amount);
                 break;
             case LootType.XPITEM:
-                {
-                    int owned;
-                    profile.xpItems.TryGetValue(loot.lootId, out owned);
-                    profile.xpItems[loot.lootId] = owned + amount;
-                    Touch(ProfilePart.XpItems);
-                    break;
-                }
+                AddXpItem(loot.lootId, amount);
+                break;
         }
     }
 
@@ -515,6 +502,23 @@ public class ServerPlayer
             profile.treasures.Remove(treasureId);
         }
         Touch(ProfilePart.Treasures);
+    }
+
+    /// <summary>Adds (or with a negative amount takes) XP items; an item at none leaves the list.</summary>
+    public void AddXpItem(string xpItemId, int amount)
+    {
+        int owned;
+        profile.xpItems.TryGetValue(xpItemId, out owned);
+        owned += amount;
+        if (owned <= 0)
+        {
+            profile.xpItems.Remove(xpItemId);
+        }
+        else
+        {
+            profile.xpItems[xpItemId] = owned;
+        }
+        Touch(ProfilePart.XpItems);
     }
 
     public int TreasureAmount(string treasureId)
@@ -562,6 +566,13 @@ public class ServerPlayer
             }
         }
         return null;
+    }
+
+    /// <summary>Whether the player has hired that hero (owned at rank 1 or more).</summary>
+    public bool IsHired(string characterId)
+    {
+        CharacterDefinition def = OwnedHero(characterId);
+        return def != null && def.rank > 0;
     }
 
     public void NoteNewHero(string heroInstanceId)

@@ -313,9 +313,7 @@ public static class StoreEndpoints
             info.nextResetTs = player.Now + player.DayLength;
         }
         player.Touch(ProfilePart.ArenaStore);
-        var response = new DefaultResponse();
-        response.userProfile = player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 
     // ---- Coin, ticket and heart packs ----
@@ -348,8 +346,6 @@ public static class StoreEndpoints
         player.Spend(Currency.GEM, gemCost, currency + " pack " + sku);
         player.Add(currency, amount);
         c.note = sku + ": +" + amount + " " + currency;
-        var response = new DefaultResponse();
-        response.userProfile = player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 }

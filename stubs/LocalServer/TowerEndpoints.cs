@@ -13,7 +13,8 @@ public static class TowerEndpoints
         table.Add<TowerUseItemRequest>("/tower/useItem", UseItem);
     }
 
-    private static TowerDefinition Tower(ServerPlayer player, string id)
+    /// <summary>An owned tower by instance id; refuses the request otherwise.</summary>
+    public static TowerDefinition Tower(ServerPlayer player, string id)
     {
         TowerDefinition tower;
         if (id == null || !player.profile.ownedTowers.TryGetValue(id, out tower))
@@ -56,9 +57,7 @@ public static class TowerEndpoints
         tower.upgradeLevel++;
         player.Touch(ProfilePart.Towers);
         c.note = tower.id + " to upgrade " + next.id;
-        var response = new DefaultResponse();
-        response.userProfile = player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 
     private static DefaultResponse UseItem(RequestContext c, TowerUseItemRequest request)
@@ -91,14 +90,7 @@ public static class TowerEndpoints
                 taxes.TryGetValue(item.tax_CurrencyId, out tax);
                 taxes[item.tax_CurrencyId] = tax + item.taxAmount * use.Value;
             }
-            if (owned == use.Value)
-            {
-                player.profile.xpItems.Remove(use.Key);
-            }
-            else
-            {
-                player.profile.xpItems[use.Key] = owned - use.Value;
-            }
+            player.AddXpItem(use.Key, -use.Value);
         }
         foreach (KeyValuePair<string, int> tax in taxes)
         {
@@ -107,8 +99,6 @@ public static class TowerEndpoints
         tower.xp += xp;
         player.Touch(ProfilePart.Towers | ProfilePart.XpItems);
         c.note = tower.id + " +" + xp + " xp";
-        var response = new DefaultResponse();
-        response.userProfile = player.TakeChanges();
-        return response;
+        return c.Answer();
     }
 }

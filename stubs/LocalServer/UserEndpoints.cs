@@ -19,13 +19,6 @@ public static class UserEndpoints
         table.Add<NotificationAddSeenBannersRequest>("/notification/addSeenBanners", SeenBanners);
     }
 
-    private static DefaultResponse Answer(RequestContext c)
-    {
-        var response = new DefaultResponse();
-        response.userProfile = c.player.TakeChanges();
-        return response;
-    }
-
     // ---- Daily bonus ----
 
     private static UserDailyLoginResponse DailyLogin(RequestContext c, DefaultRequest request)
@@ -150,7 +143,7 @@ public static class UserEndpoints
         tasks.playerTasksCompleted = tasks.playerTasksCompleted.Concat(new[] { task.taskId }).ToArray();
         player.Touch(ProfilePart.Tasks);
         c.note = task.taskId + " (" + category + ")";
-        return Answer(c);
+        return c.Answer();
     }
 
     // ---- Tutorial ----
@@ -167,7 +160,7 @@ public static class UserEndpoints
         c.player.profile.tutorialEvents[request.tutorialEvent] = done;
         c.player.Touch(ProfilePart.Tutorial);
         c.note = request.tutorialEvent;
-        return Answer(c);
+        return c.Answer();
     }
 
     // ---- Notifications ----
@@ -213,7 +206,7 @@ public static class UserEndpoints
         }
         player.Touch(ProfilePart.Notifications);
         c.note = request.type.ToString();
-        return Answer(c);
+        return c.Answer();
     }
 
     private static DefaultResponse SeenBanners(RequestContext c, NotificationAddSeenBannersRequest request)
@@ -223,6 +216,6 @@ public static class UserEndpoints
         n.promoNotifications = n.promoNotifications.Where(id => !seen.Contains(id)).ToArray();
         c.player.Touch(ProfilePart.Notifications);
         c.note = string.Join(", ", seen);
-        return Answer(c);
+        return c.Answer();
     }
 }
