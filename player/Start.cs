@@ -15,17 +15,18 @@ public class Start : IDisposable
 
     readonly string repo;
     readonly string data;
-    readonly Assembly game = typeof(AppConfig).Assembly;
-    List<string> scenes = new List<string>();
+    // The game's types by full name, then by simple name (the first in the assembly's order).
+    readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+    IList<string> scenes = new List<string>();
     GameServerStandIn server;
-
-    /// <summary>The game-server stand-in (stubs/LocalServer) that Boot starts, or null before.</summary>
-    public GameServerStandIn Server { get { return server; } }
 
     public Start(string repo, string data)
     {
         this.repo = repo;
         this.data = data;
+        Type[] all = typeof(AppConfig).Assembly.GetTypes();
+        foreach (Type t in all) types[t.FullName] = t;
+        foreach (Type t in all) types.TryAdd(t.Name, t);
     }
 
     public bool QuitRequested { get { return quit || Runtime.QuitRequested; } }
@@ -57,25 +58,25 @@ public class Start : IDisposable
         ProjectSettings.Apply();
         foreach (var scene in SceneTable.Scenes)
         {
-            var types = new List<Type>();
+            var roots = new List<Type>();
             var settings = new List<string>();
             foreach (string entry in scene.Value)
             {
                 // "Type field=value ...": a root and the settings of its fields.
                 string[] parts = entry.Split(new[] { ' ' }, 2);
                 string name = parts[0];
-                Type t = game.GetType(name);
+                Type t = FindType(name);
                 if (t == null)
                 {
                     Console.WriteLine("[start] scene " + scene.Key + ": " + name + " is not in the build");
                 }
                 else
                 {
-                    types.Add(t);
+                    roots.Add(t);
                     settings.Add(parts.Length > 1 ? parts[1] : null);
                 }
             }
-            Runtime.RegisterScene(scene.Key, types.ToArray(), settings.ToArray());
+            Runtime.RegisterScene(scene.Key, roots.ToArray(), settings.ToArray());
         }
         server = GameServerStandIn.Start(Path.Combine(repo, "StreamingAssets", "datamodel.json"));
         AppConfig.serverUrl = server.Url;
@@ -119,7 +120,8 @@ public class Start : IDisposable
         for (int i = 0; i < frames && !QuitRequested; i++)
         {
             Runtime.Frame();
-            var now = Runtime.LoadedScenes.ToList();
+            // A new list on every call.
+            IList<string> now = Runtime.LoadedScenes;
             foreach (string s in now.Except(scenes)) Console.WriteLine("[scene] loaded " + s);
             foreach (string s in scenes.Except(now)) Console.WriteLine("[scene] unloaded " + s);
             scenes = now;
@@ -132,15 +134,11 @@ public class Start : IDisposable
         // "Type.Method 2": the values that the button passes, as its scene wires them.
         string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         string target = words[0];
-        object owner; string member;
-        Resolve(target, out owner, out member);
         // "Type.member.1.Method": the method of the object that the path before it names.
-        int lastDot = member.LastIndexOf('.');
-        if (lastDot >= 0)
-        {
-            foreach (string name in member.Substring(0, lastDot).Split('.')) owner = Member(owner, name);
-            member = member.Substring(lastDot + 1);
-        }
+        int lastDot = target.LastIndexOf('.');
+        if (lastDot < 0) throw new ArgumentException("expected Type.member: " + target);
+        object owner = Get(target.Substring(0, lastDot));
+        string member = target.Substring(lastDot + 1);
         MethodInfo m = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .Where(x => x.Name == member && x.GetParameters().Length >= words.Length - 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
         if (m == null) throw new MissingMethodException(owner.GetType().Name, member);
@@ -166,7 +164,8 @@ public class Start : IDisposable
         onClick.GetType().GetMethod("Invoke", Type.EmptyTypes).Invoke(onClick, null);
     }
 
-    // "Type.member.member...": reads fields and properties from the live component of that type.
+    // "Type.member.member...": reads fields and properties from the live component of that type
+    // ("Type" alone: the component).
     object Get(string path)
     {
         object owner; string rest;
@@ -180,16 +179,17 @@ public class Start : IDisposable
         return value;
     }
 
+    // The live component of the path's type, or the static member of that type that the path
+    // starts with; rest is the path after it, or null.
     void Resolve(string path, out object owner, out string rest)
     {
         int dot = path.IndexOf('.');
-        if (dot < 0) throw new ArgumentException("expected Type.member: " + path);
-        string typeName = path.Substring(0, dot);
-        rest = path.Substring(dot + 1);
-        Type t = game.GetType(typeName) ?? game.GetTypes().FirstOrDefault(x => x.Name == typeName);
+        string typeName = dot < 0 ? path : path.Substring(0, dot);
+        rest = dot < 0 ? null : path.Substring(dot + 1);
+        Type t = FindType(typeName);
         if (t == null) throw new ArgumentException("no type " + typeName);
-        string first = rest.Split('.')[0];
-        MemberInfo statics = t.GetMember(first, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+        string first = rest == null ? null : rest.Split('.')[0];
+        MemberInfo statics = first == null ? null : t.GetMember(first, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
         if (statics != null)
         {
             // A static member: "Type.staticMember.member..."
@@ -199,6 +199,13 @@ public class Start : IDisposable
         }
         owner = Runtime.FindObject(t);
         if ((UnityEngine.Object)owner == null) throw new ArgumentException("no live " + typeName);
+    }
+
+    // A type of the game by full name, else by simple name; null if none.
+    Type FindType(string name)
+    {
+        Type t;
+        return types.TryGetValue(name, out t) ? t : null;
     }
 
     static object Member(object owner, string name)

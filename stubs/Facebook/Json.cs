@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Text.Json;
+using Thrift.Protocol;
 
 namespace Facebook.MiniJSON
 {
@@ -83,7 +84,7 @@ namespace Facebook.MiniJSON
             }
             else if (value is string s)
             {
-                WriteString(sb, s);
+                JsonString.Append(sb, s);
             }
             else if (value is bool b)
             {
@@ -91,7 +92,7 @@ namespace Facebook.MiniJSON
             }
             else if (value is char c)
             {
-                WriteString(sb, c.ToString());
+                JsonString.Append(sb, c.ToString());
             }
             else if (value is IDictionary dict)
             {
@@ -104,7 +105,7 @@ namespace Facebook.MiniJSON
                         sb.Append(',');
                     }
                     first = false;
-                    WriteString(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
+                    JsonString.Append(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
                     sb.Append(':');
                     Write(sb, entry.Value);
                 }
@@ -140,37 +141,8 @@ namespace Facebook.MiniJSON
             }
             else
             {
-                WriteString(sb, Convert.ToString(value, CultureInfo.InvariantCulture));
+                JsonString.Append(sb, Convert.ToString(value, CultureInfo.InvariantCulture));
             }
-        }
-
-        private static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\b': sb.Append("\\b"); break;
-                    case '\f': sb.Append("\\f"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < ' ')
-                        {
-                            sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        }
-                        else
-                        {
-                            sb.Append(c);
-                        }
-                        break;
-                }
-            }
-            sb.Append('"');
         }
     }
 }

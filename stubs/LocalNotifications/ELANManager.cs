@@ -2,18 +2,11 @@
 // scheduled notification is kept in a list (one per ID: a later one with the same ID replaces it)
 // and logged; CancelAllNotifications clears the list.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 
 public static class ELANManager
 {
     private static readonly List<ELANNotification> scheduled = new List<ELANNotification>();
-
-    /// <summary>The notifications scheduled and not cancelled, in the order they were sent.</summary>
-    public static ReadOnlyCollection<ELANNotification> ScheduledNotifications
-    {
-        get { return scheduled.AsReadOnly(); }
-    }
 
     public static void CancelAllNotifications()
     {

@@ -12,8 +12,8 @@ public class SkeletonAnimation : SkeletonRenderer
     /// <summary>Set by the game for instances used inside a battle.</summary>
     public bool instanceInGameplay;
 
+    // Built with the skeleton (see Reset), so for the same component.
     private Spine.AnimationState builtState;
-    private SkeletonAnimation stateFor;
     private string animationName;
 
     public Spine.AnimationState state
@@ -21,10 +21,6 @@ public class SkeletonAnimation : SkeletonRenderer
         get
         {
             EnsureBuilt();
-            if (builtState == null || !ReferenceEquals(stateFor, this))
-            {
-                Reset();
-            }
             return builtState;
         }
     }
@@ -62,7 +58,6 @@ public class SkeletonAnimation : SkeletonRenderer
     {
         base.Reset();
         builtState = new Spine.AnimationState(new Spine.AnimationStateData(skeleton.Data));
-        stateFor = this;
         if (!string.IsNullOrEmpty(animationName))
         {
             builtState.SetAnimation(0, animationName, loop);

@@ -1,8 +1,8 @@
 // Stands in for the Spine runtime (Spine.SkeletonData): the setup of a skeleton (its slots and
 // animations). The skeletons here have no exported data (the art is missing), so a SkeletonData
-// made without animations knows any animation name it is asked for, with a duration of 1 s and one
-// event at its middle, named after the animation less a numbered suffix ("attack_01" fires "attack"), as
-// exported animations key their action frame; one given animations knows only those.
+// knows any animation name it is asked for, with a duration of 1 s and one event at its middle,
+// named after the animation less a numbered suffix ("attack_01" fires "attack"), as exported
+// animations key their action frame.
 using System.Collections.Generic;
 
 namespace Spine
@@ -13,20 +13,13 @@ namespace Spine
         internal const float NoDataAnimationDuration = 1f;
 
         internal readonly List<Animation> animations = new List<Animation>();
-        internal readonly bool hasData;
 
         /// <summary>A skeleton without data.</summary>
         internal SkeletonData()
         {
         }
 
-        internal SkeletonData(IEnumerable<Animation> animations)
-        {
-            this.animations.AddRange(animations);
-            hasData = true;
-        }
-
-        /// <summary>The named animation, or null when the data has none of that name.</summary>
+        /// <summary>The named animation, made the first time it is asked for; null for a null name.</summary>
         public Animation FindAnimation(string animationName)
         {
             if (animationName == null)
@@ -39,10 +32,6 @@ namespace Spine
                 {
                     return a;
                 }
-            }
-            if (hasData)
-            {
-                return null;
             }
             Animation made = new Animation(animationName, NoDataAnimationDuration);
             made.events.Add(new KeyValuePair<float, EventData>(NoDataAnimationDuration / 2f, new EventData(ActionName(animationName))));

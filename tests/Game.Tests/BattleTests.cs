@@ -5,42 +5,12 @@
 using System.Globalization;
 using System.Linq;
 using Xunit;
+using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
     public class BattleTests
     {
-        static readonly string[] ToWorldMap =
-        {
-            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
-            "tap DailyBonusPopupController.OnClaim", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-        };
-
-        // A new player's first stage (Forest Edge), its pre-battle open.
-        static readonly string[] ToFirstStagePreBattle = ToWorldMap.Concat(new[]
-        {
-            "tap WorldMapUIManager.GoToMissionMapScene", "wait 10",
-            "tap ComicSceneController.SkipButtonHandler", "wait 10",
-            "tap StageController.ClickOnStage", "wait 3",
-            "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
-        }).ToArray();
-
-        // Into the battle, past its three opening messages (time is frozen while they show).
-        static readonly string[] IntoBattle =
-        {
-            "tap PreBattlePopupController.ClickOnPlayButton", "wait 15",
-            "tap PveDialogMessageController.Close", "wait 2",
-            "tap PveDialogMessageController.Close", "wait 2",
-            "tap PveDialogMessageController.Close", "wait 2",
-        };
-
-        static string Run(params string[][] parts)
-        {
-            return GameProcess.Run(parts.SelectMany(p => p).Concat(new[] { "quit" }).ToArray());
-        }
-
         static float Number(string log, string path)
         {
             string value = GameProcess.Value(log, path);
@@ -48,17 +18,10 @@ namespace Game.Tests
             return float.Parse(value, CultureInfo.InvariantCulture);
         }
 
-        // Every `get path` line's value, in order.
-        static string[] Values(string log, string path)
-        {
-            string prefix = "[get] " + path + " = ";
-            return log.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length).TrimEnd('\r')).ToArray();
-        }
-
         [Fact]
         public void PveBattleBuildsTheLevelFillsEnergyDeploysFightsAndCastsTheTowerSkillAndAPower()
         {
-            string log = Run(ToFirstStagePreBattle,
+            string log = Play(ToFirstStagePreBattle,
                 new[] { "tap PreBattlePopupController.powersSlotControllers.0.ClickOnCard", "wait 1",
                     "get PreBattlePopupController.selectedPowersIds" },
                 IntoBattle,
@@ -98,7 +61,7 @@ namespace Game.Tests
                 play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
                 play.Add("get IA.currentMood");
             }
-            string log = Run(ToWorldMap, new[]
+            string log = Play(ToWorldMap, new[]
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 6",
@@ -127,7 +90,7 @@ namespace Game.Tests
             }
             play.AddRange(new[] { "get LevelManager.enemyTower.currentHp", "get LevelManager.status", "get MinigameManager.minigameReportGatherer.isVictory",
                 "tap PveDialogMessageController.Close", "wait 10" });
-            string log = Run(ToFirstStagePreBattle, IntoBattle, play.ToArray());
+            string log = Play(ToFirstStagePreBattle, IntoBattle, play.ToArray());
             Assert.Equal("0", GameProcess.Value(log, "LevelManager.enemyTower.currentHp"));
             Assert.Equal("ENDED", GameProcess.Value(log, "LevelManager.status"));
             Assert.Equal("True", GameProcess.Value(log, "MinigameManager.minigameReportGatherer.isVictory"));
@@ -138,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void PauseFreezesTheBattleEscapeResumesAndLeavingSurrendersTheBattle()
         {
-            string log = Run(ToFirstStagePreBattle, IntoBattle, new[]
+            string log = Play(ToFirstStagePreBattle, IntoBattle, new[]
             {
                 "tap MiniGameSceneController.OnPauseButton", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
                 "key Escape", "get MiniGameRealTime.timeScale",
@@ -159,7 +122,7 @@ namespace Game.Tests
         [Fact]
         public void ABattleLeftAloneEndsByItselfWhenTheWavesBringDownTheTower()
         {
-            string log = Run(ToFirstStagePreBattle, IntoBattle, new[]
+            string log = Play(ToFirstStagePreBattle, IntoBattle, new[]
             {
                 "wait 20", "get LevelManager.status", "wait 100",
                 "get LevelManager.heroTower.currentHp", "get LevelManager.status", "get MinigameManager.battleEnded",
@@ -181,7 +144,7 @@ namespace Game.Tests
         public void CpuPlayerChoosesByItsMoodsActionsAndGetsItsHandicapsOnTime()
         {
             string cap = "get LevelManager.enemyPlayer.resourceController.resourceCapDM.cap";
-            string log = Run(ToWorldMap, new[]
+            string log = Play(ToWorldMap, new[]
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 6", "get IA.currentMood", cap,
@@ -201,7 +164,7 @@ namespace Game.Tests
         [Fact]
         public void EnemyWavesSpawnOnTheStageScheduleAndTheLastWaveRepeats()
         {
-            string log = Run(ToFirstStagePreBattle, IntoBattle, new[]
+            string log = Play(ToFirstStagePreBattle, IntoBattle, new[]
             {
                 "get SpawnManager.GetEnemyElements.Count", "wait 3", "get SpawnManager.GetEnemyElements.Count",
                 "wait 4", "get SpawnManager.GetEnemyElements.Count", "wait 5", "get SpawnManager.GetEnemyElements.Count",
@@ -228,7 +191,7 @@ namespace Game.Tests
                     "get SpawnManager.GetEnemyElements.0.transform.position.x", "get SpawnManager.GetEnemyElements.0.currentHp",
                     "get SpawnManager.GetEnemyElements.0.status" });
             }
-            string log = Run(ToFirstStagePreBattle, IntoBattle, lines.ToArray());
+            string log = Play(ToFirstStagePreBattle, IntoBattle, lines.ToArray());
             float[] heroX = Values(log, "SpawnManager.GetHeroElements.0.transform.position.x").Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
             float[] enemyX = Values(log, "SpawnManager.GetEnemyElements.0.transform.position.x").Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
             Assert.Equal(new[] { "1", "1", "1", "1" }, Values(log, "SpawnManager.GetHeroElements.0.rangeDetector.enemiesInRange.Count"));
@@ -247,7 +210,7 @@ namespace Game.Tests
         {
             string[] get = { "get SpawnManager.GetEnemyElements.0.movementSpeedFactor", "get SpawnManager.GetEnemyElements.0.attackCooldownTimeFactor",
                 "get SpawnManager.GetEnemyElements.0.appliedStatuses.Count" };
-            string log = Run(ToFirstStagePreBattle,
+            string log = Play(ToFirstStagePreBattle,
                 new[] { "tap PreBattlePopupController.powersSlotControllers.1.ClickOnCard", "wait 1", "get PreBattlePopupController.selectedPowersIds" },
                 IntoBattle, new[] { "wait 3" }, get, new[] { "tap PowerButtonController.OnClick" }, get, new[] { "wait 4" }, get);
             Assert.Equal("[P_FREEZE]", GameProcess.Value(log, "PreBattlePopupController.selectedPowersIds"));

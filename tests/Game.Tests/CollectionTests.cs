@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -24,20 +23,10 @@ namespace Game.Tests
         // Tapping a hero of the deck row opens the collection.
         static readonly string[] OpenCollection = { "tap WorldMapUIManager.currentDeckSortedList.0.ButtonClick", "wait 3" };
 
-        static string Run(params string[][] parts)
-        {
-            return GameProcess.Run(parts.SelectMany(p => p).Concat(new[] { "quit" }).ToArray());
-        }
-
-        static string Get(string log, string path)
-        {
-            return GameProcess.Value(log, path);
-        }
-
         [Fact]
         public void CollectionListsOwnedAndLockedHeroesSortedAndAHeroCardShowsItsStats()
         {
-            string log = Run(Online, OpenCollection, new[]
+            string log = GameProcess.Play(Online, OpenCollection, new[]
             {
                 "get CollectionSceneController.sortedOwnedHeroes",
                 "get CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name",
@@ -49,20 +38,20 @@ namespace Game.Tests
             });
             Assert.Contains("[scene] loaded CollectionScene", log);
             // Hired heroes first by power, then the locked ones (rank 0) by power.
-            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT, H_PALADIN, H_CLERIC, H_MAGE]", Get(log, "CollectionSceneController.sortedOwnedHeroes"));
-            Assert.Equal("uncommonRarityStars", Get(log, "CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name"));
-            Assert.Equal("rareRarityStars", Get(log, "CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name"));
-            Assert.Equal("True", Get(log, "CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf"));
+            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT, H_PALADIN, H_CLERIC, H_MAGE]", GameProcess.Value(log, "CollectionSceneController.sortedOwnedHeroes"));
+            Assert.Equal("uncommonRarityStars", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name"));
+            Assert.Equal("rareRarityStars", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name"));
+            Assert.Equal("True", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf"));
             Assert.Contains("Hero name: Knight, power: 63", log);
-            Assert.Equal("63", Get(log, "CollectionLevelUpStatsLogic.heroPower.text"));
-            Assert.Equal("500", Get(log, "CollectionStatsViewLogic.hpText.text"));
+            Assert.Equal("63", GameProcess.Value(log, "CollectionLevelUpStatsLogic.heroPower.text"));
+            Assert.Equal("500", GameProcess.Value(log, "CollectionStatsViewLogic.hpText.text"));
         }
 
         [Fact]
         public void HeroLevelsUpForCoinsRanksUpAtTheCapAndEvolvesWithCards()
         {
             string levelUp = "tap CollectionLevelUpStatsLogic.LevelUpSpendCoinsButtonLogic";
-            string log = Run(Online, DebugItems, OpenCollection, new[]
+            string log = GameProcess.Play(Online, DebugItems, OpenCollection, new[]
             {
                 "tap WorldMapUIManager.ShowHeroCard H_ARCHER", "wait 1",
                 levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
@@ -74,23 +63,23 @@ namespace Game.Tests
             });
             // The archer's fast curve: 80 + 120 + 160 + 200 coins to the cap of a level 1 player.
             Assert.Contains("[server] /card/coinsLevelUp: ok (H_ARCHER to level 5 for 200 coins)", log);
-            Assert.Equal("5/5", Get(log, "CollectionRankUpLogic.levelCapText.text"));
-            Assert.Equal("Level 5", Get(log, "CollectionLevelUpStatsLogic.currentLevelTexts.0.text"));
+            Assert.Equal("5/5", GameProcess.Value(log, "CollectionRankUpLogic.levelCapText.text"));
+            Assert.Equal("Level 5", GameProcess.Value(log, "CollectionLevelUpStatsLogic.currentLevelTexts.0.text"));
             Assert.Contains("[server] /card/rankUp: ok (H_ARCHER to rank 2)", log);
             Assert.Equal("2", GameProcess.Value(log.Substring(log.IndexOf("/card/rankUp")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
             // The locked mage is hired for the 40 cards of its rarity.
             Assert.Contains("[server] /card/evolve: ok (H_MAGE hired for 40 cards)", log);
             Assert.Equal("1", GameProcess.Value(log.Substring(log.IndexOf("/card/evolve")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
             // A rare hero's card shows three stars.
-            Assert.Equal("True", Get(log, "CollectionRarityStarsLogic.currentRarityStars.2.activeSelf"));
-            Assert.Equal("False", Get(log, "CollectionRarityStarsLogic.currentRarityStars.3.activeSelf"));
+            Assert.Equal("True", GameProcess.Value(log, "CollectionRarityStarsLogic.currentRarityStars.2.activeSelf"));
+            Assert.Equal("False", GameProcess.Value(log, "CollectionRarityStarsLogic.currentRarityStars.3.activeSelf"));
         }
 
         [Fact]
         public void HeroesShortOfTheRequirementAreRefusedWithTheirMessage()
         {
             string levelUp = "tap CollectionLevelUpStatsLogic.LevelUpSpendCoinsButtonLogic";
-            string log = Run(Online, OpenCollection, new[]
+            string log = GameProcess.Play(Online, OpenCollection, new[]
             {
                 "tap WorldMapUIManager.ShowHeroCard H_KNIGHT", "wait 1",
                 "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 2", "get InfoTestPopupController.message.text", "key Escape", "wait 2",
@@ -99,7 +88,7 @@ namespace Game.Tests
                 "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 2", "get HowToGetPopupController.titleText.text",
                 "get HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text",
             });
-            Assert.Equal("Reach level 5 to rank up.", Get(log, "InfoTestPopupController.message.text"));
+            Assert.Equal("Reach level 5 to rank up.", GameProcess.Value(log, "InfoTestPopupController.message.text"));
             Assert.DoesNotContain("/card/rankUp", log);
             // 600 coins pay for levels 2 to 4 (100 + 150 + 200); level 5 costs 250.
             Assert.Contains("[server] /card/coinsLevelUp: ok (H_KNIGHT to level 4 for 200 coins)", log);
@@ -107,14 +96,14 @@ namespace Game.Tests
             Assert.Contains("[scene] loaded GemConfirmPopUp", log);
             Assert.DoesNotContain("/card/evolve", log);
             // The mage's cards: none of the 40 that hire it.
-            Assert.Equal("Mage", Get(log, "HowToGetPopupController.titleText.text"));
-            Assert.Equal("0/40", Get(log, "HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text"));
+            Assert.Equal("Mage", GameProcess.Value(log, "HowToGetPopupController.titleText.text"));
+            Assert.Equal("0/40", GameProcess.Value(log, "HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text"));
         }
 
         [Fact]
         public void EditingTheDeckSwapsHeroesSendsItAndTheNextBattleUsesIt()
         {
-            string log = Run(Online, DebugItems, OpenCollection, new[]
+            string log = GameProcess.Play(Online, DebugItems, OpenCollection, new[]
             {
                 "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1", "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8",
                 "tap WorldMapUIManager.HideHeroCard", "wait 1",
@@ -129,13 +118,13 @@ namespace Game.Tests
             // The knight's slot goes to the newly hired mage.
             Assert.Contains("[server] /card/updateDeck: ok (H_MAGE, H_ARCHER, H_SCOUT)", log);
             Assert.Contains("[scene] loaded MiniGameScene", log);
-            Assert.Equal("[H_MAGE, H_ARCHER, H_SCOUT]", Get(log, "MinigameManager.instance.playerDeck"));
+            Assert.Equal("[H_MAGE, H_ARCHER, H_SCOUT]", GameProcess.Value(log, "MinigameManager.instance.playerDeck"));
         }
 
         [Fact]
         public void TowerDetailLevelsUpWithXpItemsUpgradesAndNamesWhereTreasuresComeFrom()
         {
-            string log = Run(Online, DebugItems, new[]
+            string log = GameProcess.Play(Online, DebugItems, new[]
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3", "tap PreBattlePopupController.ClickOnTowersButton", "wait 1",
                 "tap PreBattlePopupController.towersSlotControllers.0.OnInfoClicked", "wait 2",
@@ -149,23 +138,23 @@ namespace Game.Tests
                 "get HowToGetPopupController.titleText.text",
                 "get HowToGetPopupController.listContainer.transform.children.0.gameObject.components.1.titleText.text",
             });
-            Assert.Equal("Level 1/3", Get(log, "TowerDetailLevelUpController.levelText.text"));
-            Assert.Equal("1000", Get(log, "TowerDetailLevelUpController.hpText.text"));
+            Assert.Equal("Level 1/3", GameProcess.Value(log, "TowerDetailLevelUpController.levelText.text"));
+            Assert.Equal("1000", GameProcess.Value(log, "TowerDetailLevelUpController.hpText.text"));
             // One big XP item: 200 xp for a tax of 30 coins, level 3 (the cap of a level 1 player).
             Assert.Contains("[server] /tower/useItem: ok (T_CASTLE +200 xp)", log);
             Assert.Equal("Level 3/3", GameProcess.Value(log.Substring(log.IndexOf("/tower/useItem")), "TowerDetailLevelUpController.levelText.text"));
             Assert.Contains("[server] /tower/upgrade: ok (T_CASTLE to upgrade TUD_CASTLE_2)", log);
-            Assert.Equal("Upgrade 2/3", Get(log, "TowerDetailRankUpController.rankUpElements.upgradeButtonText.text"));
-            Assert.Equal("Arrow Storm II", Get(log, "TowerDetailLevelUpController.skillDescriptionText.text"));
+            Assert.Equal("Upgrade 2/3", GameProcess.Value(log, "TowerDetailRankUpController.rankUpElements.upgradeButtonText.text"));
+            Assert.Equal("Arrow Storm II", GameProcess.Value(log, "TowerDetailLevelUpController.skillDescriptionText.text"));
             // The next upgrade's first cost, iron, and the first place it comes from.
-            Assert.Equal("Iron", Get(log, "HowToGetPopupController.titleText.text"));
-            Assert.Equal("Token store", Get(log, "HowToGetPopupController.listContainer.transform.children.0.gameObject.components.1.titleText.text"));
+            Assert.Equal("Iron", GameProcess.Value(log, "HowToGetPopupController.titleText.text"));
+            Assert.Equal("Token store", GameProcess.Value(log, "HowToGetPopupController.listContainer.transform.children.0.gameObject.components.1.titleText.text"));
         }
 
         [Fact]
         public void ArenaPreBattleShowsDeckPowersAndStartsThePvpBattleAgainstTheOpponent()
         {
-            string log = Run(Online, new[]
+            string log = GameProcess.Play(Online, new[]
             {
                 "get WorldMapUIManager.currentDeckSortedList.0.characterInstance",
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
@@ -174,16 +163,16 @@ namespace Game.Tests
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
                 "get MinigameManager.instance.playerDeck",
             });
-            Assert.Equal("H_KNIGHT", Get(log, "WorldMapUIManager.currentDeckSortedList.0.characterInstance"));
+            Assert.Equal("H_KNIGHT", GameProcess.Value(log, "WorldMapUIManager.currentDeckSortedList.0.characterInstance"));
             Assert.Contains("[scene] loaded PreBattlePopup", log);
-            Assert.Equal("Lightning", Get(log, "PreBattlePopupController.powersSlotControllers.0.powerName.text"));
-            Assert.Equal("x1", Get(log, "PreBattlePopupController.playButtonAmountText.text"));
-            Assert.Equal("[P_LIGHTNING]", Get(log, "PreBattlePopupController.selectedPowersIds"));
+            Assert.Equal("Lightning", GameProcess.Value(log, "PreBattlePopupController.powersSlotControllers.0.powerName.text"));
+            Assert.Equal("x1", GameProcess.Value(log, "PreBattlePopupController.playButtonAmountText.text"));
+            Assert.Equal("[P_LIGHTNING]", GameProcess.Value(log, "PreBattlePopupController.selectedPowersIds"));
             Assert.Contains("[server] /pvp/begin: ok (against BOT_02", log);
             Assert.Contains("\"playerPower1\":{\"id\":\"P_LIGHTNING\"", log);
             Assert.Contains("[scene] loaded MiniGameScene", log);
             Assert.Contains("Enemy name: BOT_02", log);
-            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", Get(log, "MinigameManager.instance.playerDeck"));
+            Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", GameProcess.Value(log, "MinigameManager.instance.playerDeck"));
         }
     }
 }

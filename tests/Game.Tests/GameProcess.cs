@@ -1,8 +1,11 @@
 // Starts the game the way a player does: the start program (player/) in its own process, with
-// typed input lines on standard input and a fresh data folder, and returns what it printed.
+// typed input lines on standard input and a fresh data folder, and returns what it printed; the
+// input paths that several tests share, and the reading of "get" lines.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace Game.Tests
@@ -16,15 +19,92 @@ namespace Game.Tests
             return dir;
         }
 
-        // The value that a "get path" line printed.
-        public static string Value(string log, string path)
+        // Going online: the splash's play button, then the world map, where a new player's first
+        // session shows the daily bonus.
+        public static readonly string[] Online = { "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10" };
+
+        // Online to the world map, the daily bonus claimed and its loot closed.
+        public static readonly string[] ToWorldMap = Join(Online, new[]
+        {
+            "tap DailyBonusPopupController.OnClaim", "wait 5",
+            "tap EarnedLootResultsPopUpController.Close", "wait 5",
+            "tap EarnedLootResultsPopUpController.Close", "wait 5",
+        });
+
+        // Online, the day's bonus claimed, its two loot popups closed, and the store's hint (it shows
+        // once, a second after the popups) dismissed with back.
+        public static readonly string[] ToWorldMapHintDismissed = Join(Online, new[]
+        {
+            "tap DailyBonusPopupController.OnClaim", "wait 2",
+            "tap EarnedLootResultsPopUpController.Close", "wait 2",
+            "tap EarnedLootResultsPopUpController.Close", "wait 3",
+            "key Escape",
+        });
+
+        // A new player's first visit to the missions: the first chapter's comic, skipped, then its map.
+        public static readonly string[] ToFirstMap = Join(ToWorldMap, new[]
+        {
+            "tap WorldMapUIManager.GoToMissionMapScene", "wait 10",
+            "tap ComicSceneController.SkipButtonHandler", "wait 10",
+        });
+
+        // A new player's first stage (Forest Edge), its pre-battle open.
+        public static readonly string[] ToFirstStagePreBattle = Join(ToFirstMap, new[]
+        {
+            "tap StageController.ClickOnStage", "wait 3",
+            "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
+        });
+
+        // From a pre-battle into the battle, past its three opening messages (time is frozen while
+        // they show).
+        public static readonly string[] IntoBattle =
+        {
+            "tap PreBattlePopupController.ClickOnPlayButton", "wait 15",
+            "tap PveDialogMessageController.Close", "wait 2",
+            "tap PveDialogMessageController.Close", "wait 2",
+            "tap PveDialogMessageController.Close", "wait 2",
+        };
+
+        // A new player's first stage, past its three opening messages.
+        public static readonly string[] IntoFirstBattle = Join(ToFirstStagePreBattle, IntoBattle);
+
+        // After a "server reward" line: the leaderboard, opened and closed with back, brings the
+        // reward to the mailbox with its ranking answer, and the mailbox's rewards popup opens.
+        public static readonly string[] OpenMailboxRewards =
+        {
+            "tap TopBarController.OpenLeaderboard", "wait 2", "key Escape", "wait 2",
+            "tap MailboxBarController.OnRewardsButtonClick", "wait 3",
+        };
+
+        // The parts' lines, one part after another.
+        public static string[] Join(params IEnumerable<string>[] parts)
+        {
+            return parts.SelectMany(p => p).ToArray();
+        }
+
+        // The parts' lines, one part after another, then "quit".
+        public static string[] Script(params IEnumerable<string>[] parts)
+        {
+            return parts.SelectMany(p => p).Concat(new[] { "quit" }).ToArray();
+        }
+
+        // Plays the parts' lines and quits, in a fresh data folder.
+        public static string Play(params IEnumerable<string>[] parts)
+        {
+            return Run(Script(parts));
+        }
+
+        // Every value that "get path" lines printed, in order.
+        public static string[] Values(string log, string path)
         {
             string prefix = "[get] " + path + " = ";
-            foreach (string line in log.Split('\n'))
-            {
-                if (line.StartsWith(prefix)) return line.Substring(prefix.Length).TrimEnd('\r');
-            }
-            return null;
+            return log.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length).TrimEnd('\r')).ToArray();
+        }
+
+        // The value that the first "get path" line printed, or null.
+        public static string Value(string log, string path)
+        {
+            return Values(log, path).FirstOrDefault();
         }
 
         public static string Run(params string[] lines)

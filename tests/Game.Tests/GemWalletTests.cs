@@ -11,13 +11,13 @@ namespace Game.Tests
         public void ACollectedMailboxGemRewardLandsInThePlatformWallet()
         {
             string data = GameProcess.NewDataFolder();
-            string log = GameProcess.RunIn(data, "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
-                "tap DailyBonusPopupController.OnClaim", "wait 2", "tap EarnedLootResultsPopUpController.Close", "wait 2",
-                "tap EarnedLootResultsPopUpController.Close", "wait 3", "key Escape",
-                "server reward L_GEM 30", "tap TopBarController.OpenLeaderboard", "wait 2", "key Escape", "wait 2",
-                "tap MailboxBarController.OnRewardsButtonClick", "wait 3", "key Escape", "wait 1",
+            string log = GameProcess.RunIn(data, GameProcess.Script(GameProcess.ToWorldMapHintDismissed, new[] { "server reward L_GEM 30" },
+                GameProcess.OpenMailboxRewards, new[]
+            {
+                "key Escape", "wait 1",
                 "tap CollectRewardSlotController.CollectRewardAction", "wait 2", "key Escape", "wait 3",
-                "get CurrencyButtonGroupController.gemsText.text", "quit");
+                "get CurrencyButtonGroupController.gemsText.text",
+            }));
             Assert.Matches(@"\[server\] gems given: \+30 GEM, platform wallet of user \d+ now 30", log);
             Assert.Equal("30", GameProcess.Value(log, "CurrencyButtonGroupController.gemsText.text"));
             Assert.Contains("hardCurrency=30", File.ReadAllLines(Path.Combine(data, "lcd_account.txt")));

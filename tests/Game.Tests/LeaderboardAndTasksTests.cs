@@ -1,29 +1,16 @@
 // The arena leaderboard, seasons and player tasks (issue 12), each run from the start as a player does.
-using System.Linq;
 using Xunit;
+using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
     public class LeaderboardAndTasksTests
     {
-        // Online to the world map, the daily bonus claimed and its loot closed.
-        static readonly string[] ToWorldMap =
-        {
-            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
-            "tap DailyBonusPopupController.OnClaim", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-        };
-
-        static string Run(params string[] lines)
-        {
-            return GameProcess.Run(ToWorldMap.Concat(lines).Concat(new[] { "quit" }).ToArray());
-        }
-
         [Fact]
         public void LeaderboardShowsRankTop10RewardsAndFriends()
         {
-            string log = Run(
+            string log = Play(ToWorldMap, new[]
+            {
                 "tap WorldMapUIManager.OpenLeaderboard", "wait 3",
                 "get LeaderboardController.slotUserControllersList.Count",
                 "get LeaderboardSlotController.userName.text",
@@ -44,7 +31,8 @@ namespace Game.Tests
                 "tap WorldMapUIManager.OpenLeaderboard", "wait 3",
                 "tap LeaderboardController.OpenFriendsLeaderboard", "wait 3",
                 "get LeaderboardController.slotFriendsControllersList.Count",
-                "get LeaderboardSlotController.userName.text");
+                "get LeaderboardSlotController.userName.text",
+            });
 
             Assert.Contains("[server] /ranking/getMyRanking: ok (3 entries)", log);
             Assert.Equal("3", GameProcess.Value(log, "LeaderboardController.slotUserControllersList.Count"));
@@ -63,7 +51,8 @@ namespace Game.Tests
         [Fact]
         public void SeasonWeekCountsDownAndTheNextWeekIsPickedWhenItEnds()
         {
-            string log = Run(
+            string log = Play(ToWorldMap, new[]
+            {
                 "get ArenaSeasonManager.currentSeason.seasonId",
                 "get ArenaSeasonManager.currentWeek.weekId",
                 "tap WorldMapUIManager.OpenRewardsLeaderboard", "wait 2",
@@ -75,12 +64,12 @@ namespace Game.Tests
                 "get InfoTestPopupController.title.text",
                 "tap InfoTestPopupController.OnRightButton", "wait 5",
                 "tap SplashSceneController.PlayButtonHandler", "wait 10",
-                "get ArenaSeasonManager.currentWeek.weekId");
+                "get ArenaSeasonManager.currentWeek.weekId",
+            });
 
             Assert.Equal("SEASON_2026_1", GameProcess.Value(log, "ArenaSeasonManager.currentSeason.seasonId"));
             Assert.Equal("SW_2026_01", GameProcess.Value(log, "ArenaSeasonManager.currentWeek.weekId"));
-            string[] minutes = log.Split('\n').Where(l => l.StartsWith("[get] SeasonTimerController.amountLabel.text = "))
-                .Select(l => l.Substring(l.IndexOf('=') + 2).Trim()).ToArray();
+            string[] minutes = Values(log, "SeasonTimerController.amountLabel.text");
             Assert.Equal(new[] { "9", "8" }, minutes);
             Assert.Equal("A new week begins", GameProcess.Value(log, "InfoTestPopupController.title.text"));
             Assert.Contains("[get] ArenaSeasonManager.currentWeek.weekId = SW_2026_02", log);
@@ -89,7 +78,8 @@ namespace Game.Tests
         [Fact]
         public void PlayerTasksListProgressAndAFinishedOneIsClaimed()
         {
-            string log = Run(
+            string log = Play(ToWorldMap, new[]
+            {
                 // A hero recruited from the debug screen finishes the mission task PT_M_RECRUIT.
                 "tap WorldMapUIManager.DebugButtonOnClick", "wait 5",
                 "tap DebugSceneController.GiveRandomHero", "wait 3",
@@ -105,10 +95,10 @@ namespace Game.Tests
                 "get PlayerTaskListItemController.progressBar.value",
                 "tap PlayerTaskListItemController.OnClaimButton", "wait 3",
                 "get TreasureObjectResultController.treasureQuantity.text",
-                "get UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted");
+                "get UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted",
+            });
 
-            string[] counts = log.Split('\n').Where(l => l.StartsWith("[get] PlayerTaskSceneController.itemList.content.childCount = "))
-                .Select(l => l.Substring(l.IndexOf('=') + 2).Trim()).ToArray();
+            string[] counts = Values(log, "PlayerTaskSceneController.itemList.content.childCount");
             Assert.Equal(new[] { "3", "4", "3" }, counts);
             // The daily task shown first is unfinished: no claim button.
             Assert.Equal("PT_D_PLAY_STAGES", GameProcess.Value(log, "PlayerTaskListItemController.taskDM.taskId"));

@@ -1,54 +1,33 @@
 // The missions (issue 7): the mission map and its chapters, a stage's pre-battle, nukes, stage
 // dialogs and tries refills, each run from the start as a player does.
-using System.Linq;
 using Xunit;
+using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
     public class MissionTests
     {
-        // Online to the world map, the daily bonus claimed and its loot closed.
-        static readonly string[] ToWorldMap =
-        {
-            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
-            "tap DailyBonusPopupController.OnClaim", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-        };
-
-        // A new player's first visit: the first chapter's comic, skipped, then its map.
-        static readonly string[] ToFirstMap = ToWorldMap.Concat(new[]
-        {
-            "tap WorldMapUIManager.GoToMissionMapScene", "wait 10",
-            "tap ComicSceneController.SkipButtonHandler", "wait 10",
-        }).ToArray();
-
         // Every stage cleared from the debug screen, then the map of the last playable chapter (C002).
-        static readonly string[] ToSecondMapAllCleared = ToWorldMap.Concat(new[]
+        static readonly string[] ToSecondMapAllCleared = Join(ToWorldMap, new[]
         {
             "tap WorldMapUIManager.DebugButtonOnClick", "wait 5",
             "tap DebugSceneController.UnlockPveProgress", "wait 3",
             "tap DebugSceneController.BackToWorldMap", "wait 10",
             "tap WorldMapUIManager.GoToMissionMapScene", "wait 10",
-        }).ToArray();
+        });
 
         // From there, the first chapter picked in the chapter selection and its first stage tapped.
-        static readonly string[] ToClearedFirstStage = ToSecondMapAllCleared.Concat(new[]
+        static readonly string[] ToClearedFirstStage = Join(ToSecondMapAllCleared, new[]
         {
             "tap WorldMapUIManager.ShowChapterSelectionPopUp", "wait 3",
             "tap ChapterSlotController.OnButtonTap", "wait 10",
             "tap StageController.ClickOnStage", "wait 3",
-        }).ToArray();
-
-        static string Run(string[] path, params string[] lines)
-        {
-            return GameProcess.Run(path.Concat(lines).Concat(new[] { "quit" }).ToArray());
-        }
+        });
 
         [Fact]
         public void MissionMapShowsTheChapterStagesByProgressWithItsMusic()
         {
-            string log = Run(ToFirstMap, "get MissionProgressManager.instance.currentLoadedChapter.chapterId");
+            string log = Play(ToFirstMap, new[] { "get MissionProgressManager.instance.currentLoadedChapter.chapterId" });
             Assert.Contains("[scene] loaded MissionMapScene", log);
             Assert.Equal("C001", GameProcess.Value(log, "MissionProgressManager.instance.currentLoadedChapter.chapterId"));
             Assert.Contains("StageController: stage 1 SD_C001S001 \"Forest Edge\" Unlocked", log);
@@ -60,9 +39,11 @@ namespace Game.Tests
         [Fact]
         public void ChapterSelectionListsTheChaptersAndPickingOneLoadsItsMap()
         {
-            string log = Run(ToSecondMapAllCleared,
+            string log = Play(ToSecondMapAllCleared, new[]
+            {
                 "tap WorldMapUIManager.ShowChapterSelectionPopUp", "wait 3",
-                "tap ChapterSlotController.OnButtonTap", "wait 10");
+                "tap ChapterSlotController.OnButtonTap", "wait 10",
+            });
             Assert.Contains("StageController: stage 1 SD_C002S001 \"Troll Bridge\" Cleared", log);
             Assert.Contains("ChapterSlotController: chapter C001 playable\n", log.Replace("\r", ""));
             Assert.Contains("ChapterSlotController: chapter C002 playable, current", log);
@@ -73,12 +54,14 @@ namespace Game.Tests
         [Fact]
         public void StagePreBattleBeginsTheStageAndRequestsTheBattle()
         {
-            string log = Run(ToFirstMap,
+            string log = Play(ToFirstMap, new[]
+            {
                 "tap StageController.ClickOnStage", "wait 3",
                 "get MissionsPreBattlePopUpController.stageTitleText.text",
                 "get MissionsPreBattlePopUpController.playButtonCost.text",
                 "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
-                "tap PreBattlePopupController.ClickOnPlayButton", "wait 5");
+                "tap PreBattlePopupController.ClickOnPlayButton", "wait 5",
+            });
             Assert.Equal("Forest Edge", GameProcess.Value(log, "MissionsPreBattlePopUpController.stageTitleText.text"));
             Assert.Equal("-1", GameProcess.Value(log, "MissionsPreBattlePopUpController.playButtonCost.text"));
             Assert.Contains("[server] /pve/begin: ok (SD_C001S001", log);
@@ -90,13 +73,15 @@ namespace Game.Tests
         [Fact]
         public void StageThePlayerCannotPayRefusesPlayAndNukeAndSendsNothing()
         {
-            string log = Run(ToSecondMapAllCleared,
+            string log = Play(ToSecondMapAllCleared, new[]
+            {
                 "tap StageController.ClickOnStage", "wait 3",
                 "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
                 "get GemConfirmPopUpController.titleText.text",
                 "tap GemConfirmPopUpController.CloseButtonLogic", "wait 2",
                 "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 3",
-                "get GemConfirmPopUpController.contentText.text");
+                "get GemConfirmPopUpController.contentText.text",
+            });
             Assert.Equal("Not enough Hearts", GameProcess.Value(log, "GemConfirmPopUpController.titleText.text"));
             Assert.Equal("You do not have enough Nukes.", GameProcess.Value(log, "GemConfirmPopUpController.contentText.text"));
             Assert.DoesNotContain("/pve/begin", log);
@@ -106,10 +91,12 @@ namespace Game.Tests
         [Fact]
         public void NukeClearsACompletedStageAndTheResultsShowWhatItGave()
         {
-            string log = Run(ToClearedFirstStage,
+            string log = Play(ToClearedFirstStage, new[]
+            {
                 "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 5",
                 "get NukeResultsPopUpController.model.nukeResponseObject.pveRewardIds",
-                "get NukeResultsPopUpController.coinsText.text");
+                "get NukeResultsPopUpController.coinsText.text",
+            });
             Assert.Contains("[server] /pve/nuke: ok (SD_C001S001 nuked, 2 rewards)", log);
             Assert.Contains("[scene] loaded NukeResultsPopUp", log);
             Assert.Equal("[PR_C001S001_COINS, PR_C001S001_KNIGHT_CARDS]", GameProcess.Value(log, "NukeResultsPopUpController.model.nukeResponseObject.pveRewardIds"));
@@ -119,10 +106,12 @@ namespace Game.Tests
         [Fact]
         public void NukeOfAStageNotClearedIsRefused()
         {
-            string log = Run(ToFirstMap,
+            string log = Play(ToFirstMap, new[]
+            {
                 "tap StageController.ClickOnStage", "wait 3",
                 "get MissionsPreBattlePopUpController.nukeElements.activeSelf",
-                "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 3");
+                "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 3",
+            });
             Assert.Equal("False", GameProcess.Value(log, "MissionsPreBattlePopUpController.nukeElements.activeSelf"));
             Assert.Contains("[input] tap MissionsPreBattlePopUpController.OnNukeButtonClick", log);
             Assert.DoesNotContain("/pve/nuke", log);
@@ -131,15 +120,15 @@ namespace Game.Tests
         [Fact]
         public void StageDialogShowsItsMessagesInOrder()
         {
-            string log = Run(ToFirstMap,
-                "tap StageController.ClickOnStage", "wait 3",
-                "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
+            string log = Play(ToFirstStagePreBattle, new[]
+            {
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 15",
                 "get PveDialogMessageController.leftInfoText.text",
                 "tap PveDialogMessageController.Close", "wait 2",
                 "get PveDialogMessageController.rightInfoText.text",
                 "tap PveDialogMessageController.Close", "wait 2",
-                "tap PveDialogMessageController.Close", "wait 2");
+                "tap PveDialogMessageController.Close", "wait 2",
+            });
             int first = log.IndexOf("Displaying PVE message DLG_C001S001_01");
             int second = log.IndexOf("Displaying PVE message DLG_C001S001_02");
             int third = log.IndexOf("Displaying PVE message DLG_C001S001_03");
@@ -151,14 +140,16 @@ namespace Game.Tests
         [Fact]
         public void StageOutOfTriesOffersARefillAndTheTriesComeBack()
         {
-            string log = Run(ToClearedFirstStage,
+            string log = Play(ToClearedFirstStage, new[]
+            {
                 "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 5",
                 "tap NukeResultsPopUpController.OnNukeButtonTap", "wait 5",
                 "tap NukeResultsPopUpController.OnNukeButtonTap", "wait 3",
                 "get PurchasePopUpController.contentText.text",
                 "tap PurchasePopUpController.OnPurchaseButtonTap", "wait 3",
                 "tap StageController.ClickOnStage", "wait 3",
-                "get MissionsPreBattlePopUpController.triesAmountText.text");
+                "get MissionsPreBattlePopUpController.triesAmountText.text",
+            });
             Assert.Equal(2, log.Split("[server] /pve/nuke: ok (SD_C001S001").Length - 1);
             Assert.Equal("Spend 50 COIN?", GameProcess.Value(log, "PurchasePopUpController.contentText.text"));
             Assert.Contains("[server] /pve/refillTries: ok (SD_C001S001 refilled)", log);

@@ -3,33 +3,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
     public class PostBattleTests
     {
-        // Online to the world map, the daily bonus claimed and its loot closed.
-        static readonly string[] ToWorldMap =
-        {
-            "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
-            "tap DailyBonusPopupController.OnClaim", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-            "tap EarnedLootResultsPopUpController.Close", "wait 5",
-        };
-
-        // A new player's first stage (Forest Edge), past its three opening messages.
-        static readonly string[] IntoFirstBattle = ToWorldMap.Concat(new[]
-        {
-            "tap WorldMapUIManager.GoToMissionMapScene", "wait 10",
-            "tap ComicSceneController.SkipButtonHandler", "wait 10",
-            "tap StageController.ClickOnStage", "wait 3",
-            "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
-            "tap PreBattlePopupController.ClickOnPlayButton", "wait 15",
-            "tap PveDialogMessageController.Close", "wait 2",
-            "tap PveDialogMessageController.Close", "wait 2",
-            "tap PveDialogMessageController.Close", "wait 2",
-        }).ToArray();
-
         // A mailbox reward, seen after the leaderboard's ranking answer, and its popup opened.
         static string[] MailboxReward(string loot, int amount)
         {
@@ -42,11 +21,6 @@ namespace Game.Tests
         }
 
         const string Results = "PostBattleScreenManager.resultsController";
-
-        static string Run(params IEnumerable<string>[] parts)
-        {
-            return GameProcess.Run(parts.SelectMany(p => p).Concat(new[] { "quit" }).ToArray());
-        }
 
         [Fact]
         public void WinShowsTheEarnedLootThenTheLevelUpOnTheMapWithTheStageCleared()
@@ -67,7 +41,7 @@ namespace Game.Tests
                 gets.Add("get " + Results + ".lootSlots." + i + ".treasureQuantity.text");
             }
             const string Gems = "CurrencyButtonGroupController.gemsText.text";
-            string log = Run(ToWorldMap, new[] { "get " + Gems }, IntoFirstBattle.Skip(ToWorldMap.Length), play,
+            string log = Play(ToWorldMap, new[] { "get " + Gems }, IntoFirstBattle.Skip(ToWorldMap.Length), play,
                 new[] { "tap PveDialogMessageController.Close", "wait 15" }, gets, new[]
             {
                 "tap WinController.Clicked", "wait 15",
@@ -90,14 +64,14 @@ namespace Game.Tests
             Assert.Equal("The Shield power opens at level 2.", GameProcess.Value(log, "LevelUpResultController.messageLabel.text"));
             // The stage's 10 gems and level 2's reward, a gem loot (once), in the top bar.
             Assert.Contains("[server] gems given: +1 GEM", log);
-            int[] gems = log.Split('\n').Where(l => l.StartsWith("[get] " + Gems + " = ")).Select(l => int.Parse(l.Substring(l.IndexOf('=') + 2))).ToArray();
+            int[] gems = Values(log, Gems).Select(int.Parse).ToArray();
             Assert.Equal(new[] { gems[0], gems[0] + 11 }, gems);
         }
 
         [Fact]
         public void LoseShowsItsMessageWithTheCoffersLockedAndReturnsToTheMap()
         {
-            string log = Run(IntoFirstBattle, new[]
+            string log = Play(IntoFirstBattle, new[]
             {
                 "wait 120", "tap PveDialogMessageController.Close", "wait 3",
                 "get LoseController.loseMessage.activeSelf", "wait 10",
@@ -118,7 +92,7 @@ namespace Game.Tests
         public void EarnedLootAndCollectRewardsPopupsListTheRewardsAndClosingUpdatesTheTopBar()
         {
             const string Shown = "EarnedLootResultsPopUpController.treasuresResultController.treasureResult";
-            string log = Run(new[]
+            string log = Play(new[]
             {
                 "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10",
                 "tap DailyBonusPopupController.OnClaim", "wait 5",
@@ -135,8 +109,7 @@ namespace Game.Tests
                 "key Escape", "wait 3", "key Escape", "wait 3",
                 "get CurrencyButtonGroupController.coinsText.text",
             });
-            Assert.Equal(new[] { "+100", "+50" }, log.Split('\n').Where(l => l.StartsWith("[get] " + Shown + ".treasureQuantity.text = "))
-                .Select(l => l.Substring(l.IndexOf('=') + 2).TrimEnd('\r')).ToArray());
+            Assert.Equal(new[] { "+100", "+50" }, Values(log, Shown + ".treasureQuantity.text"));
             Assert.Equal("Coin", GameProcess.Value(log, Shown + ".treasureName.text"));
             Assert.Equal("True", GameProcess.Value(log, Shown + ".treasureImage.enabled"));
             Assert.Equal("1", GameProcess.Value(log, "EarnedLootResultsPopUpController.daysInARowText.text"));
@@ -145,8 +118,7 @@ namespace Game.Tests
             Assert.Equal("200", GameProcess.Value(log, "CollectRewardSlotController.rewardAmount.text"));
             Assert.Equal("True", GameProcess.Value(log, "CollectRewardSlotController.collectedButton.activeSelf"));
             Assert.Contains("[server] /notification/dismissNotification: ok (REWARD)", log);
-            string[] coins = log.Split('\n').Where(l => l.StartsWith("[get] CurrencyButtonGroupController.coinsText.text = "))
-                .Select(l => l.Substring(l.IndexOf('=') + 2).TrimEnd('\r')).ToArray();
+            string[] coins = Values(log, "CurrencyButtonGroupController.coinsText.text");
             Assert.Equal(2, coins.Length);
             Assert.Equal(int.Parse(coins[0]) + 200, int.Parse(coins[1]));
         }
@@ -155,7 +127,7 @@ namespace Game.Tests
         public void ANewTowerAndANewHeroShowTheirCards()
         {
             const string Stars = "WholeHeroResultController.currentRarityStarsLogic.currentRarityStars";
-            string log = Run(ToWorldMap, MailboxReward("L_TOWER_FORT", 1), new[]
+            string log = Play(ToWorldMap, MailboxReward("L_TOWER_FORT", 1), new[]
             {
                 // A tower reward's slot highlights its collect button (tutorial TE00023): the tap
                 // on the highlight collects it.

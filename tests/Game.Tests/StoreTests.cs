@@ -15,9 +15,8 @@ namespace Game.Tests
         // Online on the world map with the daily login claimed, then the given lines.
         static string[] FromWorldMap(params string[] lines)
         {
-            return new[] { "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10", "tap DailyBonusPopupController.OnClaim", "wait 3",
-                "tap EarnedLootResultsPopUpController.Close", "wait 2", "tap EarnedLootResultsPopUpController.Close", "wait 2" }
-                .Concat(lines).Concat(new[] { "quit" }).ToArray();
+            return GameProcess.Script(new[] { "wait 3", "tap SplashSceneController.PlayButtonHandler", "wait 10", "tap DailyBonusPopupController.OnClaim", "wait 3",
+                "tap EarnedLootResultsPopUpController.Close", "wait 2", "tap EarnedLootResultsPopUpController.Close", "wait 2" }, lines);
         }
 
         // A player whose platform wallet holds these gems.
@@ -31,13 +30,6 @@ namespace Game.Tests
         static int Count(string log, string text)
         {
             return Regex.Matches(log, Regex.Escape(text)).Count;
-        }
-
-        // Every value that "get path" lines printed, in order.
-        static int[] Numbers(string log, string path)
-        {
-            string prefix = "[get] " + path + " = ";
-            return log.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => int.Parse(l.Substring(prefix.Length).Trim())).ToArray();
         }
 
         [Fact]
@@ -75,7 +67,7 @@ namespace Game.Tests
                 "tap PurchasePopUpController.OnPurchaseButtonTap", "wait 3", "get StoreCardResultsPopUpController.sortedGachaContentIds",
                 "get CurrencyButtonGroupController.coinsText.text", "tap StoreCardResultsPopUpController.OnClaimButtonTap",
                 "get " + Cards + ".0.cardItemCost.text", "tap " + Cards + ".0.OnBuyButtonClick", "get GemConfirmPopUpController.titleText.text");
-            int[] coins = Numbers(log, "CurrencyButtonGroupController.coinsText.text");
+            int[] coins = GameProcess.Values(log, "CurrencyButtonGroupController.coinsText.text").Select(int.Parse).ToArray();
             Assert.Equal("Buy Builder's Crate?", GameProcess.Value(log, "PurchasePopUpController.titleText.text"));
             Assert.Contains("[server] /store/buyOffer: ok (OFFER_MATERIALS STEP_MATERIALS_1 for 300 COIN: GC_WOOD_10, GC_IRON_5)", log);
             Assert.Equal("[GC_WOOD_10, GC_IRON_5]", GameProcess.Value(log, "StoreCardResultsPopUpController.sortedGachaContentIds"));
@@ -138,7 +130,7 @@ namespace Game.Tests
             Assert.Equal("True", GameProcess.Value(log, Arena + ".0.buyButtonObject.activeSelf"));
             Assert.Equal("Spend 10 Gems for 500 Coins?", GameProcess.Value(log, "GemConfirmPopUpController.contentText.text"));
             Assert.Contains("[server] /store/coinStoreItemBuy: ok (COINS_S: +500 COIN)", log);
-            int[] coins = Numbers(log, "CurrencyButtonGroupController.coinsText.text");
+            int[] coins = GameProcess.Values(log, "CurrencyButtonGroupController.coinsText.text").Select(int.Parse).ToArray();
             Assert.Equal(coins[0] + 500, coins[1]);
             Assert.Contains("[server] /store/ticketStoreItemBuy: ok (TICKETS_S: +5 TICKET)", log);
             Assert.Equal("10 / 5", GameProcess.Value(log, "CurrencyButtonGroupController.ticketText.text"));

@@ -1,26 +1,9 @@
 // Stands in for HOTween (Holoville.HOTween.Plugins.PlugVector3X): tweens only the x of a Vector3
 // member to the given end value.
-using Holoville.HOTween.Core;
-
 namespace Holoville.HOTween.Plugins
 {
-    public class PlugVector3X : ABSTweenPlugin
+    public class PlugVector3X : PlugVector3Axis
     {
-        private readonly Vector3AxisTween tween;
-
-        public PlugVector3X(float p_endVal)
-        {
-            tween = new Vector3AxisTween(p_endVal, 0);
-        }
-
-        internal override void Startup()
-        {
-            tween.Startup(member);
-        }
-
-        internal override void Apply(float progress, float offset, int increments)
-        {
-            tween.Apply(member, progress, offset, increments);
-        }
+        public PlugVector3X(float p_endVal) : base(p_endVal, 0) { }
     }
 }

@@ -215,7 +215,7 @@ namespace Thrift.Protocol
 			int size = ReadI32();
 			if (size < 0)
 			{
-				throw new TProtocolException(TProtocolException.NEGATIVE_SIZE, "Negative size: " + size);
+				throw new TProtocolException("Negative size: " + size);
 			}
 			return size;
 		}

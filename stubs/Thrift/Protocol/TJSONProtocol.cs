@@ -50,7 +50,7 @@ namespace Thrift.Protocol
 			case TType.List: return "lst";
 			case TType.Set: return "set";
 			default:
-				throw new TProtocolException(TProtocolException.NOT_IMPLEMENTED, "Unrecognized type " + (int)type);
+				throw new TProtocolException("Unrecognized type " + (int)type);
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace Thrift.Protocol
 			case "lst": return TType.List;
 			case "set": return TType.Set;
 			default:
-				throw new TProtocolException(TProtocolException.NOT_IMPLEMENTED, "Unrecognized type tag \"" + name + "\"");
+				throw new TProtocolException("Unrecognized type tag \"" + name + "\"");
 			}
 		}
 
@@ -258,8 +258,7 @@ namespace Thrift.Protocol
 			byte b = ReadRaw();
 			if (b != expected)
 			{
-				throw new TProtocolException(TProtocolException.INVALID_DATA,
-					"Unexpected character '" + (char)b + "', expected '" + (char)expected + "'");
+				throw new TProtocolException("Unexpected character '" + (char)b + "', expected '" + (char)expected + "'");
 			}
 		}
 
@@ -269,31 +268,7 @@ namespace Thrift.Protocol
 		{
 			context.Write();
 			StringBuilder sb = new StringBuilder(s.Length + 2);
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-				case '"': sb.Append("\\\""); break;
-				case '\\': sb.Append("\\\\"); break;
-				case '\b': sb.Append("\\b"); break;
-				case '\f': sb.Append("\\f"); break;
-				case '\n': sb.Append("\\n"); break;
-				case '\r': sb.Append("\\r"); break;
-				case '\t': sb.Append("\\t"); break;
-				default:
-					if (c < 0x20)
-					{
-						sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-					}
-					else
-					{
-						sb.Append(c);
-					}
-					break;
-				}
-			}
-			sb.Append('"');
+			JsonString.Append(sb, s);
 			WriteRaw(sb.ToString());
 		}
 
@@ -427,12 +402,12 @@ namespace Thrift.Protocol
 					int code;
 					if (!int.TryParse(Encoding.ASCII.GetString(hex), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
 					{
-						throw new TProtocolException(TProtocolException.INVALID_DATA, "Bad \\u escape in JSON string");
+						throw new TProtocolException("Bad \\u escape in JSON string");
 					}
 					sb.Append((char)code);
 					break;
 				default:
-					throw new TProtocolException(TProtocolException.INVALID_DATA, "Bad escape \\" + (char)e + " in JSON string");
+					throw new TProtocolException("Bad escape \\" + (char)e + " in JSON string");
 				}
 			}
 			FlushPending(pending, sb);
@@ -480,7 +455,7 @@ namespace Thrift.Protocol
 			long num;
 			if (!long.TryParse(str, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out num))
 			{
-				throw new TProtocolException(TProtocolException.INVALID_DATA, "Bad JSON integer \"" + str + "\"");
+				throw new TProtocolException("Bad JSON integer \"" + str + "\"");
 			}
 			return num;
 		}
@@ -506,21 +481,21 @@ namespace Thrift.Protocol
 				}
 				if (!context.EscapeNumbers())
 				{
-					throw new TProtocolException(TProtocolException.INVALID_DATA, "Numeric data unexpectedly quoted");
+					throw new TProtocolException("Numeric data unexpectedly quoted");
 				}
 			}
 			else
 			{
 				if (context.EscapeNumbers())
 				{
-					throw new TProtocolException(TProtocolException.INVALID_DATA, "Numeric key not quoted");
+					throw new TProtocolException("Numeric key not quoted");
 				}
 				str = ReadJSONNumericChars();
 			}
 			double d;
 			if (!double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
 			{
-				throw new TProtocolException(TProtocolException.INVALID_DATA, "Bad JSON number \"" + str + "\"");
+				throw new TProtocolException("Bad JSON number \"" + str + "\"");
 			}
 			return d;
 		}
@@ -544,7 +519,7 @@ namespace Thrift.Protocol
 			}
 			catch (FormatException)
 			{
-				throw new TProtocolException(TProtocolException.INVALID_DATA, "Bad base64 data");
+				throw new TProtocolException("Bad base64 data");
 			}
 		}
 
@@ -579,11 +554,11 @@ namespace Thrift.Protocol
 			long size = ReadJSONInteger();
 			if (size < 0)
 			{
-				throw new TProtocolException(TProtocolException.NEGATIVE_SIZE, "Negative size: " + size);
+				throw new TProtocolException("Negative size: " + size);
 			}
 			if (size > int.MaxValue)
 			{
-				throw new TProtocolException(TProtocolException.SIZE_LIMIT, "Size too large: " + size);
+				throw new TProtocolException("Size too large: " + size);
 			}
 			return (int)size;
 		}
@@ -720,7 +695,7 @@ namespace Thrift.Protocol
 			long id = ReadJSONInteger();
 			if (id < short.MinValue || id > short.MaxValue)
 			{
-				throw new TProtocolException(TProtocolException.INVALID_DATA, "Field id out of range: " + id);
+				throw new TProtocolException("Field id out of range: " + id);
 			}
 			field.ID = (short)id;
 			ReadJSONObjectStart();

@@ -15,7 +15,7 @@ namespace Thrift.Protocol
 		{
 			if (maxDepth <= 0)
 			{
-				throw new TProtocolException(TProtocolException.DEPTH_LIMIT, "Maximum skip depth exceeded");
+				throw new TProtocolException("Maximum skip depth exceeded");
 			}
 			switch (type)
 			{
@@ -81,7 +81,7 @@ namespace Thrift.Protocol
 				prot.ReadListEnd();
 				break;
 			default:
-				throw new TProtocolException(TProtocolException.INVALID_DATA, "Cannot skip unknown type " + (int)type);
+				throw new TProtocolException("Cannot skip unknown type " + (int)type);
 			}
 		}
 	}

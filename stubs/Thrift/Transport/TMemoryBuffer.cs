@@ -24,15 +24,6 @@ namespace Thrift.Transport
 			data.Write(buf, 0, buf.Length);
 		}
 
-		public override bool IsOpen
-		{
-			get { return true; }
-		}
-
-		public override void Open()
-		{
-		}
-
 		public override void Close()
 		{
 		}

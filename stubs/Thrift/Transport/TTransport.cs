@@ -5,10 +5,6 @@ namespace Thrift.Transport
 {
 	public abstract class TTransport : IDisposable
 	{
-		public abstract bool IsOpen { get; }
-
-		public abstract void Open();
-
 		public abstract void Close();
 
 		/// <summary>Reads up to len bytes; returns how many were read, 0 at the end.</summary>
