@@ -427,12 +427,12 @@ public class CharacterDefinition : Thrift.Protocol.TAbstractBase, Thrift.Protoco
         {
             return level;
         }
-        PlayerLevelExpRequirementDM[] table = dataModel.playerLevelExpRequirementDM;
+        // PostProcess keys each player level's bounds by level, 1 to the table's length.
+        Dictionary<int, PlayerXPBounds> byLevel = ClientDataModel.indexedExpByLevel;
         UserProfile profile = Singleton<UserProfileManager>.instance.userProfile;
-        if (table != null && table.Length > 0 && profile != null && profile.basicUserData != null)
+        if (byLevel != null && byLevel.Count > 0 && profile != null && profile.basicUserData != null)
         {
-            int index = Math.Max(0, Math.Min(profile.basicUserData.level - 1, table.Length - 1));
-            return table[index].heroLevelCap;
+            return byLevel[Math.Max(1, Math.Min(profile.basicUserData.level, byLevel.Count))].heroLevelCap;
         }
         return dataModel.levelsDM != null ? dataModel.levelsDM.Count : level;
     }

@@ -43,7 +43,7 @@ public class CollectionRarityStarsLogic : MonoBehaviour
     /// <summary>
     /// Stars with an index in [from, to) are shown, the others hidden.
     /// </summary>
-    private static void SetStars(GameObject[] stars, int from, int to)
+    internal static void SetStars(GameObject[] stars, int from, int to)
     {
         for (int i = 0; i < stars.Length; i++)
         {

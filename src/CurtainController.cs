@@ -15,10 +15,6 @@ public class CurtainController : MonoBehaviour
     public GameObject curtainLoading;
     public GameObject pveCurtainObject;
     public Image blackCurtain;
-    // Parts of the curtain prefab that scripts reach through their singletons: the versus screen
-    // (LoadingVsController.instance, shown and hidden below) and the small loading indicator.
-    public LoadingVsController loadingVs;
-    public LoadingManager loadingIndicator;
 
     private float timeStart;
     private bool locked;

@@ -25,11 +25,7 @@ public class LootItemDisplayLogic : MonoBehaviour
     /// </summary>
     public void SetLootRarity(CharacterRarity? rarity)
     {
-        int shownStars = rarity.HasValue ? (int)rarity.Value + 1 : 0;
-        for (int i = 0; i < rarityStars.Length; i++)
-        {
-            rarityStars[i].SetActive(i < shownStars);
-        }
+        CollectionRarityStarsLogic.SetStars(rarityStars, 0, rarity.HasValue ? (int)rarity.Value + 1 : 0);
     }
 
     public IEnumerator SetAndChangeAsset(string assetPath, int bundleId, int amount)

@@ -28,10 +28,7 @@ public class RecruitVfxController : MonoBehaviour
 
     public void RunRecruitAnimation(int rarity)
     {
-        for (int i = 0; i < stars.Length; i++)
-        {
-            stars[i].SetActive(i < rarity);
-        }
+        CollectionRarityStarsLogic.SetStars(stars, 0, rarity);
         animator.SetTrigger("Rarity" + rarity);
     }
 

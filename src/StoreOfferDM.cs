@@ -336,30 +336,13 @@ public class StoreOfferDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
     }
 
     /// <summary>
-    /// Start of the offer in ms; 0 when it has no start date. Uses startTimeTs once PostProcess set it.
-    /// </summary>
-    private long StartTs
-    {
-        get { return startTimeTs != 0 ? startTimeTs : TimeUtility.StringToMillisecondsTs(startDate); }
-    }
-
-    /// <summary>
-    /// End of the offer in ms; 0 when it has no end date. Uses endTimeTs once PostProcess set it.
-    /// </summary>
-    private long EndTs
-    {
-        get { return endTimeTs != 0 ? endTimeTs : TimeUtility.StringToMillisecondsTs(endDate); }
-    }
-
-    /// <summary>
     /// True once server time reached the end date. An offer without an end date never expires.
     /// </summary>
     public bool HasExpired
     {
         get
         {
-            long end = EndTs;
-            return end != 0 && TimeUtility.ServerTs >= end;
+            return endTimeTs != 0 && TimeUtility.ServerTs >= endTimeTs;
         }
     }
 
@@ -370,8 +353,7 @@ public class StoreOfferDM : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
     {
         get
         {
-            long start = StartTs;
-            return (start == 0 || start <= TimeUtility.ServerTs) && !HasExpired;
+            return (startTimeTs == 0 || startTimeTs <= TimeUtility.ServerTs) && !HasExpired;
         }
     }
 
