@@ -3,10 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Shows the comic of a PvE chapter (its comicPath prefab, with the chapter's comic music) once
-/// the chapter opens. The comic ends when it has played through (OnComicFinished) or when the
-/// player skips it (SkipButtonHandler); either way the chapter is recorded in the COMIC store, so
-/// it is not shown again, the comic is reported, and the game goes on to the chapter's mission
-/// map (back to the debug screen when it came from there).
+/// the chapter opens. The comic ends when the player skips it (SkipButtonHandler or Escape): the
+/// chapter is recorded in the COMIC store, so it is not shown again, the comic is reported, and
+/// the game goes on to the chapter's mission map (back to the debug screen when it came from there).
 /// </summary>
 public class ComicSceneController : SceneController
 {
@@ -55,12 +54,6 @@ public class ComicSceneController : SceneController
 	public void SkipButtonHandler()
 	{
 		Finish(true);
-	}
-
-	/// <summary>The comic's last page has played.</summary>
-	public void OnComicFinished()
-	{
-		Finish(false);
 	}
 
 	protected override void OnBackButtonRedirect()
