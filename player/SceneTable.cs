@@ -16,6 +16,7 @@ public static class SceneTable
             "WaveManager", "LootManager", "PveDialogMessageManager", "PostBattleScreenManager", "HeroesStatsUIController parent=PostBattleScreenManager heroesSlotControllers=5",
             "LootsNewResultsController parent=PostBattleScreenManager lootSlots=5 active=false", "AssetsPoolManager", "StatusFactory",
             "IA", "IATower", "ResourceButtonController", "TowerSkillButtonController",
+            "MiniGameDebugUILogic parent=MiniGameSceneController enemyDeck=5",
             "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter", "DeckCharacter",
             "PowerButtonController", "PowerButtonController", "PowerButtonController" } },
         { "WorldMapScene", new[] { "WorldMapSceneController" } },

@@ -622,8 +622,12 @@ public class IA : DisposableSingleton<IA>
             { yield break; }
 
             IAAction action = GetAction();
+            MiniGameDebugUILogic.instance.UpdatePerformAction(action);
+            float resources = cpuPlayer.currentResources;
 
             PerformAction(action);
+            if (cpuPlayer.currentResources < resources)
+            { MiniGameDebugUILogic.instance.UpdateLastResourceCost((int)(resources - cpuPlayer.currentResources), action); }
 
             yield return StartCoroutine(Singleton<MiniGameRealTime>.instance.Wait(timeToThink));
 

@@ -353,6 +353,7 @@ public class LevelManager : DisposableSingleton<LevelManager>
 
 			// Both AI routines run on their own and are not awaited here.
 			StartCoroutine(IA.instance.Init(enemyPlayer));
+			MiniGameDebugUILogic.instance.Init(enemyPlayer, MinigameManager.instance.model.enemyDeckPower);
 			StartCoroutine(IATower.instance.Init(enemyPlayer));
 
 		break;

@@ -69,6 +69,7 @@ namespace Game.Tests
             {
                 "get LevelManager.enemyPlayer", "get SpawnManager.GetEnemyElements.Count", "get MinigameManager.minigameReportGatherer.countOppFire",
                 "get SpawnManager.GetEnemyElements.0.def.characterId", "get LevelManager.enemyPlayer.deck.Count",
+                "get MiniGameDebugUILogic.enemyDeck.0.text", "get MiniGameDebugUILogic.enemyLastChoosenAction.text",
             });
             Assert.Contains("[server] /pvp/begin: ok", log);
             Assert.Equal("CPUPlayer", GameProcess.Value(log, "LevelManager.enemyPlayer"));
@@ -77,6 +78,9 @@ namespace Game.Tests
             Assert.Equal("3", GameProcess.Value(log, "LevelManager.enemyPlayer.deck.Count"));
             Assert.True(Number(log, "SpawnManager.GetEnemyElements.Count") >= 2, log);
             Assert.Contains(GameProcess.Value(log, "SpawnManager.GetEnemyElements.0.def.characterId"), new[] { "H_KNIGHT", "H_ARCHER", "H_SCOUT" });
+            // The debug overlay shows the CPU's deck and its last paid action.
+            Assert.Equal("Knight, cost: 4, type: TANK", GameProcess.Value(log, "MiniGameDebugUILogic.enemyDeck.0.text"));
+            Assert.NotEqual("", GameProcess.Value(log, "MiniGameDebugUILogic.enemyLastChoosenAction.text"));
         }
 
         [Fact]
