@@ -11,15 +11,21 @@ public static class Program
     {
         string repo = Start.FindRepo();
         string data = Path.Combine(repo, ".data");
+        string scene = null;
         for (int i = 0; i < args.Length - 1; i++)
         {
             if (args[i] == "--data")
             {
                 data = Path.GetFullPath(args[i + 1]);
             }
+            else if (args[i] == "--scene")
+            {
+                scene = args[i + 1];
+            }
         }
         using (var start = new Start(repo, data))
         {
+            start.FirstScene = scene ?? start.FirstScene;
             start.Boot();
             string line;
             while (!start.QuitRequested && (line = Console.In.ReadLine()) != null)

@@ -38,6 +38,26 @@ public static class SceneTable
         { "MissionMapTransitionScene", new[] { "MissionMapTransitionController" } },
         { "PlayerTaskScene", new[] { "PlayerTaskSceneController" } },
         { "ComicScene", new[] { "ComicSceneController" } },
+        // The level editor, opened by the start's --scene option: its lanes of tiles, each with its
+        // first tile, and its tower places, named for TileManager's fields.
+        { "LevelEditorScene", new[] { "TileManager tileButtons=12 foregroundTiles=fgLane foregroundTilesRBoss1=fgLane1 foregroundTilesRBoss2=fgLane2 backgroundTiles=bgLane"
+            + " foreGroundLTC=fgLane foreGroundLTC1=fgLane1 foreGroundLTC2=fgLane2 backGroundLTC=bgLane"
+            + " towerPlaceTile1=allyTower1 towerPlaceTile2=allyTower2 towerPlaceTile3=allyTower3 towerPlaceTileEnemy=enemyTower",
+            "BattleTypeSelector", "TileTypeSelectorButtonController buttonTileType=FOREGROUND selectedByDefault=true",
+            "TileTypeSelectorButtonController buttonTileType=BACKGROUND", "TileTypeSelectorButtonController buttonTileType=TOWERALLY",
+            "TileTypeSelectorButtonController buttonTileType=TOWERENEM",
+            "TileTypeSelectorButtonController buttonTileType=FOREGROUND1 parent=TileManager.RBossButtons",
+            "TileTypeSelectorButtonController buttonTileType=FOREGROUND2 parent=TileManager.RBossButtons",
+            "TileTypeSelectorButtonController buttonTileType=LASTRBFOREGROUND parent=TileManager.RBossButtons",
+            "TileTypeSelectorButtonController buttonTileType=RBFOREGROUNDCLOSE parent=TileManager.RBossButtons",
+            "LaneOfTilesController name=fgLane ttype=FOREGROUND rectTransform=fgLane containerRectTransform=fgLane tilePrefab=LevelEditor/Tile lastFixedTile=fgTile",
+            "LaneOfTilesController name=fgLane1 ttype=FOREGROUND1 rectTransform=fgLane1 containerRectTransform=fgLane1 tilePrefab=LevelEditor/Tile lastFixedTile=fgTile1",
+            "LaneOfTilesController name=fgLane2 ttype=FOREGROUND2 rectTransform=fgLane2 containerRectTransform=fgLane2 tilePrefab=LevelEditor/Tile lastFixedTile=fgTile2",
+            "LaneOfTilesController name=bgLane ttype=BACKGROUND rectTransform=bgLane containerRectTransform=bgLane tilePrefab=LevelEditor/Tile lastFixedTile=bgTile",
+            "ForegroundTileController name=fgTile tileType=FOREGROUND parent=fgLane", "ForegroundTileController name=fgTile1 tileType=FOREGROUND1 parent=fgLane1",
+            "ForegroundTileController name=fgTile2 tileType=FOREGROUND2 parent=fgLane2", "ForegroundTileController name=bgTile tileType=BACKGROUND parent=bgLane",
+            "TowerTileController name=allyTower1 tileType=FOREGROUND", "TowerTileController name=allyTower2 tileType=FOREGROUND1",
+            "TowerTileController name=allyTower3 tileType=FOREGROUND2", "TowerTileController name=enemyTower tileType=FOREGROUND enemyTower=true" } },
         // Popups
         { "InfoTestPopup", new[] { "InfoTestPopupController" } },
         { "CollectionScene", new[] { "CollectionSceneController", "CollectionLevelUpStatsLogic parent=CollectionSceneController currentLevelTexts=1",

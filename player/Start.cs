@@ -9,7 +9,8 @@ using UnityEngine.StandIn;
 
 public class Start : IDisposable
 {
-    public const string FirstScene = "SplashScene";
+    // The scene that Boot loads first (the start's --scene option).
+    public string FirstScene = "SplashScene";
     // Game time that runs after each tap, click or key line.
     const float SecondsAfterInput = 1f;
 

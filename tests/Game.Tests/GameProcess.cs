@@ -114,6 +114,17 @@ namespace Game.Tests
 
         public static string RunIn(string data, params string[] lines)
         {
+            return RunWith(new[] { "--data", data }, lines);
+        }
+
+        // The start's first scene given by its --scene option.
+        public static string RunScene(string scene, params string[] lines)
+        {
+            return RunWith(new[] { "--data", NewDataFolder(), "--scene", scene }, lines);
+        }
+
+        static string RunWith(string[] args, string[] lines)
+        {
             string player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
             var info = new ProcessStartInfo("dotnet")
             {
@@ -123,8 +134,7 @@ namespace Game.Tests
                 UseShellExecute = false,
             };
             info.ArgumentList.Add(player);
-            info.ArgumentList.Add("--data");
-            info.ArgumentList.Add(data);
+            foreach (string arg in args) info.ArgumentList.Add(arg);
             var output = new StringBuilder();
             using (var p = new Process { StartInfo = info })
             {

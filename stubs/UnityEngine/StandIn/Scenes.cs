@@ -2,13 +2,16 @@
 // its root controller types). Each root is a GameObject named after its type holding that component,
 // made inactive, its placeholders filled, then activated (Awake, OnEnable); Start comes before its first
 // Update. The roots are attached before any is filled, so that the scene's fields of a root type get
-// the roots (see Placeholders). A root may come with settings, "field=value ...", set after the filling
-// as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
+// the roots (see Placeholders). A root may come with settings, "field=value ...", set before the filling
+// (so that a field set gets no blank placeholder) as the scene's content would: an enum by name, a number, a string, or for a field of a GameObject or
 // component type (or a list or array of them) the roots of the named types ("a,b"), in table order,
+// or a prefab by its Resources path ("Folder/Name"),
 // or for a list or array a number: that many blank placeholders (slots that the content holds);
 // "parent=Type" puts the root under that root, as part of its content (it goes when that root goes),
-// "parent=Type.field" under the object in that root's field;
-// "active=false" leaves the root inactive, as content that the code shows later.
+// "parent=Type.field" under the object in that root's field (the parents are set after the filling);
+// "active=false" leaves the root inactive, as content that the code shows later;
+// "name=X" names the root's GameObject X instead of its type, and a value naming roots takes that
+// name too, so that the scene's parts of one type are told apart.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,9 +78,12 @@ namespace UnityEngine.StandIn
             scene.name = name;
             List<Component> rootComponents = new List<Component>();
             HashSet<GameObject> inactive = new HashSet<GameObject>();
-            foreach (Type type in rootTypes)
+            string[] settings;
+            settingsTable.TryGetValue(name, out settings);
+            for (int i = 0; i < rootTypes.Length; i++)
             {
-                GameObject go = new GameObject(type.Name, false, true);
+                Type type = rootTypes[i];
+                GameObject go = new GameObject(RootName(type, settings != null && i < settings.Length ? settings[i] : null), false, true);
                 go.isPlaceholder = true;
                 rootComponents.Add(Engine.AttachComponent(go, type));
                 scene.roots.Add(go);
@@ -85,24 +91,14 @@ namespace UnityEngine.StandIn
             Placeholders.SceneRoots = rootComponents.FindAll(c => c != null);
             try
             {
+                // The fields that the settings set get no blank placeholder; a parent may be a
+                // root's placeholder, so the parents come after the filling.
+                ApplyAll(rootComponents, settings, inactive, false);
                 foreach (Component c in Placeholders.SceneRoots)
                 {
                     Placeholders.Fill(c, c.gameObject, new List<Type> { c.GetType() });
                 }
-                string[] settings;
-                if (settingsTable.TryGetValue(name, out settings) && settings != null)
-                {
-                    for (int i = 0; i < settings.Length && i < rootComponents.Count; i++)
-                    {
-                        if (rootComponents[i] != null && !string.IsNullOrEmpty(settings[i]))
-                        {
-                            if (!Apply(rootComponents[i], settings[i], Placeholders.SceneRoots))
-                            {
-                                inactive.Add(rootComponents[i].gameObject);
-                            }
-                        }
-                    }
-                }
+                ApplyAll(rootComponents, settings, inactive, true);
             }
             finally
             {
@@ -123,13 +119,41 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>Sets the root's settings; false for "active=false".</summary>
-        private static bool Apply(Component root, string settings, List<Component> roots)
+        /// <summary>The root's name: its "name=" setting, else its type's name.</summary>
+        private static string RootName(Type type, string settings)
+        {
+            foreach (string setting in (settings ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (setting.StartsWith("name=", StringComparison.Ordinal))
+                {
+                    return setting.Substring(5);
+                }
+            }
+            return type.Name;
+        }
+
+        private static void ApplyAll(List<Component> rootComponents, string[] settings, HashSet<GameObject> inactive, bool parents)
+        {
+            for (int i = 0; settings != null && i < settings.Length && i < rootComponents.Count; i++)
+            {
+                if (rootComponents[i] != null && !string.IsNullOrEmpty(settings[i]) && !Apply(rootComponents[i], settings[i], Placeholders.SceneRoots, parents))
+                {
+                    inactive.Add(rootComponents[i].gameObject);
+                }
+            }
+        }
+
+        /// <summary>Sets the root's settings, or with parents only its parent; false for "active=false".</summary>
+        private static bool Apply(Component root, string settings, List<Component> roots, bool parents)
         {
             bool active = true;
             foreach (string setting in settings.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = setting.IndexOf('=');
+                if (eq > 0 && setting.Substring(0, eq) == "name" || parents != (eq > 0 && setting.Substring(0, eq) == "parent"))
+                {
+                    continue;
+                }
                 if (eq > 0 && setting.Substring(0, eq) == "active")
                 {
                     active = bool.Parse(setting.Substring(eq + 1));
@@ -184,15 +208,19 @@ namespace UnityEngine.StandIn
         private static object SettingValue(Type type, string text, List<Component> roots)
         {
             Type element = Placeholders.ElementType(type) ?? type;
+            if ((element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) && text.Contains('/'))
+            {
+                return Resources.Load(text, element);
+            }
             if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
             {
                 List<string> names = new List<string>(text.Split(','));
                 List<object> found = new List<object>();
                 foreach (Component c in roots)
                 {
-                    if (names.Contains(c.GetType().Name))
+                    if (names.Contains(c.GetType().Name) || names.Contains(c.gameObject.name))
                     {
-                        found.Add(element == typeof(GameObject) ? (object)c.gameObject : c);
+                        found.Add(element == typeof(GameObject) ? (object)c.gameObject : typeof(Transform).IsAssignableFrom(element) ? c.transform : c);
                     }
                 }
                 if (Placeholders.ElementType(type) != null)
