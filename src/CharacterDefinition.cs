@@ -417,8 +417,9 @@ public class CharacterDefinition : Thrift.Protocol.TAbstractBase, Thrift.Protoco
 
     /// <summary>
     /// The highest level a hero can reach now: the hero level cap of the player's level (player
-    /// levels are 1-based; a level past the table uses its last row), or the number of hero
-    /// levels of the data model when the table or the profile is missing.
+    /// levels are 1-based; a level past the table uses its last row) raised by
+    /// levelCapIncreasePerRankUp for each rank past the first, at most the number of hero levels;
+    /// that number when the table or the profile is missing.
     /// </summary>
     public int GetMaxLevelCap()
     {
@@ -432,7 +433,8 @@ public class CharacterDefinition : Thrift.Protocol.TAbstractBase, Thrift.Protoco
         UserProfile profile = Singleton<UserProfileManager>.instance.userProfile;
         if (byLevel != null && byLevel.Count > 0 && profile != null && profile.basicUserData != null)
         {
-            return byLevel[Math.Max(1, Math.Min(profile.basicUserData.level, byLevel.Count))].heroLevelCap;
+            int rankUps = Math.Max(0, rank - 1) * dataModel.generalConfigDM.levelCapIncreasePerRankUp;
+            return Math.Min(byLevel[Math.Max(1, Math.Min(profile.basicUserData.level, byLevel.Count))].heroLevelCap + rankUps, dataModel.levelsDM.Count);
         }
         return dataModel.levelsDM != null ? dataModel.levelsDM.Count : level;
     }

@@ -1,6 +1,7 @@
 // Stands in for the game server: the battle parts that PvE and PvP share: the stage rewards that
 // drop (each reward of a set by its chance, seeded), giving them, the powers taken into a battle,
-// the battle now playing, and the stage definition's decks and towers.
+// the battle now playing, the heroes' experience and a defeat's coins at its end, and the stage
+// definition's decks and towers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,10 +106,16 @@ public static class BattleRewards
         }
     }
 
-    /// <summary>The tower the player takes into battle: the one named, else the current one.</summary>
+    /// <summary>
+    /// The tower the player takes into battle: the one named, else the current one; it becomes
+    /// the current tower, which the battle reads.
+    /// </summary>
     public static TowerDefinition SelectedTower(ServerPlayer player, string towerInstanceId)
     {
-        return TowerEndpoints.Tower(player, string.IsNullOrEmpty(towerInstanceId) ? player.profile.currentTowerId : towerInstanceId);
+        TowerDefinition tower = TowerEndpoints.Tower(player, string.IsNullOrEmpty(towerInstanceId) ? player.profile.currentTowerId : towerInstanceId);
+        player.profile.currentTowerId = tower.id;
+        player.Touch(ProfilePart.CurrentTower);
+        return tower;
     }
 
     /// <summary>A battle begins: what it plays with (its own copy of the deck) and the rewards that will drop.</summary>
@@ -141,6 +148,61 @@ public static class BattleRewards
         loots = player.battleLoots ?? new string[0];
         player.battleLoots = null;
         return playing;
+    }
+
+    /// <summary>
+    /// A battle's end gives each hero of its deck experience (GeneralConfigDM): minHeroExpReward,
+    /// rising to maxHeroExpReward as the rival's arena points reach heroExpReferenceRivalAp, times
+    /// heroExpDefeatFactor for a defeat. A hero's level follows its experience on its curve up to
+    /// its level cap, where the experience stops.
+    /// </summary>
+    public static int GiveHeroExp(ServerPlayer player, string[] deck, float rivalAp, bool won)
+    {
+        GeneralConfigDM general = player.data.General;
+        float share = general.heroExpReferenceRivalAp > 0 ? Math.Min(1f, rivalAp / general.heroExpReferenceRivalAp) : 0f;
+        float exp = general.minHeroExpReward + (general.maxHeroExpReward - general.minHeroExpReward) * share;
+        int amount = (int)Math.Round(won ? exp : exp * general.heroExpDefeatFactor);
+        List<LevelDM> levels = player.data.HeroLevels;
+        foreach (string id in deck)
+        {
+            CharacterDefinition def;
+            CharacterDM dm = player.profile.ownedCharacters.TryGetValue(id, out def) ? player.data.Hero(def.characterId) : null;
+            if (dm == null || levels.Count == 0)
+            {
+                continue;
+            }
+            int cap = Math.Max(1, player.data.HeroLevelCap(player.profile.basicUserData.level, def.rank));
+            def.exp = Math.Min(def.exp + amount, ServerGameData.LevelCap(levels[cap - 1], dm.characterExpCurve));
+            def.level = levels.Take(cap).Count(l => ServerGameData.LevelCap(l, dm.characterExpCurve) <= def.exp);
+        }
+        player.Touch(ProfilePart.Characters);
+        return amount;
+    }
+
+    /// <summary>
+    /// A defeat's coins: the coins a win would give (a stage's own coins and the coin rewards that
+    /// dropped, those of GeneralConfigDM.coin_lootId) times coinDefeatFactor.
+    /// </summary>
+    public static int DefeatCoins(ServerPlayer player, int stageCoins, IEnumerable<string> rewardIds)
+    {
+        GeneralConfigDM general = player.data.General;
+        int coins = stageCoins;
+        foreach (string rewardId in rewardIds)
+        {
+            PveRewardDM pve;
+            PvpRewardDM pvp;
+            if (player.data.model.pveRewardsDM != null && player.data.model.pveRewardsDM.TryGetValue(rewardId, out pve) && pve.lootId == general.coin_lootId)
+            {
+                coins += pve.amount;
+            }
+            else if (player.data.model.pvpRewardsDM != null && player.data.model.pvpRewardsDM.TryGetValue(rewardId, out pvp) && pvp.lootId == general.coin_lootId)
+            {
+                coins += pvp.amount;
+            }
+        }
+        int amount = (int)Math.Round(coins * general.coinDefeatFactor);
+        player.Add(Currency.COIN, amount);
+        return amount;
     }
 
     public static float Power(IEnumerable<CharacterDefinition> deck)

@@ -1,8 +1,9 @@
 // Stands in for the game server: the hero cards (/card/*). updateDeck keeps the deck sent (hired
 // heroes only, at most GeneralConfigDM.deckSize); coinsLevelUp raises a hero to its next level for
 // the coins the client shows (the next level's LevelDM cost for the hero's curve, for the part of
-// the level still to earn); rankUp raises the rank (up to GeneralConfigDM.maxHeroRank; the data
-// names no rank-up cost); evolve spends the hero's cards (EvolveRequirementsDM): a locked hero
+// the level still to earn); rankUp raises the rank of a hero at its level cap (up to
+// GeneralConfigDM.maxHeroRank; the data names no rank-up cost), and each rank raises the cap;
+// evolve spends the hero's cards (EvolveRequirementsDM): a locked hero
 // (rank 0) is hired at the amount of its rarity, a hired one evolves to the next rarity at that
 // rarity's amount.
 using System;
@@ -95,7 +96,7 @@ public static class CardEndpoints
             throw ServerError.Api("hero " + def.id + " is at the last level");
         }
         int newLevel = levels[index + 1].level;
-        int cap = c.data.HeroLevelCap(player.profile.basicUserData.level);
+        int cap = c.data.HeroLevelCap(player.profile.basicUserData.level, def.rank);
         if (newLevel > cap)
         {
             throw ServerError.Api("hero " + def.id + " is at the level cap " + cap);
@@ -121,6 +122,11 @@ public static class CardEndpoints
         if (maxRank > 0 && def.rank >= maxRank)
         {
             throw ServerError.Api("hero " + def.id + " is at the last rank");
+        }
+        int cap = c.data.HeroLevelCap(player.profile.basicUserData.level, def.rank);
+        if (def.level < cap)
+        {
+            throw ServerError.Api("hero " + def.id + " is below its level cap " + cap);
         }
         def.rank++;
         player.CountTasks(t => t.heroesRanked++);

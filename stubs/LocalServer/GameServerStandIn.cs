@@ -124,10 +124,7 @@ public class GameServerStandIn
             {
                 return false;
             }
-            Notifications n = player.profile.notifications;
-            var reward = new NotificationReward { lootId = lootId, amount = amount, title = string.Empty, description = string.Empty, iconAsset = string.Empty };
-            n.rewardNotification = new List<NotificationReward>(n.rewardNotification ?? new NotificationReward[0]) { reward }.ToArray();
-            player.Touch(ProfilePart.Notifications);
+            player.MailReward(lootId, amount);
         }
         Log("mailbox reward: " + amount + " " + lootId);
         return true;

@@ -1,10 +1,10 @@
 // Stands in for the game server: the PvE stages (/pve/*), as the stage's PveStageDataDM names
 // them. Begin spends the stage's cost and the powers taken, and answers the stage definition:
 // the rewards that will drop (from the first-clear reward set until the stage is cleared, then
-// the repeat set; each reward by its chance), the stage's monsters and the enemy tower. End with a
-// win clears the stage (progress, a try spent when the stage has tries, the rewards and
-// coinsReward); a loss gives nothing. Nuke wins the stage at once for its nuke cost; refill tries
-// gives the tries back for the reset cost.
+// the repeat set; each reward by its chance), the stage's monsters and the enemy tower. End gives
+// the deck's heroes experience; a win clears the stage (progress, a try spent when the stage has
+// tries, the rewards and coinsReward); a loss gives a defeat's coins. Nuke wins a cleared stage at
+// once for its nuke cost and its play cost; refill tries gives the tries back for the reset cost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,6 +125,8 @@ public static class PveEndpoints
         string[] loots;
         NowPlayingData playing = BattleRewards.EndPlaying(player, GameType.PLAYER_VS_WAVE, out loots);
         PveStageDataDM stage = StageData(c.data, playing.stageId);
+        // A stage's monsters hold no arena points: its heroes get the least experience.
+        int exp = BattleRewards.GiveHeroExp(player, playing.deck, 0f, request.didWin);
         if (request.didWin)
         {
             Clear(player, stage, loots);
@@ -132,8 +134,9 @@ public static class PveEndpoints
         }
         else
         {
-            c.note = stage.pveStageDataId + " lost";
+            c.note = stage.pveStageDataId + " lost, " + BattleRewards.DefeatCoins(player, stage.coinsReward, loots) + " coins";
         }
+        c.note += ", " + exp + " hero xp";
         var response = new PveEndResponse();
         response.userProfile = player.TakeChanges();
         return response;
@@ -143,8 +146,13 @@ public static class PveEndpoints
     {
         ServerPlayer player = c.player;
         PveStageDataDM stage = StageData(c.data, request.stageId);
+        if (Progress(player, stage.pveStageDataId) == null)
+        {
+            throw ServerError.Api("stage " + stage.pveStageDataId + " is not cleared");
+        }
         CheckTries(player, stage);
         player.Spend(stage.nuke_currencyId, stage.nukeCost, "nuke " + stage.pveStageDataId);
+        player.Spend(stage.currencyId, stage.currencyCost, "nuke " + stage.pveStageDataId);
         List<string> rewards = RollRewards(player, stage);
         player.CountTasks(t => ServerPlayer.CountKey(t.stagesPlayed, stage.pveStageDataId));
         Clear(player, stage, rewards);

@@ -4,7 +4,8 @@
 // since the data holds no bot decks; the arena terrain; the PvP rewards that will drop (each by
 // its chance). End: a win gives the rewards and arena points (GeneralConfigDM.baseApReward times
 // apRewardFactor, at least minApReward) plus the win-streak bonus (ArenaPointsBonus percent of
-// the streak so far); a loss takes baseApReward times apPenaltyFactor and ends the streak.
+// the streak so far); a loss takes baseApReward times apPenaltyFactor, ends the streak and gives a
+// defeat's coins. Either end gives the deck's heroes experience.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,9 +70,11 @@ public static class PvpEndpoints
     {
         ServerPlayer player = c.player;
         string[] loots;
-        BattleRewards.EndPlaying(player, GameType.PLAYER_VS_CPU, out loots);
+        NowPlayingData playing = BattleRewards.EndPlaying(player, GameType.PLAYER_VS_CPU, out loots);
         GeneralConfigDM general = c.data.General;
         BasicUserData basic = player.profile.basicUserData;
+        // The bot's arena points mirror the player's.
+        int exp = BattleRewards.GiveHeroExp(player, playing.deck, basic.arenaPoints, request.didWin);
         float bonus = 0f;
         if (request.didWin)
         {
@@ -97,8 +100,9 @@ public static class PvpEndpoints
             float penalty = (float)Math.Round(general.baseApReward * general.apPenaltyFactor);
             basic.arenaPoints = Math.Max(0f, basic.arenaPoints - penalty);
             basic.consecutiveWins = 0;
-            c.note = "lost, -" + penalty + " arena points";
+            c.note = "lost, -" + penalty + " arena points, " + BattleRewards.DefeatCoins(player, 0, loots) + " coins";
         }
+        c.note += ", " + exp + " hero xp";
         var response = new PvpEndResponse();
         response.payload = new PvpEndResponseObject();
         response.payload.ranking = RankingEndpoints.Ranking(player).ToArray();

@@ -171,6 +171,14 @@ public class ServerGameData
         return level;
     }
 
+    /// <summary>The arena week at a moment: the season week that started last (seasonWeeksDM), or null.</summary>
+    public string ArenaWeek(long ts)
+    {
+        return (model.seasonWeeksDM ?? new Dictionary<string, SeasonWeekDM>()).Values
+            .Where(w => !string.IsNullOrEmpty(w.startDate) && TimeUtility.StringToMillisecondsTs(w.startDate) <= ts)
+            .OrderBy(w => TimeUtility.StringToMillisecondsTs(w.startDate)).Select(w => w.weekId).LastOrDefault();
+    }
+
     public PlayerLevelExpRequirementDM PlayerLevel(int level)
     {
         if (model.playerLevelExpRequirementDM == null)
@@ -180,13 +188,17 @@ public class ServerGameData
         return model.playerLevelExpRequirementDM.FirstOrDefault(r => r.level == level);
     }
 
-    /// <summary>The hero level cap at a player level (the client's CharacterDefinition.GetMaxLevelCap).</summary>
-    public int HeroLevelCap(int playerLevel)
+    /// <summary>
+    /// A hero's level cap at a player level and hero rank (the client's
+    /// CharacterDefinition.GetMaxLevelCap): the player level's cap, raised by
+    /// levelCapIncreasePerRankUp for each rank past the first, at most the number of hero levels.
+    /// </summary>
+    public int HeroLevelCap(int playerLevel, int rank)
     {
         PlayerLevelExpRequirementDM row = LevelCapRow(playerLevel);
         if (row != null)
         {
-            return row.heroLevelCap;
+            return Math.Min(row.heroLevelCap + Math.Max(0, rank - 1) * General.levelCapIncreasePerRankUp, HeroLevels.Count);
         }
         return model.levelsDM != null ? model.levelsDM.Count : 1;
     }

@@ -1,7 +1,8 @@
 // Stands in for the game server: the one player it keeps in memory for its life (a UserProfile,
 // src/UserProfile.cs), and what every request does to it: spending and giving currencies, giving
-// loots as the game data names them, the timers that refill hearts and tickets and reset tasks
-// and stage tries, and the answer's profile (basicUserData and the parts that changed).
+// loots as the game data names them, the timers that refill hearts and tickets, reset tasks and
+// stage tries and end the arena week, and the answer's profile (basicUserData and the parts that
+// changed).
 // A new player's deck and amounts come from the data's DefaultDeckConfig, the characters' battle
 // stats from their CharacterDM. Where the data names no value, the constants below give small
 // plain ones. Gems are not in the profile: they live in the platform's wallet (stubs/LCD), which
@@ -34,6 +35,8 @@ public class ServerPlayer
     public string[] battleLoots;
     /// <summary>Gacha contents already drawn from a box step, by "offer/step".</summary>
     private readonly Dictionary<string, List<string>> boxDraws = new Dictionary<string, List<string>>();
+    /// <summary>The arena week the player's arena points belong to.</summary>
+    private string arenaWeekId;
     /// <summary>The platform user of the request in hand (its Lcd-User-Id): whose gem wallet it moves.</summary>
     private string walletUser;
     /// <summary>Gems that the request in hand has moved in the wallet (+ credited, - charged).</summary>
@@ -214,6 +217,7 @@ public class ServerPlayer
         p.storeOffersInfo = new Dictionary<string, StoreOffer>();
         p.xpItems = new Dictionary<string, int>();
         profile = p;
+        arenaWeekId = data.ArenaWeek(now);
         boxDraws.Clear();
         battleLoots = null;
         UpdateDeckPower();
@@ -767,6 +771,13 @@ public class ServerPlayer
             Touch(ProfilePart.WeeklyTasks);
         }
 
+        string week = data.ArenaWeek(now);
+        if (week != arenaWeekId)
+        {
+            EndArenaWeek(arenaWeekId);
+            arenaWeekId = week;
+        }
+
         foreach (ProgressCompleted progress in profile.progressCompleted.Values)
         {
             PveStageDataDM stage;
@@ -779,6 +790,40 @@ public class ServerPlayer
                 Touch(ProfilePart.Progress);
             }
         }
+    }
+
+    /// <summary>
+    /// An arena week ends: its rewards (arenaWeeklyRewardsDM) for the player's place in the
+    /// ranking go to the mailbox (the arena reward of the smallest top place, slotNameOnTop, that
+    /// holds it), and the new week's arena points start from none.
+    /// </summary>
+    private void EndArenaWeek(string weekId)
+    {
+        ArenaWeeklyRewardDM weekly;
+        if (weekId != null && data.model.arenaWeeklyRewardsDM != null && data.model.arenaWeeklyRewardsDM.TryGetValue(weekId, out weekly))
+        {
+            RankingEndpoints.Ranking(this);
+            int place = profile.basicUserData.currentRank;
+            Func<ArenaRewardDM, int> top = r => { int n; return int.TryParse(r.slotNameOnTop, out n) ? n : 0; };
+            ArenaRewardDM reward = (weekly.arenaRewardIds ?? new string[0])
+                .Select(id => data.model.arenaRewardsDM != null && data.model.arenaRewardsDM.ContainsKey(id) ? data.model.arenaRewardsDM[id] : null)
+                .Where(r => r != null && top(r) >= place).OrderBy(top).FirstOrDefault();
+            foreach (ArenaRewardItemDM item in reward != null ? reward.rewardItems : new ArenaRewardItemDM[0])
+            {
+                MailReward(item.lootId, item.amount);
+            }
+            Log("arena week " + weekId + " ended at place " + place + ": " + (reward != null ? reward.id : "no reward"));
+        }
+        profile.basicUserData.arenaPoints = 0f;
+    }
+
+    /// <summary>Puts a reward of that loot and amount in the player's mailbox (a reward notification).</summary>
+    public void MailReward(string lootId, int amount)
+    {
+        Notifications n = profile.notifications;
+        var reward = new NotificationReward { lootId = lootId, amount = amount, title = string.Empty, description = string.Empty, iconAsset = string.Empty };
+        n.rewardNotification = new List<NotificationReward>(n.rewardNotification ?? new NotificationReward[0]) { reward }.ToArray();
+        Touch(ProfilePart.Notifications);
     }
 
     private long Refill(Currency currency, int cap, int minutes, long lastTs, long now)

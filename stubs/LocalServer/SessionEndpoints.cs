@@ -1,8 +1,10 @@
 // Stands in for the game server: the login and the account check. /session/login starts a new
 // session (its id goes out in the Session-* headers with the data model's version, hash and
 // download URL) and answers the whole profile, making a new player's at the first login, with the
-// arena's top ranking. Its log note names the platform user (Lcd-User-Id) and whether the login
-// carried a Facebook token. /user/exists tells whether the server has a player yet.
+// arena's top ranking; a Facebook token links its Facebook user to the profile. Its log note names
+// the platform user (Lcd-User-Id) and whether the login carried a Facebook token. /user/exists
+// tells whether the server has a player yet.
+using System;
 using System.Globalization;
 
 public static class SessionEndpoints
@@ -34,6 +36,7 @@ public static class SessionEndpoints
         c.note += " " + c.lcdUserId;
         if (!string.IsNullOrEmpty(request.facebookAccessToken))
         {
+            LinkFacebook(player, request.facebookAccessToken);
             c.note += " with Facebook";
         }
         string session = server.NewSession();
@@ -43,6 +46,21 @@ public static class SessionEndpoints
         response.userProfile = player.TakeChanges();
         response.payload = RankingEndpoints.Ranking(player).ToArray();
         return response;
+    }
+
+    /// <summary>
+    /// A login's Facebook token links its Facebook user to the profile (basicUserData.fbId and
+    /// socialData). The Facebook stand-in's tokens name their user ("local-fb-USERID-N"), where a
+    /// real server would ask Facebook whose token it is.
+    /// </summary>
+    private static void LinkFacebook(ServerPlayer player, string token)
+    {
+        string[] parts = token.Split('-');
+        if (parts.Length == 4 && token.StartsWith("local-fb-", StringComparison.Ordinal))
+        {
+            player.profile.basicUserData.fbId = parts[2];
+            player.profile.socialData = new SocialData { facebookId = parts[2], facebookAccessToken = token };
+        }
     }
 
     private static UserExistsResponse Exists(RequestContext c, UserExistsRequest request)
