@@ -116,7 +116,7 @@ namespace Game.Tests
             Assert.Equal("0", GameProcess.Value(log, "LevelManager.heroTower.currentHp"));
             Assert.Equal("True", GameProcess.Value(log, "MinigameManager.minigameReportGatherer.isSurrender"));
             Assert.Contains("Displaying PVE message DLG_C001S001_05", log);
-            Assert.Contains("[server] /pve/end: ok (SD_C001S001 lost)", log);
+            Assert.Contains("[server] /pve/end: ok (SD_C001S001 lost", log);
         }
 
         [Fact]

@@ -57,13 +57,15 @@ namespace Game.Tests
                 levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4", levelUp, "wait 4",
                 "get CollectionRankUpLogic.levelCapText.text", "get CollectionLevelUpStatsLogic.currentLevelTexts.0.text",
                 "tap CollectionRankUpLogic.OnRankUpButtonClick", "wait 3", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
+                "get CollectionRankUpLogic.levelCapText.text",
                 "tap WorldMapUIManager.ShowHeroCard H_MAGE", "wait 1",
                 "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8", "get CollectionLevelUpStatsLogic.heroRankLevel.text",
                 "get CollectionRarityStarsLogic.currentRarityStars.2.activeSelf", "get CollectionRarityStarsLogic.currentRarityStars.3.activeSelf",
             });
             // The archer's fast curve: 80 + 120 + 160 + 200 coins to the cap of a level 1 player.
             Assert.Contains("[server] /card/coinsLevelUp: ok (H_ARCHER to level 5 for 200 coins)", log);
-            Assert.Equal("5/5", GameProcess.Value(log, "CollectionRankUpLogic.levelCapText.text"));
+            // Rank 2 raises the cap by levelCapIncreasePerRankUp (5).
+            Assert.Equal(new[] { "5/5", "5/10" }, GameProcess.Values(log, "CollectionRankUpLogic.levelCapText.text"));
             Assert.Equal("Level 5", GameProcess.Value(log, "CollectionLevelUpStatsLogic.currentLevelTexts.0.text"));
             Assert.Contains("[server] /card/rankUp: ok (H_ARCHER to rank 2)", log);
             Assert.Equal("2", GameProcess.Value(log.Substring(log.IndexOf("/card/rankUp")), "CollectionLevelUpStatsLogic.heroRankLevel.text"));
@@ -154,16 +156,20 @@ namespace Game.Tests
         [Fact]
         public void ArenaPreBattleShowsDeckPowersAndStartsThePvpBattleAgainstTheOpponent()
         {
-            string log = GameProcess.Play(Online, new[]
+            string log = GameProcess.Play(Online, new[] { "server reward L_TOWER_FORT 1" }, GameProcess.OpenMailboxRewards, new[]
             {
+                "tap MessageLabelController.Hide true", "wait 3", "tap TowerEarnedPopUpController.Close", "wait 2", "key Escape", "wait 5",
                 "get WorldMapUIManager.currentDeckSortedList.0.characterInstance",
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
+                "tap PreBattlePopupController.ClickOnTowersButton", "wait 1", "tap PreBattlePopupController.towersSlotControllers.1.OnEquipClicked", "wait 1",
                 "get PreBattlePopupController.powersSlotControllers.0.powerName.text", "get PreBattlePopupController.playButtonAmountText.text",
                 "tap PreBattlePopupController.powersSlotControllers.0.ClickOnCard", "wait 1", "get PreBattlePopupController.selectedPowersIds",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
-                "get MinigameManager.instance.playerDeck",
+                "get MinigameManager.instance.playerDeck", "get LevelManager.heroTower.towerDefinition.id",
             });
             Assert.Equal("H_KNIGHT", GameProcess.Value(log, "WorldMapUIManager.currentDeckSortedList.0.characterInstance"));
+            // The tower picked (the fort from the mailbox) is the one the battle builds.
+            Assert.Equal("T_FORT", GameProcess.Value(log, "LevelManager.heroTower.towerDefinition.id"));
             Assert.Contains("[scene] loaded PreBattlePopup", log);
             Assert.Equal("Lightning", GameProcess.Value(log, "PreBattlePopupController.powersSlotControllers.0.powerName.text"));
             Assert.Equal("x1", GameProcess.Value(log, "PreBattlePopupController.playButtonAmountText.text"));

@@ -65,6 +65,9 @@ namespace Game.Tests
                 "tap InfoTestPopupController.OnRightButton", "wait 5",
                 "tap SplashSceneController.PlayButtonHandler", "wait 10",
                 "get ArenaSeasonManager.currentWeek.weekId",
+                "get UserProfileManager.instance.userProfile.notifications.rewardNotification.0.lootId",
+                "get UserProfileManager.instance.userProfile.notifications.rewardNotification.Length",
+                "get UserProfileManager.instance.userProfile.basicUserData.arenaPoints",
             });
 
             Assert.Equal("SEASON_2026_1", GameProcess.Value(log, "ArenaSeasonManager.currentSeason.seasonId"));
@@ -73,6 +76,11 @@ namespace Game.Tests
             Assert.Equal(new[] { "9", "8" }, minutes);
             Assert.Equal("A new week begins", GameProcess.Value(log, "InfoTestPopupController.title.text"));
             Assert.Contains("[get] ArenaSeasonManager.currentWeek.weekId = SW_2026_02", log);
+            // The week ended at place 3: the top 10's rewards (gems and crystals) in the mailbox;
+            // the new week's arena points start from none.
+            Assert.Equal("L_GEM", GameProcess.Value(log, "UserProfileManager.instance.userProfile.notifications.rewardNotification.0.lootId"));
+            Assert.Equal("2", GameProcess.Value(log, "UserProfileManager.instance.userProfile.notifications.rewardNotification.Length"));
+            Assert.Equal("0", GameProcess.Value(log, "UserProfileManager.instance.userProfile.basicUserData.arenaPoints"));
         }
 
         [Fact]

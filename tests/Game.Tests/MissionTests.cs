@@ -91,12 +91,15 @@ namespace Game.Tests
         [Fact]
         public void NukeClearsACompletedStageAndTheResultsShowWhatItGave()
         {
+            const string Hearts = "CurrencyButtonGroupController.heartText.text";
             string log = Play(ToClearedFirstStage, new[]
             {
-                "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 5",
+                "get " + Hearts, "tap MissionsPreBattlePopUpController.OnNukeButtonClick", "wait 5",
                 "get NukeResultsPopUpController.model.nukeResponseObject.pveRewardIds",
-                "get NukeResultsPopUpController.coinsText.text",
+                "get NukeResultsPopUpController.coinsText.text", "get " + Hearts,
             });
+            // The nuke pays the stage's play cost too: a heart.
+            Assert.Equal(new[] { "10 / 10", "9 / 10" }, Values(log, Hearts));
             Assert.Contains("[server] /pve/nuke: ok (SD_C001S001 nuked, 2 rewards)", log);
             Assert.Contains("[scene] loaded NukeResultsPopUp", log);
             Assert.Equal("[PR_C001S001_COINS, PR_C001S001_KNIGHT_CARDS]", GameProcess.Value(log, "NukeResultsPopUpController.model.nukeResponseObject.pveRewardIds"));

@@ -48,7 +48,7 @@ namespace Game.Tests
                 "get LevelUpResultController.oldLevelLabel.text", "get LevelUpResultController.newLevelLabel.text",
                 "get LevelUpResultController.messageLabel.text", "get " + Gems,
             });
-            Assert.Contains("[server] /pve/end: ok (SD_C001S001 won, 4 rewards, 50 coins)", log);
+            Assert.Contains("[server] /pve/end: ok (SD_C001S001 won, 4 rewards, 50 coins, 10 hero xp)", log);
             Assert.Equal("True", GameProcess.Value(log, "WinController.winMessage.activeSelf"));
             // The stage's own coins, apart from the 100 of its loot; the first clear's experience.
             Assert.Equal("+50", GameProcess.Value(log, Results + ".coinsEarnedText.text"));
@@ -81,9 +81,12 @@ namespace Game.Tests
             });
             Assert.Contains("Displaying PVE message DLG_C001S001_05", log);
             Assert.Equal("True", GameProcess.Value(log, "LoseController.loseMessage.activeSelf"));
-            Assert.Contains("[server] /pve/end: ok (SD_C001S001 lost)", log);
             Assert.Equal("True", GameProcess.Value(log, "LoseController.tapToContinueObj.gameObject.activeSelf"));
-            Assert.Equal("+0", GameProcess.Value(log, Results + ".coinsEarnedText.text"));
+            // A defeat: 0.3 of the stage's 50 coins and its 100 coin reward; half the least hero
+            // experience (10), the stage having no arena points.
+            Assert.Contains("[server] /pve/end: ok (SD_C001S001 lost, 45 coins, 5 hero xp)", log);
+            Assert.Equal("+45", GameProcess.Value(log, Results + ".coinsEarnedText.text"));
+            Assert.Contains("H_KNIGHT OLD XP: 0 NEW XP: 5 GAINED: 5", log);
             Assert.Equal("True", GameProcess.Value(log, Results + ".lootSlots.0.coffersController.lockedObject.activeSelf"));
             Assert.Contains("StageController: stage 1 SD_C001S001 \"Forest Edge\" Unlocked", log);
         }

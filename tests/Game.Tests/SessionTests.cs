@@ -124,11 +124,13 @@ namespace Game.Tests
                 "tap SessionManager.UserExists", "tap InfoTestPopupController.OnRightButton",
                 "tap SplashSceneController.FacebookClickHandler", "wait 1",
                 "get SplashSceneController.facebookButtonText.text", "get InfoTestPopupController.title.text",
-                "tap InfoTestPopupController.OnRightButton", Play, "wait 3", "quit");
+                "tap InfoTestPopupController.OnRightButton", Play, "wait 3", "get UserProfileManager.instance.userProfile.basicUserData.fbId", "quit");
             Assert.Contains("FB.Login: logged in as local test user", log);
             Assert.Contains("[get] SplashSceneController.facebookButtonText.text = DISCONNECT", log);
             Assert.Contains("[get] InfoTestPopupController.title.text = Link account", log);
             Assert.Contains("with Facebook, session s2)", log);
+            // The server keeps the link: the profile it answers names the Facebook user.
+            Assert.Equal("100000000000001", GameProcess.Value(log, "UserProfileManager.instance.userProfile.basicUserData.fbId"));
         }
 
         [Fact]
