@@ -108,15 +108,20 @@ namespace Game.Tests
                 "key Escape", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
                 "tap InfoTestPopupController.OnRightButton", "wait 5",
                 "get LevelManager.heroTower.currentHp", "get MinigameManager.minigameReportGatherer.isSurrender",
-                "tap PveDialogMessageController.Close", "wait 10",
-            });
+                "tap PveDialogMessageController.Close", "wait 10", "tap LoseController.Clicked", "wait 10",
+                // A second battle in the same session, left alone until it is lost.
+                "tap StageController.ClickOnStage", "wait 3", "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
+            }, IntoBattle, new[] { "wait 120", "tap PveDialogMessageController.Close", "wait 10", "tap LoseController.Clicked", "wait 10" });
             string[] scale = Values(log, "MiniGameRealTime.timeScale");
             Assert.Equal(new[] { "0", "1", "0" }, scale);
             Assert.Equal(new[] { "Paused", "Leave the battle" }, Values(log, "InfoTestPopupController.title.text"));
             Assert.Equal("0", GameProcess.Value(log, "LevelManager.heroTower.currentHp"));
             Assert.Equal("True", GameProcess.Value(log, "MinigameManager.minigameReportGatherer.isSurrender"));
             Assert.Contains("Displaying PVE message DLG_C001S001_05", log);
-            Assert.Contains("[server] /pve/end: ok (SD_C001S001 lost)", log);
+            // The second battle starts after the first one's scene is gone, and ends as the first did.
+            Assert.Contains("[scene] unloaded MiniGameScene", log.Substring(0, log.LastIndexOf("[scene] loaded MiniGameScene")));
+            Assert.Equal(2, log.Split("[server] /pve/end: ok (SD_C001S001 lost)").Length - 1);
+            Assert.DoesNotContain("[Exception]", log);
         }
 
         [Fact]
