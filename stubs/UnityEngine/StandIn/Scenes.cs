@@ -8,7 +8,9 @@
 // or for a list or array a number: that many blank placeholders (slots that the content holds);
 // "parent=Type" puts the root under that root, as part of its content (it goes when that root goes),
 // "parent=Type.field" under the object in that root's field;
-// "active=false" leaves the root inactive, as content that the code shows later.
+// "active=false" leaves the root inactive, as content that the code shows later;
+// "nested=true" puts the root's blank parts in one object of their own under it (its content panel),
+// so that a part's parent is not the root's own object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -133,6 +135,16 @@ namespace UnityEngine.StandIn
                 if (eq > 0 && setting.Substring(0, eq) == "active")
                 {
                     active = bool.Parse(setting.Substring(eq + 1));
+                    continue;
+                }
+                if (eq > 0 && setting.Substring(0, eq) == "nested")
+                {
+                    if (bool.Parse(setting.Substring(eq + 1)))
+                    {
+                        List<Transform> parts = new List<Transform>(root.transform.children);
+                        Transform panel = Placeholders.NewPlaceholderObject("Content", root.gameObject).transform;
+                        parts.ForEach(part => part.SetParent(panel, false));
+                    }
                     continue;
                 }
                 if (eq > 0 && setting.Substring(0, eq) == "parent")
