@@ -32,6 +32,7 @@ public static class SceneTable
             "ArenaSeasonManager parent=WorldMapUIManager", "LeaderboardRewardsTabController parent=LeaderboardController rewardsExtraElements=SeasonTimerController rewardsSlotPrefab=LeaderboardRewardSlotController",
             "LeaderboardRewardSlotController parent=LeaderboardRewardsTabController lootItemDisplayLogic=3 rewardItems=3 rewardsIconsSelectedFrame=3",
             "SeasonTimerController seasonWeekTimer=true parent=LeaderboardRewardsTabController active=false",
+            // The profile hides its texts' parents while its points bar moves: its parts sit in a panel.
             "PlayerProfileController parent=WorldMapUIManager nested=true" } },
         { "DebugScene", new[] { "DebugSceneController" } },
         { "StoreScene", new[] { "StoreSceneController storeCardObjects=StoreEpisodeContent", "StoreEpisodeContent parent=StoreSceneController",

@@ -98,6 +98,7 @@ namespace Game.Tests
             // The mage's cards: none of the 40 that hire it.
             Assert.Equal("Mage", GameProcess.Value(log, "HowToGetPopupController.titleText.text"));
             Assert.Equal("0/40", GameProcess.Value(log, "HowToGetPopupController.unifiedContainer.transform.children.0.gameObject.components.1.quantityText.text"));
+            Assert.DoesNotContain("[Exception]", log);
         }
 
         [Fact]
@@ -162,6 +163,10 @@ namespace Game.Tests
                 "tap PreBattlePopupController.powersSlotControllers.0.ClickOnCard", "wait 1", "get PreBattlePopupController.selectedPowersIds",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
                 "get MinigameManager.instance.playerDeck",
+                // The battle, left alone, is lost; back on the map the profile shows the points and
+                // is closed, and the stage opens its pre-battle again.
+                "wait 60", "tap LoseController.Clicked", "wait 15", "tap PlayerProfileController.HandleClick", "wait 2",
+                "tap WorldMapUIManager.ClickOnStage", "wait 3", "get PreBattlePopupController.gameObject.activeSelf",
             });
             Assert.Equal("H_KNIGHT", GameProcess.Value(log, "WorldMapUIManager.currentDeckSortedList.0.characterInstance"));
             Assert.Contains("[scene] loaded PreBattlePopup", log);
@@ -173,6 +178,9 @@ namespace Game.Tests
             Assert.Contains("[scene] loaded MiniGameScene", log);
             Assert.Contains("Enemy name: BOT_02", log);
             Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", GameProcess.Value(log, "MinigameManager.instance.playerDeck"));
+            Assert.Contains("[server] /pvp/end: ok (lost", log);
+            Assert.Equal("True", GameProcess.Value(log, "PreBattlePopupController.gameObject.activeSelf"));
+            Assert.DoesNotContain("[Exception]", log);
         }
     }
 }

@@ -79,12 +79,14 @@ namespace Game.Tests
         [Fact]
         public void MaintenanceShowsTheServersMessageAndQuits()
         {
-            string log = GameProcess.Run("wait 3", "server fail Maintenance", Play,
+            // Maintenance comes once online, so quitting schedules the retention reminders.
+            string log = GameProcess.Run("wait 3", Play, "wait 5", "server fail Maintenance", "tap SessionManager.UserExists",
                 "get InfoTestPopupController.title.text", "get InfoTestPopupController.message.text",
                 "tap InfoTestPopupController.OnRightButton", "quit");
             Assert.Contains("[get] InfoTestPopupController.title.text = We'll be right back", log);
             Assert.Contains("[get] InfoTestPopupController.message.text = The game is under maintenance. Please come back soon.", log);
             Assert.Contains("[Quit]", log);
+            Assert.DoesNotContain("[Exception]", log);
         }
 
         [Fact]

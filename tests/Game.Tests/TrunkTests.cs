@@ -35,8 +35,8 @@ namespace Game.Tests
                 "tap CurtainManager.Show", "get CurtainManager.instance.curtainStatus",
                 "tap CurtainManager.Hide", "wait 3", "get CurtainManager.instance.curtainStatus",
                 "get SingletonManager.gameObject.activeSelf",
+                "tap SpinnerManager.instance.Hide", "get SpinnerManager.instance.controller.spinner.activeSelf",
                 "tap SpinnerManager.Show", "get SpinnerManager.instance.controller.spinner.activeSelf",
-                "tap SpinnerManager.Hide", "get SpinnerManager.instance.controller.spinner.activeSelf",
                 "tap LoadingManager.Show", "get LoadingManager.instance.container.activeSelf",
                 "tap LoadingManager.Hide", "get LoadingManager.instance.container.activeSelf",
                 "key Escape", "tap InfoTestPopupController.OnRightButton", "wait 1", "get PopupManager.TotalPopupCount");
