@@ -8,10 +8,12 @@
 // or a prefab by its Resources path ("Folder/Name"),
 // or for a list or array a number: that many blank placeholders (slots that the content holds);
 // "parent=Type" puts the root under that root, as part of its content (it goes when that root goes),
-// "parent=Type.field" under the object in that root's field (the parents are set after the filling);
+// "parent=Type.field" under the object in that root's field (the parents and nesting are set after the filling);
 // "active=false" leaves the root inactive, as content that the code shows later;
 // "name=X" names the root's GameObject X instead of its type, and a value naming roots takes that
-// name too, so that the scene's parts of one type are told apart.
+// name too, so that the scene's parts of one type are told apart;
+// "nested=true" puts the root's blank parts in one object of their own under it (its content panel),
+// so that a part's parent is not the root's own object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,20 +145,31 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>Sets the root's settings, or with parents only its parent; false for "active=false".</summary>
+        /// <summary>Sets the root's settings, or with parents only its parent and nesting; false for "active=false".</summary>
         private static bool Apply(Component root, string settings, List<Component> roots, bool parents)
         {
             bool active = true;
             foreach (string setting in settings.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = setting.IndexOf('=');
-                if (eq > 0 && setting.Substring(0, eq) == "name" || parents != (eq > 0 && setting.Substring(0, eq) == "parent"))
+                string key = eq > 0 ? setting.Substring(0, eq) : null;
+                if (key == "name" || parents != (key == "parent" || key == "nested"))
                 {
                     continue;
                 }
                 if (eq > 0 && setting.Substring(0, eq) == "active")
                 {
                     active = bool.Parse(setting.Substring(eq + 1));
+                    continue;
+                }
+                if (eq > 0 && setting.Substring(0, eq) == "nested")
+                {
+                    if (bool.Parse(setting.Substring(eq + 1)))
+                    {
+                        List<Transform> parts = new List<Transform>(root.transform.children);
+                        Transform panel = Placeholders.NewPlaceholderObject("Content", root.gameObject).transform;
+                        parts.ForEach(part => part.SetParent(panel, false));
+                    }
                     continue;
                 }
                 if (eq > 0 && setting.Substring(0, eq) == "parent")
