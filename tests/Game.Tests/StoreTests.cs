@@ -40,6 +40,9 @@ namespace Game.Tests
                 "get " + Cards + ".0.cardItemNewBadge.activeSelf", "get " + Cards + ".1.cardTitle.text", "get " + Cards + ".1.cardItemCost.text",
                 "get " + Cards + ".2.cardTitle.text", "get " + Cards + ".2.cardItemCost.text", "get " + Cards + ".2.cardTabTextEndsIn.text",
                 "get " + Cards + ".2.cardTabTextTimeCounter.text",
+                // The hero chest's info popup opens on a tap of its card and closes.
+                "tap " + Cards + ".1.OnStoreCardTap", "wait 1", "get StoreSceneRefactorController.currentSceneState",
+                "get StoreCustomInfoPopUpController.rightButton.activeSelf", "tap StoreCustomInfoPopUpController.Close", "wait 1",
                 "tap StoreSceneRefactorController.OnAllOffersButton", "get StoreSceneRefactorController.currentSceneState",
                 "get StoreSceneRefactorController.offersFilterController.offersFilterPanelGameObject.activeSelf");
             Assert.Contains("[scene] loaded StoreSceneRefactor", log);
@@ -55,7 +58,10 @@ namespace Game.Tests
             Assert.Equal("100", GameProcess.Value(log, Cards + ".2.cardItemCost.text"));
             Assert.Equal("Ends in", GameProcess.Value(log, Cards + ".2.cardTabTextEndsIn.text"));
             Assert.EndsWith("days", GameProcess.Value(log, Cards + ".2.cardTabTextTimeCounter.text"));
-            Assert.Equal("OFFERS_FILTER", GameProcess.Value(log, "StoreSceneRefactorController.currentSceneState"));
+            Assert.Equal(new[] { "OFFER_INFO_POPUP", "OFFERS_FILTER" }, GameProcess.Values(log, "StoreSceneRefactorController.currentSceneState"));
+            Assert.Equal("True", GameProcess.Value(log, "StoreCustomInfoPopUpController.rightButton.activeSelf"));
+            Assert.Contains("[scene] unloaded StoreCustomInfoPopUp", log);
+            Assert.DoesNotContain("[Error]", log);
             Assert.Equal("True", GameProcess.Value(log, "StoreSceneRefactorController.offersFilterController.offersFilterPanelGameObject.activeSelf"));
         }
 
@@ -102,10 +108,14 @@ namespace Game.Tests
         [Fact]
         public void TheDebugScreenPullsFromTheFreeGachaBox()
         {
-            string log = Run(0, "tap WorldMapUIManager.DebugButtonOnClick", "wait 3", "tap DebugSceneController.FreeGachaPullBox",
-                "get DebugSceneController.resultText.text");
+            // The box holds 100 coins and 10 wood; two pulls empty it, and the map shows the coins.
+            string log = Run(0, "get CurrencyButtonGroupController.coinsText.text", "tap WorldMapUIManager.DebugButtonOnClick", "wait 3",
+                "tap DebugSceneController.FreeGachaPullBox", "get DebugSceneController.resultText.text", "tap DebugSceneController.FreeGachaPullBox",
+                "tap DebugSceneController.BackToWorldMap", "wait 8", "get CurrencyButtonGroupController.coinsText.text");
             Assert.Matches(@"\[server\] /store/freeGachaBoxPull: ok \(GBC_NORMAL_\d\)", log);
             Assert.StartsWith("DebugScene.GetLastEarnedGacha().rewardId: GBC_NORMAL_", GameProcess.Value(log, "DebugSceneController.resultText.text"));
+            int[] coins = GameProcess.Values(log, "CurrencyButtonGroupController.coinsText.text").Select(int.Parse).ToArray();
+            Assert.Equal(coins[0] + 100, coins[1]);
         }
 
         [Fact]
