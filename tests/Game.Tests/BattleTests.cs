@@ -26,10 +26,9 @@ namespace Game.Tests
                     "get PreBattlePopupController.selectedPowersIds" },
                 IntoBattle,
                 new[] { "get LevelManager.status", "get LevelManager.enemyPlayer", "get WaveManager.monsterIdsList",
-                    "get LevelManager.heroPlayer.currentResources", "wait 5", "get LevelManager.heroPlayer.currentResources",
-                    "tap LevelManager.deckButtonsList.0.ButtonClick",
+                    "get LevelManager.heroPlayer.currentResources", "tap LevelManager.deckButtonsList.0.ButtonClick",
                     "get SpawnManager.GetHeroElements.0.def.characterId", "get LevelManager.heroPlayer.currentResources",
-                    "wait 15", "get SpawnManager.GetEnemyElements.0.currentHp",
+                    "wait 15", "get LevelManager.heroPlayer.currentResources", "get SpawnManager.GetEnemyElements.0.currentHp",
                     "tap LevelManager.towerSkillButtonController.TriggerTowerSkill", "wait 3",
                     "tap PowerButtonController.OnClick", "wait 2", "get PowerButtonController.used" });
             Assert.Contains("[server] /pve/begin: ok (SD_C001S001", log);
@@ -38,16 +37,20 @@ namespace Game.Tests
             Assert.Equal("STARTED", GameProcess.Value(log, "LevelManager.status"));
             Assert.Equal("WavePlayer", GameProcess.Value(log, "LevelManager.enemyPlayer"));
             Assert.Equal("[M_GOBLIN, M_ORC]", GameProcess.Value(log, "WaveManager.monsterIdsList"));
-            // Energy fills over game time; the knight (4) is paid from it.
+            // The knight (4) is paid from the energy, which fills again over game time.
             float[] energy = Values(log, "LevelManager.heroPlayer.currentResources").Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-            Assert.True(energy[1] > energy[0] && energy[1] >= 4f, string.Join(", ", energy));
-            Assert.True(energy[2] < energy[1] - 3f, string.Join(", ", energy));
+            Assert.True(energy[0] >= 4f && energy[1] < energy[0] - 3f, string.Join(", ", energy));
+            Assert.True(energy[2] > energy[1], string.Join(", ", energy));
             Assert.Equal("H_KNIGHT", GameProcess.Value(log, "SpawnManager.GetHeroElements.0.def.characterId"));
             // The knight met the first goblin and hit it.
             Assert.True(Number(log, "SpawnManager.GetEnemyElements.0.currentHp") < 180f, log);
             Assert.Contains("\"itemId\":\"SK_TOWER_ARROWS\"", log);
             Assert.Contains("[server] /pve/usePower: ok (P_LIGHTNING)", log);
             Assert.Equal("True", GameProcess.Value(log, "PowerButtonController.used"));
+            // A new player's tutorials on the deck and the full energy showed.
+            Assert.Contains("[server] /tutorial/addTutorialEvent: ok (TE00004)", log);
+            Assert.Contains("[server] /tutorial/addTutorialEvent: ok (TE00005)", log);
+            Assert.DoesNotContain("not present in tutorialEventsDM", log);
         }
 
         // The player sends its deck in turn; as the heroes come near the CPU's tower the CPU turns
@@ -60,6 +63,8 @@ namespace Game.Tests
             {
                 play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
                 play.Add("get IA.currentMood");
+                // The battle's tutorials are closed as they show.
+                if (i % 4 == 3) play.Add("tap MessageLabelController.Hide false");
             }
             string log = Play(ToWorldMap, new[]
             {
@@ -86,7 +91,8 @@ namespace Game.Tests
             for (int i = 0; i < 90; i++)
             {
                 play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
-                if (i % 10 == 0) play.Add("tap LevelManager.towerSkillButtonController.TriggerTowerSkill");
+                // The tower skill's tutorial shows when it is ready again; it is closed first.
+                if (i % 10 == 0) play.AddRange(new[] { "tap MessageLabelController.Hide false", "tap LevelManager.towerSkillButtonController.TriggerTowerSkill" });
             }
             play.AddRange(new[] { "get LevelManager.enemyTower.currentHp", "get LevelManager.status", "get MinigameManager.minigameReportGatherer.isVictory",
                 "tap PveDialogMessageController.Close", "wait 10" });
@@ -103,8 +109,10 @@ namespace Game.Tests
         {
             string log = Play(ToFirstStagePreBattle, IntoBattle, new[]
             {
+                // Back closes the pause popup and the battle takes the same press, opening its leave
+                // popup; a second back closes that one.
                 "tap MiniGameSceneController.OnPauseButton", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
-                "key Escape", "get MiniGameRealTime.timeScale",
+                "key Escape", "key Escape", "get MiniGameRealTime.timeScale",
                 "key Escape", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
                 "tap InfoTestPopupController.OnRightButton", "wait 5",
                 "get LevelManager.heroTower.currentHp", "get MinigameManager.minigameReportGatherer.isSurrender",
@@ -147,7 +155,9 @@ namespace Game.Tests
             string log = Play(ToWorldMap, new[]
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
-                "tap PreBattlePopupController.ClickOnPlayButton", "wait 6", "get IA.currentMood", cap,
+                "tap PreBattlePopupController.ClickOnPlayButton", "wait 6", "get IA.currentMood", cap, "wait 2",
+            }, CloseBattleTutorials, new[]
+            {
                 "wait 10", "get IA.currentMood", "get SpawnManager.GetEnemyElements.Count",
                 "get SpawnManager.GetEnemyElements.0.def.characterId", "get SpawnManager.GetEnemyElements.1.def.characterId",
                 "wait 10", cap, "wait 40", cap,
@@ -160,7 +170,8 @@ namespace Game.Tests
         }
 
         // Forest Edge: goblins at 2, 7 and 12 s and an orc at 16 s, then its last wave (a goblin
-        // 10 s into it, from 20 s) again and again: a goblin every 10 s.
+        // 10 s into it, from 20 s) again and again: a goblin every 10 s. The opening tutorials
+        // closed, the battle is 7.5 s in.
         [Fact]
         public void EnemyWavesSpawnOnTheStageScheduleAndTheLastWaveRepeats()
         {
@@ -172,7 +183,7 @@ namespace Game.Tests
                 "wait 10", "get SpawnManager.GetEnemyElements.Count", "wait 10", "get SpawnManager.GetEnemyElements.Count",
                 "get SpawnManager.GetEnemyElements.3.def.characterId",
             });
-            Assert.Equal(new[] { "1", "1", "2", "3", "4", "5", "6", "7" }, Values(log, "SpawnManager.GetEnemyElements.Count"));
+            Assert.Equal(new[] { "2", "2", "3", "4", "4", "5", "6", "7" }, Values(log, "SpawnManager.GetEnemyElements.Count"));
             Assert.Equal("M_ORC", GameProcess.Value(log, "SpawnManager.GetEnemyElements.3.def.characterId"));
         }
 
@@ -183,7 +194,7 @@ namespace Game.Tests
         [Fact]
         public void ACharacterAttacksTheEnemyInRangeWithItsAttackAndSkillEffects()
         {
-            var lines = new System.Collections.Generic.List<string> { "wait 4", "tap LevelManager.deckButtonsList.0.ButtonClick", "wait 10" };
+            var lines = new System.Collections.Generic.List<string> { "tap LevelManager.deckButtonsList.0.ButtonClick", "wait 9" };
             for (int i = 0; i < 4; i++)
             {
                 lines.AddRange(new[] { "wait 1", "get SpawnManager.GetHeroElements.0.transform.position.x", "get SpawnManager.GetHeroElements.0.status",

@@ -119,6 +119,12 @@ namespace Game.Tests
             Assert.Contains("[server] /card/updateDeck: ok (H_MAGE, H_ARCHER, H_SCOUT)", log);
             Assert.Contains("[scene] loaded MiniGameScene", log);
             Assert.Equal("[H_MAGE, H_ARCHER, H_SCOUT]", GameProcess.Value(log, "MinigameManager.instance.playerDeck"));
+            // The hire's tutorials: the hire button, the new hero, the hero to put in the deck.
+            foreach (string id in new[] { "TE00008", "TE00021", "TE00010" })
+            {
+                Assert.Contains("[server] /tutorial/addTutorialEvent: ok (" + id + ")", log);
+            }
+            Assert.DoesNotContain("not present in tutorialEventsDM", log);
         }
 
         [Fact]

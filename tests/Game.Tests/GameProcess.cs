@@ -55,15 +55,22 @@ namespace Game.Tests
             "tap MissionsPreBattlePopUpController.OnPlayButtonClick", "wait 3",
         });
 
-        // From a pre-battle into the battle, past its three opening messages (time is frozen while
-        // they show).
-        public static readonly string[] IntoBattle =
+        // A new player's first battle: its tutorials on the deck (two) and on the full energy, each
+        // closed as it shows (time is frozen while they show).
+        public static readonly string[] CloseBattleTutorials =
+        {
+            "wait 2", "tap MessageLabelController.Hide false", "wait 2", "tap MessageLabelController.Hide false",
+            "wait 4", "tap MessageLabelController.Hide false",
+        };
+
+        // From a pre-battle into the battle, past its three opening messages and the tutorials.
+        public static readonly string[] IntoBattle = Join(new[]
         {
             "tap PreBattlePopupController.ClickOnPlayButton", "wait 15",
             "tap PveDialogMessageController.Close", "wait 2",
             "tap PveDialogMessageController.Close", "wait 2",
             "tap PveDialogMessageController.Close", "wait 2",
-        };
+        }, CloseBattleTutorials);
 
         // A new player's first stage, past its three opening messages.
         public static readonly string[] IntoFirstBattle = Join(ToFirstStagePreBattle, IntoBattle);

@@ -31,7 +31,8 @@ namespace Game.Tests
             for (int i = 0; i < 90; i++)
             {
                 play.Add("tap LevelManager.deckButtonsList." + (i % 3) + ".ButtonClick");
-                if (i % 10 == 0) play.Add("tap LevelManager.towerSkillButtonController.TriggerTowerSkill");
+                // The tower skill's tutorial shows when it is ready again; it is closed first.
+                if (i % 10 == 0) play.AddRange(new[] { "tap MessageLabelController.Hide false", "tap LevelManager.towerSkillButtonController.TriggerTowerSkill" });
             }
             var gets = new List<string> { "get WinController.winMessage.activeSelf", "get " + Results + ".coinsEarnedText.text",
                 "get " + Results + ".playerXpEarnedText.text", "get " + Results + ".tapToContinueText.gameObject.activeSelf" };

@@ -69,9 +69,10 @@ namespace Game.Tests
                 "tap WorldMapUIManager.QuestButtonLogic", "wait 5", "key Escape", "wait 5",
                 "tap WorldMapUIManager.StoreButtonLogic", "wait 5", "key Escape", "wait 5",
                 "tap WorldMapUIManager.TokenStoreButtonLogic", "wait 5", "key Escape", "wait 5",
-                // The map's missions portal; the first chapter's comic comes first.
+                // The map's missions portal; the first chapter's comic comes first, and back closes the
+                // first stage's tutorial before it leaves the map.
                 "tap WorldMapSceneController.seasonChunk.missionsButtonController.OnMissionsButtonTap", "wait 5",
-                "key Escape", "wait 5", "key Escape", "wait 5",
+                "key Escape", "wait 5", "key Escape", "wait 2", "key Escape", "wait 5",
                 "get SceneTransitionManager.currentScene",
             });
             int at = 0;
