@@ -173,6 +173,8 @@ namespace Game.Tests
                 "tap PreBattlePopupController.powersSlotControllers.0.ClickOnCard", "wait 1", "get PreBattlePopupController.selectedPowersIds",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
                 "get MinigameManager.instance.playerDeck", "get LevelManager.heroTower.towerDefinition.id",
+            }, GameProcess.CloseBattleTutorials, new[]
+            {
                 // The battle, left alone, is lost; back on the map the profile shows the points and
                 // is closed, and the stage opens its pre-battle again.
                 "wait 75", "tap LoseController.Clicked", "wait 15", "tap PlayerProfileController.HandleClick", "wait 2",
