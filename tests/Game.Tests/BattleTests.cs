@@ -113,8 +113,8 @@ namespace Game.Tests
         {
             string log = Play(ToFirstStagePreBattle, IntoBattle, new[]
             {
-                // Back closes the pause popup and the battle takes the same press, opening its leave
-                // popup; a second back closes that one.
+                // Back on the pause popup presses its left button, Quit, which asks to leave the
+                // battle; back on that popup cancels and resumes.
                 "tap MiniGameSceneController.OnPauseButton", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
                 "key Escape", "key Escape", "get MiniGameRealTime.timeScale",
                 "key Escape", "get MiniGameRealTime.timeScale", "get InfoTestPopupController.title.text",
