@@ -157,12 +157,12 @@ namespace UnityEngine.StandIn
                 {
                     continue;
                 }
-                if (eq > 0 && setting.Substring(0, eq) == "active")
+                if (key == "active")
                 {
                     active = bool.Parse(setting.Substring(eq + 1));
                     continue;
                 }
-                if (eq > 0 && setting.Substring(0, eq) == "nested")
+                if (key == "nested")
                 {
                     if (bool.Parse(setting.Substring(eq + 1)))
                     {
@@ -172,7 +172,7 @@ namespace UnityEngine.StandIn
                     }
                     continue;
                 }
-                if (eq > 0 && setting.Substring(0, eq) == "parent")
+                if (key == "parent")
                 {
                     string[] path = setting.Substring(eq + 1).Split('.');
                     Component parent = (Component)SettingValue(typeof(Component), path[0], roots);
@@ -188,7 +188,7 @@ namespace UnityEngine.StandIn
                     }
                     continue;
                 }
-                FieldInfo f = eq > 0 ? Array.Find(Placeholders.SerializedFieldsOfAnyType(root.GetType()), x => x.Name == setting.Substring(0, eq)) : null;
+                FieldInfo f = key != null ? Array.Find(Placeholders.SerializedFieldsOfAnyType(root.GetType()), x => x.Name == key) : null;
                 if (f == null)
                 {
                     Debug.LogWarning("Scene setting '" + setting + "': " + root.GetType().Name + " has no such serialized field.");
