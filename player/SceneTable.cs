@@ -45,8 +45,9 @@ public static class SceneTable
         { "MissionMapTransitionScene", new[] { "MissionMapTransitionController" } },
         { "PlayerTaskScene", new[] { "PlayerTaskSceneController" } },
         { "ComicScene", new[] { "ComicSceneController" } },
-        // The level editor, opened by the start's --scene option: its lanes of tiles, each with its
-        // first tile, and its tower places, named for TileManager's fields.
+        // The level editor, opened by the start's --scene option: its lanes of tiles, each foreground
+        // lane with the 4 tiles and the background lane with the 2 that the editor keeps at least, the
+        // raid-boss end pieces with a tile each, and its tower places, named for TileManager's fields.
         { "LevelEditorScene", new[] { "TileManager tileButtons=12 foregroundTiles=fgLane foregroundTilesRBoss1=fgLane1 foregroundTilesRBoss2=fgLane2 backgroundTiles=bgLane"
             + " foreGroundLTC=fgLane foreGroundLTC1=fgLane1 foreGroundLTC2=fgLane2 backGroundLTC=bgLane"
             + " towerPlaceTile1=allyTower1 towerPlaceTile2=allyTower2 towerPlaceTile3=allyTower3 towerPlaceTileEnemy=enemyTower",
@@ -57,12 +58,19 @@ public static class SceneTable
             "TileTypeSelectorButtonController buttonTileType=FOREGROUND2 parent=TileManager.RBossButtons",
             "TileTypeSelectorButtonController buttonTileType=LASTRBFOREGROUND parent=TileManager.RBossButtons",
             "TileTypeSelectorButtonController buttonTileType=RBFOREGROUNDCLOSE parent=TileManager.RBossButtons",
-            "LaneOfTilesController name=fgLane ttype=FOREGROUND rectTransform=fgLane containerRectTransform=fgLane tilePrefab=LevelEditor/Tile lastFixedTile=fgTile",
-            "LaneOfTilesController name=fgLane1 ttype=FOREGROUND1 rectTransform=fgLane1 containerRectTransform=fgLane1 tilePrefab=LevelEditor/Tile lastFixedTile=fgTile1",
-            "LaneOfTilesController name=fgLane2 ttype=FOREGROUND2 rectTransform=fgLane2 containerRectTransform=fgLane2 tilePrefab=LevelEditor/Tile lastFixedTile=fgTile2",
-            "LaneOfTilesController name=bgLane ttype=BACKGROUND rectTransform=bgLane containerRectTransform=bgLane tilePrefab=LevelEditor/Tile lastFixedTile=bgTile",
-            "ForegroundTileController name=fgTile tileType=FOREGROUND parent=fgLane", "ForegroundTileController name=fgTile1 tileType=FOREGROUND1 parent=fgLane1",
-            "ForegroundTileController name=fgTile2 tileType=FOREGROUND2 parent=fgLane2", "ForegroundTileController name=bgTile tileType=BACKGROUND parent=bgLane",
+            "LaneOfTilesController name=fgLane ttype=FOREGROUND rectTransform=fgLane containerRectTransform=fgLane tilePrefab=LevelEditor/Tile lastFixedTile=fgLaneTile4",
+            "LaneOfTilesController name=fgLane1 ttype=FOREGROUND1 rectTransform=fgLane1 containerRectTransform=fgLane1 tilePrefab=LevelEditor/Tile lastFixedTile=fgLane1Tile4",
+            "LaneOfTilesController name=fgLane2 ttype=FOREGROUND2 rectTransform=fgLane2 containerRectTransform=fgLane2 tilePrefab=LevelEditor/Tile lastFixedTile=fgLane2Tile4",
+            "LaneOfTilesController name=bgLane ttype=BACKGROUND rectTransform=bgLane containerRectTransform=bgLane tilePrefab=LevelEditor/Tile lastFixedTile=bgLaneTile2",
+            "ForegroundTileController name=fgLaneTile1 tileType=FOREGROUND parent=fgLane", "ForegroundTileController name=fgLaneTile2 tileType=FOREGROUND parent=fgLane",
+            "ForegroundTileController name=fgLaneTile3 tileType=FOREGROUND parent=fgLane", "ForegroundTileController name=fgLaneTile4 tileType=FOREGROUND parent=fgLane",
+            "ForegroundTileController name=fgLane1Tile1 tileType=FOREGROUND1 parent=fgLane1", "ForegroundTileController name=fgLane1Tile2 tileType=FOREGROUND1 parent=fgLane1",
+            "ForegroundTileController name=fgLane1Tile3 tileType=FOREGROUND1 parent=fgLane1", "ForegroundTileController name=fgLane1Tile4 tileType=FOREGROUND1 parent=fgLane1",
+            "ForegroundTileController name=fgLane2Tile1 tileType=FOREGROUND2 parent=fgLane2", "ForegroundTileController name=fgLane2Tile2 tileType=FOREGROUND2 parent=fgLane2",
+            "ForegroundTileController name=fgLane2Tile3 tileType=FOREGROUND2 parent=fgLane2", "ForegroundTileController name=fgLane2Tile4 tileType=FOREGROUND2 parent=fgLane2",
+            "ForegroundTileController name=bgLaneTile1 tileType=BACKGROUND parent=bgLane", "ForegroundTileController name=bgLaneTile2 tileType=BACKGROUND parent=bgLane",
+            "ForegroundTileController name=rbLastTile tileType=LASTRBFOREGROUND parent=TileManager.foregroundRBossLastTiles",
+            "ForegroundTileController name=rbCloseTile tileType=RBFOREGROUNDCLOSE parent=TileManager.foregroundTilesRBossClose",
             "TowerTileController name=allyTower1 tileType=FOREGROUND", "TowerTileController name=allyTower2 tileType=FOREGROUND1",
             "TowerTileController name=allyTower3 tileType=FOREGROUND2", "TowerTileController name=enemyTower tileType=FOREGROUND enemyTower=true" } },
         // Popups

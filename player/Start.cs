@@ -180,15 +180,22 @@ public class Start : IDisposable
         return value;
     }
 
-    // The live component of the path's type, or the static member of that type that the path
-    // starts with; rest is the path after it, or null.
+    // The live component of the path's type (or of the part of that name), or the static member of
+    // that type that the path starts with; rest is the path after it, or null.
     void Resolve(string path, out object owner, out string rest)
     {
         int dot = path.IndexOf('.');
         string typeName = dot < 0 ? path : path.Substring(0, dot);
         rest = dot < 0 ? null : path.Substring(dot + 1);
         Type t = FindType(typeName);
-        if (t == null) throw new ArgumentException("no type " + typeName);
+        if (t == null)
+        {
+            // "Name.member": the component of the live scene part named so (its name= setting).
+            GameObject part = GameObject.Find(typeName);
+            if (part == null) throw new ArgumentException("no type or live part " + typeName);
+            owner = part.GetComponent<MonoBehaviour>();
+            return;
+        }
         string first = rest == null ? null : rest.Split('.')[0];
         MemberInfo statics = first == null ? null : t.GetMember(first, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
         if (statics != null)

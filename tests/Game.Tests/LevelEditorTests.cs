@@ -3,21 +3,39 @@ using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
-    // The level editor (issue 18), from the start's --scene option: a thumbnail chosen, the first
-    // foreground tile painted with it, a column of tiles added to every lane.
+    // The level editor (issues 18 and 21), from the start's --scene option.
     public class LevelEditorTests
     {
+        // A thumbnail chosen and a foreground tile painted with it; the map opens at the 4 columns the
+        // editor keeps, so a removal there is refused, and a column is added to every lane.
         [Fact]
-        public void TheEditorPaintsALaneTileAndAddsAColumn()
+        public void TheEditorPaintsALaneTileAndKeepsItsSmallestMap()
         {
             string log = RunScene("LevelEditorScene", "wait 1", "get TileManager.amountOfTiles.text",
-                "tap TileManager.tileButtons.2.onTileButtonClick", "tap ForegroundTileController.onForegroundTileClick",
-                "get ForegroundTileController.tileSprite.sprite.name", "tap TileManager.addTile",
-                "get TileManager.amountOfTiles.text", "get TileManager.pixelsLength.text", "quit");
+                "tap TileManager.tileButtons.2.onTileButtonClick", "tap fgLaneTile2.onForegroundTileClick",
+                "get fgLaneTile2.tileSprite.sprite.name", "tap TileManager.removeTile", "wait 1",
+                "get TileManager.amountOfTiles.text", "tap TileManager.addTile", "wait 1",
+                "get TileManager.amountOfTiles.text", "get TileManager.pixelsLength.text",
+                "get TileManager.backgroundTiles.transform.childCount", "quit");
             Assert.Contains("[scene] loaded LevelEditorScene", log);
-            Assert.Equal("fg_template_03", Value(log, "ForegroundTileController.tileSprite.sprite.name"));
-            Assert.Equal(new[] { "1", "2" }, Values(log, "TileManager.amountOfTiles.text"));
-            Assert.Equal("1024px", Value(log, "TileManager.pixelsLength.text"));
+            Assert.Equal("fg_template_03", Value(log, "fgLaneTile2.tileSprite.sprite.name"));
+            Assert.Equal(new[] { "4", "4", "5" }, Values(log, "TileManager.amountOfTiles.text"));
+            Assert.Equal("2560px", Value(log, "TileManager.pixelsLength.text"));
+            Assert.Equal("3", Value(log, "TileManager.backgroundTiles.transform.childCount"));
+        }
+
+        // In raid-boss mode the last tile takes an end piece, and the enemy tower goes on the close tile.
+        [Fact]
+        public void RaidBossEndPiecesArePaintedAndHoldTheEnemyTower()
+        {
+            string log = RunScene("LevelEditorScene", "wait 1", "tap BattleTypeSelector.onRaidBossButtonClick", "wait 1",
+                "tap TileManager.tileTypeButtons.6.selectTileType", "tap TileManager.tileButtons.1.onTileButtonClick",
+                "tap rbLastTile.onForegroundTileClick", "get rbLastTile.tileSprite.sprite.name",
+                "tap TileManager.tileTypeButtons.3.selectTileType", "tap rbCloseTile.onForegroundTileClick",
+                "get enemyTower.transform.position.x", "get rbCloseTile.transform.position.x", "quit");
+            Assert.Equal("fg_template_raidboss_01b", Value(log, "rbLastTile.tileSprite.sprite.name"));
+            Assert.Equal("1280", Value(log, "enemyTower.transform.position.x"));
+            Assert.Equal("1280", Value(log, "rbCloseTile.transform.position.x"));
         }
     }
 }
