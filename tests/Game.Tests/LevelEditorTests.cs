@@ -3,11 +3,12 @@ using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
-    // The level editor (issues 18 and 21), from the start's --scene option.
+    // The level editor (issues 18, 21 and 24), from the start's --scene option.
     public class LevelEditorTests
     {
         // A thumbnail chosen and a foreground tile painted with it; the map opens at the 4 columns the
-        // editor keeps, so a removal there is refused, and a column is added to every lane.
+        // editor keeps, so a removal there is refused, and a column is added to every lane, the enemy
+        // tower moving onto the new last tile.
         [Fact]
         public void TheEditorPaintsALaneTileAndKeepsItsSmallestMap()
         {
@@ -16,12 +17,13 @@ namespace Game.Tests
                 "get fgLaneTile2.tileSprite.sprite.name", "tap TileManager.removeTile", "wait 1",
                 "get TileManager.amountOfTiles.text", "tap TileManager.addTile", "wait 1",
                 "get TileManager.amountOfTiles.text", "get TileManager.pixelsLength.text",
-                "get TileManager.backgroundTiles.transform.childCount", "quit");
+                "get TileManager.backgroundTiles.transform.childCount", "get enemyTower.transform.position.x", "quit");
             Assert.Contains("[scene] loaded LevelEditorScene", log);
             Assert.Equal("fg_template_03", Value(log, "fgLaneTile2.tileSprite.sprite.name"));
             Assert.Equal(new[] { "4", "4", "5" }, Values(log, "TileManager.amountOfTiles.text"));
             Assert.Equal("2560px", Value(log, "TileManager.pixelsLength.text"));
             Assert.Equal("3", Value(log, "TileManager.backgroundTiles.transform.childCount"));
+            Assert.Equal("1024", Value(log, "enemyTower.transform.position.x"));
         }
 
         // In raid-boss mode the last tile takes an end piece, and the enemy tower goes on the close tile.

@@ -13,7 +13,8 @@
 // "name=X" names the root's GameObject X instead of its type, and a value naming roots takes that
 // name too, so that the scene's parts of one type are told apart;
 // "nested=true" puts the root's blank parts in one object of their own under it (its content panel),
-// so that a part's parent is not the root's own object.
+// so that a part's parent is not the root's own object;
+// "x=N" gives the root's local x (set after its parent), as the place the content gives a part.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -149,11 +150,12 @@ namespace UnityEngine.StandIn
         private static bool Apply(Component root, string settings, List<Component> roots, bool parents)
         {
             bool active = true;
+            float? x = null;
             foreach (string setting in settings.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = setting.IndexOf('=');
                 string key = eq > 0 ? setting.Substring(0, eq) : null;
-                if (key == "name" || parents != (key == "parent" || key == "nested"))
+                if (key == "name" || parents != (key == "parent" || key == "nested" || key == "x"))
                 {
                     continue;
                 }
@@ -170,6 +172,11 @@ namespace UnityEngine.StandIn
                         Transform panel = Placeholders.NewPlaceholderObject("Content", root.gameObject).transform;
                         parts.ForEach(part => part.SetParent(panel, false));
                     }
+                    continue;
+                }
+                if (key == "x")
+                {
+                    x = float.Parse(setting.Substring(eq + 1), CultureInfo.InvariantCulture);
                     continue;
                 }
                 if (key == "parent")
@@ -202,6 +209,11 @@ namespace UnityEngine.StandIn
                     continue;
                 }
                 f.SetValue(root, SettingValue(f.FieldType, setting.Substring(eq + 1), roots));
+            }
+            if (x.HasValue)
+            {
+                Vector3 place = root.transform.localPosition;
+                root.transform.localPosition = new Vector3(x.Value, place.y, place.z);
             }
             return active;
         }
