@@ -165,18 +165,19 @@ public class ArenaLeagueLevelsManager : Singleton<ArenaLeagueLevelsManager>
         float userCurrentAP = Singleton<UserProfileManager>.instance.userProfile.basicUserData.arenaPoints;
         int leagueIndex = arenaLeaguesDataList.FindIndex(x => x.leagueArenaPointsRequirement > userCurrentAP);
 
-        return leagueIndex;
+        return leagueIndex - 1;
     }
 
-    /// <summary>
-    /// Returns -1 when the last points reach the top requirement, unlike GetCurrentArenaLeagueIdx.
-    /// </summary>
     public int GetLastArenaLeagueIdx()
     {
         float userLastAP = Singleton<GameStateVariables>.instance.lastPlayerArenaPoints;
         int leagueIndex = arenaLeaguesDataList.FindIndex(x => x.leagueArenaPointsRequirement > userLastAP);
+        if (leagueIndex < 0)
+        {
+            return arenaLeaguesDataList.Count - 1;
+        }
 
-        return leagueIndex;
+        return leagueIndex - 1;
     }
 
     public static bool InstanceAvailable()

@@ -193,6 +193,8 @@ namespace Game.Tests
             Assert.Contains("Enemy name: BOT_02", log);
             Assert.Equal("[H_KNIGHT, H_ARCHER, H_SCOUT]", GameProcess.Value(log, "MinigameManager.instance.playerDeck"));
             Assert.Contains("[server] /pvp/end: ok (lost", log);
+            // Lost at 0 points, the player stays in the first league: the profile plays no league drop.
+            Assert.DoesNotContain("[audio] play SND2119", log);
             Assert.Equal("True", GameProcess.Value(log, "PreBattlePopupController.gameObject.activeSelf"));
             Assert.DoesNotContain("[Exception]", log);
         }
