@@ -608,8 +608,8 @@ public class TowerEntity : Entity
     public override void ReceiveHeal(int amount)
     {
         base.ReceiveHeal(amount);
-        // Healing is not capped at baseMaxHp here, so the bar percentage can pass 100.
-        this.currentHp += amount;
+        // Healing is capped at baseMaxHp here, so the bar percentage does not pass 100.
+        this.currentHp = Mathf.Min(this.currentHp + amount, this.baseMaxHp);
         this.RefreshHpBar();
         this.ShowCombatText((float)amount, MinigameNumberStat.NumberStatType.HEAL);
     }
