@@ -121,6 +121,11 @@ public class AssetFactory : Singleton<AssetFactory> {
 			}));
 		} else {
 			Log.Debug("ERROR: assetName or bundleId not set! ({0},{1})", p.assetName, p.bundleId);
+			if (p.prefabProxyInstance == null) {
+				GameObject.Destroy(prefabProxy.gameObject);
+			}
+			loadAssetResult.error = true;
+			loadAssetResult.isDone = true;
 		}
 		return loadAssetResult;
 	}
