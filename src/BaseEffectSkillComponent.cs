@@ -49,8 +49,8 @@ public class BaseEffectSkillComponent : SkillComponent
     /// </summary>
     public static bool CanApplyEffectToTarget(SkillEffectScopeTeam scopeTeam, Team applierTeam, Team targetTeam, float amount, bool higherIsBetter = true)
     {
-        var betterAmountScopeTeam = higherIsBetter ? SkillEffectScopeTeam.OPPOSITE_TEAM : SkillEffectScopeTeam.SELF_TEAM;
-        var worstAmountScopeTeam = higherIsBetter ? SkillEffectScopeTeam.SELF_TEAM : SkillEffectScopeTeam.OPPOSITE_TEAM;
+        var betterAmountScopeTeam = higherIsBetter ? SkillEffectScopeTeam.SELF_TEAM : SkillEffectScopeTeam.OPPOSITE_TEAM;
+        var worstAmountScopeTeam = higherIsBetter ? SkillEffectScopeTeam.OPPOSITE_TEAM : SkillEffectScopeTeam.SELF_TEAM;
 
         if (amount > 1f)
         {
