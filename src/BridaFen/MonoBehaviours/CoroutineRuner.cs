@@ -52,6 +52,15 @@ namespace BridaFen.MonoBehaviours {
                     return Advance();
                 }
 
+                // Web requests are polled here until their download completes.
+                if (task.Current is WWW) {
+                    if ((task.Current as WWW).isDone && !task.MoveNext()) {
+                        PopFinished();
+                    }
+
+                    return isDone;
+                }
+
                 // Unity wait objects, Coroutine handles included, go to the shared helper. This
                 // step repeats until its callback clears isWaiting.
                 if (task.Current is YieldInstruction || task.Current is WWW) {
@@ -70,7 +79,7 @@ namespace BridaFen.MonoBehaviours {
 					} else if (yieldInstructionSent && !isWaiting) {
 						yieldInstructionSent = false;
 						if (!task.MoveNext()) {
-							_stack.Pop();
+							PopFinished();
 						}
 					}
 
@@ -78,7 +87,7 @@ namespace BridaFen.MonoBehaviours {
 					
                 } else {
 					if (!task.MoveNext()) {
-						_stack.Pop();
+						PopFinished();
 					}
                 }
 
@@ -89,6 +98,13 @@ namespace BridaFen.MonoBehaviours {
 
             return isDone;
         }
+
+		private void PopFinished() {
+			_stack.Pop();
+			while (_stack.Count > 0 && !_stack.Peek().MoveNext()) {
+				_stack.Pop();
+			}
+		}
 		
 
 		public void Cancel() {
