@@ -61,6 +61,11 @@ public class CollectRewardSlotController :  MonoBehaviour  {
 			// Must finish before the branch below, because GetRewardLootInfo sets showXpIcon and
 			// the fallback asset name and bundle read next.
 			yield return StartCoroutine(GetRewardLootInfo(rewardIcon, rewardLootId));
+		} else if (ClientDataModel.current.lootsDM.TryGetValue(rewardLootId, out lootDm) && lootDm.lootType == LootType.CURRENCY) {
+			CurrencyDM cdm;
+			if (ClientDataModel.current.currenciesDM.TryGetValue(lootDm.lootId, out cdm)) {
+				currencyType = cdm.currency;
+			}
 		}
 		// For PLAYERXP loot the user picture replaces the asset icon, and nothing is loaded into
 		// rewardIcon.
