@@ -43,6 +43,7 @@ public class CollectionButtonController : MonoBehaviour
     public GameObject lockedHeroUnlockLabel;
 
     private Tweener invalidTweener = null;
+    private Material iconMaterialInstance;
     private int collectionSlotIndex;
     private string _characterInstance;
     private CharacterDefinition _characterDefinition;
@@ -111,6 +112,14 @@ public class CollectionButtonController : MonoBehaviour
         if (characterGreyBackgnd != null && characterGreyBackgnd.gameObject != null)
         {
             characterGreyBackgnd.gameObject.SetActive(false);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (iconMaterialInstance != null)
+        {
+            Destroy(iconMaterialInstance);
         }
     }
 
@@ -223,7 +232,16 @@ public class CollectionButtonController : MonoBehaviour
     {
         buttonHeroAvatarOn.gameObject.SetActive(!isGreyscale);
         buttonHeroAvatarOff.gameObject.SetActive(isGreyscale);
-        Material m = characterIcon.material;
+        if (characterIcon.material != iconMaterialInstance)
+        {
+            if (iconMaterialInstance != null)
+            {
+                Destroy(iconMaterialInstance);
+            }
+            iconMaterialInstance = new Material(characterIcon.material);
+            characterIcon.material = iconMaterialInstance;
+        }
+        Material m = iconMaterialInstance;
         m.SetFloat("_EffectAmount", isGreyscale ? 1.0f : 0.0f);
 
         if (lockIcon != null)

@@ -32,6 +32,8 @@ namespace Game.Tests
                 "get CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name",
                 "get CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name",
                 "get CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf",
+                "get CollectionSceneController.collectionGridElements.0.characterIcon.material.m_Floats",
+                "get CollectionSceneController.collectionGridElements.5.characterIcon.material.m_Floats",
                 "tap CollectionSceneController.collectionGridElements.0.ButtonClick", "wait 1",
                 "tap CollectionLevelUpStatsLogic.StatsButtonOnClick true", "wait 1",
                 "get CollectionLevelUpStatsLogic.heroPower.text", "get CollectionStatsViewLogic.hpText.text",
@@ -42,6 +44,9 @@ namespace Game.Tests
             Assert.Equal("uncommonRarityStars", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.2.currentRarityStarsObj.name"));
             Assert.Equal("rareRarityStars", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.5.currentRarityStarsObj.name"));
             Assert.Equal("True", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.5.lockIcon.gameObject.activeSelf"));
+            // Each icon greys its own material: the hired knight in colour, the locked mage grey.
+            Assert.Equal("[[_EffectAmount, 0]]", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.0.characterIcon.material.m_Floats"));
+            Assert.Equal("[[_EffectAmount, 1]]", GameProcess.Value(log, "CollectionSceneController.collectionGridElements.5.characterIcon.material.m_Floats"));
             Assert.Contains("Hero name: Knight, power: 63", log);
             Assert.Equal("63", GameProcess.Value(log, "CollectionLevelUpStatsLogic.heroPower.text"));
             Assert.Equal("500", GameProcess.Value(log, "CollectionStatsViewLogic.hpText.text"));
