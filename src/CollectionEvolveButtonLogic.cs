@@ -22,6 +22,8 @@ public class CollectionEvolveButtonLogic : MonoBehaviour
     private bool imageIsSet = false;
     private CharacterDefinition cachedHeroDef;
     private string cachedHeroIconPath = string.Empty;
+    private Texture2DProxy iconProxy;
+    private Sprite iconSprite;
 
     bool isHeroRarityLegendary
     {
@@ -148,8 +150,23 @@ public class CollectionEvolveButtonLogic : MonoBehaviour
                 // A new Texture2DProxy is added on every load.
                 Texture2DProxy tp = gameObject.AddComponent<Texture2DProxy>();
                 yield return StartCoroutine(tp.ChangeAssetCoroutine(treasureDm.assetPath, treasureDm.bundleId));
+                if (treasureId != cachedHeroIconPath)
+                {
+                    Destroy(tp);
+                    yield break;
+                }
+                if (iconProxy != null)
+                {
+                    Destroy(iconProxy);
+                }
+                if (iconSprite != null)
+                {
+                    Destroy(iconSprite);
+                }
+                iconProxy = tp;
                 heroIcon.gameObject.SetActive(true);
-                heroIcon.sprite = Sprite.Create(tp.texture, new Rect(0f, 0f, (float)tp.texture.width, (float)tp.texture.height), Vector2.zero);
+                iconSprite = Sprite.Create(tp.texture, new Rect(0f, 0f, (float)tp.texture.width, (float)tp.texture.height), Vector2.zero);
+                heroIcon.sprite = iconSprite;
                 imageIsSet = true;
             }
         }
