@@ -351,6 +351,7 @@ public class CurrencyButtonGroupController : DisposableSingleton<CurrencyButtonG
         {
             PopupManager.CloseCurrentPopUpScene();
             currencyStorePopUp = null;
+            currentCurrencyPopUpId = -1;
         }
     }
 
@@ -443,7 +444,7 @@ public class CurrencyButtonGroupController : DisposableSingleton<CurrencyButtonG
             // ended.
             if (recoverAmount > 1)
             {
-                lastGivenTime = TimeUtility.ServerTs + timeLeft + ticketRecoveryTimeMs * recoverAmount;
+                lastGivenTime = TimeUtility.ServerTs + timeLeft + ticketRecoveryTimeMs * (recoverAmount - 1);
             }
 
             lastTicketGivenTime = lastGivenTime;
@@ -479,7 +480,7 @@ public class CurrencyButtonGroupController : DisposableSingleton<CurrencyButtonG
             long lastGivenTime = TimeUtility.ServerTs + timeLeft;
             if (recoverAmount > 1)
             {
-                lastGivenTime = TimeUtility.ServerTs + timeLeft + heartRecoveryTimeMs * recoverAmount;
+                lastGivenTime = TimeUtility.ServerTs + timeLeft + heartRecoveryTimeMs * (recoverAmount - 1);
             }
 
             lastHeartGivenTime = lastGivenTime;
