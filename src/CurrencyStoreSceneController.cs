@@ -16,10 +16,11 @@ public class CurrencyStoreSceneController : PopupController
     protected CurrencyStorePopUpDataModel currencyStoreModel;
     private CurrencyStoreButtonController cachedStoreController;
     private bool shouldCloseBlurBackground = false;
+    private bool isClosing = false;
 
     /// <summary>
     /// Picks the store whose currency matches the model. If none matches, cachedStoreController
-    /// stays null and the DisplayStoreLogic call below throws.
+    /// stays null and no store is displayed.
     /// </summary>
     void Awake()
     {
@@ -49,7 +50,10 @@ public class CurrencyStoreSceneController : PopupController
         // dismissed mid-animation.
         entryAnimationDone = false;
 
-         cachedStoreController.DisplayStoreLogic(true, currencyStoreModel.onSuccessCallback);
+        if (cachedStoreController != null)
+        {
+            cachedStoreController.DisplayStoreLogic(true, currencyStoreModel.onSuccessCallback);
+        }
         StartCoroutine(WaitForAnimation(0.35f));
     }
 
@@ -77,7 +81,7 @@ public class CurrencyStoreSceneController : PopupController
 
     public override void Close(bool fromBackButton = false)
     {
-        if (!entryAnimationDone)
+        if (!entryAnimationDone || isClosing)
         {
             return;
         }
@@ -87,6 +91,8 @@ public class CurrencyStoreSceneController : PopupController
             Log.Warning("Closing currency store with no game object?!?! Returning.");
             return;
         }
+
+        isClosing = true;
 
         if (currencyStoreModel.onCancelCallback != null)
         {
