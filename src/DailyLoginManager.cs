@@ -125,11 +125,13 @@ public class DailyLoginManager : Singleton<DailyLoginManager>
 				if (proxy.startDateTs < TimeUtility.ServerTs)
 					continue;
 
+				if (i == 0)
+					break;
 				return ClientDataModel.dailyBonusInfoList[i-1];
 			}
 		}
 		// Falls back to the initial set when the first set has not been earned, or when every
-		// listed set has already started.
+		// listed set has already started, or when none has started yet.
 		return new DailyBonusSetProxyDM(current.dailyBonusSetsDM.TryGetValue (current.dailyBonusConfigDM.initial_dailyBonusSetId));
 	}
 
