@@ -263,7 +263,7 @@ public class EntityAssetController : MonoBehaviour
     /// </summary>
     public IEnumerator AttackCycle()
     {
-        var animationTime = GetAnimationDuration(EntityAnimation.attack_01);
+        var animationTime = this.entityAnimation != null ? GetAnimationDuration(EntityAnimation.attack_01) : 0f;
         // Waits on the minigame clock, not WaitForSeconds, so attack timing follows that clock.
         yield return StartCoroutine(Singleton<MiniGameRealTime>.instance.Wait(animationTime));
 
@@ -286,13 +286,13 @@ public class EntityAssetController : MonoBehaviour
         entity.OnVictoryEvent -= this.OnVictoryHandler;
         entity.OnBeingHitEvent -= this.OnBeingHitHandler;
 
-        float animationTime = GetAnimationDuration(EntityAnimation.death_01);
+        float animationTime = this.entityAnimation != null ? GetAnimationDuration(EntityAnimation.death_01) : 0f;
 
         yield return new WaitForSeconds(animationTime);
 
         //set run animation back to start estate
         OnAnimateHanlder(EntityAnimation.walk_01);
-        this.entityAnimation.Reset();
+        if (this.entityAnimation != null) this.entityAnimation.Reset();
 
         ReleaseAssets();
         // Assets go back to the pool before the entity is disposed.
