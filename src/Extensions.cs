@@ -316,6 +316,8 @@ public static class Extensions
 		return list[UnityEngine.Random.Range(0, list.Count)];
 	}
 
+    private static readonly System.Random s_weightedRandom = new System.Random();
+
     /// <summary>Get a weighted random element from a Enumerable
     /// 
     /// This function can behave a little unexpectedly with System.Collections.Generic.HashSet
@@ -331,7 +333,7 @@ public static class Extensions
 		// Use T's default
 		T selected = default(T);
 		// random number between (0, totalWeight)
-		var r = new System.Random();
+		var r = s_weightedRandom;
 
 		foreach (var item in enumerable)
 		{
@@ -344,8 +346,7 @@ public static class Extensions
 
 			totalWeight += weight;
 		}
-		// Returns default(T) for an empty sequence. A new System.Random per call is time seeded,
-		// so quick repeated calls can give the same pick.
+		// Returns default(T) for an empty sequence.
 		return selected;
 	}
 
@@ -385,9 +386,9 @@ public static class Extensions
     /// </summary>
     public static int FloorToInt(this float number)
     {
-        // For positives (int) already truncates down, so both paths give the floor; for a negative
-        // like -2.5, n % 1 is -0.5, so (int) gives -2, not the floor.
-        if(number % 1 > 0.00001f)
+        // For positives (int) already truncates down, which is the floor; for a negative like
+        // -2.5, n % 1 is -0.5, so Mathf.FloorToInt gives -3.
+        if(number % 1 < -0.00001f)
         {
             return Mathf.FloorToInt(number);
         }
@@ -495,10 +496,13 @@ public static class Extensions
                 if (attachment == null)
                     continue;
 
+                int vertsWritten = 0;
+
                 if (attachment is Spine.RegionAttachment)
                 {
                     Spine.RegionAttachment region = attachment as Spine.RegionAttachment;
                     region.ComputeWorldVertices(slot.Bone, m_boundVerts);
+                    vertsWritten = 8;
                 }
                 else
                 {
@@ -515,6 +519,7 @@ public static class Extensions
                             m_boundVerts = new float[vertexCount];
 
                         mesh.ComputeWorldVertices(slot, m_boundVerts);
+                        vertsWritten = vertexCount;
                     }
                     else if (attachment is Spine.SkinnedMeshAttachment)
                     {
@@ -525,12 +530,12 @@ public static class Extensions
                             m_boundVerts = new float[vertexCount];
 
                         mesh.ComputeWorldVertices(slot, m_boundVerts);
+                        vertsWritten = vertexCount;
                     }
                 }
 
-                // Scans the whole buffer, not only the entries just written, so values left from a
-                // larger earlier attachment also enter the bounds.
-                for (int i = 0; i < m_boundVerts.Length; i += 2)
+                // Scans only the entries just written for this attachment.
+                for (int i = 0; i < vertsWritten; i += 2)
                 {
                     minX = Mathf.Min(minX, m_boundVerts[i]);
                     minY = Mathf.Min(minY, m_boundVerts[i + 1]);
@@ -611,12 +616,15 @@ public static class Extensions
         //Load Texture2d from asset factory
         yield return Singleton<AssetFactory>.instance.StartCoroutine(tProxy.ChangeAssetCoroutine(assetPath, bundleId));
 
-        // The image is hidden while its material and sprite change, then shown again.
-        image.enabled = false;
-        // Clearing the material returns the image to the default UI material.
-        image.material = null;
-        image.sprite = tProxy.texture.GetZeroPivotSprite();
-        image.enabled = true;
+        if (image != null)
+        {
+            // The image is hidden while its material and sprite change, then shown again.
+            image.enabled = false;
+            // Clearing the material returns the image to the default UI material.
+            image.material = null;
+            image.sprite = tProxy.texture.GetZeroPivotSprite();
+            image.enabled = true;
+        }
 
         // Destroy proxy if it's not assigned previously.
         if (proxy == null)
