@@ -87,13 +87,14 @@ public class GlobalVfx : MonoBehaviour
     }
 
     /// <summary>
-    /// A non-Idle status is only logged. Execution still starts, so runs that overlap are possible.
+    /// A non-Idle status is logged and execution does not start.
     /// </summary>
     public void Execute()
     {
         if (status != Status.Idle)
         {
             Log.Info("Unable to start execution of globalVfx {0} because current status is not Idle. Current: {1}", datamodel.id, status);
+            return;
         }
 
         status = Status.Running;
