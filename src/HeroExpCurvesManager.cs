@@ -82,9 +82,10 @@ public class HeroExpCurvesManager : Singleton<HeroExpCurvesManager>
 	}
 
 	/// <summary>
-	/// Finds the index i where caps[i] &lt;= number &lt; caps[i+1], with the step halving and
-	/// rounding up each pass. This needs ascending caps and at least 2 entries. It returns -1 when
-	/// the step reaches 0 without a match or when the curve is missing.
+	/// Finds the index i where caps[i] &lt;= number &lt; caps[i+1], or the last index once number
+	/// reaches the last cap, with the step halving and rounding up each pass. This needs ascending
+	/// caps and at least 2 entries. It returns -1 when number is below the first cap or when the
+	/// curve is missing.
 	/// </summary>
 	public int ExpRangeBinarySearch(CharacterExpCurve curveType, int number)
 	{
@@ -101,15 +102,19 @@ public class HeroExpCurvesManager : Singleton<HeroExpCurvesManager>
 					{
 						return num - 1;
 					}
-					num -= num2;
+					if (num == 1)
+					{
+						return -1;
+					}
+					num = Mathf.Max(num - num2, 1);
 				}
 				else if (levelCapList[num - 1] < number)
 				{
-					if (levelCapList[num] >= number)
+					if (levelCapList[num] >= number || num == levelCapList.Count - 1)
 					{
 						return num;
 					}
-					num += num2;
+					num = Mathf.Min(num + num2, levelCapList.Count - 1);
 				}
 				num2 = num2 / 2 + num2 % 2;
 			}
@@ -140,7 +145,7 @@ public class HeroExpCurvesManager : Singleton<HeroExpCurvesManager>
 
 	public int GetExpPointsRequiredForNextLevel(CharacterDefinition cDef)
 	{
-		return this.GetExpPointsRequiredForNextLevel(cDef.characterDM.characterExpCurve, cDef.level);
+		return this.GetExpPointsRequiredForNextLevel(cDef.characterDM.characterExpCurve, cDef.level - 1);
 	}
 
 	public int GetExpPointsToNextLevel(CharacterExpCurve curveType, int exp, int currentLevel)
@@ -149,8 +154,8 @@ public class HeroExpCurvesManager : Singleton<HeroExpCurvesManager>
 	}
 
 	/// <summary>
-	/// currentLevel is used as an index here, so currentLevel+1 reads the cap two levels up when
-	/// given a 1-based level. It returns -1 when that index is past the end.
+	/// currentLevel is the 0-based level index (level - 1), so currentLevel+1 reads the next
+	/// level's cap. It returns -1 when that index is past the end.
 	/// </summary>
 	public int GetExpPointsRequiredForNextLevel(CharacterExpCurve curveType, int currentLevel)
 	{
