@@ -140,6 +140,7 @@ public class HeroRankSlotController : MonoBehaviour
         int diffLevels = characterDefinition.level - oldLevel;
         float expPercentage = HeroExpCurvesManager.instance.ExpRangePercentage(characterDefinition.characterDM.characterExpCurve, characterDefinition.exp, newlevelIndex);
         bool firstStep = true;
+        bool fillSfxStarted = false;
 
         while (diffLevels >= 0)
         {
@@ -158,8 +159,9 @@ public class HeroRankSlotController : MonoBehaviour
                 newXpBar.fillAmount = Mathf.Lerp(oldFillAmount, newFillAmountBar, (currentTime / scaleTimeShow));
                 // Only one slot at a time plays the fill sound, coordinated through the parent
                 // flags.
-                if (parentController != null && !parentController.IsOtherHeroPlayingXPFillingSFX(displayIndex))
+                if (!fillSfxStarted && parentController != null && !parentController.IsOtherHeroPlayingXPFillingSFX(displayIndex))
                 {
+                    fillSfxStarted = true;
                     AudioFactory.instance.PlaySfx("SND1118");
                     parentController.SetHeroPlayingXPFillingSFX(displayIndex, true);
                 }
