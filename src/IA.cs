@@ -631,7 +631,7 @@ public class IA : DisposableSingleton<IA>
 
             yield return StartCoroutine(Singleton<MiniGameRealTime>.instance.Wait(timeToThink));
 
-            timeSinceLastMoodChange += Singleton<MiniGameRealTime>.instance.deltaTime;
+            timeSinceLastMoodChange += timeToThink;
 
             // The chance reaches 1 once timeToChangeMood has passed. Example: after 1.5 s with 3 s
             // it is 0.5.
