@@ -249,7 +249,7 @@ public class LeaderboardController : MonoBehaviour {
 			// Stopping the manager's post-login coroutine partway through leaves the login state
 			// uncertain, so FB.Logout is called here.
 			if (fbManagerConnectCR != null){
-				StopCoroutine(fbManagerConnectCR);
+				Singleton<FacebookManager>.instance.StopCoroutine(fbManagerConnectCR);
 				FB.Logout();
 			}
 			isConnectingWithFb = false;
@@ -499,6 +499,7 @@ public class LeaderboardController : MonoBehaviour {
 		// write into the newly chosen lists.
 		if (PoblateSlotsCR != null) {
 			StopCoroutine (PoblateSlotsCR);
+			workingOnPoblateData = false;
 		}
 		if (CheckForDataPoblateUpdatesCR != null) {
 			StopCoroutine (CheckForDataPoblateUpdatesCR);
@@ -889,7 +890,7 @@ public class LeaderboardController : MonoBehaviour {
 						StopCoroutine(fbConnectCR);
 					}
 
-					StopCoroutine(fbManagerConnectCR);
+					Singleton<FacebookManager>.instance.StopCoroutine(fbManagerConnectCR);
 					StartCoroutine(FacebookPostConnectWithTimeout());
 				}
 			}
