@@ -94,7 +94,7 @@ public class LeaderboardRewardSlotController : MonoBehaviour
 
         for (int rewardItemI = 0; rewardItemI < rewardItems.Length; rewardItemI++)
         {
-            rewardItems[rewardItemI].SetActive(enable);
+            rewardItems[rewardItemI].SetActive(enable && rewardItemI < arenaRewardsDm.rewardItems.Length);
         }
     }
 
