@@ -164,15 +164,17 @@ public class LevelManager : DisposableSingleton<LevelManager>
 		{
 			SoundAssetDM musicSoundAssetData = new SoundAssetDM();
 
-			// When the id is missing, the lookup leaves musicSoundAssetData null and the next line
-			// throws.
+			// When the id is missing, the lookup leaves musicSoundAssetData null and no stage music
+			// is loaded.
 			if(!ClientDataModel.current.soundAssetsDM.TryGetValue(musicSoundAssetsId, out musicSoundAssetData))
 			{
 				Log.Error("Missing music soundAssetId in _terrainId id: " + _terrainId);
 			}
-
-			musicClipName = musicSoundAssetData.soundAssetName;
-			yield return StartCoroutine(AudioManager.instance.LoadSound(musicSoundAssetData.soundAssetName, musicSoundAssetData.soundAssetBundleId));
+			else
+			{
+				musicClipName = musicSoundAssetData.soundAssetName;
+				yield return StartCoroutine(AudioManager.instance.LoadSound(musicSoundAssetData.soundAssetName, musicSoundAssetData.soundAssetBundleId));
+			}
 		}
 
 		// Starts the scrolling view centred horizontally.
