@@ -240,7 +240,7 @@ public class MessageLabelController : MonoBehaviour
         target.gameObject.SetActive(show);
 
         // The click callback runs only after the fade ends.
-        if (OnClick != null) { OnClick(); }
+        if (OnClick != null) { OnClickDelegate callback = OnClick; OnClick = default(OnClickDelegate); callback(); }
     }
     #endregion
 
