@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Creates the message prefab under this manager; Start always creates one.
+/// Creates the message prefab under this manager; Start creates one if none exists yet.
 /// </summary>
 public class MessageLabelManager : Singleton<MessageLabelManager>
 {
@@ -11,7 +11,7 @@ public class MessageLabelManager : Singleton<MessageLabelManager>
     {
         get
         {
-            // Access before Start creates the controller early; Start then creates a second
+            // Access before Start creates the controller early; Start then keeps that
             // instance.
             if (_controller == null)
             {
@@ -24,7 +24,10 @@ public class MessageLabelManager : Singleton<MessageLabelManager>
 
     void Start()
     {
-        Init();
+        if (_controller == null)
+        {
+            Init();
+        }
     }
 
     void Init()
