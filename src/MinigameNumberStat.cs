@@ -22,6 +22,7 @@ public class MinigameNumberStat : MonoBehaviour
 
     private Tweener tweener;
     private Tweener tweenerScale;
+    private bool restarting;
 
     private void Start()
     {
@@ -38,7 +39,6 @@ public class MinigameNumberStat : MonoBehaviour
     {
         SetType(type);
         text.text = number;
-        gameObject.SetActive(true);
 
         // Finishing any running tweens first runs their OnComplete, which restores position and
         // scale before the new start values are captured below.
@@ -49,8 +49,12 @@ public class MinigameNumberStat : MonoBehaviour
 
         if (tweenerScale != null)
         {
+            restarting = true;
             tweenerScale.Complete();
+            restarting = false;
         }
+
+        gameObject.SetActive(true);
 
         var initialPos = transform.localPosition;
         var initialScale = transform.localScale;
@@ -78,7 +82,10 @@ public class MinigameNumberStat : MonoBehaviour
                 gameObject.SetActive(false);
                 transform.localScale = initialScale;
 
-                DisposableSingleton<MinigameManager>.instance.minigameNumberStatPool.Return(this);
+                if (!restarting)
+                {
+                    DisposableSingleton<MinigameManager>.instance.minigameNumberStatPool.Return(this);
+                }
 
                 tweenerScale.Kill();
                 tweenerScale = null;
