@@ -530,9 +530,9 @@ public partial class MissionProgressManager : Singleton<MissionProgressManager>
 
     public bool IsStageUnblocked(string stageId)
     {
-        // A missing id passes null into the overload above, where pveStageDM.previousStageDM is
-        // read.
-        return IsStageUnblocked(ClientDataModel.current.pveStageDataDM.TryGetValue(stageId));
+        // A missing id yields null, which is reported as blocked.
+        PveStageDataDM pveStageDM = ClientDataModel.current.pveStageDataDM.TryGetValue(stageId);
+        return pveStageDM != null && IsStageUnblocked(pveStageDM);
     }
 
     public bool IsStageCompleted(PveStageDataDM pveStageDM)
