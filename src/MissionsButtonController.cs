@@ -26,6 +26,7 @@ public class MissionsButtonController : BridaFen.MonoBehaviours.BaseBetterMonoBe
             StartCoroutine(InstantiateChapterIcon());
             AssignOnClickHandler(onClick);
         } else {
+            AssignOnClickHandler(onClick);
             loadingIcon.SetActive(false);
             isReadyToInteract = true;
         }
@@ -90,6 +91,7 @@ public class MissionsButtonController : BridaFen.MonoBehaviours.BaseBetterMonoBe
         if (lastPlayedChapter == null) {
             Log.Debug("Player haven't played any stage yet. Hiding no progress elements.");
             HideNoProgressElements();
+            loadingIcon.SetActive(false);
             yield break;
 
         }
@@ -101,6 +103,7 @@ public class MissionsButtonController : BridaFen.MonoBehaviours.BaseBetterMonoBe
         // Without a prefab name the lock elements stay visible and no icon is loaded.
         if (string.IsNullOrEmpty(chapterIconPrefabName)) {
             Log.Error("No chapter icon prefab name. No missions progress?");
+            loadingIcon.SetActive(false);
             yield break;
         }
 
