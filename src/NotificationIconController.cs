@@ -58,7 +58,7 @@ public class NotificationIconController : MonoBehaviour
                 break;
 
             case NotificationIconType.PROMO:
-                if (Singleton<PromoBannerManager>.instance != null && Singleton<PromoBannerManager>.instance.promoNotificationsQueue != null)
+                if (Singleton<PromoBannerManager>.instance != null && Singleton<PromoBannerManager>.instance.promoNotificationsQueue != null && Singleton<PromoBannerManager>.instance.promoNotificationsQueue.Count > 0)
                 {
                     // Only the head of the queue is checked; Peek throws if the queue is empty.
                     var promo = Singleton<PromoBannerManager>.instance.promoNotificationsQueue.Peek();
