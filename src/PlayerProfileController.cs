@@ -226,7 +226,7 @@ public class PlayerProfileController : MonoBehaviour {
             // If the login coroutine had already started its follow-up step, the session is logged
             // out so no half-finished login is left.
             if (fbManagerConnectCR != null) {
-                StopCoroutine(fbManagerConnectCR);
+                FacebookManager.instance.StopCoroutine(fbManagerConnectCR);
                 FB.Logout();
             }
             
@@ -237,6 +237,7 @@ public class PlayerProfileController : MonoBehaviour {
         WorldMapUIManager.instance.HideBlurBackground();
 
         this.status = PlayerProfileStatus.TRANSITION;        
+        waitingForAnimationDone = true;
         AudioFactory.instance.PlaySfx("SND2129");
 
         StartCoroutine(this.HideCoroutine());
@@ -811,7 +812,7 @@ public class PlayerProfileController : MonoBehaviour {
                     StopCoroutine(fbConnectCR);
                 }
 
-                StopCoroutine(fbManagerConnectCR);
+                FacebookManager.instance.StopCoroutine(fbManagerConnectCR);
 
                 StartCoroutine(FacebookPostConnectWithTimeout());
             }
