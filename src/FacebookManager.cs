@@ -373,7 +373,7 @@ public class FacebookManager : Singleton<FacebookManager>
 	{
 		WWW www = new WWW(url);
 		yield return www;
-		callback(www.texture);
+		callback(string.IsNullOrEmpty(www.error) ? www.texture : null);
 		yield break;
 	}
 

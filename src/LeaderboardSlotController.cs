@@ -191,7 +191,7 @@ public class LeaderboardSlotController : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
-        callback(www.texture);
+        callback(string.IsNullOrEmpty(www.error) ? www.texture : null);
     }
 
     private void Update()

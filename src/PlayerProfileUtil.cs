@@ -28,14 +28,19 @@ public class PlayerProfileUtil : Singleton<PlayerProfileUtil>
 		{
 			WWW _www = new WWW(url);
 			yield return _www;
-			if (_www.texture != null)
+			Texture2D _texture = string.IsNullOrEmpty(_www.error) ? new Texture2D(2, 2) : null;
+			if (_texture != null && _texture.LoadImage(_www.bytes))
 			{
-				Sprite _sprite = Sprite.Create(_www.texture, new Rect(0f, 0f, _www.texture.width, _www.texture.height), Vector2.zero);
+				Sprite _sprite = Sprite.Create(_texture, new Rect(0f, 0f, _texture.width, _texture.height), Vector2.zero);
 				playerSprites[url] = _sprite;
 				cb(_sprite);
 			}
 			else
 			{
+				if (_texture != null)
+				{
+					UnityEngine.Object.Destroy(_texture);
+				}
 				cb(null);
 			}
 		}

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Texture2D (Unity engine): an image of RGBA pixels. A new texture is opaque white;
-// EncodeToPNG writes a real PNG of the pixels.
+// EncodeToPNG writes a real PNG of the pixels. LoadImage takes a PNG's or JPEG's size from its header and leaves
+// the pixels blank, as images are not drawn.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -28,6 +29,42 @@ namespace UnityEngine
             {
                 m_Pixels[i] = new Color32(255, 255, 255, 255);
             }
+        }
+
+        /// <summary>Resizes the texture to the PNG or JPEG image in data; false, texture unchanged, when data is
+        /// neither.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            int width = 0, height = 0;
+            if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 0x50 && data[2] == 0x4E && data[3] == 0x47)
+            {
+                width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+                height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            }
+            else if (data != null && data.Length >= 4 && data[0] == 0xFF && data[1] == 0xD8)
+            {
+                // JPEG: walk the segments to the start of frame (SOF0 to SOF15 but DHT, JPG and DAC).
+                int i = 2;
+                while (i + 9 < data.Length && data[i] == 0xFF)
+                {
+                    byte marker = data[i + 1];
+                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    {
+                        height = (data[i + 5] << 8) | data[i + 6];
+                        width = (data[i + 7] << 8) | data[i + 8];
+                        break;
+                    }
+                    i += 2 + ((data[i + 2] << 8) | data[i + 3]);
+                }
+            }
+            if (width <= 0 || height <= 0)
+            {
+                return false;
+            }
+            m_Width = width;
+            m_Height = height;
+            m_Pixels = null;
+            return true;
         }
 
         /// <summary>The pixels as a PNG file (8-bit RGBA, rows from the top as PNG wants; Unity's rows run from
