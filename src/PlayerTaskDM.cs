@@ -95,7 +95,7 @@ public class PlayerTaskDM : TAbstractBase, TBase {
 		// Counts every claimed task in this period, so claiming other tasks drives this one
 		// forward.
 		case PlayerTaskEvent.PLAYER_TASKS:
-			return taskInfo.playerTasksCompleted.Length;
+			return taskInfo.playerTasksCompleted == null ? 0 : taskInfo.playerTasksCompleted.Length;
 
 		default:
 			return 0;

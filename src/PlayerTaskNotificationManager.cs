@@ -86,7 +86,7 @@ public class PlayerTaskNotificationManager : Singleton<PlayerTaskNotificationMan
 	{
 		// Copies the id list so removing claimed tasks leaves the category data untouched.
 		var tasks = new List<string>(categoryDM.playerTaskIds);
-		if (taskInfo != null)
+		if (taskInfo != null && taskInfo.playerTasksCompleted != null)
 		{
 			foreach (var t in taskInfo.playerTasksCompleted)
 			{
