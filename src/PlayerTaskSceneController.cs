@@ -303,7 +303,10 @@ public class PlayerTaskSceneController : SceneController
 				m.SetPreviosSceneModel(oldModel);
 				// This scene's model takes the previous scene's id before leaving, so going back
 				// from the store skips the task board.
-				sceneModel.scene = oldModel.scene;
+				if (oldModel != null)
+				{
+					sceneModel.scene = oldModel.scene;
+				}
 				Singleton<SceneTransitionManager>.instance.GoToScene(m, SceneRegistry.StoreSceneRefactor);
 			};
 			break;
@@ -312,7 +315,10 @@ public class PlayerTaskSceneController : SceneController
 				StoreSceneController.StoreSceneModel m = new StoreSceneController.StoreSceneModel();
 				SceneModel oldModel = sceneModel.GetPreviousSceneModel();
 				m.SetPreviosSceneModel(oldModel);
-				m.lastScene = oldModel.scene;
+				if (oldModel != null)
+				{
+					m.lastScene = oldModel.scene;
+				}
 				Singleton<SceneTransitionManager>.instance.GoToScene(m, SceneRegistry.StoreScene);
 			};
 			break;

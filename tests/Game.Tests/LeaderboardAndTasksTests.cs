@@ -117,5 +117,19 @@ namespace Game.Tests
             Assert.Equal("+150", GameProcess.Value(log, "TreasureObjectResultController.treasureQuantity.text"));
             Assert.Equal("[PT_M_RECRUIT]", GameProcess.Value(log, "UserProfileManager.instance.userProfile.globalPlayerTasks.playerTasksCompleted"));
         }
+
+        // Opened straight from the start (no scene before it), a store task's go button still opens
+        // its store.
+        [Fact]
+        public void AStoreTaskOpenedFromTheStartGoesToItsStore()
+        {
+            const string Item = "PlayerTaskSceneController.itemList.content.children.2.gameObject.components.1.";
+            string log = RunScene("PlayerTaskScene", "wait 10",
+                "get " + Item + "taskDM.taskId", "tap " + Item + "OnGoButton", "wait 5",
+                "get SceneTransitionManager.currentScene", "quit");
+            Assert.Equal("PT_D_BUY_OFFER", Value(log, Item + "taskDM.taskId"));
+            Assert.DoesNotContain("[Exception]", log);
+            Assert.Equal("StoreSceneRefactor", Value(log, "SceneTransitionManager.currentScene"));
+        }
     }
 }
