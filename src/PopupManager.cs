@@ -232,7 +232,12 @@ public class PopupManager
     static void ProcessPendingPopupsQueue( )
     {
         PopupHolder popupHolder = pendingPopupsQueue.Dequeue( );
-        if ( popupHolder.destroy )
+        if ( popupHolder.destroy && !popups.Contains( popupHolder ) )
+        {
+            // Closed directly since its close was queued: nothing left to destroy.
+            RegisterPopupDisposed( );
+        }
+        else if ( popupHolder.destroy )
         {
             // Destroy being requested while we were still showing the same popup.
             ClosePopupActual( popupHolder );
@@ -264,7 +269,7 @@ public class PopupManager
         }
 
         //Please give me a chance to show my popup and then kick the bucket
-        if ( !pendingPopupsQueue.Contains(popupHolder) && !popups.Contains(popupHolder))
+        if ( !pendingPopupsQueue.Contains(popupHolder) )
         {
             popupHolder.destroy = true;
             pendingPopupsQueue.Enqueue( popupHolder );
@@ -318,9 +323,10 @@ public class PopupManager
 
     public static void ClearAllPopUps()
     {
-        while ( pendingPopupsQueue.Count > 0 )
+        var pendingPopups = pendingPopupsQueue.ToArray();
+        pendingPopupsQueue.Clear();
+        foreach ( var popupHolder in pendingPopups )
         {
-            var popupHolder = pendingPopupsQueue.Dequeue();
             ClosePopup( popupHolder.model );
         }
 
