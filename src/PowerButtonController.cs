@@ -17,8 +17,7 @@ public class PowerButtonController : MonoBehaviour {
 	private MinigamePower power;
 
 	/// <summary>
-	/// A null id hides the button. An id missing from powersDM leaves pdm null, so the icon load
-	/// below would fail on pdm.assetPath.
+	/// A null id hides the button. An id missing from powersDM also hides the button.
 	/// </summary>
 	public IEnumerator Configure(string powerId) {
 		if (powerId == null) {
@@ -38,6 +37,9 @@ public class PowerButtonController : MonoBehaviour {
 			if(power != null){
 				yield return StartCoroutine(power.Configure(pdm, Team.HERO));
 			}
+		} else {
+			gameObject.SetActive (false);
+			yield break;
 		}
 
 		Texture2DProxy tp = powerIcon.gameObject.AddComponent<Texture2DProxy> ();
