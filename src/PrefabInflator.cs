@@ -34,7 +34,7 @@ public class PrefabInflator : MonoBehaviour {
             Object.Destroy(prefabMaterial);
 
             // load it from the references to its resources
-            meshRenderer.sharedMaterial = GetObjectFromResources<Object>(name) as Material;
+            meshRenderer.sharedMaterial = GetObjectFromResources<Material>(name);
         }
     }
 }
