@@ -106,6 +106,8 @@ public class PrefabProxy : BaseProxy<GameObject>
         bundleId = -1;
         cachedLayer = layer;
 
+        StartCoroutine(DestroyPrefabCoroutine());
+
         yield return StartCoroutine(ProcessAsset(originalPrefab, activeState));
     }
     #endregion
