@@ -90,6 +90,8 @@ public class ProgressBarController : MonoBehaviour
         {
             // A new animated fill cancels any running one, including its callbacks.
             StopAllCoroutines();
+            // A stopped fulfilling animation cannot disable the animator itself, so mark it idle here.
+            fulfillingBarAnimator.enabled = false;
             this.onFulfillingBar = onFulfillingBar;
             this.onAnimationFinish = onAnimationFinish;
             // The integer part is the number of full loops and the fraction the final fill; e.g.
