@@ -41,7 +41,7 @@ public class RangeDetector : MonoBehaviour
     {
       if(CheckForDeadEntities())
       {
-        SetAlliesInRangeCached();
+        UpdateCachedLists();
       }
       return alliesInRangeCached;
     }
@@ -53,7 +53,7 @@ public class RangeDetector : MonoBehaviour
     {
       if(CheckForDeadEntities())
       {
-        SetEnemiesInRangeCached();
+        UpdateCachedLists();
       }
       return enemiesInRangeCached;
     }
