@@ -776,9 +776,9 @@ public class Reporting
 			if(data != null && i < data.playerDeck.Length && data.playerDeck[i] != null)
 			{
 				jsonData["hero" + (i + 1)] = ReportingUtils.GetCharacterInfoJSObject(data.playerDeck[i]);
-				jsonData["hero" + (i + 1)]["xpInitial"] = data.playerDeckPB[i].exp;
-				// xpGained is the PB entry's exp minus the deck entry's exp, for example 340 - 300
-				// = 40. Its sign depends on which array holds the post-battle values.
+				jsonData["hero" + (i + 1)]["xpInitial"] = data.playerDeck[i].exp;
+				// playerDeck is read when the battle starts and playerDeckPB after it, so xpGained is
+				// the PB entry's exp minus the deck entry's exp, for example 340 - 300 = 40.
 				jsonData["hero" + (i + 1)]["xpGained"] = data.playerDeckPB[i].exp - data.playerDeck[i].exp;
 			}
 			else
@@ -924,7 +924,7 @@ public class Reporting
 			if(data != null && i < data.playerDeck.Length && data.playerDeck[i] != null)
 			{
 				jsonData["hero" + (i + 1)] = ReportingUtils.GetCharacterInfoJSObject(data.playerDeck[i]);
-				jsonData["hero" + (i + 1)]["xpInitial"] = data.playerDeckPB[i].exp;
+				jsonData["hero" + (i + 1)]["xpInitial"] = data.playerDeck[i].exp;
 				jsonData["hero" + (i + 1)]["xpGained"] = data.playerDeckPB[i].exp - data.playerDeck[i].exp;
 			}
 			else

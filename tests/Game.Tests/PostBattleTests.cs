@@ -50,6 +50,9 @@ namespace Game.Tests
                 "get LevelUpResultController.messageLabel.text", "get " + Gems,
             });
             Assert.Contains("[server] /pve/end: ok (SD_C001S001 won, 4 rewards, 50 coins, 10 hero xp)", log);
+            // The battle's end report: each hero's experience before the battle and what it gained.
+            Assert.Contains("\"hero1\":{\"id\":\"H_KNIGHT\"", log);
+            Assert.Contains("\"xpInitial\":0,\"xpGained\":10}", log);
             Assert.Equal("True", GameProcess.Value(log, "WinController.winMessage.activeSelf"));
             // The stage's own coins, apart from the 100 of its loot; the first clear's experience.
             Assert.Equal("+50", GameProcess.Value(log, Results + ".coinsEarnedText.text"));
