@@ -611,11 +611,10 @@ public class ReportingUtils
 
         rewardInfo["name"] = name;
         rewardInfo["qty"] = rewardDf._amount;
-        // lootDM is read here even when the lootsDM lookup failed, so an unknown _lootId reaches
-        // this line with lootDM holding whatever TryGetValue left in it. Hero treasures report as
+        // An unknown _lootId reports an empty type, like its empty name. Hero treasures report as
         // "HEROTREASURE", currency loot as the loot type plus the currency (for example
         // "CURRENCY_COIN"), and every other loot type as its own name.
-        rewardInfo["type"] = isHero ? "HEROTREASURE" : lootDM.lootType != LootType.CURRENCY ? lootDM.lootType.ToString() : lootDM.lootType.ToString() +"_" + currency.ToString();
+        rewardInfo["type"] = lootDM == null ? string.Empty : isHero ? "HEROTREASURE" : lootDM.lootType != LootType.CURRENCY ? lootDM.lootType.ToString() : lootDM.lootType.ToString() +"_" + currency.ToString();
 
         return rewardInfo;
     }
@@ -693,9 +692,9 @@ public class ReportingUtils
         rewardInfo["name"] = name;
         rewardInfo["qty"] = pveRewardDM.amount;
         // Same type rule as the stage reward: "HEROTREASURE" for hero treasures, "CURRENCY_" plus
-        // the currency for currency loot, otherwise the loot type name. lootDM is read here even
-        // when the lootsDM lookup above failed.
-        rewardInfo["type"] = isHero ? "HEROTREASURE" : lootDM.lootType != LootType.CURRENCY ? lootDM.lootType.ToString() : lootDM.lootType.ToString() + "_" + currency.ToString();
+        // the currency for currency loot, otherwise the loot type name; empty when the lootsDM
+        // lookup above failed.
+        rewardInfo["type"] = lootDM == null ? string.Empty : isHero ? "HEROTREASURE" : lootDM.lootType != LootType.CURRENCY ? lootDM.lootType.ToString() : lootDM.lootType.ToString() + "_" + currency.ToString();
 
         return rewardInfo;
     }
