@@ -127,7 +127,7 @@ public class RequestAB {
 
                 float startTime = Time.realtimeSinceStartup;
                 int numBytes;
-                while ((numBytes = stream.Read(bytes, 0, bytes.Length)) > 0) {
+                while ((numBytes = ReadChunk(stream, bytes)) > 0) {
                     try {
                         fileStream.Write(bytes, 0, numBytes);
                     } catch (Exception e) {
@@ -225,6 +225,15 @@ public class RequestAB {
         }
 
         InvokeCallbacks();
+    }
+
+    private int ReadChunk(Stream stream, byte[] bytes) {
+        try {
+            return stream.Read(bytes, 0, bytes.Length);
+        } catch (Exception e) {
+            error = string.Format("Error reading AB response. Error: {0}", e);
+            return 0;
+        }
     }
 
     /// <summary>
