@@ -16,6 +16,8 @@ public class ResizeEffectStatusComponent : BaseEffectStatusComponent
     float targetScale;
     TextParamDM animCanvas;
     Animator animObject;
+    bool scaleApplied;
+    bool effectEnded;
 
     public static NumericParamDM GetBaseAmountFactor(SkillEffectDM datamodel)
     {
@@ -75,7 +77,7 @@ public class ResizeEffectStatusComponent : BaseEffectStatusComponent
         AssetFactory.instance.LoadAsset(loadParam, prefabProxy =>
         {
             var effectRuntimeAnimationController = prefabProxy.Prefab.GetComponent<Animator>().runtimeAnimatorController;
-            if (this.characterEntity != null)
+            if (this.characterEntity != null && !effectEnded)
             {
                 animObject = characterEntity.assetsContainer.gameObject.GetComponent<Animator>();
                 // An existing Animator is reused and its controller left as is; the loaded
@@ -90,6 +92,7 @@ public class ResizeEffectStatusComponent : BaseEffectStatusComponent
                 // OnNoStatusEffect. Example: 1 times 0.5 gives 0.5, divided by 0.5 returns to 1.
                 characterEntity.rangeDetector.transform.localScale = characterEntity.rangeDetector.transform.localScale * targetScale;
                 characterEntity.mainCollider.gameObject.transform.localScale = characterEntity.mainCollider.gameObject.transform.localScale * targetScale;
+                scaleApplied = true;
             }
             // The proxy is destroyed once its controller has been taken.
             GameObject.Destroy(prefabProxy);
@@ -98,6 +101,7 @@ public class ResizeEffectStatusComponent : BaseEffectStatusComponent
 
     protected override void OnNoStatusEffect()
     {
+        effectEnded = true;
         if (animObject != null && animObject.runtimeAnimatorController != null && this.characterEntity != null)
         {
             animObject.SetTrigger(finishAnimTrigger);
@@ -106,8 +110,9 @@ public class ResizeEffectStatusComponent : BaseEffectStatusComponent
             AssetFactory.instance.StartCoroutine(WaitForAnimToFinish(animObject, endStateName, this.characterEntity, status.datamodel.skillEffectType));
         }
 
-        if (this.characterEntity != null)
+        if (this.characterEntity != null && scaleApplied)
         {
+            scaleApplied = false;
             // Divides by the same targetScale it multiplied by; a targetScale of 0 would give
             // infinite or NaN scale.
             characterEntity.rangeDetector.transform.localScale = characterEntity.rangeDetector.transform.localScale / targetScale;
