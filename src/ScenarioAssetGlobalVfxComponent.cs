@@ -62,6 +62,12 @@ public class ScenarioAssetGlobalVfxComponent : BaseGlobalVfxComponent
         yield return StartCoroutine(asyncResult.WaitForCompletition());
 
         assetObject = asyncResult.value;
+        if (assetObject == null || assetObject.Prefab == null)
+        {
+            status = Status.Error;
+            Log.Error("Unable to load asset for GlobalVfxEffect with id: {0}. Asset with id: {1} could not be loaded", datamodel.id, assetDefId.textParamVal);
+            yield break;
+        }
 
         // The prefab has to start inactive, because showing it is what turns it on during
         // ExecuteCoroutine.
@@ -149,10 +155,12 @@ public class ScenarioAssetGlobalVfxComponent : BaseGlobalVfxComponent
         if (status == Status.Error)
             yield break;
 
-        // This loop never ends if another execution keeps the status at Busy until it finishes, or
-        // if loading fails later than the Error check above.
+        // Waits while loading, or while another execution keeps the status at Busy until it
+        // finishes; a load that fails meanwhile ends the wait.
         while (status != Status.Ready)
         {
+            if (status == Status.Error)
+                yield break;
             yield return null;
         }
 
