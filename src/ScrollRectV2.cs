@@ -30,7 +30,7 @@ public class ScrollRectV2 : UnityEngine.UI.ScrollRect{
 	}
 
 	public override void OnInitializePotentialDrag(PointerEventData data) {
-		if(currentData == null) {
+		if(currentData == null || Input.touchCount <= 1) {
 			currentData = data;
 			base.OnInitializePotentialDrag(currentData);
 		}
