@@ -73,9 +73,9 @@ public class SeasonTimerController : MonoBehaviour
 			amountLabel.text = "<1";
 		}
 			
-		// At 90 minutes left this waits 90 minutes plus 5 s; under 60 minutes it waits 1 minute
-		// plus 5 s.
-		float minutesToWait = (minutesLeft < MINS_LIMIT_TO_UPDATE) ? 1 : minutesLeft;
+		// At 90 minutes left this waits 30 minutes plus 5 s, until the shown hour count drops;
+		// under 60 minutes it waits 1 minute plus 5 s.
+		float minutesToWait = (minutesLeft < MINS_LIMIT_TO_UPDATE) ? 1 : (Mathf.FloorToInt(daysLeft) > 0 ? minutesLeft % (MINS_PER_HOUR * HOURS_PER_DAY) : minutesLeft % MINS_PER_HOUR);
         updateCR = StartCoroutine(UpdateStatusTimer(minutesToWait));
     }
 
