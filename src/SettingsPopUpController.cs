@@ -30,9 +30,14 @@ public class SettingsPopUpController : PopupController
 	{
 		Singleton<AudioFactory>.instance.PlaySfx("SND2606");
 
+		if(model == null)
+		{
+			model = popUpModel as SettingsPopUpModel;
+		}
+
 		// closeAction runs after the pop-up is removed.
 		PopupManager.ClosePopup(model);
-		if(model.closeAction != null)
+		if(model != null && model.closeAction != null)
 		{
 			model.closeAction();
 		}
