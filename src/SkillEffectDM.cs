@@ -83,6 +83,7 @@ public class SkillEffectDM : MultiParamDM, Thrift.Protocol.TAbstractBase, Thrift
     // call.
     this.targetAssetDM = initAssetDM = null;
     this.locationAssetDM = null;
+    this.selfAssetDM = null;
     if (textParams == null || textParams.Length == 0) {
       return;
     }
