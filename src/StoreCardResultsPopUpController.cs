@@ -293,7 +293,7 @@ public class StoreCardResultsPopUpController : PopupController
     /// </summary>
     public void OnSkipButtonTap()
     {
-        if (animateRewardsCoroutine != null)
+        if (animateRewardsCoroutine != null && !entryAnimationDone)
         {
             Singleton<AudioFactory>.instance.PlaySfx("SND5245");
             StartCoroutine(SkipAnimationCoroutine());
@@ -357,11 +357,11 @@ public class StoreCardResultsPopUpController : PopupController
 
                 if (lootDM1 != null && lootDM2 != null)
                 {
-                    if (lootDM1.lootType == LootType.TOWER)
+                    if (lootDM1.lootType == LootType.TOWER && lootDM2.lootType != LootType.TOWER)
                     {
                         return -1;
                     }
-                    else if (lootDM2.lootType == LootType.TOWER)
+                    else if (lootDM2.lootType == LootType.TOWER && lootDM1.lootType != LootType.TOWER)
                     {
                         return 1;
                     }
