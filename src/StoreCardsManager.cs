@@ -93,8 +93,8 @@ public class StoreCardsManager : DisposableSingleton<StoreCardsManager> {
     #region Offer data getters
 
     /// <summary>
-    /// An offer counts as consumed if it has no card, if its data is missing, or if any of its
-    /// steps has stepRepetitions of -1.
+    /// An offer counts as consumed if it has no card or if its data is missing; a step with
+    /// stepRepetitions of -1 keeps it available.
     /// </summary>
     public bool IsOfferConsumed (string sku)
     {
@@ -121,7 +121,7 @@ public class StoreCardsManager : DisposableSingleton<StoreCardsManager> {
                 SequenceStep step = sequenceDM.steps[j];
                 if (step.stepRepetitions == -1)
                 {
-                    return true;
+                    return false;
                 }
             }
         }
