@@ -30,7 +30,7 @@ public class StoreEpisodeContent : StoreCardBasicController, IStoreOfferContaine
     {
         if (InitializationManager.State.OnlineReady > Singleton<InitializationManager>.instance.CurrentState)
         {
-            while (InitializationManager.State.BootReady != Singleton<InitializationManager>.instance.CurrentState)
+            while (InitializationManager.State.BootReady > Singleton<InitializationManager>.instance.CurrentState)
             {
                 yield return null;
             }
@@ -77,12 +77,16 @@ public class StoreEpisodeContent : StoreCardBasicController, IStoreOfferContaine
 
     /// <summary>
     /// Returns early during a horizontal store move or when collapsing an already normal card;
-    /// lockAction still runs when a show is already in progress, but not on those early returns.
+    /// lockAction still runs when a show is already in progress, and on those early returns.
     /// </summary>
     public override IEnumerator ExpandedViewLogic(bool active, System.Action lockAction = null)
     {
         if ((cardState == StoreCardState.NORMAL && !active) || storeController.isMakingAHorizontalMove)
         {
+            if (lockAction != null)
+            {
+                lockAction.Invoke();
+            }
             yield break;
         }
         

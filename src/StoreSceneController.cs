@@ -71,7 +71,7 @@ public class StoreSceneController : SceneController
 		//EG: client was on map, clicked store button and transitionned to the store scene.
 		if (Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.OnlineReady)
 		{
-			while(Singleton<InitializationManager>.instance.CurrentState != InitializationManager.State.BootReady)
+			while(Singleton<InitializationManager>.instance.CurrentState < InitializationManager.State.BootReady)
 				yield return null;
 			
 			Singleton<InitializationManager>.instance.GoOnline();

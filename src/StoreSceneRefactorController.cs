@@ -62,7 +62,7 @@ public class StoreSceneRefactorController : SceneController {
         // Waits for boot to finish, then goes online, so the store never initialises against an
         // offline session. If already OnlineReady this block is skipped entirely.
         if (InitializationManager.instance.CurrentState < InitializationManager.State.OnlineReady) {
-            while (InitializationManager.instance.CurrentState != InitializationManager.State.BootReady) { yield return null; }
+            while (InitializationManager.instance.CurrentState < InitializationManager.State.BootReady) { yield return null; }
             InitializationManager.instance.GoOnline();
             while (InitializationManager.instance.CurrentState < InitializationManager.State.OnlineReady) { yield return null; }
         }
