@@ -227,7 +227,9 @@ public class StoreSceneController : SceneController
 	private void Close()
 	{
 		//Leave store
-		GameObject.Destroy (DisposableSingleton<CurrencyButtonGroupController>.instance.gameObject);
+		if (DisposableSingleton<CurrencyButtonGroupController>.instance != null) {
+			GameObject.Destroy (DisposableSingleton<CurrencyButtonGroupController>.instance.gameObject);
+		}
 		
 		if(storeModel.lastScene != null){
 			switch(storeModel.lastScene){
@@ -314,6 +316,7 @@ public class StoreSceneController : SceneController
 		{
 			//Wait for closing this card and lock the back callback.
 			StartCoroutine(ActiveCardClosingRoutine());
+			return;
 		}
 		
 		//If eveything was checked, just close the store and go back to previous scene.

@@ -68,7 +68,9 @@ namespace Game.Tests
                 "key Escape", "wait 2", "get WorldMapUIManager.leaderboardController.leaderboardState",
                 "tap WorldMapUIManager.QuestButtonLogic", "wait 5", "key Escape", "wait 5",
                 "tap WorldMapUIManager.StoreButtonLogic", "wait 5", "key Escape", "wait 5",
-                "tap WorldMapUIManager.TokenStoreButtonLogic", "wait 5", "key Escape", "wait 5",
+                // The token store opens with its card expanded: the first back only collapses it.
+                "tap WorldMapUIManager.TokenStoreButtonLogic", "wait 5", "key Escape", "wait 3",
+                "get SceneTransitionManager.currentScene", "key Escape", "wait 5",
                 // The map's missions portal; the first chapter's comic comes first, and back closes the
                 // first stage's tutorial before it leaves the map.
                 "tap WorldMapSceneController.seasonChunk.missionsButtonController.OnMissionsButtonTap", "wait 5",
@@ -83,7 +85,8 @@ namespace Game.Tests
                 "[get] WorldMapUIManager.leaderboardController.leaderboardState = CLOSED",
                 "[scene] loaded PlayerTaskScene", "[scene] loaded WorldMapScene",
                 "[scene] loaded StoreSceneRefactor", "[scene] loaded WorldMapScene",
-                "[scene] loaded StoreScene", "[scene] loaded WorldMapScene",
+                "[scene] loaded StoreScene", "[get] SceneTransitionManager.currentScene = StoreScene",
+                "[scene] loaded WorldMapScene",
                 "[scene] loaded ComicScene", "[scene] loaded MissionMapScene", "[scene] loaded WorldMapScene",
                 "[get] SceneTransitionManager.currentScene = WorldMapScene",
             })
