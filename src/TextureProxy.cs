@@ -11,9 +11,9 @@ public class TextureProxy : BaseProxy<Texture>
     {
         this.assetName = assetName;
         this.bundleId = bundleId;
-        // Destroys the previous texture, including one that came from Resources or a bundle.
+        // Releases the reference to the previous texture; loaded assets are shared and are not destroyed here.
         if (_texture != null)
-            Destroy(_texture);
+            _texture = null;
 
         Texture localAsset = Singleton<AssetBundleManager>.instance.GetAssetInResources<Texture>(assetName, bundleId);
 
