@@ -18,6 +18,8 @@ public class TooltipController : MonoBehaviour
 
     private Vector2 canvasSize;
 
+    private RectTransform canvasRectTransform;
+
 
     public void Init(TooltipManager.TooltipModel tooltipData)
     {
@@ -39,7 +41,7 @@ public class TooltipController : MonoBehaviour
             transform.SetParent(commonParentTransform);
 
             var canvas = gameObject.GetComponentInParent<Canvas>();
-            var canvasRectTransform = canvas.gameObject.GetComponent<RectTransform>();
+            canvasRectTransform = canvas.gameObject.GetComponent<RectTransform>();
             // Stored canvas size is used later to keep the tooltip on screen.
             canvasSize = canvasRectTransform.sizeDelta;
 
@@ -83,11 +85,11 @@ public class TooltipController : MonoBehaviour
     }
 
     /// <summary>
-    /// Clamps so the boundaries rect stays within a canvas centred on zero, half its size each way.
+    /// Clamps in the canvas's local space, centred on zero, so the boundaries rect stays within half its size each way.
     /// </summary>
     private Vector3 FixPositionWithScreenBoundaries(Vector3 positionToFix)
     {
-        var newPosition = positionToFix;
+        var newPosition = canvasRectTransform.InverseTransformPoint(positionToFix);
 
         var boundariesSize = this.boundaries.sizeDelta;
 
@@ -114,6 +116,6 @@ public class TooltipController : MonoBehaviour
             newPosition.y = -halfCanvasHeight + (boundariesSize.y * 0.5f);
         }
 
-        return newPosition;
+        return canvasRectTransform.TransformPoint(newPosition);
     }
 }

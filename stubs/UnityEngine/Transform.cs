@@ -177,7 +177,7 @@ namespace UnityEngine
             localRotationValue = localRotationValue * Quaternion.Euler(eulerAngles);
         }
 
-        internal Vector3 TransformPoint(Vector3 point)
+        public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 scaled = new Vector3(point.x * localScaleValue.x, point.y * localScaleValue.y, point.z * localScaleValue.z);
             Vector3 v = localPositionValue + localRotationValue * scaled;
