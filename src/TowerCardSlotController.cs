@@ -45,6 +45,7 @@ public class TowerCardSlotController : MonoBehaviour
     public Action<TowerCardSlotController> infoCallback;
     private TowerDefinition towerDefinition;
     private bool isSelected = false;
+    private int assetLoadId = 0;
 
     public string towerId
     {
@@ -75,8 +76,14 @@ public class TowerCardSlotController : MonoBehaviour
         }
 
  
-        // Clears the lock icon, which a reused card may still show from an earlier unowned tower.
+        // Clears the locked state, which a reused card may still show from an earlier unowned tower.
         TowerIconLock.SetActive(false);
+        levelText.gameObject.SetActive(true);
+        upgradeText.gameObject.SetActive(true);
+        towerStatusFrame.SetActive(true);
+        towerStatusLocked.enabled = false;
+        equipButton.SetActive(!isSelected);
+        equippedButton.SetActive(isSelected);
 
         notificationIconController.UpdateDisplay(tDef.id);
     }
@@ -188,6 +195,7 @@ public class TowerCardSlotController : MonoBehaviour
 	/// </summary>
 	IEnumerator GetTowerAsset (TowerDM towerDM,bool isLocked = false)
 	{
+		int loadId = ++assetLoadId;
 		loadingIcon.SetActive(true);
 
 		// Destroys the old asset first so that repopulating the card does not stack models under
@@ -200,6 +208,14 @@ public class TowerCardSlotController : MonoBehaviour
 		// Every load adds another PrefabProxy component to the same image object.
 		PrefabProxy pProxyComponent = towerImageObject.AddComponent<PrefabProxy> ();
 		yield return StartCoroutine (pProxyComponent.ChangeAssetCoroutine (towerDM.assetPath,towerDM.bundleId, -1, true));
+		if (loadId != assetLoadId)
+		{
+			if (pProxyComponent.Prefab != null)
+			{
+				Destroy (pProxyComponent.Prefab);
+			}
+			yield break;
+		}
 		
 
 		towerAsset = pProxyComponent.Prefab;
