@@ -117,7 +117,9 @@ public class TowerDefinition : TAbstractBase, TBase {
       // Picks the first cap entry whose cap equals energyCap and writes this tower's refill ratio
       // onto that shared entry.
       ResourceCapDM capDM = ClientDataModel.current.resourceCapDM.Values.Where(r => energyCap == r.cap).FirstOrDefault();
-      capDM.resourceRefillRatio = energyRefillRatio;
+      if(capDM != null) {
+        capDM.resourceRefillRatio = energyRefillRatio;
+      }
       return capDM;
     }
   }
