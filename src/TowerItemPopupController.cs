@@ -200,9 +200,12 @@ public class TowerItemPopupController : PopupController
             currentDelta = nextDelta;
             potentialLevel = userProfile.currentTowerLevelCap - 1;
         }
-        // This runs after the maxed-level disable, so plus buttons are re-enabled even at the cap.
-        // FillXPBar then disables all buttons again until its animation completes.
-        towerItemList.ForEach(t => t.TryEnablePlusButton(true));
+        else
+        {
+            // Below the cap, plus buttons are re-enabled.
+            // FillXPBar then disables all buttons again until its animation completes.
+            towerItemList.ForEach(t => t.TryEnablePlusButton(true));
+        }
 
 
         xpText.text = currentDelta + "/" + nextDelta;
