@@ -15,8 +15,8 @@ public class TreasureCharactersPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Icons fill in order; the hero index only advances on a successful load, so an unknown id
-	/// makes its icon slot stay disabled and the same id is retried in the next slot.
+	/// Icons fill in order; an unknown id is skipped and its icon slot stays disabled,
+	/// and the next id is used for the next slot.
 	/// </summary>
 	public IEnumerator ConfigureHeroIcons(string[] heroIds)
 	{
@@ -28,6 +28,7 @@ public class TreasureCharactersPanel : MonoBehaviour
 
 			if( dm == null ){
 				Log.Debug("Error: Character Hero Id not found : "+heroIds[heroIdStartIndex]);
+				heroIdStartIndex++;
 				continue;
 			}
 
