@@ -64,8 +64,8 @@ public class TreasureObjectResultController : MonoBehaviour
 			TreasureDM currentTreasureDM;
 			if(ClientDataModel.current.heroTreasuresDM.TryGetValue(lootId, out currentTreasureDM))
 			{
-				// Unlike the other branches, the hero treasure name is shown without localization.
-				_name = currentTreasureDM.name;
+				// As in the other branches, the hero treasure name is shown localized.
+				_name = Singleton<AppLocalization>.instance.Get(currentTreasureDM.name);
 				_description = Singleton<AppLocalization>.instance.Get(currentTreasureDM.description);
 				StartCoroutine(ConfigureTreasureIcon(currentTreasureDM.assetPath, currentTreasureDM.bundleId));
 
