@@ -136,7 +136,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		this.shouldShowTooltip = shouldShowTooltip;
 		loadingIcon.SetActive(true);
 		monsterDM = monsterDefinition;
-		SetupTooltipData(monsterDM.characterName, Singleton<AppLocalization>.instance.Get(monsterDM.characterDescription), string.Empty);
+		SetupTooltipData(Singleton<AppLocalization>.instance.Get(monsterDM.characterName), Singleton<AppLocalization>.instance.Get(monsterDM.characterDescription), string.Empty);
 		shouldShowEnemy = true;
 		ShowProperElements();
 		string monsterIcon = monsterDefinition.iconAsset1;
