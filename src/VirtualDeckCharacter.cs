@@ -43,13 +43,13 @@ public class VirtualDeckCharacter : DeckCharacter
 			return;
 		}
 		
-		// Affordability is checked against enemyPlayer, but the spawn goes through heroPlayer.
+		// Affordability is checked against enemyPlayer, and the spawn goes through enemyPlayer as well.
 		if (isSet == false || currentCoolDown > 0 || DisposableSingleton<LevelManager>.instance.enemyPlayer.CanUseResoruces(price) == false)
 		{
 			return;
 		}
 		
-		DisposableSingleton<LevelManager>.instance.heroPlayer.SpawnCharacterEntity(characterDefinition);
+		DisposableSingleton<LevelManager>.instance.enemyPlayer.SpawnCharacterEntity(characterDefinition);
 		// The cooldown starts even if the spawn call fails, since its result is not checked.
 		currentCoolDown = coolDown;
 
