@@ -84,8 +84,8 @@ public class VirtualResourceButtonController : ResourceButtonController {
 		int cost = resourceCapDM.costForNextLevel;
 		string nextResourceCapId = resourceCapDM.next_resourceCapId;
 
-		// The affordability check runs against heroPlayer.
-		if (!DisposableSingleton<LevelManager>.instance.heroPlayer.CanUseResoruces (cost)) {
+		// The affordability check runs against this meter's own energy.
+		if (currentResourceAmount < cost) {
 			return;
 		}
 
