@@ -53,7 +53,7 @@ public class VirtualTowerSkillButtonController : TowerSkillButtonController
 			return;
 		}
 
-		if(this.fillAmount >= 0f) {
+		if(this.fillAmount >= 1f) {
 			DisposableSingleton<MinigameManager>.instance.minigameReportGatherer.countOppFire++;
 			this.towerSkill.Execute();
 		}
