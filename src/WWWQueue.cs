@@ -96,16 +96,18 @@ public class WWWQueue {
 
     /// <summary>
     /// Moves a still-pending request to another queue and keeps its callbacks. A request that is
-    /// already running is removed from this queue's index and its slot is then released by the
-    /// other queue.
+    /// already running stays in this queue and only receives the callback and load flag.
     /// </summary>
     public void TransferRequest(int id, WWWQueue toQueue, bool justDownload, AssetBundleManager.GetAssetBundleCallback cb) {
         RequestAB requestAB;
         if (requestABs.TryGetValue(id, out requestAB)) {
             AssetBundleManager.LogDebug("WWWQ.TransferRequest: TransferingAB: {0}", requestAB.abdm.CreateFileName());
-            requestABs.Remove(id);
             requestAB.callbacks.Add(cb);
             requestAB.load = justDownload;
+            if (requestAB.loading) {
+                return;
+            }
+            requestABs.Remove(id);
             queue.Remove(requestAB);
             toQueue.Enqueue(requestAB);
         } else {
