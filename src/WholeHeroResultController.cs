@@ -89,8 +89,8 @@ public class WholeHeroResultController : MonoBehaviour
 		heroDisclaimer.gameObject.SetActive(false);
 		heroDesc.gameObject.SetActive(false);
 		
-		// Fails if called before the hero asset finished loading, since assetObj is set only then.
-		assetObj.SetActive(false);
+		// Nothing to hide if called before the hero asset finished loading, since assetObj is set only then.
+		if(assetObj != null) assetObj.SetActive(false);
 	}
 	
 	private IEnumerator GetHeroAsset(bool useNewHireAnimation)
