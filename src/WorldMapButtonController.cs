@@ -22,6 +22,11 @@ public abstract class WorldMapButtonController : BaseBetterMonoBehaviour{
 		if(Singleton<InitializationManager>.instance.CurrentState != InitializationManager.State.OnlineReady) return;
 		// A button below unlockLevel deactivates itself, and the check runs again each time the
 		// object is enabled.
+		if(Singleton<UserProfileManager>.instance.userProfile.basicUserData.level < unlockLevel) StartCoroutine(DeactivateNextFrame());
+	}
+
+	private IEnumerator DeactivateNextFrame(){
+		yield return null;
 		gameObject.SetActive(Singleton<UserProfileManager>.instance.userProfile.basicUserData.level >= unlockLevel );
 	}
 
