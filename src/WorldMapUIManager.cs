@@ -820,6 +820,7 @@ public class WorldMapUIManager : DisposableSingleton<WorldMapUIManager>
                     {
                         //Setting Config by index
                         cachedDeckDefinition[emptySlotFind] = characterInstance;
+                        deckSlotsIsHiredList[emptySlotFind] = true;
                         currentDeckSortedList[emptySlotFind].CleanButtonInstance();
 
                         StartCoroutine(SetMainDeckCharacter(emptySlotFind, true));
