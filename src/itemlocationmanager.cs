@@ -134,7 +134,7 @@ public class ItemLocationManager : Singleton<ItemLocationManager>
     /// </summary>
     private void UpdateUserProfileItems(UserProfile profile)
     {
-        if (ClientDataModel.current == null)
+        if (ClientDataModel.current == null || itemLocations == null)
         {
             return;
         }
