@@ -124,9 +124,8 @@ public class LootUtility
                 {
                     lootDataProxy.assetPath = currencyDM.assetPath;
                     lootDataProxy.bundleId = currencyDM.bundleId;
-                    // This overwrites the assetPath set two lines above, so currencies end up with
-                    // their big icon path.
-                    lootDataProxy.assetPath = currencyDM.bigIconAssetPath;
+                    // Currencies also carry a separate big icon path.
+                    lootDataProxy.bigIconAssetPath = currencyDM.bigIconAssetPath;
                     lootDataProxy.name = currencyDM.name;
                     lootDataProxy.description = currencyDM.description;
                     lootDataProxy.lootType = lootType;
