@@ -281,8 +281,8 @@ public class CharacterEntity : Entity
     {
         base.ReceiveHeal(amount);
 
-        // Healing is not capped at maxHp here.
-        currentHp += amount;
+        // Healing is capped at maxHp here.
+        currentHp = Mathf.Min(currentHp + amount, maxHp);
         ShowCombatText(amount, MinigameNumberStat.NumberStatType.HEAL);
     }
 

@@ -179,6 +179,33 @@ namespace Game.Tests
             Assert.Equal(new[] { "5", "7", "9" }, Values(log, "LevelManager.enemyPlayer.resourceController.resourceCapDM.cap"));
         }
 
+        // The cleric (300 health), put in the deck in the scout's place, heals the heroes around it,
+        // itself too, from its deploy: at full health, its health stays at its maximum.
+        [Fact]
+        public void AHealStopsAtTheCharactersMaximumHealth()
+        {
+            string log = Play(ToWorldMap, new[]
+            {
+                "tap WorldMapUIManager.DebugButtonOnClick", "wait 5", "tap DebugSceneController.GiveAllTreasures", "wait 1",
+                "tap DebugSceneController.BackToWorldMap", "wait 8",
+                "tap WorldMapUIManager.currentDeckSortedList.0.ButtonClick", "wait 3",
+                "tap WorldMapUIManager.ShowHeroCard H_CLERIC", "wait 1", "tap CollectionEvolveButtonLogic.OnEvolveButtonClick", "wait 8",
+                "tap WorldMapUIManager.HideHeroCard", "wait 1", "tap CollectionSceneController.EditButtonLogic", "wait 1",
+                "tap CollectionSceneController.collectionGridElements.2.ButtonClick", "wait 1",
+                "tap CollectionSceneController.collectionGridElements.3.ButtonClick", "wait 1",
+                "tap CollectionSceneController.ConfirmButtonLogic", "wait 3",
+                "tap WorldMapUIManager.CollectionPreviousButtonOnClick", "wait 3",
+                "tap WorldMapUIManager.ClickOnStage", "wait 3", "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
+                "tap MessageLabelController.Hide false", "wait 2", "tap MessageLabelController.Hide false", "wait 2",
+                "tap MessageLabelController.Hide false", "wait 4", "tap MessageLabelController.Hide false",
+                "tap LevelManager.deckButtonsList.0.ButtonClick", "wait 4",
+                "get SpawnManager.GetHeroElements.0.def.characterId", "get SpawnManager.GetHeroElements.0.currentHp",
+            });
+            Assert.Contains("[server] /card/updateDeck: ok (H_KNIGHT, H_ARCHER, H_CLERIC)", log);
+            Assert.Equal("H_CLERIC", GameProcess.Value(log, "SpawnManager.GetHeroElements.0.def.characterId"));
+            Assert.Equal("300", GameProcess.Value(log, "SpawnManager.GetHeroElements.0.currentHp"));
+        }
+
         // Forest Edge: goblins at 2, 7 and 12 s and an orc at 16 s, then its last wave (a goblin
         // 10 s into it, from 20 s) again and again: a goblin every 10 s. The opening tutorials
         // closed, the battle is 7.5 s in.
