@@ -1,4 +1,4 @@
-// The battle (issue 8): the mini-game scene from the stage pre-battle (PvE) and the arena
+// The battle: the mini-game scene from the stage pre-battle (PvE) and the arena
 // pre-battle (PvP, against the CPU player), its end, pause and escape, a battle left alone, and
 // the rules the battle rests on (wave timing, damage and range, status effects), each run from the
 // start as a player does. Runs repeat: game time is a fixed step and the random generator seeded.

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The trunk: the boot to the splash screen (issue 4).
+    // The trunk: the boot to the splash screen.
     public class BootTests
     {
         [Fact]

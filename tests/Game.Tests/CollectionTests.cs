@@ -3,7 +3,7 @@ using Xunit;
 namespace Game.Tests
 {
     // The collection, the hero card's level up / rank up / evolve, the deck, the towers and the
-    // arena pre-battle (issue 10), from the world map after going online.
+    // arena pre-battle, from the world map after going online.
     public class CollectionTests
     {
         // Online on the world map with the day's bonus claimed and its popups closed.

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The data model: the shipped file unbundled, read and post-processed at boot (issue 3).
+    // The data model: the shipped file unbundled, read and post-processed at boot.
     public class DataModelTests
     {
         [Fact]

@@ -1,4 +1,4 @@
-// The arena leaderboard, seasons and player tasks (issue 12), each run from the start as a player does.
+// The arena leaderboard, seasons and player tasks, each run from the start as a player does.
 using Xunit;
 using static Game.Tests.GameProcess;
 

@@ -3,7 +3,7 @@ using static Game.Tests.GameProcess;
 
 namespace Game.Tests
 {
-    // The level editor (issues 18, 21 and 24), from the start's --scene option.
+    // The level editor, from the start's --scene option.
     public class LevelEditorTests
     {
         // A thumbnail chosen and a foreground tile painted with it; the map opens at the 4 columns the

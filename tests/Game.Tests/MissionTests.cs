@@ -1,4 +1,4 @@
-// The missions (issue 7): the mission map and its chapters, a stage's pre-battle, nukes, stage
+// The missions: the mission map and its chapters, a stage's pre-battle, nukes, stage
 // dialogs and tries refills, each run from the start as a player does.
 using Xunit;
 using static Game.Tests.GameProcess;

@@ -1,4 +1,4 @@
-// After the battle (issue 9): the win and lose screens, the earned loot and collect rewards
+// After the battle: the win and lose screens, the earned loot and collect rewards
 // popups, and the hero and tower cards, each run from the start as a player does.
 using System.Collections.Generic;
 using System.Linq;

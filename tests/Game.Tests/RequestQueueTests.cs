@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // SessionManager's request queue (issue 5), in this process through the start's own class,
+    // SessionManager's request queue, in this process through the start's own class,
     // so that requests carry real callbacks: one request in flight and the others sent in order
     // after it, the cannot-connect popup's Retry sending the same request again, and
     // ClearRequestQueue completing the waiting requests with OutOfSync. The engine stand-in is

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Going online (issue 5): the session with the game-server stand-in, the data model download,
+    // Going online: the session with the game-server stand-in, the data model download,
     // the server's error answers, the Facebook link and the daily login.
     public class SessionTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The store, gacha and the currency store (issue 11), opened from the world map.
+    // The store, gacha and the currency store, opened from the world map.
     public class StoreTests
     {
         const string Cards = "StoreCardsManager.storeCardsController.cardControllersList";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The trunk's shared services (issue 4): scene transitions and back, popups, curtain, spinner,
+    // The trunk's shared services: scene transitions and back, popups, curtain, spinner,
     // loading indicator, audio and the stored settings.
     public class TrunkTests
     {

@@ -1,4 +1,4 @@
-// The world map hub and its panels (issue 6): the top bar and badges, the hub's navigation, the
+// The world map hub and its panels: the top bar and badges, the hub's navigation, the
 // mailbox and promo banners, the daily bonus, settings, the player profile, the rate-us popup and
 // the debug screen, each run from the start as a player does.
 using System;
