@@ -98,12 +98,12 @@ public class WWWQueue {
     /// Moves a still-pending request to another queue and keeps its callbacks. A request that is
     /// already running stays in this queue and only receives the callback and load flag.
     /// </summary>
-    public void TransferRequest(int id, WWWQueue toQueue, bool justDownload, AssetBundleManager.GetAssetBundleCallback cb) {
+    public void TransferRequest(int id, WWWQueue toQueue, bool load, AssetBundleManager.GetAssetBundleCallback cb) {
         RequestAB requestAB;
         if (requestABs.TryGetValue(id, out requestAB)) {
             AssetBundleManager.LogDebug("WWWQ.TransferRequest: TransferingAB: {0}", requestAB.abdm.CreateFileName());
             requestAB.callbacks.Add(cb);
-            requestAB.load = justDownload;
+            requestAB.load = load;
             if (requestAB.loading) {
                 return;
             }
