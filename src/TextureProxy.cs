@@ -12,8 +12,7 @@ public class TextureProxy : BaseProxy<Texture>
         this.assetName = assetName;
         this.bundleId = bundleId;
         // Releases the reference to the previous texture; loaded assets are shared and are not destroyed here.
-        if (_texture != null)
-            _texture = null;
+        _texture = null;
 
         Texture localAsset = Singleton<AssetBundleManager>.instance.GetAssetInResources<Texture>(assetName, bundleId);
 

@@ -63,7 +63,7 @@ namespace BridaFen.MonoBehaviours {
 
                 // Unity wait objects, Coroutine handles included, go to the shared helper. This
                 // step repeats until its callback clears isWaiting.
-                if (task.Current is YieldInstruction || task.Current is WWW) {
+                if (task.Current is YieldInstruction) {
 
 					if (isWaiting) {
 						return true;
