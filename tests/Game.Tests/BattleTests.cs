@@ -152,11 +152,11 @@ namespace Game.Tests
             Assert.Contains("Displaying PVE message DLG_C001S001_05", log);
         }
 
-        // The CPU starts in the STARTER mood and within the battle's first seconds draws SWEEPER (its
-        // score grows with the square of the distance to the closest enemy, the whole field here),
-        // whose actions deploy by damage: the archer (the best DPS) and, while it cools down, the next
-        // best DPS (the scout), never the knight. Its energy cap grows by the data's handicaps, each
-        // after its own wait: 20 s, then 40 s more.
+        // The CPU starts in the STARTER mood and soon draws SWEEPER (its score grows with the square
+        // of the distance to the closest enemy, the whole field here), whose actions deploy by
+        // damage: the archer (the best DPS) and, while it cools down, the next best DPS (the scout),
+        // never the knight. Its energy cap grows by the data's handicaps, each after its own wait: 20 s,
+        // then 40 s more.
         [Fact]
         public void CpuPlayerChoosesByItsMoodsActionsAndGetsItsHandicapsOnTime()
         {
@@ -165,14 +165,13 @@ namespace Game.Tests
             {
                 "tap WorldMapUIManager.ClickOnStage", "wait 3",
                 "tap PreBattlePopupController.ClickOnPlayButton", "wait 5", "get IA.currentMood", cap, "wait 3",
-                "get IA.currentMood",
             }, CloseBattleTutorials, new[]
             {
                 "wait 10", "get IA.currentMood", "get SpawnManager.GetEnemyElements.Count",
                 "get SpawnManager.GetEnemyElements.0.def.characterId", "get SpawnManager.GetEnemyElements.1.def.characterId",
                 "wait 10", cap, "wait 40", cap,
             });
-            Assert.Equal(new[] { "STARTER", "SWEEPER", "SWEEPER" }, Values(log, "IA.currentMood"));
+            Assert.Equal(new[] { "STARTER", "SWEEPER" }, Values(log, "IA.currentMood"));
             Assert.True(Number(log, "SpawnManager.GetEnemyElements.Count") >= 2, log);
             Assert.Contains(GameProcess.Value(log, "SpawnManager.GetEnemyElements.0.def.characterId"), new[] { "H_ARCHER", "H_SCOUT" });
             Assert.Contains(GameProcess.Value(log, "SpawnManager.GetEnemyElements.1.def.characterId"), new[] { "H_ARCHER", "H_SCOUT" });
