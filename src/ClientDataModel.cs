@@ -798,14 +798,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 12:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap2 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.heroesDM = new Dictionary<string, CharacterDM>();
-					for (int j = 0; j < tmap2.Count; j++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key2 = iprot.ReadString();
-						CharacterDM value2 = new CharacterDM();
-						value2.Read(iprot);
-						this.heroesDM[key2] = value2;
+						string key = iprot.ReadString();
+						CharacterDM value = new CharacterDM();
+						value.Read(iprot);
+						this.heroesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -817,14 +817,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 13:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap3 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.monstersDM = new Dictionary<string, CharacterDM>();
-					for (int k = 0; k < tmap3.Count; k++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key3 = iprot.ReadString();
-						CharacterDM value3 = new CharacterDM();
-						value3.Read(iprot);
-						this.monstersDM[key3] = value3;
+						string key = iprot.ReadString();
+						CharacterDM value = new CharacterDM();
+						value.Read(iprot);
+						this.monstersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -836,14 +836,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 14:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap4 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.stagesDM = new Dictionary<string, StageDM>();
-					for (int l = 0; l < tmap4.Count; l++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key4 = iprot.ReadString();
-						StageDM value4 = new StageDM();
-						value4.Read(iprot);
-						this.stagesDM[key4] = value4;
+						string key = iprot.ReadString();
+						StageDM value = new StageDM();
+						value.Read(iprot);
+						this.stagesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -855,14 +855,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 15:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap5 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.wavesDM = new Dictionary<string, WaveDM>();
-					for (int m = 0; m < tmap5.Count; m++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key5 = iprot.ReadString();
-						WaveDM value5 = new WaveDM();
-						value5.Read(iprot);
-						this.wavesDM[key5] = value5;
+						string key = iprot.ReadString();
+						WaveDM value = new WaveDM();
+						value.Read(iprot);
+						this.wavesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -874,14 +874,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 16:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap6 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.enemyFlowsDM = new Dictionary<string, EnemyFlowDM>();
-					for (int n = 0; n < tmap6.Count; n++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key6 = iprot.ReadString();
-						EnemyFlowDM value6 = new EnemyFlowDM();
-						value6.Read(iprot);
-						this.enemyFlowsDM[key6] = value6;
+						string key = iprot.ReadString();
+						EnemyFlowDM value = new EnemyFlowDM();
+						value.Read(iprot);
+						this.enemyFlowsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -893,14 +893,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 17:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap7 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.vfxDM = new Dictionary<string, VfxDM>();
-					for (int num = 0; num < tmap7.Count; num++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key7 = iprot.ReadString();
-						VfxDM value7 = new VfxDM();
-						value7.Read(iprot);
-						this.vfxDM[key7] = value7;
+						string key = iprot.ReadString();
+						VfxDM value = new VfxDM();
+						value.Read(iprot);
+						this.vfxDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -912,14 +912,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 18:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap8 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.resourceCapDM = new Dictionary<string, ResourceCapDM>();
-					for (int num2 = 0; num2 < tmap8.Count; num2++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key8 = iprot.ReadString();
-						ResourceCapDM value8 = new ResourceCapDM();
-						value8.Read(iprot);
-						this.resourceCapDM[key8] = value8;
+						string key = iprot.ReadString();
+						ResourceCapDM value = new ResourceCapDM();
+						value.Read(iprot);
+						this.resourceCapDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -931,14 +931,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 19:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap9 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.tacticsDM = new Dictionary<string, TacticsDM>();
-					for (int num3 = 0; num3 < tmap9.Count; num3++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key9 = iprot.ReadString();
-						TacticsDM value9 = new TacticsDM();
-						value9.Read(iprot);
-						this.tacticsDM[key9] = value9;
+						string key = iprot.ReadString();
+						TacticsDM value = new TacticsDM();
+						value.Read(iprot);
+						this.tacticsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -950,14 +950,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 20:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap10 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.heroTowersDM = new Dictionary<string, TowerDM>();
-					for (int num4 = 0; num4 < tmap10.Count; num4++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key10 = iprot.ReadString();
-						TowerDM value10 = new TowerDM();
-						value10.Read(iprot);
-						this.heroTowersDM[key10] = value10;
+						string key = iprot.ReadString();
+						TowerDM value = new TowerDM();
+						value.Read(iprot);
+						this.heroTowersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -969,14 +969,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 21:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap11 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.monsterTowersDM = new Dictionary<string, TowerDM>();
-					for (int num5 = 0; num5 < tmap11.Count; num5++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key11 = iprot.ReadString();
-						TowerDM value11 = new TowerDM();
-						value11.Read(iprot);
-						this.monsterTowersDM[key11] = value11;
+						string key = iprot.ReadString();
+						TowerDM value = new TowerDM();
+						value.Read(iprot);
+						this.monsterTowersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -988,14 +988,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 22:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap12 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillsDM = new Dictionary<string, SkillDM>();
-					for (int num6 = 0; num6 < tmap12.Count; num6++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key12 = iprot.ReadString();
-						SkillDM value12 = new SkillDM();
-						value12.Read(iprot);
-						this.skillsDM[key12] = value12;
+						string key = iprot.ReadString();
+						SkillDM value = new SkillDM();
+						value.Read(iprot);
+						this.skillsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1007,14 +1007,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 23:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap13 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.powersDM = new Dictionary<string, PowerDM>();
-					for (int num7 = 0; num7 < tmap13.Count; num7++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key13 = iprot.ReadString();
-						PowerDM value13 = new PowerDM();
-						value13.Read(iprot);
-						this.powersDM[key13] = value13;
+						string key = iprot.ReadString();
+						PowerDM value = new PowerDM();
+						value.Read(iprot);
+						this.powersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1026,14 +1026,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 24:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap14 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.levelsDM = new Dictionary<string, LevelDM>();
-					for (int num8 = 0; num8 < tmap14.Count; num8++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key14 = iprot.ReadString();
-						LevelDM value14 = new LevelDM();
-						value14.Read(iprot);
-						this.levelsDM[key14] = value14;
+						string key = iprot.ReadString();
+						LevelDM value = new LevelDM();
+						value.Read(iprot);
+						this.levelsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1045,14 +1045,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 25:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap15 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.treasuresDM = new Dictionary<string, TreasureDM>();
-					for (int num9 = 0; num9 < tmap15.Count; num9++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key15 = iprot.ReadString();
-						TreasureDM value15 = new TreasureDM();
-						value15.Read(iprot);
-						this.treasuresDM[key15] = value15;
+						string key = iprot.ReadString();
+						TreasureDM value = new TreasureDM();
+						value.Read(iprot);
+						this.treasuresDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1064,14 +1064,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 26:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap16 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.seasonsDM = new Dictionary<string, SeasonDM>();
-					for (int num10 = 0; num10 < tmap16.Count; num10++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key16 = iprot.ReadString();
-						SeasonDM value16 = new SeasonDM();
-						value16.Read(iprot);
-						this.seasonsDM[key16] = value16;
+						string key = iprot.ReadString();
+						SeasonDM value = new SeasonDM();
+						value.Read(iprot);
+						this.seasonsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1083,14 +1083,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 28:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap17 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.lootsDM = new Dictionary<string, LootDM>();
-					for (int num11 = 0; num11 < tmap17.Count; num11++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key17 = iprot.ReadString();
-						LootDM value17 = new LootDM();
-						value17.Read(iprot);
-						this.lootsDM[key17] = value17;
+						string key = iprot.ReadString();
+						LootDM value = new LootDM();
+						value.Read(iprot);
+						this.lootsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1102,14 +1102,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 29:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap18 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.rewardsDM = new Dictionary<string, RewardDM>();
-					for (int num12 = 0; num12 < tmap18.Count; num12++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key18 = iprot.ReadString();
-						RewardDM value18 = new RewardDM();
-						value18.Read(iprot);
-						this.rewardsDM[key18] = value18;
+						string key = iprot.ReadString();
+						RewardDM value = new RewardDM();
+						value.Read(iprot);
+						this.rewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1121,14 +1121,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 30:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap19 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.currenciesDM = new Dictionary<string, CurrencyDM>();
-					for (int num13 = 0; num13 < tmap19.Count; num13++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key19 = iprot.ReadString();
-						CurrencyDM value19 = new CurrencyDM();
-						value19.Read(iprot);
-						this.currenciesDM[key19] = value19;
+						string key = iprot.ReadString();
+						CurrencyDM value = new CurrencyDM();
+						value.Read(iprot);
+						this.currenciesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1140,14 +1140,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 31:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap20 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.heroTreasuresDM = new Dictionary<string, TreasureDM>();
-					for (int num14 = 0; num14 < tmap20.Count; num14++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key20 = iprot.ReadString();
-						TreasureDM value20 = new TreasureDM();
-						value20.Read(iprot);
-						this.heroTreasuresDM[key20] = value20;
+						string key = iprot.ReadString();
+						TreasureDM value = new TreasureDM();
+						value.Read(iprot);
+						this.heroTreasuresDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1159,14 +1159,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 34:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap21 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.normalStoreDM = new Dictionary<string, NormalStoreDM>();
-					for (int num15 = 0; num15 < tmap21.Count; num15++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key21 = iprot.ReadString();
-						NormalStoreDM value21 = new NormalStoreDM();
-						value21.Read(iprot);
-						this.normalStoreDM[key21] = value21;
+						string key = iprot.ReadString();
+						NormalStoreDM value = new NormalStoreDM();
+						value.Read(iprot);
+						this.normalStoreDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1178,14 +1178,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 35:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap22 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.gachaBoxesDM = new Dictionary<string, GachaBoxDM>();
-					for (int num16 = 0; num16 < tmap22.Count; num16++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key22 = iprot.ReadString();
-						GachaBoxDM value22 = new GachaBoxDM();
-						value22.Read(iprot);
-						this.gachaBoxesDM[key22] = value22;
+						string key = iprot.ReadString();
+						GachaBoxDM value = new GachaBoxDM();
+						value.Read(iprot);
+						this.gachaBoxesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1197,14 +1197,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 36:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap23 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.gachaRewardsDM = new Dictionary<string, GachaBoxContentDM>();
-					for (int num17 = 0; num17 < tmap23.Count; num17++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key23 = iprot.ReadString();
-						GachaBoxContentDM value23 = new GachaBoxContentDM();
-						value23.Read(iprot);
-						this.gachaRewardsDM[key23] = value23;
+						string key = iprot.ReadString();
+						GachaBoxContentDM value = new GachaBoxContentDM();
+						value.Read(iprot);
+						this.gachaRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1216,14 +1216,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 37:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap24 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.moodsDM = new Dictionary<string, IAMoodDM>();
-					for (int num18 = 0; num18 < tmap24.Count; num18++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key24 = iprot.ReadString();
-						IAMoodDM value24 = new IAMoodDM();
-						value24.Read(iprot);
-						this.moodsDM[key24] = value24;
+						string key = iprot.ReadString();
+						IAMoodDM value = new IAMoodDM();
+						value.Read(iprot);
+						this.moodsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1246,14 +1246,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 39:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap25 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.arenaStoreItemsDM = new Dictionary<string, ArenaStoreItemDM>();
-					for (int num19 = 0; num19 < tmap25.Count; num19++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key25 = iprot.ReadString();
-						ArenaStoreItemDM value25 = new ArenaStoreItemDM();
-						value25.Read(iprot);
-						this.arenaStoreItemsDM[key25] = value25;
+						string key = iprot.ReadString();
+						ArenaStoreItemDM value = new ArenaStoreItemDM();
+						value.Read(iprot);
+						this.arenaStoreItemsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1280,10 +1280,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 					// The array is sized from the list header, so its length always matches the
 					// count that was sent.
 					this.playerLevelExpRequirementDM = new PlayerLevelExpRequirementDM[tlist.Count];
-					for (int num20 = 0; num20 < tlist.Count; num20++)
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.playerLevelExpRequirementDM[num20] = new PlayerLevelExpRequirementDM();
-						this.playerLevelExpRequirementDM[num20].Read(iprot);
+						this.playerLevelExpRequirementDM[i] = new PlayerLevelExpRequirementDM();
+						this.playerLevelExpRequirementDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1295,14 +1295,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 42:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap26 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pvpRewardsDM = new Dictionary<string, PvpRewardDM>();
-					for (int num21 = 0; num21 < tmap26.Count; num21++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key26 = iprot.ReadString();
-						PvpRewardDM value26 = new PvpRewardDM();
-						value26.Read(iprot);
-						this.pvpRewardsDM[key26] = value26;
+						string key = iprot.ReadString();
+						PvpRewardDM value = new PvpRewardDM();
+						value.Read(iprot);
+						this.pvpRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1314,14 +1314,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 44:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap27 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.botPlayersDM = new Dictionary<string, BotPlayerDM>();
-					for (int num22 = 0; num22 < tmap27.Count; num22++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key27 = iprot.ReadString();
-						BotPlayerDM value27 = new BotPlayerDM();
-						value27.Read(iprot);
-						this.botPlayersDM[key27] = value27;
+						string key = iprot.ReadString();
+						BotPlayerDM value = new BotPlayerDM();
+						value.Read(iprot);
+						this.botPlayersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1333,12 +1333,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 45:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist2 = iprot.ReadListBegin();
-					this.arenaLeaguesDM = new ArenaLeaguesDM[tlist2.Count];
-					for (int num23 = 0; num23 < tlist2.Count; num23++)
+					TList tlist = iprot.ReadListBegin();
+					this.arenaLeaguesDM = new ArenaLeaguesDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.arenaLeaguesDM[num23] = new ArenaLeaguesDM();
-						this.arenaLeaguesDM[num23].Read(iprot);
+						this.arenaLeaguesDM[i] = new ArenaLeaguesDM();
+						this.arenaLeaguesDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1350,12 +1350,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 46:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist3 = iprot.ReadListBegin();
-					this.coinStoreOffersDM = new CoinStoreOfferDM[tlist3.Count];
-					for (int num24 = 0; num24 < tlist3.Count; num24++)
+					TList tlist = iprot.ReadListBegin();
+					this.coinStoreOffersDM = new CoinStoreOfferDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.coinStoreOffersDM[num24] = new CoinStoreOfferDM();
-						this.coinStoreOffersDM[num24].Read(iprot);
+						this.coinStoreOffersDM[i] = new CoinStoreOfferDM();
+						this.coinStoreOffersDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1367,14 +1367,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 47:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap28 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.tutorialEventsDM = new Dictionary<string, TutorialEventDM>();
-					for (int num25 = 0; num25 < tmap28.Count; num25++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key28 = iprot.ReadString();
-						TutorialEventDM value28 = new TutorialEventDM();
-						value28.Read(iprot);
-						this.tutorialEventsDM[key28] = value28;
+						string key = iprot.ReadString();
+						TutorialEventDM value = new TutorialEventDM();
+						value.Read(iprot);
+						this.tutorialEventsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1386,14 +1386,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 48:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap29 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.arenaRewardsDM = new Dictionary<string, ArenaRewardDM>();
-					for (int num26 = 0; num26 < tmap29.Count; num26++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key29 = iprot.ReadString();
-						ArenaRewardDM value29 = new ArenaRewardDM();
-						value29.Read(iprot);
-						this.arenaRewardsDM[key29] = value29;
+						string key = iprot.ReadString();
+						ArenaRewardDM value = new ArenaRewardDM();
+						value.Read(iprot);
+						this.arenaRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1405,14 +1405,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 49:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap30 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.arenaWeeklyRewardsDM = new Dictionary<string, ArenaWeeklyRewardDM>();
-					for (int num27 = 0; num27 < tmap30.Count; num27++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key30 = iprot.ReadString();
-						ArenaWeeklyRewardDM value30 = new ArenaWeeklyRewardDM();
-						value30.Read(iprot);
-						this.arenaWeeklyRewardsDM[key30] = value30;
+						string key = iprot.ReadString();
+						ArenaWeeklyRewardDM value = new ArenaWeeklyRewardDM();
+						value.Read(iprot);
+						this.arenaWeeklyRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1424,14 +1424,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 50:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap31 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.seasonWeeksDM = new Dictionary<string, SeasonWeekDM>();
-					for (int num28 = 0; num28 < tmap31.Count; num28++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key31 = iprot.ReadString();
-						SeasonWeekDM value31 = new SeasonWeekDM();
-						value31.Read(iprot);
-						this.seasonWeeksDM[key31] = value31;
+						string key = iprot.ReadString();
+						SeasonWeekDM value = new SeasonWeekDM();
+						value.Read(iprot);
+						this.seasonWeeksDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1443,14 +1443,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 51:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap32 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.premiumGachaRewardsDM = new Dictionary<string, GachaBoxContentDM>();
-					for (int num29 = 0; num29 < tmap32.Count; num29++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key32 = iprot.ReadString();
-						GachaBoxContentDM value32 = new GachaBoxContentDM();
-						value32.Read(iprot);
-						this.premiumGachaRewardsDM[key32] = value32;
+						string key = iprot.ReadString();
+						GachaBoxContentDM value = new GachaBoxContentDM();
+						value.Read(iprot);
+						this.premiumGachaRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1462,14 +1462,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 52:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap33 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.retentionMessageDM = new Dictionary<string, RetentionMessageDM>();
-					for (int num30 = 0; num30 < tmap33.Count; num30++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key33 = iprot.ReadString();
-						RetentionMessageDM value33 = new RetentionMessageDM();
-						value33.Read(iprot);
-						this.retentionMessageDM[key33] = value33;
+						string key = iprot.ReadString();
+						RetentionMessageDM value = new RetentionMessageDM();
+						value.Read(iprot);
+						this.retentionMessageDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1481,12 +1481,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 53:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist4 = iprot.ReadListBegin();
-					this.ticketStoreOffersDM = new TicketStoreOfferDM[tlist4.Count];
-					for (int num31 = 0; num31 < tlist4.Count; num31++)
+					TList tlist = iprot.ReadListBegin();
+					this.ticketStoreOffersDM = new TicketStoreOfferDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.ticketStoreOffersDM[num31] = new TicketStoreOfferDM();
-						this.ticketStoreOffersDM[num31].Read(iprot);
+						this.ticketStoreOffersDM[i] = new TicketStoreOfferDM();
+						this.ticketStoreOffersDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1498,12 +1498,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 54:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist5 = iprot.ReadListBegin();
-					this.gemStoreOffersDM = new GemStoreOfferDM[tlist5.Count];
-					for (int num32 = 0; num32 < tlist5.Count; num32++)
+					TList tlist = iprot.ReadListBegin();
+					this.gemStoreOffersDM = new GemStoreOfferDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.gemStoreOffersDM[num32] = new GemStoreOfferDM();
-						this.gemStoreOffersDM[num32].Read(iprot);
+						this.gemStoreOffersDM[i] = new GemStoreOfferDM();
+						this.gemStoreOffersDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1515,14 +1515,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 55:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap34 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.rankUpsDM = new Dictionary<string, RankUpDM>();
-					for (int num33 = 0; num33 < tmap34.Count; num33++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key34 = iprot.ReadString();
-						RankUpDM value34 = new RankUpDM();
-						value34.Read(iprot);
-						this.rankUpsDM[key34] = value34;
+						string key = iprot.ReadString();
+						RankUpDM value = new RankUpDM();
+						value.Read(iprot);
+						this.rankUpsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1534,14 +1534,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 56:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap35 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.rankUpDataDM = new Dictionary<string, RankUpDataDM>();
-					for (int num34 = 0; num34 < tmap35.Count; num34++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key35 = iprot.ReadString();
-						RankUpDataDM value35 = new RankUpDataDM();
-						value35.Read(iprot);
-						this.rankUpDataDM[key35] = value35;
+						string key = iprot.ReadString();
+						RankUpDataDM value = new RankUpDataDM();
+						value.Read(iprot);
+						this.rankUpDataDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1553,14 +1553,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 57:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap36 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.heroesGrowthDM = new Dictionary<string, HeroGrowthDM>();
-					for (int num35 = 0; num35 < tmap36.Count; num35++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key36 = iprot.ReadString();
-						HeroGrowthDM value36 = new HeroGrowthDM();
-						value36.Read(iprot);
-						this.heroesGrowthDM[key36] = value36;
+						string key = iprot.ReadString();
+						HeroGrowthDM value = new HeroGrowthDM();
+						value.Read(iprot);
+						this.heroesGrowthDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1572,14 +1572,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 58:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap37 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.evolveRequirementsDM = new Dictionary<string, EvolveRequirementsDM>();
-					for (int num36 = 0; num36 < tmap37.Count; num36++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key37 = iprot.ReadString();
-						EvolveRequirementsDM value37 = new EvolveRequirementsDM();
-						value37.Read(iprot);
-						this.evolveRequirementsDM[key37] = value37;
+						string key = iprot.ReadString();
+						EvolveRequirementsDM value = new EvolveRequirementsDM();
+						value.Read(iprot);
+						this.evolveRequirementsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1591,14 +1591,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 59:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap38 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.iAHandicapDM = new Dictionary<string, IAHandicapDM>();
-					for (int num37 = 0; num37 < tmap38.Count; num37++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key38 = iprot.ReadString();
-						IAHandicapDM value38 = new IAHandicapDM();
-						value38.Read(iprot);
-						this.iAHandicapDM[key38] = value38;
+						string key = iprot.ReadString();
+						IAHandicapDM value = new IAHandicapDM();
+						value.Read(iprot);
+						this.iAHandicapDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1610,14 +1610,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 60:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap39 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.lootHeroesDM = new Dictionary<string, LootHeroesDM>();
-					for (int num38 = 0; num38 < tmap39.Count; num38++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key39 = iprot.ReadString();
-						LootHeroesDM value39 = new LootHeroesDM();
-						value39.Read(iprot);
-						this.lootHeroesDM[key39] = value39;
+						string key = iprot.ReadString();
+						LootHeroesDM value = new LootHeroesDM();
+						value.Read(iprot);
+						this.lootHeroesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1629,12 +1629,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 62:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist6 = iprot.ReadListBegin();
-					this.heartStoreOffersDM = new HeartStoreOfferDM[tlist6.Count];
-					for (int num39 = 0; num39 < tlist6.Count; num39++)
+					TList tlist = iprot.ReadListBegin();
+					this.heartStoreOffersDM = new HeartStoreOfferDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.heartStoreOffersDM[num39] = new HeartStoreOfferDM();
-						this.heartStoreOffersDM[num39].Read(iprot);
+						this.heartStoreOffersDM[i] = new HeartStoreOfferDM();
+						this.heartStoreOffersDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1646,14 +1646,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 70:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap40 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.promoNotificationsDM = new Dictionary<string, PromoNotificationDM>();
-					for (int num40 = 0; num40 < tmap40.Count; num40++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key40 = iprot.ReadString();
-						PromoNotificationDM value40 = new PromoNotificationDM();
-						value40.Read(iprot);
-						this.promoNotificationsDM[key40] = value40;
+						string key = iprot.ReadString();
+						PromoNotificationDM value = new PromoNotificationDM();
+						value.Read(iprot);
+						this.promoNotificationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1687,16 +1687,16 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 99:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap41 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.assetBundlesDM = new Dictionary<int, AssetBundleDM>();
-					for (int num41 = 0; num41 < tmap41.Count; num41++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
 						// This is the only map keyed by a 32-bit integer. Every other map uses
 						// string keys.
-						int key41 = iprot.ReadI32();
-						AssetBundleDM value41 = new AssetBundleDM();
-						value41.Read(iprot);
-						this.assetBundlesDM[key41] = value41;
+						int key = iprot.ReadI32();
+						AssetBundleDM value = new AssetBundleDM();
+						value.Read(iprot);
+						this.assetBundlesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1708,14 +1708,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 100:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap42 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.worldsDM = new Dictionary<string, WorldDM>();
-					for (int num42 = 0; num42 < tmap42.Count; num42++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key42 = iprot.ReadString();
-						WorldDM value42 = new WorldDM();
-						value42.Read(iprot);
-						this.worldsDM[key42] = value42;
+						string key = iprot.ReadString();
+						WorldDM value = new WorldDM();
+						value.Read(iprot);
+						this.worldsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1727,14 +1727,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 110:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap43 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.heroPowerRaritiesDM = new Dictionary<string, HeroPowerRarityDM>();
-					for (int num43 = 0; num43 < tmap43.Count; num43++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key43 = iprot.ReadString();
-						HeroPowerRarityDM value43 = new HeroPowerRarityDM();
-						value43.Read(iprot);
-						this.heroPowerRaritiesDM[key43] = value43;
+						string key = iprot.ReadString();
+						HeroPowerRarityDM value = new HeroPowerRarityDM();
+						value.Read(iprot);
+						this.heroPowerRaritiesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1746,12 +1746,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 111:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist7 = iprot.ReadListBegin();
-					this.heroPowerRankUpsDM = new HeroPowerRankUpDM[tlist7.Count];
-					for (int num44 = 0; num44 < tlist7.Count; num44++)
+					TList tlist = iprot.ReadListBegin();
+					this.heroPowerRankUpsDM = new HeroPowerRankUpDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.heroPowerRankUpsDM[num44] = new HeroPowerRankUpDM();
-						this.heroPowerRankUpsDM[num44].Read(iprot);
+						this.heroPowerRankUpsDM[i] = new HeroPowerRankUpDM();
+						this.heroPowerRankUpsDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1763,14 +1763,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 150:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap44 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.soundAssetsDM = new Dictionary<string, SoundAssetDM>();
-					for (int num45 = 0; num45 < tmap44.Count; num45++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key44 = iprot.ReadString();
-						SoundAssetDM value44 = new SoundAssetDM();
-						value44.Read(iprot);
-						this.soundAssetsDM[key44] = value44;
+						string key = iprot.ReadString();
+						SoundAssetDM value = new SoundAssetDM();
+						value.Read(iprot);
+						this.soundAssetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1782,14 +1782,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 151:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap45 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.sfxCharactersDM = new Dictionary<string, SfxCharactersDM>();
-					for (int num46 = 0; num46 < tmap45.Count; num46++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key45 = iprot.ReadString();
-						SfxCharactersDM value45 = new SfxCharactersDM();
-						value45.Read(iprot);
-						this.sfxCharactersDM[key45] = value45;
+						string key = iprot.ReadString();
+						SfxCharactersDM value = new SfxCharactersDM();
+						value.Read(iprot);
+						this.sfxCharactersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1801,14 +1801,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 152:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap46 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.sfxTowerDM = new Dictionary<string, SfxTowerDM>();
-					for (int num47 = 0; num47 < tmap46.Count; num47++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key46 = iprot.ReadString();
-						SfxTowerDM value46 = new SfxTowerDM();
-						value46.Read(iprot);
-						this.sfxTowerDM[key46] = value46;
+						string key = iprot.ReadString();
+						SfxTowerDM value = new SfxTowerDM();
+						value.Read(iprot);
+						this.sfxTowerDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1820,14 +1820,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 153:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap47 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.localizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num48 = 0; num48 < tmap47.Count; num48++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key47 = iprot.ReadString();
-						LocalizationDM value47 = new LocalizationDM();
-						value47.Read(iprot);
-						this.localizationsDM[key47] = value47;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.localizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1839,12 +1839,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 154:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist8 = iprot.ReadListBegin();
-					this.arenaPointsBonuses = new ArenaPointsBonus[tlist8.Count];
-					for (int num49 = 0; num49 < tlist8.Count; num49++)
+					TList tlist = iprot.ReadListBegin();
+					this.arenaPointsBonuses = new ArenaPointsBonus[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.arenaPointsBonuses[num49] = new ArenaPointsBonus();
-						this.arenaPointsBonuses[num49].Read(iprot);
+						this.arenaPointsBonuses[i] = new ArenaPointsBonus();
+						this.arenaPointsBonuses[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -1856,14 +1856,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 200:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap48 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pveChaptersDM = new Dictionary<string, PveChapterDM>();
-					for (int num50 = 0; num50 < tmap48.Count; num50++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key48 = iprot.ReadString();
-						PveChapterDM value48 = new PveChapterDM();
-						value48.Read(iprot);
-						this.pveChaptersDM[key48] = value48;
+						string key = iprot.ReadString();
+						PveChapterDM value = new PveChapterDM();
+						value.Read(iprot);
+						this.pveChaptersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1875,14 +1875,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 201:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap49 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pveRewardSetsDM = new Dictionary<string, PveRewardSetDM>();
-					for (int num51 = 0; num51 < tmap49.Count; num51++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key49 = iprot.ReadString();
-						PveRewardSetDM value49 = new PveRewardSetDM();
-						value49.Read(iprot);
-						this.pveRewardSetsDM[key49] = value49;
+						string key = iprot.ReadString();
+						PveRewardSetDM value = new PveRewardSetDM();
+						value.Read(iprot);
+						this.pveRewardSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1894,14 +1894,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 202:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap50 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.terrainsDM = new Dictionary<string, TerrainDM>();
-					for (int num52 = 0; num52 < tmap50.Count; num52++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key50 = iprot.ReadString();
-						TerrainDM value50 = new TerrainDM();
-						value50.Read(iprot);
-						this.terrainsDM[key50] = value50;
+						string key = iprot.ReadString();
+						TerrainDM value = new TerrainDM();
+						value.Read(iprot);
+						this.terrainsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1913,14 +1913,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 203:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap51 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pveStagesDM = new Dictionary<string, PveStageDM>();
-					for (int num53 = 0; num53 < tmap51.Count; num53++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key51 = iprot.ReadString();
-						PveStageDM value51 = new PveStageDM();
-						value51.Read(iprot);
-						this.pveStagesDM[key51] = value51;
+						string key = iprot.ReadString();
+						PveStageDM value = new PveStageDM();
+						value.Read(iprot);
+						this.pveStagesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1932,14 +1932,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 204:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap52 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pveStageDataDM = new Dictionary<string, PveStageDataDM>();
-					for (int num54 = 0; num54 < tmap52.Count; num54++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key52 = iprot.ReadString();
-						PveStageDataDM value52 = new PveStageDataDM();
-						value52.Read(iprot);
-						this.pveStageDataDM[key52] = value52;
+						string key = iprot.ReadString();
+						PveStageDataDM value = new PveStageDataDM();
+						value.Read(iprot);
+						this.pveStageDataDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1951,14 +1951,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 205:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap53 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.pveRewardsDM = new Dictionary<string, PveRewardDM>();
-					for (int num55 = 0; num55 < tmap53.Count; num55++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key53 = iprot.ReadString();
-						PveRewardDM value53 = new PveRewardDM();
-						value53.Read(iprot);
-						this.pveRewardsDM[key53] = value53;
+						string key = iprot.ReadString();
+						PveRewardDM value = new PveRewardDM();
+						value.Read(iprot);
+						this.pveRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1970,14 +1970,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 206:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap54 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.dialogSetDM = new Dictionary<string, DialogSetDM>();
-					for (int num56 = 0; num56 < tmap54.Count; num56++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key54 = iprot.ReadString();
-						DialogSetDM value54 = new DialogSetDM();
-						value54.Read(iprot);
-						this.dialogSetDM[key54] = value54;
+						string key = iprot.ReadString();
+						DialogSetDM value = new DialogSetDM();
+						value.Read(iprot);
+						this.dialogSetDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -1989,14 +1989,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 207:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap55 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.dialogDM = new Dictionary<string, DialogDM>();
-					for (int num57 = 0; num57 < tmap55.Count; num57++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key55 = iprot.ReadString();
-						DialogDM value55 = new DialogDM();
-						value55.Read(iprot);
-						this.dialogDM[key55] = value55;
+						string key = iprot.ReadString();
+						DialogDM value = new DialogDM();
+						value.Read(iprot);
+						this.dialogDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2030,14 +2030,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 251:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap56 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.playerTaskCategoriesDM = new Dictionary<string, PlayerTaskCategoryDM>();
-					for (int num58 = 0; num58 < tmap56.Count; num58++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key56 = iprot.ReadString();
-						PlayerTaskCategoryDM value56 = new PlayerTaskCategoryDM();
-						value56.Read(iprot);
-						this.playerTaskCategoriesDM[key56] = value56;
+						string key = iprot.ReadString();
+						PlayerTaskCategoryDM value = new PlayerTaskCategoryDM();
+						value.Read(iprot);
+						this.playerTaskCategoriesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2049,14 +2049,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 252:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap57 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.playerTasksDM = new Dictionary<string, PlayerTaskDM>();
-					for (int num59 = 0; num59 < tmap57.Count; num59++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key57 = iprot.ReadString();
-						PlayerTaskDM value57 = new PlayerTaskDM();
-						value57.Read(iprot);
-						this.playerTasksDM[key57] = value57;
+						string key = iprot.ReadString();
+						PlayerTaskDM value = new PlayerTaskDM();
+						value.Read(iprot);
+						this.playerTasksDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2068,14 +2068,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 298:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap58 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.characterDescLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num60 = 0; num60 < tmap58.Count; num60++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key58 = iprot.ReadString();
-						LocalizationDM value58 = new LocalizationDM();
-						value58.Read(iprot);
-						this.characterDescLocalizationsDM[key58] = value58;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.characterDescLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2087,14 +2087,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 299:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap59 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.towersLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num61 = 0; num61 < tmap59.Count; num61++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key59 = iprot.ReadString();
-						LocalizationDM value59 = new LocalizationDM();
-						value59.Read(iprot);
-						this.towersLocalizationsDM[key59] = value59;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.towersLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2106,14 +2106,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 300:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap60 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.catchphrasesLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num62 = 0; num62 < tmap60.Count; num62++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key60 = iprot.ReadString();
-						LocalizationDM value60 = new LocalizationDM();
-						value60.Read(iprot);
-						this.catchphrasesLocalizationsDM[key60] = value60;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.catchphrasesLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2125,14 +2125,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 301:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap61 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.tutorialLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num63 = 0; num63 < tmap61.Count; num63++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key61 = iprot.ReadString();
-						LocalizationDM value61 = new LocalizationDM();
-						value61.Read(iprot);
-						this.tutorialLocalizationsDM[key61] = value61;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.tutorialLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2144,14 +2144,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 302:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap62 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.treasuresLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num64 = 0; num64 < tmap62.Count; num64++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key62 = iprot.ReadString();
-						LocalizationDM value62 = new LocalizationDM();
-						value62.Read(iprot);
-						this.treasuresLocalizationsDM[key62] = value62;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.treasuresLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2163,14 +2163,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 303:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap63 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.dialogsLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num65 = 0; num65 < tmap63.Count; num65++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key63 = iprot.ReadString();
-						LocalizationDM value63 = new LocalizationDM();
-						value63.Read(iprot);
-						this.dialogsLocalizationsDM[key63] = value63;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.dialogsLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2182,14 +2182,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 304:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap64 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.stageNamesLocalizationsDM = new Dictionary<string, LocalizationDM>();
-					for (int num66 = 0; num66 < tmap64.Count; num66++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key64 = iprot.ReadString();
-						LocalizationDM value64 = new LocalizationDM();
-						value64.Read(iprot);
-						this.stageNamesLocalizationsDM[key64] = value64;
+						string key = iprot.ReadString();
+						LocalizationDM value = new LocalizationDM();
+						value.Read(iprot);
+						this.stageNamesLocalizationsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2201,14 +2201,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 305:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap65 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.dailyRewardsDM = new Dictionary<string, DailyRewardDM>();
-					for (int num67 = 0; num67 < tmap65.Count; num67++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key65 = iprot.ReadString();
-						DailyRewardDM value65 = new DailyRewardDM();
-						value65.Read(iprot);
-						this.dailyRewardsDM[key65] = value65;
+						string key = iprot.ReadString();
+						DailyRewardDM value = new DailyRewardDM();
+						value.Read(iprot);
+						this.dailyRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2220,14 +2220,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 306:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap66 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.dailyBonusSetsDM = new Dictionary<string, DailyBonusSetDM>();
-					for (int num68 = 0; num68 < tmap66.Count; num68++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key66 = iprot.ReadString();
-						DailyBonusSetDM value66 = new DailyBonusSetDM();
-						value66.Read(iprot);
-						this.dailyBonusSetsDM[key66] = value66;
+						string key = iprot.ReadString();
+						DailyBonusSetDM value = new DailyBonusSetDM();
+						value.Read(iprot);
+						this.dailyBonusSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2239,14 +2239,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 307:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap67 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.consecutiveLoginBonusDM = new Dictionary<string, ConsecutiveLoginBonusDM>();
-					for (int num69 = 0; num69 < tmap67.Count; num69++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key67 = iprot.ReadString();
-						ConsecutiveLoginBonusDM value67 = new ConsecutiveLoginBonusDM();
-						value67.Read(iprot);
-						this.consecutiveLoginBonusDM[key67] = value67;
+						string key = iprot.ReadString();
+						ConsecutiveLoginBonusDM value = new ConsecutiveLoginBonusDM();
+						value.Read(iprot);
+						this.consecutiveLoginBonusDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2269,14 +2269,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 309:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap68 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillEffectsDM = new Dictionary<string, SkillEffectDM>();
-					for (int num70 = 0; num70 < tmap68.Count; num70++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key68 = iprot.ReadString();
-						SkillEffectDM value68 = new SkillEffectDM();
-						value68.Read(iprot);
-						this.skillEffectsDM[key68] = value68;
+						string key = iprot.ReadString();
+						SkillEffectDM value = new SkillEffectDM();
+						value.Read(iprot);
+						this.skillEffectsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2288,14 +2288,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 310:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap69 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillAssetsDM = new Dictionary<string, SkillAssetDM>();
-					for (int num71 = 0; num71 < tmap69.Count; num71++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key69 = iprot.ReadString();
-						SkillAssetDM value69 = new SkillAssetDM();
-						value69.Read(iprot);
-						this.skillAssetsDM[key69] = value69;
+						string key = iprot.ReadString();
+						SkillAssetDM value = new SkillAssetDM();
+						value.Read(iprot);
+						this.skillAssetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2307,14 +2307,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 336:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap70 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.globalVfxsDM = new Dictionary<string, GlobalVfxDM>();
-					for (int num72 = 0; num72 < tmap70.Count; num72++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key70 = iprot.ReadString();
-						GlobalVfxDM value70 = new GlobalVfxDM();
-						value70.Read(iprot);
-						this.globalVfxsDM[key70] = value70;
+						string key = iprot.ReadString();
+						GlobalVfxDM value = new GlobalVfxDM();
+						value.Read(iprot);
+						this.globalVfxsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2326,14 +2326,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 337:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap71 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.globalVfxEffectsDM = new Dictionary<string, GlobalVfxEffectDM>();
-					for (int num73 = 0; num73 < tmap71.Count; num73++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key71 = iprot.ReadString();
-						GlobalVfxEffectDM value71 = new GlobalVfxEffectDM();
-						value71.Read(iprot);
-						this.globalVfxEffectsDM[key71] = value71;
+						string key = iprot.ReadString();
+						GlobalVfxEffectDM value = new GlobalVfxEffectDM();
+						value.Read(iprot);
+						this.globalVfxEffectsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2345,14 +2345,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 338:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap72 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.powerSetsDM = new Dictionary<string, PowerSetDM>();
-					for (int num74 = 0; num74 < tmap72.Count; num74++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key72 = iprot.ReadString();
-						PowerSetDM value72 = new PowerSetDM();
-						value72.Read(iprot);
-						this.powerSetsDM[key72] = value72;
+						string key = iprot.ReadString();
+						PowerSetDM value = new PowerSetDM();
+						value.Read(iprot);
+						this.powerSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2364,14 +2364,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 339:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap73 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillScopesDM = new Dictionary<string, SkillScopeDM>();
-					for (int num75 = 0; num75 < tmap73.Count; num75++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key73 = iprot.ReadString();
-						SkillScopeDM value73 = new SkillScopeDM();
-						value73.Read(iprot);
-						this.skillScopesDM[key73] = value73;
+						string key = iprot.ReadString();
+						SkillScopeDM value = new SkillScopeDM();
+						value.Read(iprot);
+						this.skillScopesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2383,14 +2383,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 340:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap74 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillBehavioursDM = new Dictionary<string, SkillBehaviourDM>();
-					for (int num76 = 0; num76 < tmap74.Count; num76++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key74 = iprot.ReadString();
-						SkillBehaviourDM value74 = new SkillBehaviourDM();
-						value74.Read(iprot);
-						this.skillBehavioursDM[key74] = value74;
+						string key = iprot.ReadString();
+						SkillBehaviourDM value = new SkillBehaviourDM();
+						value.Read(iprot);
+						this.skillBehavioursDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2402,14 +2402,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 341:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap75 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillTriggersDM = new Dictionary<string, SkillTriggerDM>();
-					for (int num77 = 0; num77 < tmap75.Count; num77++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key75 = iprot.ReadString();
-						SkillTriggerDM value75 = new SkillTriggerDM();
-						value75.Read(iprot);
-						this.skillTriggersDM[key75] = value75;
+						string key = iprot.ReadString();
+						SkillTriggerDM value = new SkillTriggerDM();
+						value.Read(iprot);
+						this.skillTriggersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2421,14 +2421,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 342:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap76 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.skillSetsDM = new Dictionary<string, SkillSetDM>();
-					for (int num78 = 0; num78 < tmap76.Count; num78++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key76 = iprot.ReadString();
-						SkillSetDM value76 = new SkillSetDM();
-						value76.Read(iprot);
-						this.skillSetsDM[key76] = value76;
+						string key = iprot.ReadString();
+						SkillSetDM value = new SkillSetDM();
+						value.Read(iprot);
+						this.skillSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2440,14 +2440,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 351:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap77 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.stepContentsDM = new Dictionary<string, StepContentDM>();
-					for (int num79 = 0; num79 < tmap77.Count; num79++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key77 = iprot.ReadString();
-						StepContentDM value77 = new StepContentDM();
-						value77.Read(iprot);
-						this.stepContentsDM[key77] = value77;
+						string key = iprot.ReadString();
+						StepContentDM value = new StepContentDM();
+						value.Read(iprot);
+						this.stepContentsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2459,14 +2459,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 352:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap78 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.sequenceContentsDM = new Dictionary<string, SequenceContentDM>();
-					for (int num80 = 0; num80 < tmap78.Count; num80++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key78 = iprot.ReadString();
-						SequenceContentDM value78 = new SequenceContentDM();
-						value78.Read(iprot);
-						this.sequenceContentsDM[key78] = value78;
+						string key = iprot.ReadString();
+						SequenceContentDM value = new SequenceContentDM();
+						value.Read(iprot);
+						this.sequenceContentsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2478,14 +2478,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 353:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap79 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.gachaContentsDM = new Dictionary<string, GachaContentDM>();
-					for (int num81 = 0; num81 < tmap79.Count; num81++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key79 = iprot.ReadString();
-						GachaContentDM value79 = new GachaContentDM();
-						value79.Read(iprot);
-						this.gachaContentsDM[key79] = value79;
+						string key = iprot.ReadString();
+						GachaContentDM value = new GachaContentDM();
+						value.Read(iprot);
+						this.gachaContentsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2497,14 +2497,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 354:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap80 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.storeCategoriesDM = new Dictionary<string, StoreCategoryDM>();
-					for (int num82 = 0; num82 < tmap80.Count; num82++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key80 = iprot.ReadString();
-						StoreCategoryDM value80 = new StoreCategoryDM();
-						value80.Read(iprot);
-						this.storeCategoriesDM[key80] = value80;
+						string key = iprot.ReadString();
+						StoreCategoryDM value = new StoreCategoryDM();
+						value.Read(iprot);
+						this.storeCategoriesDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2516,14 +2516,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 355:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap81 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.storeOffersDM = new Dictionary<string, StoreOfferDM>();
-					for (int num83 = 0; num83 < tmap81.Count; num83++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key81 = iprot.ReadString();
-						StoreOfferDM value81 = new StoreOfferDM();
-						value81.Read(iprot);
-						this.storeOffersDM[key81] = value81;
+						string key = iprot.ReadString();
+						StoreOfferDM value = new StoreOfferDM();
+						value.Read(iprot);
+						this.storeOffersDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2535,14 +2535,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 360:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap82 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.towerGrowthSetsDM = new Dictionary<string, TowerGrowthSetDM>();
-					for (int num84 = 0; num84 < tmap82.Count; num84++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key82 = iprot.ReadString();
-						TowerGrowthSetDM value82 = new TowerGrowthSetDM();
-						value82.Read(iprot);
-						this.towerGrowthSetsDM[key82] = value82;
+						string key = iprot.ReadString();
+						TowerGrowthSetDM value = new TowerGrowthSetDM();
+						value.Read(iprot);
+						this.towerGrowthSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2554,12 +2554,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 361:
 				if (tfield.Type == TType.List)
 				{
-					TList tlist9 = iprot.ReadListBegin();
-					this.towerLevelsDM = new TowerLevelDM[tlist9.Count];
-					for (int num85 = 0; num85 < tlist9.Count; num85++)
+					TList tlist = iprot.ReadListBegin();
+					this.towerLevelsDM = new TowerLevelDM[tlist.Count];
+					for (int i = 0; i < tlist.Count; i++)
 					{
-						this.towerLevelsDM[num85] = new TowerLevelDM();
-						this.towerLevelsDM[num85].Read(iprot);
+						this.towerLevelsDM[i] = new TowerLevelDM();
+						this.towerLevelsDM[i].Read(iprot);
 					}
 					iprot.ReadListEnd();
 				}
@@ -2571,14 +2571,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 362:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap83 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.towerUpgradeDataDM = new Dictionary<string, TowerUpgradeDataDM>();
-					for (int num86 = 0; num86 < tmap83.Count; num86++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key83 = iprot.ReadString();
-						TowerUpgradeDataDM value83 = new TowerUpgradeDataDM();
-						value83.Read(iprot);
-						this.towerUpgradeDataDM[key83] = value83;
+						string key = iprot.ReadString();
+						TowerUpgradeDataDM value = new TowerUpgradeDataDM();
+						value.Read(iprot);
+						this.towerUpgradeDataDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2590,14 +2590,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 363:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap84 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.towerUpgradeSetsDM = new Dictionary<string, TowerUpgradeSetDM>();
-					for (int num87 = 0; num87 < tmap84.Count; num87++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key84 = iprot.ReadString();
-						TowerUpgradeSetDM value84 = new TowerUpgradeSetDM();
-						value84.Read(iprot);
-						this.towerUpgradeSetsDM[key84] = value84;
+						string key = iprot.ReadString();
+						TowerUpgradeSetDM value = new TowerUpgradeSetDM();
+						value.Read(iprot);
+						this.towerUpgradeSetsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2609,14 +2609,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 364:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap85 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.xPItemsDM = new Dictionary<string, XPItemDM>();
-					for (int num88 = 0; num88 < tmap85.Count; num88++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key85 = iprot.ReadString();
-						XPItemDM value85 = new XPItemDM();
-						value85.Read(iprot);
-						this.xPItemsDM[key85] = value85;
+						string key = iprot.ReadString();
+						XPItemDM value = new XPItemDM();
+						value.Read(iprot);
+						this.xPItemsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
@@ -2628,14 +2628,14 @@ public class ClientDataModel : TAbstractBase, TBase {
 			case 365:
 				if (tfield.Type == TType.Map)
 				{
-					TMap tmap86 = iprot.ReadMapBegin();
+					TMap tmap = iprot.ReadMapBegin();
 					this.friendLootRewardsDM = new Dictionary<string, FriendLootRewardDM>();
-					for (int num89 = 0; num89 < tmap86.Count; num89++)
+					for (int i = 0; i < tmap.Count; i++)
 					{
-						string key86 = iprot.ReadString();
-						FriendLootRewardDM value86 = new FriendLootRewardDM();
-						value86.Read(iprot);
-						this.friendLootRewardsDM[key86] = value86;
+						string key = iprot.ReadString();
+						FriendLootRewardDM value = new FriendLootRewardDM();
+						value.Read(iprot);
+						this.friendLootRewardsDM[key] = value;
 					}
 					iprot.ReadMapEnd();
 				}
