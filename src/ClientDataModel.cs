@@ -2679,10 +2679,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		// The map header count must equal the number of entries written. Both come from the same
 		// dictionary, which must not change during the write.
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.areasDM.Count));
-		foreach (string str in this.areasDM.Keys)
+		foreach (string key in this.areasDM.Keys)
 		{
-			oprot.WriteString(str);
-			this.areasDM[str].Write(oprot);
+			oprot.WriteString(key);
+			this.areasDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2697,10 +2697,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 12;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroesDM.Count));
-		foreach (string str2 in this.heroesDM.Keys)
+		foreach (string key in this.heroesDM.Keys)
 		{
-			oprot.WriteString(str2);
-			this.heroesDM[str2].Write(oprot);
+			oprot.WriteString(key);
+			this.heroesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2709,10 +2709,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 13;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.monstersDM.Count));
-		foreach (string str3 in this.monstersDM.Keys)
+		foreach (string key in this.monstersDM.Keys)
 		{
-			oprot.WriteString(str3);
-			this.monstersDM[str3].Write(oprot);
+			oprot.WriteString(key);
+			this.monstersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2721,10 +2721,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 14;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stagesDM.Count));
-		foreach (string str4 in this.stagesDM.Keys)
+		foreach (string key in this.stagesDM.Keys)
 		{
-			oprot.WriteString(str4);
-			this.stagesDM[str4].Write(oprot);
+			oprot.WriteString(key);
+			this.stagesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2733,10 +2733,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 15;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.wavesDM.Count));
-		foreach (string str5 in this.wavesDM.Keys)
+		foreach (string key in this.wavesDM.Keys)
 		{
-			oprot.WriteString(str5);
-			this.wavesDM[str5].Write(oprot);
+			oprot.WriteString(key);
+			this.wavesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2745,10 +2745,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 16;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.enemyFlowsDM.Count));
-		foreach (string str6 in this.enemyFlowsDM.Keys)
+		foreach (string key in this.enemyFlowsDM.Keys)
 		{
-			oprot.WriteString(str6);
-			this.enemyFlowsDM[str6].Write(oprot);
+			oprot.WriteString(key);
+			this.enemyFlowsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2757,10 +2757,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 17;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.vfxDM.Count));
-		foreach (string str7 in this.vfxDM.Keys)
+		foreach (string key in this.vfxDM.Keys)
 		{
-			oprot.WriteString(str7);
-			this.vfxDM[str7].Write(oprot);
+			oprot.WriteString(key);
+			this.vfxDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2769,10 +2769,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 18;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.resourceCapDM.Count));
-		foreach (string str8 in this.resourceCapDM.Keys)
+		foreach (string key in this.resourceCapDM.Keys)
 		{
-			oprot.WriteString(str8);
-			this.resourceCapDM[str8].Write(oprot);
+			oprot.WriteString(key);
+			this.resourceCapDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2781,10 +2781,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 19;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tacticsDM.Count));
-		foreach (string str9 in this.tacticsDM.Keys)
+		foreach (string key in this.tacticsDM.Keys)
 		{
-			oprot.WriteString(str9);
-			this.tacticsDM[str9].Write(oprot);
+			oprot.WriteString(key);
+			this.tacticsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2793,10 +2793,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 20;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroTowersDM.Count));
-		foreach (string str10 in this.heroTowersDM.Keys)
+		foreach (string key in this.heroTowersDM.Keys)
 		{
-			oprot.WriteString(str10);
-			this.heroTowersDM[str10].Write(oprot);
+			oprot.WriteString(key);
+			this.heroTowersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2805,10 +2805,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 21;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.monsterTowersDM.Count));
-		foreach (string str11 in this.monsterTowersDM.Keys)
+		foreach (string key in this.monsterTowersDM.Keys)
 		{
-			oprot.WriteString(str11);
-			this.monsterTowersDM[str11].Write(oprot);
+			oprot.WriteString(key);
+			this.monsterTowersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2817,10 +2817,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 22;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillsDM.Count));
-		foreach (string str12 in this.skillsDM.Keys)
+		foreach (string key in this.skillsDM.Keys)
 		{
-			oprot.WriteString(str12);
-			this.skillsDM[str12].Write(oprot);
+			oprot.WriteString(key);
+			this.skillsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2829,10 +2829,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 23;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.powersDM.Count));
-		foreach (string str13 in this.powersDM.Keys)
+		foreach (string key in this.powersDM.Keys)
 		{
-			oprot.WriteString(str13);
-			this.powersDM[str13].Write(oprot);
+			oprot.WriteString(key);
+			this.powersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2841,10 +2841,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 24;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.levelsDM.Count));
-		foreach (string str14 in this.levelsDM.Keys)
+		foreach (string key in this.levelsDM.Keys)
 		{
-			oprot.WriteString(str14);
-			this.levelsDM[str14].Write(oprot);
+			oprot.WriteString(key);
+			this.levelsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2853,10 +2853,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 25;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.treasuresDM.Count));
-		foreach (string str15 in this.treasuresDM.Keys)
+		foreach (string key in this.treasuresDM.Keys)
 		{
-			oprot.WriteString(str15);
-			this.treasuresDM[str15].Write(oprot);
+			oprot.WriteString(key);
+			this.treasuresDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2865,10 +2865,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 26;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.seasonsDM.Count));
-		foreach (string str16 in this.seasonsDM.Keys)
+		foreach (string key in this.seasonsDM.Keys)
 		{
-			oprot.WriteString(str16);
-			this.seasonsDM[str16].Write(oprot);
+			oprot.WriteString(key);
+			this.seasonsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2877,10 +2877,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 28;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.lootsDM.Count));
-		foreach (string str17 in this.lootsDM.Keys)
+		foreach (string key in this.lootsDM.Keys)
 		{
-			oprot.WriteString(str17);
-			this.lootsDM[str17].Write(oprot);
+			oprot.WriteString(key);
+			this.lootsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2889,10 +2889,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 29;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rewardsDM.Count));
-		foreach (string str18 in this.rewardsDM.Keys)
+		foreach (string key in this.rewardsDM.Keys)
 		{
-			oprot.WriteString(str18);
-			this.rewardsDM[str18].Write(oprot);
+			oprot.WriteString(key);
+			this.rewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2901,10 +2901,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 30;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.currenciesDM.Count));
-		foreach (string str19 in this.currenciesDM.Keys)
+		foreach (string key in this.currenciesDM.Keys)
 		{
-			oprot.WriteString(str19);
-			this.currenciesDM[str19].Write(oprot);
+			oprot.WriteString(key);
+			this.currenciesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2913,10 +2913,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 31;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroTreasuresDM.Count));
-		foreach (string str20 in this.heroTreasuresDM.Keys)
+		foreach (string key in this.heroTreasuresDM.Keys)
 		{
-			oprot.WriteString(str20);
-			this.heroTreasuresDM[str20].Write(oprot);
+			oprot.WriteString(key);
+			this.heroTreasuresDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2925,10 +2925,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 34;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.normalStoreDM.Count));
-		foreach (string str21 in this.normalStoreDM.Keys)
+		foreach (string key in this.normalStoreDM.Keys)
 		{
-			oprot.WriteString(str21);
-			this.normalStoreDM[str21].Write(oprot);
+			oprot.WriteString(key);
+			this.normalStoreDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2937,10 +2937,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 35;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaBoxesDM.Count));
-		foreach (string str22 in this.gachaBoxesDM.Keys)
+		foreach (string key in this.gachaBoxesDM.Keys)
 		{
-			oprot.WriteString(str22);
-			this.gachaBoxesDM[str22].Write(oprot);
+			oprot.WriteString(key);
+			this.gachaBoxesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2949,10 +2949,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 36;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaRewardsDM.Count));
-		foreach (string str23 in this.gachaRewardsDM.Keys)
+		foreach (string key in this.gachaRewardsDM.Keys)
 		{
-			oprot.WriteString(str23);
-			this.gachaRewardsDM[str23].Write(oprot);
+			oprot.WriteString(key);
+			this.gachaRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2961,10 +2961,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 37;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.moodsDM.Count));
-		foreach (string str24 in this.moodsDM.Keys)
+		foreach (string key in this.moodsDM.Keys)
 		{
-			oprot.WriteString(str24);
-			this.moodsDM[str24].Write(oprot);
+			oprot.WriteString(key);
+			this.moodsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -2979,10 +2979,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 39;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaStoreItemsDM.Count));
-		foreach (string str25 in this.arenaStoreItemsDM.Keys)
+		foreach (string key in this.arenaStoreItemsDM.Keys)
 		{
-			oprot.WriteString(str25);
-			this.arenaStoreItemsDM[str25].Write(oprot);
+			oprot.WriteString(key);
+			this.arenaStoreItemsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3008,10 +3008,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 42;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pvpRewardsDM.Count));
-		foreach (string str26 in this.pvpRewardsDM.Keys)
+		foreach (string key in this.pvpRewardsDM.Keys)
 		{
-			oprot.WriteString(str26);
-			this.pvpRewardsDM[str26].Write(oprot);
+			oprot.WriteString(key);
+			this.pvpRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3020,10 +3020,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 44;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.botPlayersDM.Count));
-		foreach (string str27 in this.botPlayersDM.Keys)
+		foreach (string key in this.botPlayersDM.Keys)
 		{
-			oprot.WriteString(str27);
-			this.botPlayersDM[str27].Write(oprot);
+			oprot.WriteString(key);
+			this.botPlayersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3054,10 +3054,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 47;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tutorialEventsDM.Count));
-		foreach (string str28 in this.tutorialEventsDM.Keys)
+		foreach (string key in this.tutorialEventsDM.Keys)
 		{
-			oprot.WriteString(str28);
-			this.tutorialEventsDM[str28].Write(oprot);
+			oprot.WriteString(key);
+			this.tutorialEventsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3066,10 +3066,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 48;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaRewardsDM.Count));
-		foreach (string str29 in this.arenaRewardsDM.Keys)
+		foreach (string key in this.arenaRewardsDM.Keys)
 		{
-			oprot.WriteString(str29);
-			this.arenaRewardsDM[str29].Write(oprot);
+			oprot.WriteString(key);
+			this.arenaRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3078,10 +3078,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 49;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.arenaWeeklyRewardsDM.Count));
-		foreach (string str30 in this.arenaWeeklyRewardsDM.Keys)
+		foreach (string key in this.arenaWeeklyRewardsDM.Keys)
 		{
-			oprot.WriteString(str30);
-			this.arenaWeeklyRewardsDM[str30].Write(oprot);
+			oprot.WriteString(key);
+			this.arenaWeeklyRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3090,10 +3090,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 50;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.seasonWeeksDM.Count));
-		foreach (string str31 in this.seasonWeeksDM.Keys)
+		foreach (string key in this.seasonWeeksDM.Keys)
 		{
-			oprot.WriteString(str31);
-			this.seasonWeeksDM[str31].Write(oprot);
+			oprot.WriteString(key);
+			this.seasonWeeksDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3102,10 +3102,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 51;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.premiumGachaRewardsDM.Count));
-		foreach (string str32 in this.premiumGachaRewardsDM.Keys)
+		foreach (string key in this.premiumGachaRewardsDM.Keys)
 		{
-			oprot.WriteString(str32);
-			this.premiumGachaRewardsDM[str32].Write(oprot);
+			oprot.WriteString(key);
+			this.premiumGachaRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3114,10 +3114,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 52;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.retentionMessageDM.Count));
-		foreach (string str33 in this.retentionMessageDM.Keys)
+		foreach (string key in this.retentionMessageDM.Keys)
 		{
-			oprot.WriteString(str33);
-			this.retentionMessageDM[str33].Write(oprot);
+			oprot.WriteString(key);
+			this.retentionMessageDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3148,10 +3148,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 55;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rankUpsDM.Count));
-		foreach (string str34 in this.rankUpsDM.Keys)
+		foreach (string key in this.rankUpsDM.Keys)
 		{
-			oprot.WriteString(str34);
-			this.rankUpsDM[str34].Write(oprot);
+			oprot.WriteString(key);
+			this.rankUpsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3160,10 +3160,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 56;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.rankUpDataDM.Count));
-		foreach (string str35 in this.rankUpDataDM.Keys)
+		foreach (string key in this.rankUpDataDM.Keys)
 		{
-			oprot.WriteString(str35);
-			this.rankUpDataDM[str35].Write(oprot);
+			oprot.WriteString(key);
+			this.rankUpDataDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3172,10 +3172,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 57;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroesGrowthDM.Count));
-		foreach (string str36 in this.heroesGrowthDM.Keys)
+		foreach (string key in this.heroesGrowthDM.Keys)
 		{
-			oprot.WriteString(str36);
-			this.heroesGrowthDM[str36].Write(oprot);
+			oprot.WriteString(key);
+			this.heroesGrowthDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3184,10 +3184,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 58;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.evolveRequirementsDM.Count));
-		foreach (string str37 in this.evolveRequirementsDM.Keys)
+		foreach (string key in this.evolveRequirementsDM.Keys)
 		{
-			oprot.WriteString(str37);
-			this.evolveRequirementsDM[str37].Write(oprot);
+			oprot.WriteString(key);
+			this.evolveRequirementsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3196,10 +3196,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 59;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.iAHandicapDM.Count));
-		foreach (string str38 in this.iAHandicapDM.Keys)
+		foreach (string key in this.iAHandicapDM.Keys)
 		{
-			oprot.WriteString(str38);
-			this.iAHandicapDM[str38].Write(oprot);
+			oprot.WriteString(key);
+			this.iAHandicapDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3208,10 +3208,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 60;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.lootHeroesDM.Count));
-		foreach (string str39 in this.lootHeroesDM.Keys)
+		foreach (string key in this.lootHeroesDM.Keys)
 		{
-			oprot.WriteString(str39);
-			this.lootHeroesDM[str39].Write(oprot);
+			oprot.WriteString(key);
+			this.lootHeroesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3231,10 +3231,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 70;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.promoNotificationsDM.Count));
-		foreach (string str40 in this.promoNotificationsDM.Keys)
+		foreach (string key in this.promoNotificationsDM.Keys)
 		{
-			oprot.WriteString(str40);
-			this.promoNotificationsDM[str40].Write(oprot);
+			oprot.WriteString(key);
+			this.promoNotificationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3256,10 +3256,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		oprot.WriteFieldBegin(field);
 		// The key type here is I32, matching the int-keyed read of field 99.
 		oprot.WriteMapBegin(new TMap(TType.I32, TType.Struct, this.assetBundlesDM.Count));
-		foreach (int num in this.assetBundlesDM.Keys)
+		foreach (int key in this.assetBundlesDM.Keys)
 		{
-			oprot.WriteI32(num);
-			this.assetBundlesDM[num].Write(oprot);
+			oprot.WriteI32(key);
+			this.assetBundlesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3268,10 +3268,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 100;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.worldsDM.Count));
-		foreach (string str41 in this.worldsDM.Keys)
+		foreach (string key in this.worldsDM.Keys)
 		{
-			oprot.WriteString(str41);
-			this.worldsDM[str41].Write(oprot);
+			oprot.WriteString(key);
+			this.worldsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3280,10 +3280,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 110;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroPowerRaritiesDM.Count));
-		foreach (string str42 in this.heroPowerRaritiesDM.Keys)
+		foreach (string key in this.heroPowerRaritiesDM.Keys)
 		{
-			oprot.WriteString(str42);
-			this.heroPowerRaritiesDM[str42].Write(oprot);
+			oprot.WriteString(key);
+			this.heroPowerRaritiesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3303,10 +3303,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 150;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.soundAssetsDM.Count));
-		foreach (string str43 in this.soundAssetsDM.Keys)
+		foreach (string key in this.soundAssetsDM.Keys)
 		{
-			oprot.WriteString(str43);
-			this.soundAssetsDM[str43].Write(oprot);
+			oprot.WriteString(key);
+			this.soundAssetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3315,10 +3315,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 151;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sfxCharactersDM.Count));
-		foreach (string str44 in this.sfxCharactersDM.Keys)
+		foreach (string key in this.sfxCharactersDM.Keys)
 		{
-			oprot.WriteString(str44);
-			this.sfxCharactersDM[str44].Write(oprot);
+			oprot.WriteString(key);
+			this.sfxCharactersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3327,10 +3327,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 152;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sfxTowerDM.Count));
-		foreach (string str45 in this.sfxTowerDM.Keys)
+		foreach (string key in this.sfxTowerDM.Keys)
 		{
-			oprot.WriteString(str45);
-			this.sfxTowerDM[str45].Write(oprot);
+			oprot.WriteString(key);
+			this.sfxTowerDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3339,10 +3339,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 153;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.localizationsDM.Count));
-		foreach (string str46 in this.localizationsDM.Keys)
+		foreach (string key in this.localizationsDM.Keys)
 		{
-			oprot.WriteString(str46);
-			this.localizationsDM[str46].Write(oprot);
+			oprot.WriteString(key);
+			this.localizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3362,10 +3362,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 200;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveChaptersDM.Count));
-		foreach (string str47 in this.pveChaptersDM.Keys)
+		foreach (string key in this.pveChaptersDM.Keys)
 		{
-			oprot.WriteString(str47);
-			this.pveChaptersDM[str47].Write(oprot);
+			oprot.WriteString(key);
+			this.pveChaptersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3374,10 +3374,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 201;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveRewardSetsDM.Count));
-		foreach (string str48 in this.pveRewardSetsDM.Keys)
+		foreach (string key in this.pveRewardSetsDM.Keys)
 		{
-			oprot.WriteString(str48);
-			this.pveRewardSetsDM[str48].Write(oprot);
+			oprot.WriteString(key);
+			this.pveRewardSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3386,10 +3386,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 202;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.terrainsDM.Count));
-		foreach (string str49 in this.terrainsDM.Keys)
+		foreach (string key in this.terrainsDM.Keys)
 		{
-			oprot.WriteString(str49);
-			this.terrainsDM[str49].Write(oprot);
+			oprot.WriteString(key);
+			this.terrainsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3398,10 +3398,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 203;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveStagesDM.Count));
-		foreach (string str50 in this.pveStagesDM.Keys)
+		foreach (string key in this.pveStagesDM.Keys)
 		{
-			oprot.WriteString(str50);
-			this.pveStagesDM[str50].Write(oprot);
+			oprot.WriteString(key);
+			this.pveStagesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3410,10 +3410,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 204;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveStageDataDM.Count));
-		foreach (string str51 in this.pveStageDataDM.Keys)
+		foreach (string key in this.pveStageDataDM.Keys)
 		{
-			oprot.WriteString(str51);
-			this.pveStageDataDM[str51].Write(oprot);
+			oprot.WriteString(key);
+			this.pveStageDataDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3422,10 +3422,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 205;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.pveRewardsDM.Count));
-		foreach (string str52 in this.pveRewardsDM.Keys)
+		foreach (string key in this.pveRewardsDM.Keys)
 		{
-			oprot.WriteString(str52);
-			this.pveRewardsDM[str52].Write(oprot);
+			oprot.WriteString(key);
+			this.pveRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3434,10 +3434,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 206;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogSetDM.Count));
-		foreach (string str53 in this.dialogSetDM.Keys)
+		foreach (string key in this.dialogSetDM.Keys)
 		{
-			oprot.WriteString(str53);
-			this.dialogSetDM[str53].Write(oprot);
+			oprot.WriteString(key);
+			this.dialogSetDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3446,10 +3446,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 207;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogDM.Count));
-		foreach (string str54 in this.dialogDM.Keys)
+		foreach (string key in this.dialogDM.Keys)
 		{
-			oprot.WriteString(str54);
-			this.dialogDM[str54].Write(oprot);
+			oprot.WriteString(key);
+			this.dialogDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3470,10 +3470,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 251;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.playerTaskCategoriesDM.Count));
-		foreach (string str55 in this.playerTaskCategoriesDM.Keys)
+		foreach (string key in this.playerTaskCategoriesDM.Keys)
 		{
-			oprot.WriteString(str55);
-			this.playerTaskCategoriesDM[str55].Write(oprot);
+			oprot.WriteString(key);
+			this.playerTaskCategoriesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3482,10 +3482,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 252;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.playerTasksDM.Count));
-		foreach (string str56 in this.playerTasksDM.Keys)
+		foreach (string key in this.playerTasksDM.Keys)
 		{
-			oprot.WriteString(str56);
-			this.playerTasksDM[str56].Write(oprot);
+			oprot.WriteString(key);
+			this.playerTasksDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3494,10 +3494,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 298;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.characterDescLocalizationsDM.Count));
-		foreach (string str57 in this.characterDescLocalizationsDM.Keys)
+		foreach (string key in this.characterDescLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str57);
-			this.characterDescLocalizationsDM[str57].Write(oprot);
+			oprot.WriteString(key);
+			this.characterDescLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3506,10 +3506,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 299;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towersLocalizationsDM.Count));
-		foreach (string str58 in this.towersLocalizationsDM.Keys)
+		foreach (string key in this.towersLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str58);
-			this.towersLocalizationsDM[str58].Write(oprot);
+			oprot.WriteString(key);
+			this.towersLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3518,10 +3518,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 300;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.catchphrasesLocalizationsDM.Count));
-		foreach (string str59 in this.catchphrasesLocalizationsDM.Keys)
+		foreach (string key in this.catchphrasesLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str59);
-			this.catchphrasesLocalizationsDM[str59].Write(oprot);
+			oprot.WriteString(key);
+			this.catchphrasesLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3530,10 +3530,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 301;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.tutorialLocalizationsDM.Count));
-		foreach (string str60 in this.tutorialLocalizationsDM.Keys)
+		foreach (string key in this.tutorialLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str60);
-			this.tutorialLocalizationsDM[str60].Write(oprot);
+			oprot.WriteString(key);
+			this.tutorialLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3542,10 +3542,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 302;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.treasuresLocalizationsDM.Count));
-		foreach (string str61 in this.treasuresLocalizationsDM.Keys)
+		foreach (string key in this.treasuresLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str61);
-			this.treasuresLocalizationsDM[str61].Write(oprot);
+			oprot.WriteString(key);
+			this.treasuresLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3554,10 +3554,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 303;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dialogsLocalizationsDM.Count));
-		foreach (string str62 in this.dialogsLocalizationsDM.Keys)
+		foreach (string key in this.dialogsLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str62);
-			this.dialogsLocalizationsDM[str62].Write(oprot);
+			oprot.WriteString(key);
+			this.dialogsLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3566,10 +3566,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 304;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stageNamesLocalizationsDM.Count));
-		foreach (string str63 in this.stageNamesLocalizationsDM.Keys)
+		foreach (string key in this.stageNamesLocalizationsDM.Keys)
 		{
-			oprot.WriteString(str63);
-			this.stageNamesLocalizationsDM[str63].Write(oprot);
+			oprot.WriteString(key);
+			this.stageNamesLocalizationsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3578,10 +3578,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 305;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dailyRewardsDM.Count));
-		foreach (string str64 in this.dailyRewardsDM.Keys)
+		foreach (string key in this.dailyRewardsDM.Keys)
 		{
-			oprot.WriteString(str64);
-			this.dailyRewardsDM[str64].Write(oprot);
+			oprot.WriteString(key);
+			this.dailyRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3590,10 +3590,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 306;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.dailyBonusSetsDM.Count));
-		foreach (string str65 in this.dailyBonusSetsDM.Keys)
+		foreach (string key in this.dailyBonusSetsDM.Keys)
 		{
-			oprot.WriteString(str65);
-			this.dailyBonusSetsDM[str65].Write(oprot);
+			oprot.WriteString(key);
+			this.dailyBonusSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3602,10 +3602,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 307;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consecutiveLoginBonusDM.Count));
-		foreach (string str66 in this.consecutiveLoginBonusDM.Keys)
+		foreach (string key in this.consecutiveLoginBonusDM.Keys)
 		{
-			oprot.WriteString(str66);
-			this.consecutiveLoginBonusDM[str66].Write(oprot);
+			oprot.WriteString(key);
+			this.consecutiveLoginBonusDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3620,10 +3620,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 309;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillEffectsDM.Count));
-		foreach (string str67 in this.skillEffectsDM.Keys)
+		foreach (string key in this.skillEffectsDM.Keys)
 		{
-			oprot.WriteString(str67);
-			this.skillEffectsDM[str67].Write(oprot);
+			oprot.WriteString(key);
+			this.skillEffectsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3632,10 +3632,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 310;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillAssetsDM.Count));
-		foreach (string str68 in this.skillAssetsDM.Keys)
+		foreach (string key in this.skillAssetsDM.Keys)
 		{
-			oprot.WriteString(str68);
-			this.skillAssetsDM[str68].Write(oprot);
+			oprot.WriteString(key);
+			this.skillAssetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3644,10 +3644,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 336;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.globalVfxsDM.Count));
-		foreach (string str69 in this.globalVfxsDM.Keys)
+		foreach (string key in this.globalVfxsDM.Keys)
 		{
-			oprot.WriteString(str69);
-			this.globalVfxsDM[str69].Write(oprot);
+			oprot.WriteString(key);
+			this.globalVfxsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3656,10 +3656,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 337;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.globalVfxEffectsDM.Count));
-		foreach (string str70 in this.globalVfxEffectsDM.Keys)
+		foreach (string key in this.globalVfxEffectsDM.Keys)
 		{
-			oprot.WriteString(str70);
-			this.globalVfxEffectsDM[str70].Write(oprot);
+			oprot.WriteString(key);
+			this.globalVfxEffectsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3668,10 +3668,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 338;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.powerSetsDM.Count));
-		foreach (string str71 in this.powerSetsDM.Keys)
+		foreach (string key in this.powerSetsDM.Keys)
 		{
-			oprot.WriteString(str71);
-			this.powerSetsDM[str71].Write(oprot);
+			oprot.WriteString(key);
+			this.powerSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3680,10 +3680,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 339;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillScopesDM.Count));
-		foreach (string str72 in this.skillScopesDM.Keys)
+		foreach (string key in this.skillScopesDM.Keys)
 		{
-			oprot.WriteString(str72);
-			this.skillScopesDM[str72].Write(oprot);
+			oprot.WriteString(key);
+			this.skillScopesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3692,10 +3692,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 340;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillBehavioursDM.Count));
-		foreach (string str73 in this.skillBehavioursDM.Keys)
+		foreach (string key in this.skillBehavioursDM.Keys)
 		{
-			oprot.WriteString(str73);
-			this.skillBehavioursDM[str73].Write(oprot);
+			oprot.WriteString(key);
+			this.skillBehavioursDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3704,10 +3704,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 341;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillTriggersDM.Count));
-		foreach (string str74 in this.skillTriggersDM.Keys)
+		foreach (string key in this.skillTriggersDM.Keys)
 		{
-			oprot.WriteString(str74);
-			this.skillTriggersDM[str74].Write(oprot);
+			oprot.WriteString(key);
+			this.skillTriggersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3716,10 +3716,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 342;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.skillSetsDM.Count));
-		foreach (string str75 in this.skillSetsDM.Keys)
+		foreach (string key in this.skillSetsDM.Keys)
 		{
-			oprot.WriteString(str75);
-			this.skillSetsDM[str75].Write(oprot);
+			oprot.WriteString(key);
+			this.skillSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3728,10 +3728,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 351;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.stepContentsDM.Count));
-		foreach (string str76 in this.stepContentsDM.Keys)
+		foreach (string key in this.stepContentsDM.Keys)
 		{
-			oprot.WriteString(str76);
-			this.stepContentsDM[str76].Write(oprot);
+			oprot.WriteString(key);
+			this.stepContentsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3740,10 +3740,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 352;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.sequenceContentsDM.Count));
-		foreach (string str77 in this.sequenceContentsDM.Keys)
+		foreach (string key in this.sequenceContentsDM.Keys)
 		{
-			oprot.WriteString(str77);
-			this.sequenceContentsDM[str77].Write(oprot);
+			oprot.WriteString(key);
+			this.sequenceContentsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3752,10 +3752,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 353;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.gachaContentsDM.Count));
-		foreach (string str78 in this.gachaContentsDM.Keys)
+		foreach (string key in this.gachaContentsDM.Keys)
 		{
-			oprot.WriteString(str78);
-			this.gachaContentsDM[str78].Write(oprot);
+			oprot.WriteString(key);
+			this.gachaContentsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3764,10 +3764,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 354;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.storeCategoriesDM.Count));
-		foreach (string str79 in this.storeCategoriesDM.Keys)
+		foreach (string key in this.storeCategoriesDM.Keys)
 		{
-			oprot.WriteString(str79);
-			this.storeCategoriesDM[str79].Write(oprot);
+			oprot.WriteString(key);
+			this.storeCategoriesDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3776,10 +3776,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 355;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.storeOffersDM.Count));
-		foreach (string str80 in this.storeOffersDM.Keys)
+		foreach (string key in this.storeOffersDM.Keys)
 		{
-			oprot.WriteString(str80);
-			this.storeOffersDM[str80].Write(oprot);
+			oprot.WriteString(key);
+			this.storeOffersDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3788,10 +3788,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 360;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerGrowthSetsDM.Count));
-		foreach (string str81 in this.towerGrowthSetsDM.Keys)
+		foreach (string key in this.towerGrowthSetsDM.Keys)
 		{
-			oprot.WriteString(str81);
-			this.towerGrowthSetsDM[str81].Write(oprot);
+			oprot.WriteString(key);
+			this.towerGrowthSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3811,10 +3811,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 362;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerUpgradeDataDM.Count));
-		foreach (string str82 in this.towerUpgradeDataDM.Keys)
+		foreach (string key in this.towerUpgradeDataDM.Keys)
 		{
-			oprot.WriteString(str82);
-			this.towerUpgradeDataDM[str82].Write(oprot);
+			oprot.WriteString(key);
+			this.towerUpgradeDataDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3823,10 +3823,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 363;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.towerUpgradeSetsDM.Count));
-		foreach (string str83 in this.towerUpgradeSetsDM.Keys)
+		foreach (string key in this.towerUpgradeSetsDM.Keys)
 		{
-			oprot.WriteString(str83);
-			this.towerUpgradeSetsDM[str83].Write(oprot);
+			oprot.WriteString(key);
+			this.towerUpgradeSetsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3835,10 +3835,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 364;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.xPItemsDM.Count));
-		foreach (string str84 in this.xPItemsDM.Keys)
+		foreach (string key in this.xPItemsDM.Keys)
 		{
-			oprot.WriteString(str84);
-			this.xPItemsDM[str84].Write(oprot);
+			oprot.WriteString(key);
+			this.xPItemsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
@@ -3847,10 +3847,10 @@ public class ClientDataModel : TAbstractBase, TBase {
 		field.ID = 365;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.friendLootRewardsDM.Count));
-		foreach (string str85 in this.friendLootRewardsDM.Keys)
+		foreach (string key in this.friendLootRewardsDM.Keys)
 		{
-			oprot.WriteString(str85);
-			this.friendLootRewardsDM[str85].Write(oprot);
+			oprot.WriteString(key);
+			this.friendLootRewardsDM[key].Write(oprot);
 		}
 		oprot.WriteMapEnd();
 		oprot.WriteFieldEnd();
