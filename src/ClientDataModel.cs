@@ -447,12 +447,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 		// that is not in pveStageDataDM.
 		foreach (PveChapterDM pveChapterDM in this.pveChaptersDM.Values)
 		{
-			for (int j = 0; j < pveChapterDM.pveStageDataIds.Length; j++)
+			for (int i = 0; i < pveChapterDM.pveStageDataIds.Length; i++)
 			{
-				PveStageDataDM pveStageDataDM = this.pveStageDataDM[pveChapterDM.pveStageDataIds[j]];
+				PveStageDataDM pveStageDataDM = this.pveStageDataDM[pveChapterDM.pveStageDataIds[i]];
 				// The predecessor comes from the chapter's own array order, not from the stage
 				// ids.
-				pveStageDataDM.previousStageDM = ((j <= 0) ? null : this.pveStageDataDM[pveChapterDM.pveStageDataIds[j - 1]]);
+				pveStageDataDM.previousStageDM = ((i <= 0) ? null : this.pveStageDataDM[pveChapterDM.pveStageDataIds[i - 1]]);
 				pveStageDataDM.pveChapterDM = pveChapterDM;
 			}
 		}
@@ -477,20 +477,20 @@ public class ClientDataModel : TAbstractBase, TBase {
 			// that has already started. For example, with starts of 1000, 2000 and 3000 and
 			// ServerTs 2500, the loop picks the 2000 week and stops at 3000. If no week has
 			// started yet, currentWeekDM keeps whatever value it had before.
-			for (int k = 0; k < ClientDataModel.sortedSeasonWeeks.Count; k++)
+			for (int i = 0; i < ClientDataModel.sortedSeasonWeeks.Count; i++)
 			{
 				// startDate is parsed again for every week. Parsing must give the same values that
 				// the sort used, or the early break becomes wrong.
-				long num = TimeUtility.StringToMillisecondsTs(ClientDataModel.sortedSeasonWeeks[k].startDate);
-				if (num <= TimeUtility.ServerTs)
+				long weekStartTs = TimeUtility.StringToMillisecondsTs(ClientDataModel.sortedSeasonWeeks[i].startDate);
+				if (weekStartTs <= TimeUtility.ServerTs)
 				{
-					ClientDataModel.currentWeekDM = ClientDataModel.sortedSeasonWeeks[k];
+					ClientDataModel.currentWeekDM = ClientDataModel.sortedSeasonWeeks[i];
 				}
 				else
 				{
 					// This is reached only for a week that starts in the future. Since the weeks
 					// are ascending, no later week can qualify, so the loop stops here.
-					if (num > TimeUtility.ServerTs)
+					if (weekStartTs > TimeUtility.ServerTs)
 					{
 						break;
 					}
@@ -513,12 +513,12 @@ public class ClientDataModel : TAbstractBase, TBase {
 			}
 		}
 		ClientDataModel.chaptersStageRequirements.Clear();
-		foreach (PveChapterDM pveChapterDM2 in this.pveChaptersDM.Values)
+		foreach (PveChapterDM pveChapterDM in this.pveChaptersDM.Values)
 		{
-			string text = pveChapterDM2.unlock_pveStageDataId;
+			string unlockStageId = pveChapterDM.unlock_pveStageDataId;
 			// A chapter with a null or empty unlock stage is keyed under the empty string. Add
 			// throws if more than one chapter lacks an unlock stage, or if two chapters share one.
-			ClientDataModel.chaptersStageRequirements.Add((!string.IsNullOrEmpty(text)) ? text : string.Empty, pveChapterDM2.chapterId);
+			ClientDataModel.chaptersStageRequirements.Add((!string.IsNullOrEmpty(unlockStageId)) ? unlockStageId : string.Empty, pveChapterDM.chapterId);
 		}
 		// PvP and PvE rewards share one map keyed by id. An id present in both tables makes Add
 		// throw.
@@ -704,9 +704,9 @@ public class ClientDataModel : TAbstractBase, TBase {
 			// An unknown towerUpgradeSetId leaves whatever the lookup returns for a missing key.
 			towerDM.upgradeSet = this.towerUpgradeSetsDM.TryGetValue(towerDM.towerUpgradeSetId);
 		}
-		foreach (TowerDM towerDM2 in this.monsterTowersDM.Values)
+		foreach (TowerDM towerDM in this.monsterTowersDM.Values)
 		{
-			towerDM2.upgradeSet = this.towerUpgradeSetsDM.TryGetValue(towerDM2.towerUpgradeSetId);
+			towerDM.upgradeSet = this.towerUpgradeSetsDM.TryGetValue(towerDM.towerUpgradeSetId);
 		}
 		// Index i holds the expNeeded value of towerLevelsDM[i]. Nothing is summed here, so the
 		// values are used exactly as the server sent them.
