@@ -208,12 +208,12 @@ public static class Extensions
     ///<summary> Get the last child of the transform, Return the transform itself if it has no child. </summary>
     public static Transform GetLastChild(this Transform transform)
     {
-        int num = transform.childCount;
-        if (num == 0)
+        int childCount = transform.childCount;
+        if (childCount == 0)
         {
             return transform;
         }
-        return transform.GetChild(num - 1);
+        return transform.GetChild(childCount - 1);
     }
     
     /// <summary>

@@ -400,19 +400,19 @@ public class FacebookManager : Singleton<FacebookManager>
 	public static Dictionary<string, string> DeserializeJSONProfile(string response)
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
-		Dictionary<string, object> dictionary = Json.Deserialize(response) as Dictionary<string, object>;
+		Dictionary<string, object> profile = Json.Deserialize(response) as Dictionary<string, object>;
 		object first_name;
-		if (dictionary.TryGetValue("first_name", out first_name))
+		if (profile.TryGetValue("first_name", out first_name))
 		{
 			result["first_name"] = (string)first_name;
 		}
 		object last_name;
-		if (dictionary.TryGetValue("last_name", out last_name))
+		if (profile.TryGetValue("last_name", out last_name))
 		{
 			result["last_name"] = (string)last_name;
 		}
 		object gender;
-		if (dictionary.TryGetValue("gender", out gender))
+		if (profile.TryGetValue("gender", out gender))
 		{
 			result["gender"] = (string)gender;
 		}
@@ -428,11 +428,11 @@ public class FacebookManager : Singleton<FacebookManager>
 	{
 		// Expects a {"data":{"url":...}} shape. A different shape throws a cast or key exception,
 		// and a missing "url" returns null.
-		Dictionary<string, object> dictionary = (Dictionary<string, object>)((Dictionary<string, object>)pictureObj)["data"];
-		object obj = null;
-		if (dictionary.TryGetValue("url", out obj))
+		Dictionary<string, object> data = (Dictionary<string, object>)((Dictionary<string, object>)pictureObj)["data"];
+		object url = null;
+		if (data.TryGetValue("url", out url))
 		{
-			return (string)obj;
+			return (string)url;
 		}
 		return null;
 	}
@@ -448,24 +448,24 @@ public class FacebookManager : Singleton<FacebookManager>
 		{
 			return string.Empty;
 		}
-		int num = (!string.IsNullOrEmpty(beginFilter)) ? baseTxt.IndexOf(beginFilter) : 0;
-		if (num == -1)
+		int beginIndex = (!string.IsNullOrEmpty(beginFilter)) ? baseTxt.IndexOf(beginFilter) : 0;
+		if (beginIndex == -1)
 		{
 			return string.Empty;
 		}
 		if (!string.IsNullOrEmpty(beginFilter) && !fromFirstCharacter)
 		{
-			num += beginFilter.Length;
+			beginIndex += beginFilter.Length;
 		}
-		int num2 = baseTxt.Substring(num).IndexOf(endFilter);
-		if (num2 == -1)
+		int endIndex = baseTxt.Substring(beginIndex).IndexOf(endFilter);
+		if (endIndex == -1)
 		{
 			return string.Empty;
 		}
-		// num2 was found in the substring, so it is shifted back into baseTxt coordinates before
+		// endIndex was found in the substring, so it is shifted back into baseTxt coordinates before
 		// the final Substring.
-		num2 += num;
-		return baseTxt.Substring(num, num2 - num);
+		endIndex += beginIndex;
+		return baseTxt.Substring(beginIndex, endIndex - beginIndex);
 	}
 
 	public void SyncSocialAccount(bool showMoreInfoPopUp, Action<bool> callback)
@@ -664,8 +664,8 @@ public class FacebookManager : Singleton<FacebookManager>
 	/// </summary>
 	private string GetJsonString(string key, JsonData jsonData)
 	{
-		int num = key.IndexOf(".");
-		if (num == -1)
+		int dotIndex = key.IndexOf(".");
+		if (dotIndex == -1)
 		{
 			if (jsonData[key] != null)
 			{
@@ -679,13 +679,13 @@ public class FacebookManager : Singleton<FacebookManager>
 		}
 		else
 		{
-			string text = key.Split(new char[]
+			string firstKey = key.Split(new char[]
 			{
 				'.'
 			})[0];
-			string key2 = key.Replace(text + ".", string.Empty);
-			jsonData = jsonData[text];
-			return this.GetJsonString(key2, jsonData);
+			string restOfKey = key.Replace(firstKey + ".", string.Empty);
+			jsonData = jsonData[firstKey];
+			return this.GetJsonString(restOfKey, jsonData);
 		}
 	}
 
@@ -715,22 +715,22 @@ public class FacebookManager : Singleton<FacebookManager>
 			}
 			if (jsonData.IsArray)
 			{
-				bool flag = false;
+				bool hasFriendsAccess = false;
 				for (int i = 0; i < jsonData.Count; i++)
 				{
 					// The per-permission rows decide, and the first user_friends row wins. If none
 					// grants access, the result falls back to a row-0 form of {"user_friends":1}.
 					if ((string)jsonData[i]["permission"] == "user_friends")
 					{
-						flag = ((string)jsonData[i]["status"] == "granted");
+						hasFriendsAccess = ((string)jsonData[i]["status"] == "granted");
 						break;
 					}
 				}
-				if (!flag && jsonData.Count > 0)
+				if (!hasFriendsAccess && jsonData.Count > 0)
 				{
-					flag = ((int)jsonData[0]["user_friends"] == 1);
+					hasFriendsAccess = ((int)jsonData[0]["user_friends"] == 1);
 				}
-				callback(flag);
+				callback(hasFriendsAccess);
 			}
 			else
 			{
@@ -764,10 +764,10 @@ public class FacebookManager : Singleton<FacebookManager>
 				if (hasPermissionEnabled)
 				{
 					JsonData jsonData = JsonMapper.ToObject(result.Text);
-					string text = (string)jsonData["access_token"];
-					Singleton<UserProfileManager>.instance.userProfile.socialData.facebookAccessToken = text;
+					string accessToken = (string)jsonData["access_token"];
+					Singleton<UserProfileManager>.instance.userProfile.socialData.facebookAccessToken = accessToken;
 					Singleton<UserProfileManager>.instance.userProfile.socialData.hasFacebookFriendsAccess = true;
-					callback(text);
+					callback(accessToken);
 				}
 				else
 				{

@@ -23,8 +23,8 @@ public static class HashUtility
 	public static string MD5(byte[] bytes)
 	{
 		HashUtility.md5.Initialize();
-		byte[] bytes2 = HashUtility.md5.ComputeHash(bytes);
-		return bytes2.ToHex();
+		byte[] hash = HashUtility.md5.ComputeHash(bytes);
+		return hash.ToHex();
 	}
 
 	public static string MD5Text(string text)
@@ -40,18 +40,18 @@ public static class HashUtility
 	/// </summary>
 	public static string ToHex(this byte[] bytes)
 	{
-		char[] array = new char[bytes.Length * 2];
+		char[] chars = new char[bytes.Length * 2];
 		int i = 0;
-		int num = 0;
+		int charIndex = 0;
 		while (i < bytes.Length)
 		{
 			byte b = (byte)(bytes[i] >> 4);
-			array[num] = (char)((b <= 9) ? (b + 48) : (b + 87));
+			chars[charIndex] = (char)((b <= 9) ? (b + 48) : (b + 87));
 			b = (byte)(bytes[i] & 15);
-			array[++num] = (char)((b <= 9) ? (b + 48) : (b + 87));
+			chars[++charIndex] = (char)((b <= 9) ? (b + 48) : (b + 87));
 			i++;
-			num++;
+			charIndex++;
 		}
-		return new string(array);
+		return new string(chars);
 	}
 }

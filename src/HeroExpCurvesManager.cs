@@ -92,31 +92,31 @@ public class HeroExpCurvesManager : Singleton<HeroExpCurvesManager>
 		List<int> levelCapList = this.GetLevelCapList(curveType);
 		if (levelCapList != null)
 		{
-			int num = levelCapList.Count / 2;
-			int num2 = num / 2 + num % 2;
-			while (num2 != 0)
+			int index = levelCapList.Count / 2;
+			int step = index / 2 + index % 2;
+			while (step != 0)
 			{
-				if (levelCapList[num] > number)
+				if (levelCapList[index] > number)
 				{
-					if (levelCapList[num - 1] <= number)
+					if (levelCapList[index - 1] <= number)
 					{
-						return num - 1;
+						return index - 1;
 					}
-					if (num == 1)
+					if (index == 1)
 					{
 						return -1;
 					}
-					num = Mathf.Max(num - num2, 1);
+					index = Mathf.Max(index - step, 1);
 				}
-				else if (levelCapList[num - 1] < number)
+				else if (levelCapList[index - 1] < number)
 				{
-					if (levelCapList[num] >= number || num == levelCapList.Count - 1)
+					if (levelCapList[index] >= number || index == levelCapList.Count - 1)
 					{
-						return num;
+						return index;
 					}
-					num = Mathf.Min(num + num2, levelCapList.Count - 1);
+					index = Mathf.Min(index + step, levelCapList.Count - 1);
 				}
-				num2 = num2 / 2 + num2 % 2;
+				step = step / 2 + step % 2;
 			}
 		}
 		return -1;

@@ -71,10 +71,10 @@ public class ObjectShaker : MonoBehaviour
 
 	private Vector3 GetRandomVector3()
 	{
-		float num = currentMagnitude * currentDuration;
+		float range = currentMagnitude * currentDuration;
 		// A fixed axis takes the rotation quaternion's component, not a position.
-		float x = ((!fixXCoord) ? UnityEngine.Random.Range(0f - num, num) : shakedObject.transform.rotation.x);
-		float y = ((!fixYCoord) ? UnityEngine.Random.Range(0f - num, num) : shakedObject.transform.rotation.y);
+		float x = ((!fixXCoord) ? UnityEngine.Random.Range(0f - range, range) : shakedObject.transform.rotation.x);
+		float y = ((!fixYCoord) ? UnityEngine.Random.Range(0f - range, range) : shakedObject.transform.rotation.y);
 		float z = shakedObject.transform.rotation.z;
 		return new Vector3(x, y, z);
 	}

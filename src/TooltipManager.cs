@@ -101,14 +101,14 @@ public class TooltipManager : Singleton<TooltipManager>
 	/// </summary>
 	public static Transform GetHighestParentChild(Transform parentTransform)
 	{
-		Transform val = parentTransform;
-		Transform result = val;
+		Transform current = parentTransform;
+		Transform result = current;
 		// Walks up until the root; result trails one step behind so it stops on the root's direct
 		// child.
-		while (val.parent != null)
+		while (current.parent != null)
 		{
-			result = val;
-			val = val.parent;
+			result = current;
+			current = current.parent;
 		}
 		return result;
 	}

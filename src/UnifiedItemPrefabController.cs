@@ -389,10 +389,10 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		tooltipData.subText = subText;
 		tooltipData.referenceGameObject = ((Component)this).gameObject;
 		// Inside a grid, the cell size replaces the RectTransform size.
-		GridLayoutGroup componentInParent = ((Component)this).gameObject.GetComponentInParent<GridLayoutGroup>();
-		if (componentInParent != null)
+		GridLayoutGroup grid = ((Component)this).gameObject.GetComponentInParent<GridLayoutGroup>();
+		if (grid != null)
 		{
-			tooltipData.size = componentInParent.cellSize;
+			tooltipData.size = grid.cellSize;
 		}
 		return tooltipData;
 	}
@@ -462,14 +462,14 @@ public class UnifiedItemPrefabController : MonoBehaviour
 	{
 		string title = Singleton<AppLocalization>.instance.Get(tdm.towerName);
 		string description = Singleton<AppLocalization>.instance.Get(tdm.towerDescription);
-		int num = 0;
+		int ownedCount = 0;
 		Dictionary<string, TowerDefinition> ownedTowers = Singleton<UserProfileManager>.instance.userProfile.ownedTowers;
 		if (ownedTowers != null && ownedTowers.ContainsKey(tdm.towerId))
 		{
 			// Towers are owned or not, so the count is 0 or 1.
-			num = 1;
+			ownedCount = 1;
 		}
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)num);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)ownedCount);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -477,8 +477,8 @@ public class UnifiedItemPrefabController : MonoBehaviour
 	{
 		string title = Singleton<AppLocalization>.instance.Get(xpdm.name);
 		string description = Singleton<AppLocalization>.instance.Get(xpdm.description);
-		int num = Extensions.TryGetValue(Singleton<UserProfileManager>.instance.userProfile.xpItems, xpdm.xpItemId);
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)num);
+		int ownedCount = Extensions.TryGetValue(Singleton<UserProfileManager>.instance.userProfile.xpItems, xpdm.xpItemId);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)ownedCount);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -525,11 +525,11 @@ public class UnifiedItemPrefabController : MonoBehaviour
 	{
 		if (button.interactable && shouldShowTooltip)
 		{
-			float num = Time.time - lastClick;
+			float sinceLastClick = Time.time - lastClick;
 			lastClick = Time.time;
 			// A press within 0.3 seconds of the previous press on any slot is ignored, though it
 			// still resets the timer.
-			if (!(num < 0.3f))
+			if (!(sinceLastClick < 0.3f))
 			{
 				itemCanvasSelected.SetActive(true);
 				if (tooltipData != null)
