@@ -123,7 +123,7 @@ public class ArenaSeasonManager : DisposableSingleton<ArenaSeasonManager> {
 
 				seasonWeekEndTime = nextWeekStart;
                 // Converts milliseconds to minutes. Example: 90000 ms gives 1.5 minutes.
-                restartGameCR = StartCoroutine(RestartGameOn(((float)seasonWeekRemainingTime/1000f)/60f));
+                restartGameCR = StartCoroutine(RestartGameOn(((float)seasonWeekRemainingTime/MILLS_PER_SEC)/SECS_PER_MINUTE));
 			}
 
             currentWeek = ClientDataModel.sortedSeasonWeeks[wi];

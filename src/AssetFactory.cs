@@ -41,7 +41,7 @@ public class AssetFactory : Singleton<AssetFactory> {
 		/// <summary>
 		/// A negative value disables the automatic AutoDestroy that PostInstantiate adds.
 		/// </summary>
-		public float timeForSelfDestruct = 3f;
+		public float timeForSelfDestruct = timeForSelfDestructAssets;
 
 		public override string ToString ()
 		{

@@ -100,7 +100,7 @@ public class AudioFactory : Singleton<AudioFactory> {
 		AutoDestroy pAutoDestroy = soundProxy.gameObject.AddComponent<AutoDestroy>();
 		// Uses the loop duration when it is positive and falls back to 3 seconds otherwise,
 		// including -1 (loop forever) and 0.
-		pAutoDestroy.timeForSelfDestructSeconds = (p.soundAssetDM.loopDuration > 0) ? p.soundAssetDM.loopDuration : 3f;
+		pAutoDestroy.timeForSelfDestructSeconds = (p.soundAssetDM.loopDuration > 0) ? p.soundAssetDM.loopDuration : timeForSelfDestructAssets;
 	}
 
 	public void PreloadSoundAssets(SoundAssetDM a_soundAssetDM) {

@@ -301,11 +301,10 @@ public class TileManager : DisposableSingleton<TileManager> {
 	{
         // Each foreground tile counts as 512px; raid-boss mode adds one more tile to the shown
         // count, e.g. 6 tiles show "7" and "3584px".
-        int f = 512;
-        mapRectTransform.sizeDelta=new Vector2(foregroundTiles.transform.childCount*f, mapRectTransform.sizeDelta.y);
+        mapRectTransform.sizeDelta=new Vector2(foregroundTiles.transform.childCount*W512, mapRectTransform.sizeDelta.y);
 		int isBossOffset = (isRaidBossModeOn()? 1: 0);
 		amountOfTiles.text=string.Empty+(foregroundTiles.transform.childCount+isBossOffset);
-		pixelsLength.text=string.Empty+((foregroundTiles.transform.childCount+isBossOffset)*f)
+		pixelsLength.text=string.Empty+((foregroundTiles.transform.childCount+isBossOffset)*W512)
 			+"px";
 		_setRigthBgroundSizeFor075Ratio();
 
@@ -316,17 +315,14 @@ public class TileManager : DisposableSingleton<TileManager> {
         //256 wide for closeRBoss image
         //512 wide for base  image
         //1024 background image size.
-        int w256 = W256;
-		int w512 = W512;
-		int w1024 = W1024;
 		// With 3 background tiles the raid-boss background sits at 512*4 = 2048.
-		backgroundTilesRBoss.transform.localPosition=new Vector2( (w1024/2)*(backgroundTiles.transform.childCount+1), backgroundTilesRBoss.transform.localPosition.y);
+		backgroundTilesRBoss.transform.localPosition=new Vector2( (W1024/2)*(backgroundTiles.transform.childCount+1), backgroundTilesRBoss.transform.localPosition.y);
 
         // With 6 foreground tiles the last raid-boss tiles sit at 256*4+256 = 1280 and the close
         // tiles at 256*4+768 = 1792.
-        foregroundRBossLastTiles.transform.localPosition = new Vector2((w512 / 2) * (foregroundTiles.transform.childCount - 2) + w256, foregroundRBossLastTiles.transform.localPosition.y);
+        foregroundRBossLastTiles.transform.localPosition = new Vector2((W512 / 2) * (foregroundTiles.transform.childCount - 2) + W256, foregroundRBossLastTiles.transform.localPosition.y);
 
-        foregroundTilesRBossClose.transform.localPosition=new Vector2( (w512/2)*(foregroundTiles.transform.childCount-2)+3*w256, foregroundTilesRBossClose.transform.localPosition.y);
+        foregroundTilesRBossClose.transform.localPosition=new Vector2( (W512/2)*(foregroundTiles.transform.childCount-2)+3*W256, foregroundTilesRBossClose.transform.localPosition.y);
 	}
 	/// <summary>
 	/// Selects every type button that matches, so duplicate buttons of one type are each selected
@@ -400,7 +396,7 @@ public class TileManager : DisposableSingleton<TileManager> {
 
 	float getRequiredBgTilesAccordingFgTiles(int totalForegrounds){
 		float adjustableBgLength = getRequiredBgFixedLength(totalForegrounds);
-		float requiredBgTiles =  Mathf.Ceil(adjustableBgLength/1024);
+		float requiredBgTiles =  Mathf.Ceil(adjustableBgLength/W1024);
 		return requiredBgTiles;
 	}
 	
@@ -409,8 +405,8 @@ public class TileManager : DisposableSingleton<TileManager> {
 	/// (3072-1920)*0.75+1920 = 2784, needing 3 background tiles.
 	/// </summary>
 	float getRequiredBgFixedLength(int totalForegrounds){
-		int fgLength = totalForegrounds*512;
-		float newLength = ((fgLength-1920)*0.75f)+1920;
+		int fgLength = totalForegrounds*W512;
+		float newLength = ((fgLength-W1920)*0.75f)+W1920;
 		return newLength;
 
 	}

@@ -97,7 +97,7 @@ public static class TimeUtility
 			return (ms / DayInMilliseconds).ToString(CultureInfo.InvariantCulture);
 		}
 
-		long totalSeconds = ms / 1000;
+		long totalSeconds = ms / OneSecondInMilliseconds;
 		long hours = totalSeconds / 3600;
 		long minutes = (totalSeconds % 3600) / 60;
 		long seconds = totalSeconds % 60;
