@@ -40,8 +40,7 @@ public class ArenaLeagueLevelsManager : Singleton<ArenaLeagueLevelsManager>
 	{
 		int userCurrentAP = (int)Singleton<UserProfileManager>.instance.userProfile.basicUserData.arenaPoints;
 
-		var x = GetNextArenaLeaguesByPoints (userCurrentAP);
-		return x;
+		return GetNextArenaLeaguesByPoints (userCurrentAP);
 	}
     
     public ArenaLeaguesDM GetArenaLeague(int ap)

@@ -85,8 +85,7 @@ public class TooltipManager : Singleton<TooltipManager>
 		tooltipModel.title = title;
 		tooltipModel.description = description;
 		tooltipModel.subText = subText;
-		TooltipModel tooltipData = tooltipModel;
-		ShowTooltip(tooltipData);
+		ShowTooltip(tooltipModel);
 	}
 
 	public void CloseTooltip()

@@ -16,8 +16,7 @@ public static class UnbundleUtility {
         try {
             File.WriteAllBytes(to, download.bytes);
         }
-        catch (System.Exception exception) {
-            System.Exception e = exception;
+        catch (System.Exception e) {
             cb("Exception: " + e.ToString());
             yield break;
         }
