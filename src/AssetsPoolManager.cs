@@ -62,7 +62,7 @@ public class AssetsPoolManager : DisposableSingleton<AssetsPoolManager> {
 		public void CreateNewPoolInstance()
 		{
 			
-			GameObject newObject = Object.Instantiate(_mainObj) as GameObject;
+			GameObject newObject = Object.Instantiate(_mainObj);
 			
 			newObject.transform.parent = parentObject.transform;
 			

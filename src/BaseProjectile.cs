@@ -32,7 +32,7 @@ public class BaseProjectile : MonoBehaviour
 	/// </summary>
 	public void Configure(Team casterTeam, GameObject projectileAsset, Entity initialTarget, MoveType moveType, float speed, bool allowRotation = false) {
 		// el 'projectile' es un GameObject encargado de moverse y colisionar w Entities, además de ejecutar cualesquiera otros efectos (visuales o no) mientras se está moviendo para ser catalogado como proyectil
-		this.projectileAsset = GameObject.Instantiate(projectileAsset) as GameObject;
+		this.projectileAsset = GameObject.Instantiate(projectileAsset);
 		// Cuando se agregan debajo del contenedor principal, se activan los 'eventos' para que se instancien los assets y gameObject visuales, que servirán de proyectiles y efectos
 		gameObject.transform.MakeChild(this.projectileAsset.transform, gameObject.layer);
 

@@ -104,7 +104,7 @@ public class CollectRewardsPopupController : PopupController {
 	IEnumerator PopulateSlots(NotificationReward[] ars) {
 		for (int i = 0; i < ars.Length; i++) {
 			
-			GameObject go = (GameObject)Instantiate(collectRewardSlot);
+			GameObject go = Instantiate(collectRewardSlot);
 			go.transform.SetParent(rewardsNode.transform);
 			go.name = "Slot_" + i;
 			// The second term is always zero, so slot i sits at y = -i * height. For example, a

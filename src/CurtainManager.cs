@@ -24,7 +24,7 @@ public class CurtainManager : Singleton<CurtainManager>
             if (_controller == null)
             {
                 GameObject prefab = Resources.Load("UI/Curtain", typeof(GameObject)) as GameObject;
-                GameObject curtain = GameObject.Instantiate(prefab) as GameObject;
+                GameObject curtain = GameObject.Instantiate(prefab);
                 curtain.transform.SetParent(this.transform);
                 _controller = curtain.GetComponent<CurtainController>();
             }

@@ -88,7 +88,7 @@ public class DailyBonusItemController : MonoBehaviour
 
 	IEnumerator ChangeAsset(LootDM lootDM, DailyRewardDM dailyRewardDM, DailyBonusPopupController.DailyType type)
 	{
-		UnifiedItemPrefabController unified = Instantiate (unifiedPrefab) as UnifiedItemPrefabController;
+		UnifiedItemPrefabController unified = Instantiate (unifiedPrefab);
 		unifiedPrefabContainer.transform.MakeChild (unified.transform);
 		yield return StartCoroutine (unified.Init (lootDM.id));
 		unified.quantityText.gameObject.SetActive (!alreadyObtained);

@@ -10,7 +10,7 @@ public class EntityFactory : Singleton<EntityFactory>
 	/// </summary>
 	public T	CreateEntity<T>() where T : Entity
 	{
-		GameObject	entityGameObject = (GameObject)GameObject.Instantiate(EntityPrefab);
+		GameObject	entityGameObject = GameObject.Instantiate(EntityPrefab);
 		T			entityComponent = entityGameObject.AddComponent<T>();
 		entityComponent.rangeDetector = entityGameObject.GetComponentInChildren<RangeDetector>();
 		entityComponent.assetsContainer = entityGameObject.transform.Find("AssetsContainer");

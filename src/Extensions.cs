@@ -169,7 +169,7 @@ public static class Extensions
     /// </summary>
     public static T GetInterfaceInChildren<T>(this GameObject obj) where T : class
     {
-        var comp = obj.GetComponentInChildren(typeof(T)) as UnityEngine.Component;
+        var comp = obj.GetComponentInChildren(typeof(T));
 
         if (comp == null)
             return default(T);
@@ -185,7 +185,7 @@ public static class Extensions
     {
         List<T> result = new List<T>();
 
-        var comps = obj.GetComponentsInChildren(typeof(T), includeInactive) as UnityEngine.Component[];
+        var comps = obj.GetComponentsInChildren(typeof(T), includeInactive);
 
         if (comps == null || comps.Length == 0)
         {

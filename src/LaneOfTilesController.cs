@@ -28,7 +28,7 @@ public class LaneOfTilesController : MonoBehaviour {
 
 	public IEnumerator addNewTile(){
 		_updateWidthTile();
-		GameObject goClone =  GameObject.Instantiate(tilePrefab.gameObject) as GameObject;
+		GameObject goClone =  GameObject.Instantiate(tilePrefab.gameObject);
 
 		goClone.transform.SetParent(this.transform);
 		// The new tile is placed one tile width to the right of the current last tile.

@@ -91,7 +91,7 @@ public class LeaderboardRewardsTabController : MonoBehaviour
                 continue;
             }
 
-            GameObject slot = GameObject.Instantiate(rewardsSlotPrefab) as GameObject;
+            GameObject slot = GameObject.Instantiate(rewardsSlotPrefab);
             slot.transform.SetParent(rewardsNode.transform);
             slot.name = "Slot_" + index;
 

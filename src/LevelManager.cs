@@ -151,7 +151,7 @@ public class LevelManager : DisposableSingleton<LevelManager>
 		if(abId == -1)
 		{
 			GameObject prefab = Resources.Load(terrainPrefabName.Replace(".prefab", string.Empty), typeof(GameObject)) as GameObject;
-			minigameScenario = Instantiate(prefab) as GameObject;
+			minigameScenario = Instantiate(prefab);
 			minigameScenario.name = "ScenarioContainer";
 			minigameScenario.transform.SetParent(minigameContainer.transform);
 			minigameScenario.transform.localScale = Vector3.one;

@@ -34,7 +34,7 @@ public class MessageLabelManager : Singleton<MessageLabelManager>
     {
         var asset = Resources.Load("UI/CommonAssets/SystemMessages/SystemMessagesPrefab", typeof(GameObject)) as GameObject;
 
-        var obj = Instantiate(asset) as GameObject;
+        var obj = Instantiate(asset);
 
         obj.transform.SetParent(transform);
 

@@ -16,7 +16,7 @@ public class SpinnerManager : Singleton<SpinnerManager>
             {
                 var asset = Resources.Load("UI/Spinner", typeof(GameObject)) as GameObject;
 
-                var obj = Instantiate(asset) as GameObject;
+                var obj = Instantiate(asset);
 
                 obj.transform.SetParent(transform);
 
