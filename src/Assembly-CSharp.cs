@@ -450,7 +450,7 @@ public class TowerEntity : Entity
         this.mainCollider.gameObject.layer = ((this.team != global::Team.HERO) ? 14 : 12);
         // Collider side scales linearly with towerSize at 0.1 per unit: a towerSize of 300 gives a
         // 30 by 30 collider.
-        this.mainCollider.size = new Vector2(TowerEntity.TOWER_COLLIDER_PROPORTION * (float)this.towerDefinition.towerDM.towerSize, TowerEntity.TOWER_COLLIDER_PROPORTION * (float)this.towerDefinition.towerDM.towerSize);
+        this.mainCollider.size = new Vector2(TowerEntity.TOWER_COLLIDER_PROPORTION * this.towerDefinition.towerDM.towerSize, TowerEntity.TOWER_COLLIDER_PROPORTION * this.towerDefinition.towerDM.towerSize);
         base.StartCoroutine(this.TowerStartCoroutine());
     }
 
@@ -630,7 +630,7 @@ public class TowerEntity : Entity
         mns.transform.position += variance;
         // Raises the number above the tower by towerSize plus 200, with the same foreground
         // scaling as the spread.
-        mns.transform.position += (Vector3.up * (float)this.towerDefinition.towerDM.towerSize + Vector3.up * 200f) * DisposableSingleton<LevelManager>.instance.transformReferences.ForegroundElementsTransform.localScale.x * 2f;
+        mns.transform.position += (Vector3.up * this.towerDefinition.towerDM.towerSize + Vector3.up * 200f) * DisposableSingleton<LevelManager>.instance.transformReferences.ForegroundElementsTransform.localScale.x * 2f;
         mns.Trigger(amount.ToString(), numberStatType);
     }
 

@@ -63,7 +63,7 @@ public class AssetFactory : Singleton<AssetFactory> {
 		if (assetCounter.ContainsKey(assetName)) {
 			assetCounter[assetName]++;
 		} else {
-			assetCounter.Add(assetName, (ulong)0);
+			assetCounter.Add(assetName, 0);
 		}
 		return string.Format("{0}_{1}", assetName, assetCounter[assetName]);
 	}

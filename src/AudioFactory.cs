@@ -30,7 +30,7 @@ public class AudioFactory : Singleton<AudioFactory> {
 		if (assetCounter.ContainsKey(assetName)) {
 			assetCounter[assetName]++;
 		} else {
-			assetCounter.Add(assetName, (ulong)0);
+			assetCounter.Add(assetName, 0);
 		}
 		// Example: the second load of "Hit" is named "[AUDIO] Hit (1)".
 		return string.Format("[AUDIO] {0} ({1})", assetName, assetCounter[assetName]);

@@ -41,7 +41,7 @@ public class BaseBehaviourSkillComponent : SkillComponent
 
     private GlobalVfx LoadGlobalVfx(string globalVfxKey)
     {
-        TextParamDM globalVfxParam = skill.datamodel.behaviourDM.GetParam(globalVfxKey, (string)null, false);
+        TextParamDM globalVfxParam = skill.datamodel.behaviourDM.GetParam(globalVfxKey, null, false);
         if (string.IsNullOrEmpty(globalVfxParam.textParamVal)) return null;
 
         var globalVfxDM = ClientDataModel.current.globalVfxsDM.TryGetValue(globalVfxParam.textParamVal);

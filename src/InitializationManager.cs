@@ -119,7 +119,7 @@ public class InitializationManager : Singleton<InitializationManager>
         Log.Info("rd2 Start Up | Version: {0} Date: {1} Hash: {2} Spec: {3}", AppConfig.clientVersion, AppConfig.buildDate, AppConfig.buildHash, AppConfig.specName);
         // Caps rendering at 60 fps and keeps the screen awake during long loads.
         Application.targetFrameRate = TARGET_FRAME_RATE;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         AppDomain.CurrentDomain.UnhandledException += delegate(object sender, UnhandledExceptionEventArgs e)
         {

@@ -179,7 +179,7 @@ public class LoseController : MonoBehaviour
 
         PostBattleScreenManager.instance.heroStatsController.ConfigureIcons();
 
-        postBattleStats.playerXpEarned = (int)UserProfileManager.instance.userProfile.basicUserData.exp - MinigameManager.instance.lastHeroExpAmount;
+        postBattleStats.playerXpEarned = UserProfileManager.instance.userProfile.basicUserData.exp - MinigameManager.instance.lastHeroExpAmount;
         postBattleStats.coinsEarned = coinsEarnedByStage;
         // The win streak bonus is taken out of the raw arena point delta so it is not counted
         // twice.

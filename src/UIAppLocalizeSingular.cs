@@ -45,7 +45,7 @@ public class UIAppLocalizeSingular : UIAppLocalize
 	public void Localize(int val)
 	{
 		// A linked reference label owns the count, so an explicit value is refused.
-		if ((UnityEngine.Object)referenceLabel != (UnityEngine.Object)null)
+		if (referenceLabel != null)
 		{
 			Log.Warning("Can't localize because a reference label is assigned to {0}", new object[1]
 			{
@@ -55,7 +55,7 @@ public class UIAppLocalizeSingular : UIAppLocalize
 		}
 		cachedReference = val.ToString();
 		Localize();
-		if ((UnityEngine.Object)lbl != (UnityEngine.Object)null)
+		if (lbl != null)
 		{
 			// The localized string takes the count as placeholder {0}, e.g. "{0} coins" with 5
 			// becomes "5 coins".

@@ -162,7 +162,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 			yield return StartCoroutine(InitWithTreasureId(lootDef.lootId, lootDef.lootType));
 			yield break;
 		}
-		Log.Error("No loot found for lootId {0}. Check the datamodel!", (object)loot);
+		Log.Error("No loot found for lootId {0}. Check the datamodel!", loot);
 		ShowProperElements();
 	}
 
@@ -223,7 +223,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 				}
 				// Both tooltip setups already assign the reference object, so this line needs
 				// tooltipData to exist from an earlier setup or the hero lookup.
-				tooltipData.referenceGameObject = ((Component)this).gameObject;
+				tooltipData.referenceGameObject = gameObject;
 			}
 		}
 		else if (lootType == LootType.CURRENCY)
@@ -235,7 +235,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 				iconObjectToLoadAsset = lootPortrait;
 				shouldShowLoot = true;
 				SetupTooltipData(currencyDm);
-				tooltipData.referenceGameObject = ((Component)this).gameObject;
+				tooltipData.referenceGameObject = gameObject;
 			}
 		}
 		else if (lootType == LootType.POWER)
@@ -271,7 +271,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 			SetupTooltipDataXP();
 			// Wraps the amount already in the text, so the amount must be set before this call;
 			// e.g. "50" becomes the localized "{0} XP" form.
-			quantityText.text = string.Format(Singleton<AppLocalization>.instance.Get("xp_amount"), (object)quantityText.text);
+			quantityText.text = string.Format(Singleton<AppLocalization>.instance.Get("xp_amount"), quantityText.text);
 			shouldShowXp = true;
 		}
 		else if (lootType == LootType.XPITEM)
@@ -313,7 +313,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		}
 		else
 		{
-			Log.Error("No loot found for lootId {0}. Check the datamodel!", (object)loot);
+			Log.Error("No loot found for lootId {0}. Check the datamodel!", loot);
 			ShowProperElements();
 		}
 		loadingIcon.SetActive(false);
@@ -387,9 +387,9 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		tooltipData.title = title;
 		tooltipData.description = description;
 		tooltipData.subText = subText;
-		tooltipData.referenceGameObject = ((Component)this).gameObject;
+		tooltipData.referenceGameObject = gameObject;
 		// Inside a grid, the cell size replaces the RectTransform size.
-		GridLayoutGroup grid = ((Component)this).gameObject.GetComponentInParent<GridLayoutGroup>();
+		GridLayoutGroup grid = gameObject.GetComponentInParent<GridLayoutGroup>();
 		if (grid != null)
 		{
 			tooltipData.size = grid.cellSize;
@@ -406,7 +406,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		{
 			result = treasure.amount;
 		}
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)result);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), result);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -440,7 +440,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		{
 			result = Singleton<UserProfileManager>.instance.userProfile.GetCurrencyNukesAmount();
 		}
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)result);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), result);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -454,7 +454,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		{
 			powers.TryGetValue(pdm.power, out result);
 		}
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)result);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), result);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -469,7 +469,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 			// Towers are owned or not, so the count is 0 or 1.
 			ownedCount = 1;
 		}
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)ownedCount);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), ownedCount);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -478,7 +478,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		string title = Singleton<AppLocalization>.instance.Get(xpdm.name);
 		string description = Singleton<AppLocalization>.instance.Get(xpdm.description);
 		int ownedCount = Extensions.TryGetValue(Singleton<UserProfileManager>.instance.userProfile.xpItems, xpdm.xpItemId);
-		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), (object)ownedCount);
+		string subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_you_own"), ownedCount);
 		return SetupTooltipData(title, description, subText);
 	}
 
@@ -495,7 +495,7 @@ public class UnifiedItemPrefabController : MonoBehaviour
 		else
 		{
 			int exp = Singleton<UserProfileManager>.instance.userProfile.basicUserData.exp;
-			subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_xp_you_own"), (object)exp);
+			subText = string.Format(Singleton<AppLocalization>.instance.Get("tooltip_xp_you_own"), exp);
 		}
 		return SetupTooltipData(title, description, subText);
 	}

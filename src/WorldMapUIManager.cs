@@ -1323,7 +1323,7 @@ public class WorldMapUIManager : DisposableSingleton<WorldMapUIManager>
             string desc = Singleton<AppLocalization>.instance.Get("buy_tickets_popup_desc");
 
             PopupManager.ShowPopup(PopupModelBuilder.CancelOk(title, desc, 
-                (System.Action)(()=>{DisposableSingleton<CurrencyButtonGroupController>.instance.ShowCurrencyStoreButton((int)Currency.TICKET, null);}),
+                ()=>{DisposableSingleton<CurrencyButtonGroupController>.instance.ShowCurrencyStoreButton((int)Currency.TICKET, null);},
                 null,
                 PopupSceneRegistry.InfoTestPopup
                 ));
