@@ -195,8 +195,9 @@ namespace Game.Tests
                 "tap CollectionSceneController.ConfirmButtonLogic", "wait 3",
                 "tap WorldMapUIManager.CollectionPreviousButtonOnClick", "wait 3",
                 "tap WorldMapUIManager.ClickOnStage", "wait 3", "tap PreBattlePopupController.ClickOnPlayButton", "wait 10",
-                "tap MessageLabelController.Hide false", "wait 2", "tap MessageLabelController.Hide false", "wait 2",
-                "tap MessageLabelController.Hide false", "wait 4", "tap MessageLabelController.Hide false",
+                "tap MessageLabelController.Hide false",
+            }, CloseBattleTutorials, new[]
+            {
                 "tap LevelManager.deckButtonsList.0.ButtonClick", "wait 4",
                 "get SpawnManager.GetHeroElements.0.def.characterId", "get SpawnManager.GetHeroElements.0.currentHp",
             });
