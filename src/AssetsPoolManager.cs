@@ -36,10 +36,11 @@ public class AssetsPoolManager : DisposableSingleton<AssetsPoolManager> {
 		public GameObject mainObj
 		{
 			get { return _mainObj;}
-			// Setting the prefab also records its scale, which released instances get back.
+			// Setting the prefab also records its scale, which released instances get back. A
+			// prefab that failed to load is null and has no scale.
 			set { 
 				_mainObj = value;
-				initialLocalScale = _mainObj.transform.localScale;
+				if (_mainObj != null) initialLocalScale = _mainObj.transform.localScale;
 			}
 		}
 		private GameObject parentObject;
