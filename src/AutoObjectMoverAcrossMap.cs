@@ -58,20 +58,20 @@ public class AutoObjectMoverAcrossMap : BaseAssetSfxComponent
     {
         Vector3 scenarioOffset = GetScenarioOffset();
 
-        // The direction field itself is flipped, so each run for ENEMY toggles it again on this
-        // instance.
+        // ENEMY runs the configured direction reversed; the field itself stays as configured.
+        Direction runDirection = direction;
         if (team == Team.ENEMY)
         {
-            direction = direction == Direction.Forward ? Direction.Backward : Direction.Forward;
+            runDirection = direction == Direction.Forward ? Direction.Backward : Direction.Forward;
         }
 
-        if (direction == Direction.Backward)
+        if (runDirection == Direction.Backward)
         {
             foreach (ObjectToMoveInfo objectToMove in objectsToMove)
             {
-                // Negating x scale mirrors the sprite horizontally. Running again on the same
-                // objects flips them back.
-                objectToMove.gameObject.transform.localScale = new Vector3(objectToMove.gameObject.transform.localScale.x * -1, objectToMove.gameObject.transform.localScale.y, objectToMove.gameObject.transform.localScale.z);
+                // A negative x scale mirrors the sprite horizontally. The sign is set, not
+                // flipped, so running again on the same objects keeps them mirrored.
+                objectToMove.gameObject.transform.localScale = new Vector3(-Mathf.Abs(objectToMove.gameObject.transform.localScale.x), objectToMove.gameObject.transform.localScale.y, objectToMove.gameObject.transform.localScale.z);
             }
         }
 
