@@ -17,10 +17,10 @@ public class UIAppLocalizeSingular : UIAppLocalize
 
 	protected override void Awake()
 	{
-		// The original key is stored before the base Awake, which may overwrite an empty key with
-		// the label text.
-		cachedKey = key;
+		// The key is stored after the base Awake, which sets an empty key to the label's
+		// design-time text; stored before, an empty key would later read the translated text.
 		base.Awake();
+		cachedKey = key;
 	}
 
 	public override void Localize()
