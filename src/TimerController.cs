@@ -105,7 +105,7 @@ public class TimerController : MonoBehaviour {
         this.endTime = endTime;
     }
 
-    public float GetEndTime()
+    public long GetEndTime()
     {
         return endTime;
     }
