@@ -175,18 +175,18 @@ public class FacebookManager : Singleton<FacebookManager>
 			else
 			{
 				// Later keys win: "code" overrides "error_code" and "error_message" overrides
-				// "message". int.Parse throws when the value is not a numeric string.
+				// "message". A code may come as a JSON number or a numeric string.
 				if (errorData.ContainsKey("error_code"))
 				{
-					result.code = int.Parse((string)errorData["error_code"]);
+					result.code = int.Parse(errorData["error_code"].ToString());
 				}
 				if (errorData.ContainsKey("code"))
 				{
-					result.code = int.Parse((string)errorData["code"]);
+					result.code = int.Parse(errorData["code"].ToString());
 				}
 				if (errorData.ContainsKey("error_subcode"))
 				{
-					result.error_subcode = int.Parse((string)errorData["error_subcode"]);
+					result.error_subcode = int.Parse(errorData["error_subcode"].ToString());
 				}
 				if (errorData.ContainsKey("message"))
 				{
@@ -361,6 +361,7 @@ public class FacebookManager : Singleton<FacebookManager>
 			if (result.Error != null)
 			{
 				Log.Error(result.Error, new object[0]);
+				callback(null);
 				return;
 			}
 			string textureURLFromResult = FacebookManager.DeserializePictureURLString(result.Text);
@@ -667,7 +668,7 @@ public class FacebookManager : Singleton<FacebookManager>
 		int dotIndex = key.IndexOf(".");
 		if (dotIndex == -1)
 		{
-			if (jsonData[key] != null)
+			if (jsonData.ContainsKey(key) && jsonData[key] != null)
 			{
 				return jsonData[key].ToString();
 			}
@@ -684,6 +685,11 @@ public class FacebookManager : Singleton<FacebookManager>
 				'.'
 			})[0];
 			string restOfKey = key.Replace(firstKey + ".", string.Empty);
+			if (!jsonData.ContainsKey(firstKey))
+			{
+				// A missing outer key is reported like a missing last one.
+				return this.GetJsonString(firstKey, jsonData);
+			}
 			jsonData = jsonData[firstKey];
 			return this.GetJsonString(restOfKey, jsonData);
 		}
@@ -720,7 +726,7 @@ public class FacebookManager : Singleton<FacebookManager>
 				{
 					// The per-permission rows decide, and the first user_friends row wins. If none
 					// grants access, the result falls back to a row-0 form of {"user_friends":1}.
-					if ((string)jsonData[i]["permission"] == "user_friends")
+					if (jsonData[i].ContainsKey("permission") && (string)jsonData[i]["permission"] == "user_friends")
 					{
 						hasFriendsAccess = ((string)jsonData[i]["status"] == "granted");
 						break;
@@ -728,7 +734,7 @@ public class FacebookManager : Singleton<FacebookManager>
 				}
 				if (!hasFriendsAccess && jsonData.Count > 0)
 				{
-					hasFriendsAccess = ((int)jsonData[0]["user_friends"] == 1);
+					hasFriendsAccess = (jsonData[0].ContainsKey("user_friends") && (int)jsonData[0]["user_friends"] == 1);
 				}
 				callback(hasFriendsAccess);
 			}
